@@ -1,4 +1,3 @@
-using PeldaTec.LoggerService;
 using PeldaTec.WebApi.Helpers;
 using log4net;
 using Microsoft.AspNetCore.Mvc;
@@ -42,9 +41,9 @@ namespace PeldaTec.WebApi.Filters
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = true)]
     public class TokenVerify : ActionFilterAttribute
     {
-        Contracts.Common.ITokenService _tokenService;
+        global::Contracts.Common.ITokenService _tokenService;
         readonly AppSettings _appSettings;
-        public TokenVerify(Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings )
+        public TokenVerify(global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings )
         {
             _tokenService = tokenService;
             _appSettings = appSettings.Value;

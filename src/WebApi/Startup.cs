@@ -100,8 +100,15 @@ namespace WebApi
                 // DataBase:ConnectionType, so that setting must match a key under
                 // ConnectionStrings in appsettings.json. If it is missing or names no key, the
                 // lookup finds no string and the context cannot open a connection.
+                if (strDbType == "PostgreSQL")
+                {
+                    optionsBuilder.UseNpgsql(objConfig.GetConnectionString(strDbType));
+                }
+                else
+                {
                 optionsBuilder.UseSqlServer(objConfig.GetConnectionString(strDbType), builder =>
                 builder.EnableRetryOnFailure(5, TimeSpan.FromSeconds(10), null));
+                }
                 optionsBuilder.UseApplicationServiceProvider(serviceProvider);
                 // Queries return untracked entities by default, so a service that loads an entity,
                 // changes it and calls SaveChanges writes nothing unless it attaches the entity or

@@ -1,0 +1,9 @@
+using PeldaTec.Entities.ViewModel;
+
+namespace PeldaTec.Contracts
+{
+    public interface ILockDataService
+    {
+        Task<LockDataVM> GetLockData(int? masterEmployeeId);
+    }
+}

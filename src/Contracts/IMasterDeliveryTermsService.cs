@@ -1,0 +1,6 @@
+namespace PeldaTec.Contracts
+{
+    public interface IMasterDeliveryTermsService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PeldaTec.Contracts.Common
+{
+    public interface INotificationService
+    {
+    }
+}

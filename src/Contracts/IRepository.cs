@@ -1,0 +1,18 @@
+using System.Linq.Expressions;
+
+namespace Contract.Common
+{
+    /// <summary>
+    /// Data access for one entity type; queries are untracked, so Update attaches its entity.
+    /// </summary>
+    public interface IRepository<T> where T : class
+    {
+        IQueryable<T> Query();
+        IEnumerable<T> GetAll();
+        T GetById(int id);
+        T Find(Expression<Func<T, bool>> expression);
+        IEnumerable<T> FindAll(Expression<Func<T, bool>> expression);
+        void Create(T entity);
+        void Update(T entity);
+    }
+}

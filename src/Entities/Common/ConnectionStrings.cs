@@ -1,0 +1,7 @@
+namespace PeldaTec.Entities.Common
+{
+    public class ConnectionStrings
+    {
+        public string PostgreSQL { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PeldaTec.Entities.Models
+{
+    public class MasterEmployee
+    {
+        public int Id { get; set; }
+        public int? UserId { get; set; }
+        public bool IsCOPSOutOfOffice { get; set; }
+        public int? OutOfOfficeUserId { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PeldaTec.Entities.Models
+{
+    public class Modules
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

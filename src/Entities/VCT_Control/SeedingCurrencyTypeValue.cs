@@ -1,0 +1,11 @@
+namespace PeldaTec.Entities.VCT_Control
+{
+    /// <summary>
+    /// Currencies a quotation's prices are given in.
+    /// </summary>
+    public enum SeedingCurrencyTypeValue
+    {
+        EURO,
+        DOLLAR
+    }
+}

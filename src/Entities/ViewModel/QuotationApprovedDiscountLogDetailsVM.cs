@@ -1,0 +1,9 @@
+namespace PeldaTec.Entities.ViewModel
+{
+    public class QuotationApprovedDiscountLogDetailsVM
+    {
+        public decimal? LPEuro { get; set; }
+        public decimal? Quantity { get; set; }
+        public decimal? TotalLineAmount { get; set; }
+    }
+}

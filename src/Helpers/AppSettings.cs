@@ -1,0 +1,28 @@
+namespace PeldaTec.WebApi.Helpers
+{
+    /// <summary>
+    /// The AppSettings section of appsettings.json.
+    /// </summary>
+    public class AppSettings
+    {
+        public string SecretKey { get; set; }
+        public int Duration { get; set; }
+        public string Issuer { get; set; }
+        public string Audience { get; set; }
+        public string AdminRoleText { get; set; }
+        public string DefaultPassword { get; set; }
+        public int DefaultPageSize { get; set; }
+        public string FilePath { get; set; }
+        public string VirtualPath { get; set; }
+        public string UserProfilePhotoFolderName { get; set; }
+        public bool LDAPVerification { get; set; }
+        public string FromFormMaxSize { get; set; }
+        public string Server { get; set; }
+        public int Port { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public string SenderEmail { get; set; }
+        public long AttachmentSize { get; set; }
+        public string DomainVerify { get; set; }
+    }
+}

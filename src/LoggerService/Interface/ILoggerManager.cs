@@ -1,0 +1,8 @@
+namespace LoggerService.Interface
+{
+    public interface ILoggerManager
+    {
+        void LogInfo(string message);
+        void LogError(string message);
+    }
+}

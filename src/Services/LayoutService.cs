@@ -1,0 +1,8 @@
+using Contracts;
+
+namespace Services
+{
+    public class LayoutService : ILayoutService
+    {
+    }
+}

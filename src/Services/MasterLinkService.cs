@@ -1,0 +1,8 @@
+using PeldaTec.Contracts;
+
+namespace PeldaTec.Services
+{
+    public class MasterLinkService : IMasterLinkService
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using PeldaTec.Contracts.Common;
+
+namespace PeldaTec.Services.Common
+{
+    public class NotificationService : INotificationService
+    {
+    }
+}

@@ -1,0 +1,80 @@
+using System.IdentityModel.Tokens.Jwt;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.IdentityModel.Tokens;
+using Xunit;
+
+namespace WebApi.Tests
+{
+    /// <summary>
+    /// The program through the real Startup, on a database made anew for the test run, with a
+    /// client signed in as the seeded admin.
+    /// </summary>
+    public class Api : WebApplicationFactory<Program>
+    {
+        public const string AdminName = "admin";
+        public const string AdminPassword = "Admin@123";
+        public const string SecretKey = "local-signing-key-of-this-back-office-0123456789";
+
+        public HttpClient Admin { get; }
+
+        public Api()
+        {
+            using (var scope = Services.CreateScope())
+            {
+                var database = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>().Database;
+                database.EnsureDeleted();
+                database.EnsureCreated();
+            }
+            Admin = SignIn(AdminName, AdminPassword).Result;
+        }
+
+        public async Task<HttpClient> SignIn(string userName, string password)
+        {
+            var client = CreateClient();
+            var answer = await Json(await client.PostAsJsonAsync("/api/Users/authenticate", new { userName, password }));
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)answer["data"]["accessToken"]);
+            return client;
+        }
+
+        /// <summary>
+        /// A token that this program would have signed, but that expired a minute ago.
+        /// </summary>
+        public static string ExpiredToken()
+        {
+            var key = new SymmetricSecurityKey(Encoding.ASCII.GetBytes(SecretKey));
+            var token = new JwtSecurityToken(claims: new[] { new System.Security.Claims.Claim("nameid", "1") },
+                notBefore: DateTime.UtcNow.AddMinutes(-10), expires: DateTime.UtcNow.AddMinutes(-1),
+                signingCredentials: new SigningCredentials(key, SecurityAlgorithms.HmacSha256));
+            return new JwtSecurityTokenHandler().WriteToken(token);
+        }
+
+        public static async Task<JsonNode> Json(HttpResponseMessage response)
+        {
+            var text = await response.Content.ReadAsStringAsync();
+            return string.IsNullOrEmpty(text) ? null : JsonNode.Parse(text);
+        }
+
+        public static JsonContent Body(object value) => JsonContent.Create(value);
+
+        /// <summary>
+        /// A data table's request for the first page of ten rows.
+        /// </summary>
+        public static object Table(string search = "") => new
+        {
+            draw = 1, start = 0, length = 10, search = new { value = search },
+            order = new[] { new { column = 0, dir = "asc" } },
+            columns = new[] { new { data = "id", search = new { value = "" } } }
+        };
+    }
+
+    [CollectionDefinition("api")]
+    public class ApiCollection : ICollectionFixture<Api>
+    {
+    }
+}
