@@ -1,6 +1,9 @@
+using Entities.ViewModel;
+
 namespace Contracts
 {
     public interface IMenuService
     {
+        List<MenuView> GetMasterMenuData(int roleId);
     }
 }

@@ -1,9 +1,9 @@
 namespace PeldaTec.WebApi.Controllers
 {
     using global::Contracts;
-    using PeldaTec.WebApi.Common;
-    using PeldaTec.WebApi.Exceptions;
-    using PeldaTec.WebApi.Helpers;
+    using global::PeldaTec.WebApi.Common;
+    using global::PeldaTec.WebApi.Exceptions;
+    using global::PeldaTec.WebApi.Helpers;
     using global::Entities.Models;
     using Microsoft.AspNetCore.Authorization;
     using Microsoft.AspNetCore.Http;

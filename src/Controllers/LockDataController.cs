@@ -11,19 +11,19 @@ namespace PeldaTec.WebApi.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
-    public class LockDataController : BaseController<PeldaTec.Contracts.ILockDataService>
+    public class LockDataController : BaseController<global::PeldaTec.Contracts.ILockDataService>
     {
-        private PeldaTec.Contracts.ILockDataService _LockDataService;
+        private global::PeldaTec.Contracts.ILockDataService _LockDataService;
         private ITokenService _tokenService;
         private readonly AppSettings _appSettings;
-        private readonly Contract.Common.IRepository<PeldaTec.Entities.Models.MasterEmployee> _employeeRepository;
+        private readonly Contract.Common.IRepository<global::PeldaTec.Entities.Models.MasterEmployee> _employeeRepository;
 
-        public LockDataController(PeldaTec.Contracts.ILockDataService LockDataService, Contract.Common.IUnitOfWork unitOfWork, ITokenService tokenService, IOptions<AppSettings> appSettings)
+        public LockDataController(global::PeldaTec.Contracts.ILockDataService LockDataService, Contract.Common.IUnitOfWork unitOfWork, ITokenService tokenService, IOptions<AppSettings> appSettings)
         {
             _LockDataService = LockDataService;
             _tokenService = tokenService;
             _appSettings = appSettings.Value;
-            _employeeRepository = unitOfWork.GetRepository<PeldaTec.Entities.Models.MasterEmployee>();
+            _employeeRepository = unitOfWork.GetRepository<global::PeldaTec.Entities.Models.MasterEmployee>();
         }
         [HttpGet("GetLockData")]
         [ServiceFilter(typeof(TokenVerify))]

@@ -5,7 +5,6 @@ using PeldaTec.WebApi.Helpers;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Options;
 using System.Threading.Tasks;
-using Common.Helper;
 using PeldaTec.WebApi.Exceptions;
 using System;
 using Contracts.Common;

@@ -22,7 +22,7 @@ namespace PeldaTec.WebApi.Controllers
         /// uses its own local instead.
         /// </summary>
         private ResponseHelper responseHelper = new ResponseHelper();
-        public RoleController(global::Contracts.IRoleService roleService) : base(roleService)
+        public RoleController(global::Contracts.IRoleService roleService) : base()
         {
             _roleService = roleService;
         }

@@ -1,5 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using PeldaTec.Entities.Models;
+using PeldaTec.WebApi.Helpers;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 
 namespace Entities
 {
@@ -15,12 +17,31 @@ namespace Entities
         public DbSet<Modules> Modules { get; set; }
         public DbSet<MasterEmployee> MasterEmployees { get; set; }
         public DbSet<LockData> LockData { get; set; }
+        public DbSet<Models.Layout> Layouts { get; set; }
+        public DbSet<Models.Menu> Menus { get; set; }
+        public DbSet<Models.RoleMenu> RoleMenus { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // The admin's role name is AppSettings:AdminRoleText.
             modelBuilder.Entity<Models.Role>().HasData(new Models.Role { Id = 1, Name = "Admin", IsActive = true });
             modelBuilder.Entity<User>().HasData(new User { Id = 1, UserName = "admin", Password = "Admin@123", RoleId = 1, IsActive = true });
+
+            // A module for each ModuleEnum value, each granted to the admin.
+            var modules = Enum.GetValues<ModuleEnum>();
+            modelBuilder.Entity<Modules>().HasData(modules.Select(x => new Modules { Id = (int)x, Name = x.GetDescription() }));
+            modelBuilder.Entity<UserRights>().HasData(modules.Select(x => new UserRights
+            {
+                Id = (int)x, UserId = 1, ModulesId = (int)x, IfAccessGranted = 1, IsActive = true, CreatedBy = 1, CreatedDate = new DateTime(2024, 1, 1)
+            }));
+
+            // The admin's menu: the master lists of users and their rights.
+            modelBuilder.Entity<Models.Menu>().HasData(
+                new Models.Menu { Id = 1, Name = "Master", SortOrder = 1 },
+                new Models.Menu { Id = 2, Name = "Users", Url = "/master/users", ParentId = 1, SortOrder = 2 },
+                new Models.Menu { Id = 3, Name = "Roles", Url = "/master/roles", ParentId = 1, SortOrder = 3 },
+                new Models.Menu { Id = 4, Name = "User Rights", Url = "/master/user-rights", ParentId = 1, SortOrder = 4 });
+            modelBuilder.Entity<Models.RoleMenu>().HasData(Enumerable.Range(1, 4).Select(x => new Models.RoleMenu { Id = x, RoleId = 1, MenuId = x }));
         }
     }
 }

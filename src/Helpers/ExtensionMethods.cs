@@ -15,6 +15,14 @@ namespace PeldaTec.WebApi.Helpers
         public static ClaimsPrincipal LoggedInUser { get; set; }
 
         /// <summary>
+        /// The principal's user id (its NameIdentifier claim) as T.
+        /// </summary>
+        public static T GetLoggedInUserId<T>(this ClaimsPrincipal principal)
+        {
+            return (T)Convert.ChangeType(principal.FindFirstValue(ClaimTypes.NameIdentifier), typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// Converts a Unix time in seconds, as a token's "exp" claim holds it, to local time.
         /// </summary>
         public static DateTime UnixTimeStampToDateTime(string unixTimeStamp)

@@ -12,6 +12,10 @@ namespace PeldaTec.WebApi.Helpers
         {
             CreateMap<User, UserDTO>().ReverseMap();
             CreateMap<LockData, LockDataVM>().ReverseMap();
+            CreateMap<Menu, global::Entities.ViewModel.MenuView>();
+            CreateMap<UserRights, ViewUserRightVM>();
+            CreateMap<CreateUserRightVM, UserRights>();
+            CreateMap<EditUserRightVM, UserRights>();
         }
     }
 }

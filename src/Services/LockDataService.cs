@@ -3,17 +3,18 @@ using Contract.Common;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
+using Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class LockDataService : ILockDataService
+    public class LockDataService : RecordService<LockData>, ILockDataService
     {
-        private readonly IRepository<LockData> _lockDataRepository;
+        private readonly IRepository<MasterEmployee> _employeeRepository;
         private readonly IMapper _mapper;
 
-        public LockDataService(IUnitOfWork unitOfWork, IMapper mapper)
+        public LockDataService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork)
         {
-            _lockDataRepository = unitOfWork.GetRepository<LockData>();
+            _employeeRepository = unitOfWork.GetRepository<MasterEmployee>();
             _mapper = mapper;
         }
 
@@ -22,9 +23,21 @@ namespace PeldaTec.Services
         /// </summary>
         public async Task<LockDataVM> GetLockData(int? masterEmployeeId)
         {
-            LockData lockData = _lockDataRepository.Query().Where(x => x.MasterEmployeeId == masterEmployeeId)
+            LockData lockData = _repository.Query().Where(x => x.MasterEmployeeId == masterEmployeeId)
                 .OrderByDescending(x => x.Id).FirstOrDefault();
             return await Task.FromResult(_mapper.Map<LockDataVM>(lockData));
+        }
+
+        /// <summary>
+        /// Adds a lock for the employee that the user is; Save writes it.
+        /// </summary>
+        public async Task<LockDataVM> Create(LockDataVM lockDataVM, int? userId)
+        {
+            LockData lockData = _mapper.Map<LockData>(lockDataVM);
+            lockData.MasterEmployeeId = _employeeRepository.Find(x => x.UserId == userId).Id;
+            lockData.CreatedDate = DateTime.Now;
+            await Add(lockData);
+            return _mapper.Map<LockDataVM>(lockData);
         }
     }
 }

@@ -4,20 +4,16 @@ using Entities.Models;
 using Entities.ViewModel;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.WebApi.Helpers;
+using Services.Common;
 
 namespace Services
 {
-    public class UserService : IUserService
+    public class UserService : RecordService<User>, IUserService
     {
-        private readonly IUnitOfWork _unitOfWork;
-        private readonly IRepository<User> _userRepository;
         private readonly IRepository<Role> _roleRepository;
 
-        public UserService(IUnitOfWork unitOfWork)
+        public UserService(IUnitOfWork unitOfWork) : base(unitOfWork)
         {
-            _unitOfWork = unitOfWork;
-            _userRepository = unitOfWork.GetRepository<User>();
             _roleRepository = unitOfWork.GetRepository<Role>();
         }
 
@@ -26,7 +22,7 @@ namespace Services
         /// </summary>
         public async Task<User> Authenticate(string userName, string password, bool ldapVerification)
         {
-            User user = _userRepository.Find(x => x.UserName == userName && x.Password == password);
+            User user = _repository.Find(x => x.UserName == userName && x.Password == password);
             if (user != null)
             {
                 user.RoleName = _roleRepository.GetById(user.RoleId)?.Name;
@@ -34,14 +30,9 @@ namespace Services
             return await Task.FromResult(user);
         }
 
-        public async Task<User> GetById(int id)
-        {
-            return await Task.FromResult(_userRepository.GetById(id));
-        }
-
         public async Task<IEnumerable<User>> GetAll()
         {
-            return await Task.FromResult(_userRepository.FindAll(x => !x.IsDelete));
+            return await Task.FromResult(_repository.FindAll(x => !x.IsDelete));
         }
 
         /// <summary>
@@ -49,12 +40,8 @@ namespace Services
         /// </summary>
         public async Task<(IEnumerable<User> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
         {
-            var query = _userRepository.Query().Where(x => !x.IsDelete);
-            if (!string.IsNullOrEmpty(paginationBy.CommonSearch))
-            {
-                query = query.Where(x => x.UserName.ToLower().Contains(paginationBy.CommonSearch.ToLower()));
-            }
-            return await Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
+            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
+            return await Page(_repository.Query().Where(x => !x.IsDelete && x.UserName.ToLower().Contains(search)), paginationBy);
         }
 
         /// <summary>
@@ -62,19 +49,7 @@ namespace Services
         /// </summary>
         public async Task<bool> Exists(User user)
         {
-            return await Task.FromResult(_userRepository.Query().Any(x => x.UserName == user.UserName && x.Id != user.Id && !x.IsDelete));
-        }
-
-        public async Task Add(User user)
-        {
-            _userRepository.Create(user);
-            await Task.CompletedTask;
-        }
-
-        public async Task Edit(User user)
-        {
-            _userRepository.Update(user);
-            await Task.CompletedTask;
+            return await Task.FromResult(_repository.Query().Any(x => x.UserName == user.UserName && x.Id != user.Id && !x.IsDelete));
         }
 
         public async Task ToogleStatus(int id, bool isActive)
@@ -105,22 +80,6 @@ namespace Services
         public async Task UpdatePageSize(int userId, int pageSize)
         {
             await Change(userId, user => user.PageSize = pageSize);
-        }
-
-        public async Task Save()
-        {
-            await _unitOfWork.SaveAsync();
-        }
-
-        /// <summary>
-        /// Changes one user and saves it; a user that does not exist is refused.
-        /// </summary>
-        private async Task Change(int id, Action<User> change)
-        {
-            User user = _userRepository.GetById(id) ?? throw new PeldaTec.WebApi.Exceptions.RecoredNotExistsException(StatusMessages.NotFound);
-            change(user);
-            _userRepository.Update(user);
-            await _unitOfWork.SaveAsync();
         }
     }
 }

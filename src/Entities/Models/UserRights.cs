@@ -1,12 +1,14 @@
+using PeldaTec.Entities.Common;
+
 namespace PeldaTec.Entities.Models
 {
-    public class UserRights
+    /// <summary>
+    /// A user's access to a module: granted where IfAccessGranted is 1.
+    /// </summary>
+    public class UserRights : BaseMasterEntity
     {
-        public int Id { get; set; }
         public int UserId { get; set; }
         public int ModulesId { get; set; }
         public int IfAccessGranted { get; set; }
-        public bool IsActive { get; set; }
-        public bool IsDelete { get; set; }
     }
 }

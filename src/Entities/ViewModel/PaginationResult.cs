@@ -1,0 +1,8 @@
+namespace Entities.ViewModel
+{
+    public class PaginationResult<T>
+    {
+        public List<T> Items { get; set; }
+        public int TotalCount { get; set; }
+    }
+}

@@ -1,0 +1,105 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
+using PeldaTec.Entities.Common;
+using PeldaTec.WebApi.Helpers;
+using Services.Common;
+using System.Linq.Expressions;
+
+namespace PeldaTec.Services.Common
+{
+    /// <summary>
+    /// The members that the master controllers share, over one master entity and its view models.
+    /// </summary>
+    public abstract class BaseService<TEntity, TViewVM, TCreateVM, TEditVM> : RecordService<TEntity>, IBaseService<TEntity, TViewVM, TCreateVM, TEditVM>
+        where TEntity : BaseMasterEntity
+    {
+        protected readonly IMapper _mapper;
+
+        protected BaseService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork)
+        {
+            _mapper = mapper;
+        }
+
+        public virtual async Task<List<TViewVM>> GetAllData()
+        {
+            return await Task.FromResult(_mapper.Map<List<TViewVM>>(_repository.Query().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
+        }
+
+        public virtual async Task<TViewVM> GetDataById(int id, int? editedBy = null)
+        {
+            TEntity entity = _repository.Find(x => x.Id == id && !x.IsDelete);
+            if (entity != null && editedBy != null)
+            {
+                entity.EditingBy = editedBy;
+                _repository.Update(entity);
+                await _unitOfWork.SaveAsync();
+            }
+            return _mapper.Map<TViewVM>(entity);
+        }
+
+        public async Task CancelEditingById(int id, int userId)
+        {
+            await Change(id, entity =>
+            {
+                if (entity.EditingBy == userId)
+                {
+                    entity.EditingBy = null;
+                }
+            });
+        }
+
+        public virtual async Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null)
+        {
+            var query = _repository.Query().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId));
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return await Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
+        }
+
+        public async Task<bool> Exists(Expression<Func<TEntity, bool>> expression)
+        {
+            return await Task.FromResult(_repository.Query().Any(expression));
+        }
+
+        public virtual async Task Create(TCreateVM createVM, int? userId)
+        {
+            TEntity entity = _mapper.Map<TEntity>(createVM);
+            entity.CreatedBy = userId;
+            entity.CreatedDate = DateTime.Now;
+            _repository.Create(entity);
+            await Task.CompletedTask;
+        }
+
+        public virtual async Task Modify(TEditVM editVM, int? userId)
+        {
+            int id = _mapper.Map<TEntity>(editVM).Id;
+            await Change(id, entity =>
+            {
+                _mapper.Map(editVM, entity);
+                entity.ModifiedBy = userId;
+                entity.ModifiedDate = DateTime.Now;
+                entity.EditingBy = null;
+            });
+        }
+
+        public async Task ToogleStatus(int id, bool isActive)
+        {
+            await Change(id, entity => entity.IsActive = isActive);
+        }
+
+        public async Task<bool?> Delete(int id)
+        {
+            TEntity entity = _repository.Find(x => x.Id == id && !x.IsDelete);
+            if (entity == null)
+            {
+                return null;
+            }
+            if (entity.IsActive)
+            {
+                return false;
+            }
+            await Change(id, record => record.IsDelete = true);
+            return true;
+        }
+    }
+}
