@@ -16,7 +16,6 @@ namespace PeldaTec.WebApi.Helpers
         public string VirtualPath { get; set; }
         public string UserProfilePhotoFolderName { get; set; }
         public bool LDAPVerification { get; set; }
-        public string FromFormMaxSize { get; set; }
         public string Server { get; set; }
         public int Port { get; set; }
         public string UserName { get; set; }

@@ -106,8 +106,8 @@ namespace WebApi
                 }
                 else
                 {
-                optionsBuilder.UseSqlServer(objConfig.GetConnectionString(strDbType), builder =>
-                builder.EnableRetryOnFailure(5, TimeSpan.FromSeconds(10), null));
+                    optionsBuilder.UseSqlServer(objConfig.GetConnectionString(strDbType), builder =>
+                    builder.EnableRetryOnFailure(5, TimeSpan.FromSeconds(10), null));
                 }
                 optionsBuilder.UseApplicationServiceProvider(serviceProvider);
                 // Queries return untracked entities by default, so a service that loads an entity,
