@@ -30,9 +30,9 @@ namespace Services
             await Save();
         }
 
-        public async Task<Layout> GetLayout(int userId, string pageName)
+        public Task<Layout> GetLayout(int userId, string pageName)
         {
-            return await Task.FromResult(_repository.Find(x => x.UserId == userId && x.PageName == (pageName ?? string.Empty)));
+            return Task.FromResult(_repository.Find(x => x.UserId == userId && x.PageName == (pageName ?? string.Empty)));
         }
     }
 }

@@ -21,11 +21,11 @@ namespace PeldaTec.Services
         /// <summary>
         /// The employee's latest lock; null where it has none.
         /// </summary>
-        public async Task<LockDataVM> GetLockData(int? masterEmployeeId)
+        public Task<LockDataVM> GetLockData(int? masterEmployeeId)
         {
             LockData lockData = _repository.Query().Where(x => x.MasterEmployeeId == masterEmployeeId)
                 .OrderByDescending(x => x.Id).FirstOrDefault();
-            return await Task.FromResult(_mapper.Map<LockDataVM>(lockData));
+            return Task.FromResult(_mapper.Map<LockDataVM>(lockData));
         }
 
         /// <summary>

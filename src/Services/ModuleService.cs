@@ -11,9 +11,9 @@ namespace PeldaTec.Services
         {
         }
 
-        public async Task<List<Modules>> GetAllData()
+        public Task<List<Modules>> GetAllData()
         {
-            return await Task.FromResult(_repository.Query().OrderBy(x => x.Id).ToList());
+            return Task.FromResult(_repository.Query().OrderBy(x => x.Id).ToList());
         }
 
         public async Task<Modules> GetDataById(int id)

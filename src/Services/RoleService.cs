@@ -24,9 +24,9 @@ namespace Services
         /// <summary>
         /// Whether another role that is not deleted has this role's name.
         /// </summary>
-        public async Task<bool> Exists(Role role)
+        public Task<bool> Exists(Role role)
         {
-            return await Task.FromResult(_repository.Query().Any(x => x.Name == role.Name && x.Id != role.Id && !x.IsDelete));
+            return Task.FromResult(_repository.Query().Any(x => x.Name == role.Name && x.Id != role.Id && !x.IsDelete));
         }
 
         public async Task ToogleStatus(int id, bool isActive)

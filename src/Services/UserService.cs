@@ -20,19 +20,19 @@ namespace Services
         /// <summary>
         /// The user with this name and password, with its role's name; null where none matches.
         /// </summary>
-        public async Task<User> Authenticate(string userName, string password, bool ldapVerification)
+        public Task<User> Authenticate(string userName, string password, bool ldapVerification)
         {
             User user = _repository.Find(x => x.UserName == userName && x.Password == password);
             if (user != null)
             {
                 user.RoleName = _roleRepository.GetById(user.RoleId)?.Name;
             }
-            return await Task.FromResult(user);
+            return Task.FromResult(user);
         }
 
-        public async Task<IEnumerable<User>> GetAll()
+        public Task<IEnumerable<User>> GetAll()
         {
-            return await Task.FromResult(_repository.FindAll(x => !x.IsDelete));
+            return Task.FromResult(_repository.FindAll(x => !x.IsDelete));
         }
 
         /// <summary>
@@ -47,9 +47,9 @@ namespace Services
         /// <summary>
         /// Whether another user that is not deleted has this user's name.
         /// </summary>
-        public async Task<bool> Exists(User user)
+        public Task<bool> Exists(User user)
         {
-            return await Task.FromResult(_repository.Query().Any(x => x.UserName == user.UserName && x.Id != user.Id && !x.IsDelete));
+            return Task.FromResult(_repository.Query().Any(x => x.UserName == user.UserName && x.Id != user.Id && !x.IsDelete));
         }
 
         public async Task ToogleStatus(int id, bool isActive)

@@ -21,9 +21,9 @@ namespace PeldaTec.Services.Common
             _mapper = mapper;
         }
 
-        public virtual async Task<List<TViewVM>> GetAllData()
+        public virtual Task<List<TViewVM>> GetAllData()
         {
-            return await Task.FromResult(_mapper.Map<List<TViewVM>>(_repository.Query().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
+            return Task.FromResult(_mapper.Map<List<TViewVM>>(_repository.Query().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
         }
 
         public virtual async Task<TViewVM> GetDataById(int id, int? editedBy = null)
@@ -49,25 +49,25 @@ namespace PeldaTec.Services.Common
             });
         }
 
-        public virtual async Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null)
+        public virtual Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null)
         {
             var query = _repository.Query().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId));
             var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return await Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
+            return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
         }
 
-        public async Task<bool> Exists(Expression<Func<TEntity, bool>> expression)
+        public Task<bool> Exists(Expression<Func<TEntity, bool>> expression)
         {
-            return await Task.FromResult(_repository.Query().Any(expression));
+            return Task.FromResult(_repository.Query().Any(expression));
         }
 
-        public virtual async Task Create(TCreateVM createVM, int? userId)
+        public virtual Task Create(TCreateVM createVM, int? userId)
         {
             TEntity entity = _mapper.Map<TEntity>(createVM);
             entity.CreatedBy = userId;
             entity.CreatedDate = DateTime.Now;
             _repository.Create(entity);
-            await Task.CompletedTask;
+            return Task.CompletedTask;
         }
 
         public virtual async Task Modify(TEditVM editVM, int? userId)

@@ -19,21 +19,21 @@ namespace Services.Common
             _repository = unitOfWork.GetRepository<T>();
         }
 
-        public async Task<T> GetById(int id)
+        public Task<T> GetById(int id)
         {
-            return await Task.FromResult(_repository.GetById(id));
+            return Task.FromResult(_repository.GetById(id));
         }
 
-        public async Task Add(T entity)
+        public Task Add(T entity)
         {
             _repository.Create(entity);
-            await Task.CompletedTask;
+            return Task.CompletedTask;
         }
 
-        public async Task Edit(T entity)
+        public Task Edit(T entity)
         {
             _repository.Update(entity);
-            await Task.CompletedTask;
+            return Task.CompletedTask;
         }
 
         public async Task Save()
@@ -55,9 +55,9 @@ namespace Services.Common
         /// <summary>
         /// One page of a data table's query, in its order, with the count of all its rows.
         /// </summary>
-        protected static async Task<(IEnumerable<T> list, int RecordCount)> Page(IQueryable<T> query, PaginationBy paginationBy)
+        protected static Task<(IEnumerable<T> list, int RecordCount)> Page(IQueryable<T> query, PaginationBy paginationBy)
         {
-            return await Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
+            return Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
         }
     }
 }
