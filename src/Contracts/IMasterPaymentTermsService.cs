@@ -1,6 +1,11 @@
+using Contract.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+
 namespace PeldaTec.Contracts
 {
-    public interface IMasterPaymentTermsService
+    public interface IMasterPaymentTermsService : IBaseService<MasterPaymentTerm, ViewMasterPaymentTermsVM, CreateMasterPaymentTermsVM, EditMasterPaymentTermsVM>
     {
+        List<ViewMasterPaymentTermsVM> GetDataByPaymentTermType(string paymentTermType);
     }
 }

@@ -159,7 +159,7 @@ namespace PeldaTec.WebApi.Controllers
                 return Conflict(responseHelper);
             }
 
-            MasterGSTTermsVM masterGSTTermsVM = await _masterGSTTermsService.GetDataById(editMasterGSTTermsVM.Id);
+            ViewMasterGSTTermsVM masterGSTTermsVM = await _masterGSTTermsService.GetDataById(editMasterGSTTermsVM.Id);
 
             if ((masterGSTTermsVM != null && masterGSTTermsVM.EditingBy == GetUserIdFromAccessToken())
                 || editMasterGSTTermsVM.IsForceEdit == true)

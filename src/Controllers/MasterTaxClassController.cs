@@ -8,12 +8,12 @@ namespace PeldaTec.WebApi.Controllers
 {
     [ApiController]
     [Route("api/[controller]")]
-    public class MasterTaxClassController : BaseController<PeldaTec.Contracts.IMasterTaxClassService>
+    public class MasterTaxClassController : BaseController<global::PeldaTec.Contracts.IMasterTaxClassService>
     {
-        private PeldaTec.Contracts.IMasterTaxClassService _masterTaxClassService;
+        private global::PeldaTec.Contracts.IMasterTaxClassService _masterTaxClassService;
         private global::Contracts.Common.ITokenService _tokenService;
         private readonly AppSettings _appSettings;
-        public MasterTaxClassController(PeldaTec.Contracts.IMasterTaxClassService masterTaxClassService, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings)
+        public MasterTaxClassController(global::PeldaTec.Contracts.IMasterTaxClassService masterTaxClassService, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings)
         {
             _appSettings = appSettings.Value;
             _masterTaxClassService = masterTaxClassService;

@@ -20,6 +20,24 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<MasterDeliveryTerm> MasterDeliveryTerms { get; set; }
+        public DbSet<MasterFreightTerm> MasterFreightTerms { get; set; }
+        public DbSet<MasterTransporterTerm> MasterTransporterTerms { get; set; }
+        public DbSet<MasterPaymentTerm> MasterPaymentTerms { get; set; }
+        public DbSet<MasterPaymentTermBinding> MasterPaymentTermBindings { get; set; }
+        public DbSet<MasterGSTTerm> MasterGSTTerms { get; set; }
+        public DbSet<MasterSalesTax> MasterSalesTaxes { get; set; }
+        public DbSet<MasterTaxClass> MasterTaxClasses { get; set; }
+        public DbSet<MasterDiscount> MasterDiscounts { get; set; }
+        public DbSet<MasterWarrantyType> MasterWarrantyTypes { get; set; }
+        public DbSet<MasterShipmentMode> MasterShipmentModes { get; set; }
+        public DbSet<MasterPriority> MasterPriorities { get; set; }
+        public DbSet<MasterPriorityOrderType> MasterPriorityOrderTypes { get; set; }
+        public DbSet<MasterCustomerCategory> MasterCustomerCategories { get; set; }
+        public DbSet<MasterAnnexure> MasterAnnexures { get; set; }
+        public DbSet<MasterCoverLetter> MasterCoverLetters { get; set; }
+        public DbSet<MasterDocumentType> MasterDocumentTypes { get; set; }
+        public DbSet<MasterDocumentFinalApprover> MasterDocumentFinalApprovers { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

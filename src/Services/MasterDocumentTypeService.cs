@@ -1,8 +1,16 @@
+using AutoMapper;
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterDocumentTypeService : IMasterDocumentTypeService
+    public class MasterDocumentTypeService : BaseService<MasterDocumentType, ViewMasterDocumentTypeVM, CreateMasterDocumentTypeVM, EditMasterDocumentTypeVM>, IMasterDocumentTypeService
     {
+        public MasterDocumentTypeService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
     }
 }

@@ -1,0 +1,28 @@
+namespace PeldaTec.Entities.ViewModel
+{
+    public class ViewMasterCustomerCategoryVM
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+        public int? EditingBy { get; set; }
+    }
+
+    public class CreateMasterCustomerCategoryVM
+    {
+        public string Code { get; set; }
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class EditMasterCustomerCategoryVM
+    {
+        public int Id { get; set; }
+        public string Code { get; set; }
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+        /// <summary>Edit even where another user has the record open.</summary>
+        public bool? IsForceEdit { get; set; }
+    }
+}
