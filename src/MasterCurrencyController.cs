@@ -14,7 +14,6 @@ using Microsoft.Extensions.Options;
 using System;
 using System.Threading.Tasks;
 using Contracts.Common;
-using PeldaTec.LoggerService;
 
 namespace PeldaTec.WebApi
 {

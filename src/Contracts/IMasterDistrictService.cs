@@ -1,6 +1,11 @@
+using Contract.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+
 namespace PeldaTec.Contracts
 {
-    public interface IMasterDistrictService
+    public interface IMasterDistrictService : IBaseService<MasterDistrict, ViewMasterDistrictVM, CreateMasterDistrictVM, EditMasterDistrictVM>
     {
+        List<SelectionDataVM> GetDataByStateId(int stateId);
     }
 }

@@ -18,15 +18,15 @@ namespace PeldaTec.WebApi.Controllers
 {
     [ApiController]
     [Route("api/[controller]")]
-    public class MasterApplicationController : BaseController<PeldaTec.Contracts.IMasterApplicationService>
+    public class MasterApplicationController : BaseController<global::PeldaTec.Contracts.IMasterApplicationService>
     {
-        private PeldaTec.Contracts.IMasterApplicationService _applicationService;
-        private Contracts.Common.ITokenService _tokenService;
+        private global::PeldaTec.Contracts.IMasterApplicationService _applicationService;
+        private global::Contracts.Common.ITokenService _tokenService;
         private readonly AppSettings _appSettings;
 
         ResponseHelper responseHelper = new ResponseHelper();
 
-        public MasterApplicationController(PeldaTec.Contracts.IMasterApplicationService applicationService, Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings)
+        public MasterApplicationController(global::PeldaTec.Contracts.IMasterApplicationService applicationService, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings)
         {
             _appSettings = appSettings.Value;
             _applicationService = applicationService;

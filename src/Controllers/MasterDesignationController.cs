@@ -2,7 +2,6 @@ using AutoMapper;
 using Contract.Common;
 using Contracts.Common;
 using PeldaTec.Contracts;
-using PeldaTec.Contracts.Helpers;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;

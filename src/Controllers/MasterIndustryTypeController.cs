@@ -1,5 +1,4 @@
 using AutoMapper;
-using Contract.Service;
 using Contracts.Common;
 using PeldaTec.Contracts;
 using Microsoft.AspNetCore.Authorization;

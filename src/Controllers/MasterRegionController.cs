@@ -19,11 +19,11 @@ namespace PeldaTec.WebApi.Controllers
     public class MasterRegionController : BaseController<IMasterRegionService>
     {
         private IMasterRegionService _regionService;
-        private Contracts.Common.ITokenService _tokenService;
+        private global::Contracts.Common.ITokenService _tokenService;
         private readonly AppSettings _appSettings;
         private static readonly HashSet<string> _sortableColumns = new HashSet<string>(typeof(MasterRegionVM).GetProperties().Select(p => p.Name), StringComparer.OrdinalIgnoreCase);
 
-        public MasterRegionController(IMasterRegionService regionService, Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings) : base(tokenService)
+        public MasterRegionController(IMasterRegionService regionService, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings) : base(tokenService)
         {
             _regionService = regionService;
             _tokenService = tokenService;

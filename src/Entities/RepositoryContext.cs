@@ -20,6 +20,22 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<MasterCountry> MasterCountries { get; set; }
+        public DbSet<MasterState> MasterStates { get; set; }
+        public DbSet<MasterDistrict> MasterDistricts { get; set; }
+        public DbSet<MasterCity> MasterCities { get; set; }
+        public DbSet<MasterRegion> MasterRegions { get; set; }
+        public DbSet<MasterBranch> MasterBranches { get; set; }
+        public DbSet<MasterSalesOffice> MasterSalesOffices { get; set; }
+        public DbSet<MasterPlant> MasterPlants { get; set; }
+        public DbSet<MasterDepartment> MasterDepartments { get; set; }
+        public DbSet<MasterSubDepartment> MasterSubDepartments { get; set; }
+        public DbSet<MasterDesignation> MasterDesignations { get; set; }
+        public DbSet<MasterIndustryType> MasterIndustryTypes { get; set; }
+        public DbSet<MasterApplication> MasterApplications { get; set; }
+        public DbSet<MasterStatus> MasterStatuses { get; set; }
+        public DbSet<MasterCategory> MasterCategories { get; set; }
+        public DbSet<MasterCurrency> MasterCurrencies { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -1,8 +1,27 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterApplicationService : IMasterApplicationService
+    public class MasterApplicationService : BaseService<MasterApplication, ViewMasterApplicationVM, CreateMasterApplicationVM, EditMasterApplicationVM>, IMasterApplicationService
     {
+        public MasterApplicationService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
+
+        /// <summary>
+        /// One page of the applications that are not deleted, whose name holds the common search.
+        /// </summary>
+        public async Task<(IEnumerable<MasterApplicationVM> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
+        {
+            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
+            var (list, count) = await Page(_repository.Query().Where(x => !x.IsDelete && x.Name.ToLower().Contains(search)), paginationBy);
+            return (_mapper.Map<List<ViewMasterApplicationVM>>(list), count);
+        }
     }
 }

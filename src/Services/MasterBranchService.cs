@@ -1,8 +1,36 @@
+using AutoMapper;
+using Contract.Common;
+using Microsoft.EntityFrameworkCore;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterBranchService : IMasterBranchService
+    public class MasterBranchService : BaseService<MasterBranch, ViewBranchVM, CreateBranchVM, EditBranchVM>, IMasterBranchService
     {
+        public MasterBranchService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
+
+        protected override IQueryable<MasterBranch> Read() => _repository.Query().Include(x => x.MasterRegion);
+
+        /// <summary>
+        /// The branches that are not deleted; with a user id, only those that user created.
+        /// </summary>
+        public Task<List<ViewBranchVM>> GetAllData(int? userId)
+        {
+            return Task.FromResult(_mapper.Map<List<ViewBranchVM>>(Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId)).OrderBy(x => x.Id).ToList()));
+        }
+
+        /// <summary>
+        /// The active branches of the regions, for a drop-down list.
+        /// </summary>
+        public List<SelectionDataVM> GetDataByRegionIds(int[] regionIds)
+        {
+            return _repository.Query().Where(x => regionIds.Contains(x.MasterRegionId) && x.IsActive && !x.IsDelete).OrderBy(x => x.Name)
+                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
+        }
     }
 }

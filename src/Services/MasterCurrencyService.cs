@@ -1,8 +1,26 @@
+using AutoMapper;
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterCurrencyService : IMasterCurrencyService
+    public class MasterCurrencyService : BaseService<MasterCurrency, ViewMasterCurrencyVM, CreateMasterCurrencyVM, EditMasterCurrencyVM>, IMasterCurrencyService
     {
+        public MasterCurrencyService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
+
+        /// <summary>
+        /// The active rates in force today: those with the latest effective date that has come.
+        /// </summary>
+        public Task<ViewMasterCurrencyVM> GetByEffectiveDate()
+        {
+            MasterCurrency currency = _repository.Query().Where(x => x.IsActive && !x.IsDelete && x.EffectiveFrom <= DateTime.Now)
+                .OrderByDescending(x => x.EffectiveFrom).FirstOrDefault();
+            return Task.FromResult(_mapper.Map<ViewMasterCurrencyVM>(currency));
+        }
     }
 }

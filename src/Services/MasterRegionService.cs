@@ -1,8 +1,27 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterRegionService : IMasterRegionService
+    public class MasterRegionService : BaseService<MasterRegion, ViewMasterRegionVM, CreateMasterRegionVM, EditMasterRegionVM>, IMasterRegionService
     {
+        public MasterRegionService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
+
+        /// <summary>
+        /// One page of the regions that are not deleted, whose name holds the common search.
+        /// </summary>
+        public async Task<(IEnumerable<MasterRegionVM> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
+        {
+            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
+            var (list, count) = await Page(_repository.Query().Where(x => !x.IsDelete && x.Name.ToLower().Contains(search)), paginationBy);
+            return (_mapper.Map<List<ViewMasterRegionVM>>(list), count);
+        }
     }
 }

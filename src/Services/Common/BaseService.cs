@@ -21,19 +21,23 @@ namespace PeldaTec.Services.Common
             _mapper = mapper;
         }
 
+        /// <summary>
+        /// The records that the lists read: a master whose view shows its parent's name includes the parent here.
+        /// </summary>
+        protected virtual IQueryable<TEntity> Read() => _repository.Query();
+
         public virtual Task<List<TViewVM>> GetAllData()
         {
-            return Task.FromResult(_mapper.Map<List<TViewVM>>(_repository.Query().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
+            return Task.FromResult(_mapper.Map<List<TViewVM>>(Read().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
         }
 
         public virtual async Task<TViewVM> GetDataById(int id, int? editedBy = null)
         {
-            TEntity entity = _repository.Find(x => x.Id == id && !x.IsDelete);
+            TEntity entity = Read().FirstOrDefault(x => x.Id == id && !x.IsDelete);
             if (entity != null && editedBy != null)
             {
+                await Change(id, record => record.EditingBy = editedBy);
                 entity.EditingBy = editedBy;
-                _repository.Update(entity);
-                await _unitOfWork.SaveAsync();
             }
             return _mapper.Map<TViewVM>(entity);
         }
@@ -51,7 +55,7 @@ namespace PeldaTec.Services.Common
 
         public virtual Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null)
         {
-            var query = _repository.Query().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId));
+            var query = Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId));
             var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
             return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
         }

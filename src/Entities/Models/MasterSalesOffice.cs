@@ -1,0 +1,15 @@
+using PeldaTec.Entities.Common;
+
+namespace PeldaTec.Entities.Models
+{
+    /// <summary>
+    /// A sales office of a branch.
+    /// </summary>
+    public class MasterSalesOffice : BaseMasterEntity
+    {
+        public string Name { get; set; }
+        public string SapCode { get; set; }
+        public int MasterBranchId { get; set; }
+        public MasterBranch MasterBranch { get; set; }
+    }
+}
