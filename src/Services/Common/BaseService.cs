@@ -22,7 +22,8 @@ namespace PeldaTec.Services.Common
         }
 
         /// <summary>
-        /// The records that the lists read: a master whose view shows its parent's name includes the parent here.
+        /// The records that the lists and GetDataById read: a master whose view shows its parent's
+        /// name includes the parent here.
         /// </summary>
         protected virtual IQueryable<TEntity> Read() => _repository.Query();
 
