@@ -38,6 +38,22 @@ namespace Entities
         public DbSet<MasterCoverLetter> MasterCoverLetters { get; set; }
         public DbSet<MasterDocumentType> MasterDocumentTypes { get; set; }
         public DbSet<MasterDocumentFinalApprover> MasterDocumentFinalApprovers { get; set; }
+        public DbSet<MasterCountry> MasterCountries { get; set; }
+        public DbSet<MasterState> MasterStates { get; set; }
+        public DbSet<MasterDistrict> MasterDistricts { get; set; }
+        public DbSet<MasterCity> MasterCities { get; set; }
+        public DbSet<MasterRegion> MasterRegions { get; set; }
+        public DbSet<MasterBranch> MasterBranches { get; set; }
+        public DbSet<MasterSalesOffice> MasterSalesOffices { get; set; }
+        public DbSet<MasterPlant> MasterPlants { get; set; }
+        public DbSet<MasterDepartment> MasterDepartments { get; set; }
+        public DbSet<MasterSubDepartment> MasterSubDepartments { get; set; }
+        public DbSet<MasterDesignation> MasterDesignations { get; set; }
+        public DbSet<MasterIndustryType> MasterIndustryTypes { get; set; }
+        public DbSet<MasterApplication> MasterApplications { get; set; }
+        public DbSet<MasterStatus> MasterStatuses { get; set; }
+        public DbSet<MasterCategory> MasterCategories { get; set; }
+        public DbSet<MasterCurrency> MasterCurrencies { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -17,6 +17,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<CreateUserRightVM, UserRights>();
             CreateMap<EditUserRightVM, UserRights>();
             MapCommercialTerms();
+            MapPlacesAndOrganisation();
         }
     }
 }
