@@ -1,6 +1,11 @@
+using Contract.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+
 namespace PeldaTec.Contracts
 {
-    public interface IMasterBoxTypeService
+    public interface IMasterBoxTypeService : IBaseService<MasterBoxType, ViewMasterBoxTypeVM, CreateMasterBoxTypeVM, EditMasterBoxTypeVM>
     {
+        Task<List<SelectionDataVM>> GetAllBoxTypeList();
     }
 }

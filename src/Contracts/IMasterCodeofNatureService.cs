@@ -1,6 +1,11 @@
+using Contract.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+
 namespace PeldaTec.Contracts
 {
-    public interface IMasterCodeofNatureService
+    public interface IMasterCodeofNatureService : IBaseService<MasterCodeofNature, ViewMasterCodeofNatureVM, CreateMasterCodeofNatureVM, EditMasterCodeofNatureVM>
     {
+        Task<List<SelectionDataVM>> GetAllCodeofNatureList();
     }
 }

@@ -165,7 +165,7 @@ namespace PeldaTec.WebApi.Controllers
                 return Conflict(responseHelper);
             }
 
-            MasterAmendmentTypeVM responseHelperTemp = await _masterAmendmentTypeService.GetDataById(editMasterAmendmentTypeVM.Id, null);
+            ViewMasterAmendmentTypeVM responseHelperTemp = await _masterAmendmentTypeService.GetDataById(editMasterAmendmentTypeVM.Id, null);
 
             if (responseHelperTemp != null && responseHelperTemp.EditingBy == GetUserIdFromAccessToken() || editMasterAmendmentTypeVM.IsForceEdit == true)
             {

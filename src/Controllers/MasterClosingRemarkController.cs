@@ -1,5 +1,4 @@
 using PeldaTec.Contracts;
-using PeldaTec.WebApi.Entities.Helper;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using Microsoft.AspNetCore.Http;

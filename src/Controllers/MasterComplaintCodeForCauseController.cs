@@ -10,7 +10,6 @@ using Microsoft.Extensions.Options;
 using System.Threading.Tasks;
 using PeldaTec.WebApi.Helpers;
 using System;
-using PeldaTec.LoggerService;
 using Contract.Common;
 
 namespace PeldaTec.WebApi.Controllers

@@ -6,7 +6,6 @@ using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
-using PeldaTec.WebApi.Validations;
 using Microsoft.AspNetCore.Mvc;
 
 

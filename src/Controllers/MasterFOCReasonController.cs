@@ -5,7 +5,6 @@ using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
-using PeldaTec.WebApi.Models;
 using Entities.ViewModel;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -193,7 +192,7 @@ namespace PeldaTec.WebApi.Controllers
             }
             else
             {
-                MasterFOCReasonVM oldData = await _masterFOCReasonService.GetDataById(editMasterFOCReasonVM.Id);
+                ViewMasterFOCReasonVM oldData = await _masterFOCReasonService.GetDataById(editMasterFOCReasonVM.Id);
 
                 if ((oldData != null && oldData.EditingBy == GetUserIdFromAccessToken()) || editMasterFOCReasonVM.IsForceEdit == true)
                 {

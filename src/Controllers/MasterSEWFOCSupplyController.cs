@@ -52,9 +52,9 @@ namespace PeldaTec.WebApi.Controllers
             ResponseHelper responseHelper = new ResponseHelper();
 
             if (editable == true)
-                responseHelper.Data = await _masterSEWFOCSupplyService.GetDataById(Id: id, UserId: GetUserIdFromAccessToken());
+                responseHelper.Data = await _masterSEWFOCSupplyService.GetDataById(id, GetUserIdFromAccessToken());
             else
-                responseHelper.Data = await _masterSEWFOCSupplyService.GetDataById(Id: id);
+                responseHelper.Data = await _masterSEWFOCSupplyService.GetDataById(id);
 
             if (responseHelper.Data == null)
             {
@@ -73,7 +73,7 @@ namespace PeldaTec.WebApi.Controllers
         public async Task<IActionResult> CancelEditing(int id)
         {
             ResponseHelper responseHelper = new ResponseHelper();
-            await _masterSEWFOCSupplyService.CancelEditingById(Id: id, UserId: (int)GetUserIdFromAccessToken());
+            await _masterSEWFOCSupplyService.CancelEditingById(id, (int)GetUserIdFromAccessToken());
 
             responseHelper.Status = StatusCodes.Status200OK;
             responseHelper.Message = "Success";
@@ -152,7 +152,7 @@ namespace PeldaTec.WebApi.Controllers
                 return Conflict(responseHelper);
             }
 
-            var editingResult = await _masterSEWFOCSupplyService.GetDataById(Id: masterSEWFOCSupplyVM.Id);
+            var editingResult = await _masterSEWFOCSupplyService.GetDataById(masterSEWFOCSupplyVM.Id);
             if ((editingResult != null && editingResult.EditingBy == GetUserIdFromAccessToken()) || masterSEWFOCSupplyVM.IsForceEdit == true)
             {
                 await _masterSEWFOCSupplyService.Modify(masterSEWFOCSupplyVM, GetUserIdFromAccessToken());

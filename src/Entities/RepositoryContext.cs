@@ -20,6 +20,29 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<MasterAttachmentType> MasterAttachmentTypes { get; set; }
+        public DbSet<MasterSubAttachmentType> MasterSubAttachmentTypes { get; set; }
+        public DbSet<MasterApprovalLimit> MasterApprovalLimits { get; set; }
+        public DbSet<MasterAmendmentType> MasterAmendmentTypes { get; set; }
+        public DbSet<MasterAmendmentTypeDetail> MasterAmendmentTypeDetails { get; set; }
+        public DbSet<MasterBackupType> MasterBackupTypes { get; set; }
+        public DbSet<MasterRejection> MasterRejections { get; set; }
+        public DbSet<MasterCostOfDisassembly> MasterCostOfDisassemblies { get; set; }
+        public DbSet<MasterFOCReason> MasterFOCReasons { get; set; }
+        public DbSet<MasterOAFailure> MasterOAFailures { get; set; }
+        public DbSet<MasterLREndorsed> MasterLREndorsed { get; set; }
+        public DbSet<MasterSEWFOCSupply> MasterSEWFOCSupplies { get; set; }
+        public DbSet<MasterUnitDamage> MasterUnitDamages { get; set; }
+        public DbSet<MasterClosingRemark> MasterClosingRemarks { get; set; }
+        public DbSet<MasterComplaintType> MasterComplaintTypes { get; set; }
+        public DbSet<MasterComplaintAdministrator> MasterComplaintAdministrators { get; set; }
+        public DbSet<MasterComplaintCodeForCause> MasterComplaintCodeForCauses { get; set; }
+        public DbSet<MasterComplaintDocumentType> MasterComplaintDocumentTypes { get; set; }
+        public DbSet<MasterNatureRootCause> MasterNatureRootCauses { get; set; }
+        public DbSet<MasterCodeofNature> MasterCodeofNatures { get; set; }
+        public DbSet<MasterBoxType> MasterBoxTypes { get; set; }
+        public DbSet<MasterMaterialType> MasterMaterialTypes { get; set; }
+        public DbSet<ConfigureFinalApproval> ConfigureFinalApprovals { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -1,8 +1,16 @@
+using AutoMapper;
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterAmendmentTypeService : IMasterAmendmentTypeService
+    public class MasterAmendmentTypeService : BaseService<MasterAmendmentType, ViewMasterAmendmentTypeVM, CreateMasterAmendmentTypeVM, EditMasterAmendmentTypeVM>, IMasterAmendmentTypeService
     {
+        public MasterAmendmentTypeService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
     }
 }

@@ -1,8 +1,16 @@
+using AutoMapper;
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterComplaintTypeService : IMasterComplaintTypeService
+    public class MasterComplaintTypeService : BaseService<MasterComplaintType, ViewMasterComplaintTypeVM, CreateMasterComplaintTypeVM, EditMasterComplaintTypeVM>, IMasterComplaintTypeService
     {
+        public MasterComplaintTypeService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
+        {
+        }
     }
 }

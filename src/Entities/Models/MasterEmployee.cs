@@ -6,5 +6,6 @@ namespace PeldaTec.Entities.Models
         public int? UserId { get; set; }
         public bool IsCOPSOutOfOffice { get; set; }
         public int? OutOfOfficeUserId { get; set; }
+        public int MasterDepartmentId { get; set; }
     }
 }

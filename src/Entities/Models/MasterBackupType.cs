@@ -1,0 +1,10 @@
+using PeldaTec.Entities.Common;
+
+namespace PeldaTec.Entities.Models
+{
+    public class MasterBackupType : BaseMasterEntity
+    {
+        public string Type { get; set; }
+        public string ShortName { get; set; }
+    }
+}

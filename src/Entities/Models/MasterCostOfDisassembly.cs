@@ -1,0 +1,9 @@
+using PeldaTec.Entities.Common;
+
+namespace PeldaTec.Entities.Models
+{
+    public class MasterCostOfDisassembly : BaseMasterEntity
+    {
+        public string Name { get; set; }
+    }
+}

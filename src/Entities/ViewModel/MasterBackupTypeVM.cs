@@ -1,0 +1,28 @@
+namespace PeldaTec.Entities.ViewModel
+{
+    public class ViewMasterBackupTypeVM
+    {
+        public int Id { get; set; }
+        public string Type { get; set; }
+        public string ShortName { get; set; }
+        public bool IsActive { get; set; }
+        public int? EditingBy { get; set; }
+    }
+
+    public class CreateMasterBackupTypeVM
+    {
+        public string Type { get; set; }
+        public string ShortName { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class EditMasterBackupTypeVM
+    {
+        public int Id { get; set; }
+        public string Type { get; set; }
+        public string ShortName { get; set; }
+        public bool IsActive { get; set; }
+        /// <summary>Edit even where another user has the record open.</summary>
+        public bool? IsForceEdit { get; set; }
+    }
+}

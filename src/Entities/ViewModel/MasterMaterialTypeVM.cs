@@ -1,0 +1,25 @@
+namespace PeldaTec.Entities.ViewModel
+{
+    public class ViewMasterMaterialTypeVM
+    {
+        public int Id { get; set; }
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+        public int? EditingBy { get; set; }
+    }
+
+    public class CreateMasterMaterialTypeVM
+    {
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class EditMasterMaterialTypeVM
+    {
+        public int Id { get; set; }
+        public string Type { get; set; }
+        public bool IsActive { get; set; }
+        /// <summary>Edit even where another user has the record open.</summary>
+        public bool? IsForceEdit { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+namespace PeldaTec.Entities.ViewModel
+{
+    public class ViewMasterUnitDamageVM
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public bool IsActive { get; set; }
+        public int? EditingBy { get; set; }
+    }
+
+    public class CreateMasterUnitDamageVM
+    {
+        public string Name { get; set; }
+        public bool IsActive { get; set; }
+    }
+
+    public class EditMasterUnitDamageVM
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public bool IsActive { get; set; }
+        /// <summary>Edit even where another user has the record open.</summary>
+        public bool? IsForceEdit { get; set; }
+    }
+}
