@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingCustomerTypeService
+    public interface ISeedingCustomerTypeService : ISeedingListService
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingDataService
+    public interface ISeedingDataService : ISeedingListService
     {
     }
 }

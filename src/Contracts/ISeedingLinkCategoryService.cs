@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingLinkCategoryService
+    public interface ISeedingLinkCategoryService : ISeedingListService
     {
     }
 }

@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingLinkTypeService
+    public interface ISeedingLinkTypeService : ISeedingListService
     {
     }
 }

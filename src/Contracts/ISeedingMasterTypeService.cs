@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingMasterTypeService
+    public interface ISeedingMasterTypeService : ISeedingListService
     {
     }
 }

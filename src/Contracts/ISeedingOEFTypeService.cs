@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingOEFTypeService
+    public interface ISeedingOEFTypeService : ISeedingListService
     {
     }
 }

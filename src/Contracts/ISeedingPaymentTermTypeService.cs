@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingPaymentTermTypeService
+    public interface ISeedingPaymentTermTypeService : ISeedingListService
     {
     }
 }

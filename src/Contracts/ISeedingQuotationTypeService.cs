@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingQuotationTypeService
+    public interface ISeedingQuotationTypeService : ISeedingListService
     {
     }
 }

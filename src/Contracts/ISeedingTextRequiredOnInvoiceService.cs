@@ -1,6 +1,6 @@
 namespace PeldaTec.Contracts
 {
-    public interface ISeedingTextRequiredOnInvoiceService
+    public interface ISeedingTextRequiredOnInvoiceService : ISeedingListService
     {
     }
 }

@@ -12,8 +12,8 @@ namespace PeldaTec.WebApi.Controllers
     public class FirstFreeNoController : BaseController<IFirstFreeNoService>
     {
         private IFirstFreeNoService _firstFreeNoService;
-        private Contracts.Common.ITokenService _tokenService;
-        public FirstFreeNoController(IFirstFreeNoService firstFreeNoService, Contracts.Common.ITokenService tokenService)
+        private global::Contracts.Common.ITokenService _tokenService;
+        public FirstFreeNoController(IFirstFreeNoService firstFreeNoService, global::Contracts.Common.ITokenService tokenService)
         {
             _firstFreeNoService = firstFreeNoService;
             _tokenService = tokenService;

@@ -13,7 +13,7 @@ namespace PeldaTec.WebApi.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
-    public class MailController : BaseController<PeldaTec.Contracts.IMailService>
+    public class MailController : BaseController<global::PeldaTec.Contracts.IMailService>
     {
         private AppSettings _appSettings;
         private IMailService mailService;

@@ -10,6 +10,7 @@ using Entities.ViewModel;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Options;
 using System.Linq;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 
 
 namespace PeldaTec.WebApi.Controllers

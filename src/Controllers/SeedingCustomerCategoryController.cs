@@ -17,7 +17,7 @@ namespace PeldaTec.WebApi.Controllers
     {
         private ISeedingCustomerCategoryService _seedingCustomerCategoryService;
         private global::Contracts.Common.ITokenService _tokenService;
-        public SeedingCustomerCategoryController(ISeedingCustomerCategoryService seedingCustomerCategoryService, global::Contracts.Common.ITokenService tokenService) : base(seedingCustomerCategoryService)
+        public SeedingCustomerCategoryController(ISeedingCustomerCategoryService seedingCustomerCategoryService, global::Contracts.Common.ITokenService tokenService) : base()
         {
             _seedingCustomerCategoryService = seedingCustomerCategoryService;
             _tokenService = tokenService;

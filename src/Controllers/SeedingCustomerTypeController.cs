@@ -20,7 +20,7 @@ namespace PeldaTec.WebApi.Controllers
         /// </summary>
         private global::Contracts.Common.ITokenService _tokenService;
         
-        public SeedingCustomerTypeController(ISeedingCustomerTypeService seedingCustomerTypeService, global::Contracts.Common.ITokenService tokenService) : base(seedingCustomerTypeService)
+        public SeedingCustomerTypeController(ISeedingCustomerTypeService seedingCustomerTypeService, global::Contracts.Common.ITokenService tokenService) : base()
         {
             _seedingCustomerTypeService = seedingCustomerTypeService;
             _tokenService = tokenService;

@@ -20,6 +20,24 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<ConfigureEmailTemplate> ConfigureEmailTemplates { get; set; }
+        public DbSet<SeedingCustomerType> SeedingCustomerTypes { get; set; }
+        public DbSet<SeedingData> SeedingData { get; set; }
+        public DbSet<SeedingLinkCategory> SeedingLinkCategories { get; set; }
+        public DbSet<SeedingLinkType> SeedingLinkTypes { get; set; }
+        public DbSet<SeedingMasterType> SeedingMasterTypes { get; set; }
+        public DbSet<SeedingOEFType> SeedingOEFTypes { get; set; }
+        public DbSet<SeedingPaymentTermType> SeedingPaymentTermTypes { get; set; }
+        public DbSet<SeedingQuotationType> SeedingQuotationTypes { get; set; }
+        public DbSet<SeedingTextRequiredOnInvoice> SeedingTextRequiredOnInvoices { get; set; }
+        public DbSet<SeedingCustomerCategory> SeedingCustomerCategories { get; set; }
+        public DbSet<MasterLink> MasterLinks { get; set; }
+        public DbSet<MasterAnnouncement> MasterAnnouncements { get; set; }
+        public DbSet<MasterXMLInfo> MasterXMLInfos { get; set; }
+        public DbSet<MasterXMLParameters> MasterXMLParameters { get; set; }
+        public DbSet<Template> Templates { get; set; }
+        public DbSet<ConfigureTagContent> ConfigureTagContents { get; set; }
+        public DbSet<FirstFreeNo> FirstFreeNos { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -28,7 +46,7 @@ namespace Entities
             modelBuilder.Entity<User>().HasData(new User { Id = 1, UserName = "admin", Password = "Admin@123", RoleId = 1, IsActive = true });
 
             // A module for each ModuleEnum value, each granted to the admin.
-            var modules = Enum.GetValues<ModuleEnum>();
+            var modules = Enum.GetValues<ModuleEnum>().Distinct();
             modelBuilder.Entity<Modules>().HasData(modules.Select(x => new Modules { Id = (int)x, Name = x.GetDescription() }));
             modelBuilder.Entity<UserRights>().HasData(modules.Select(x => new UserRights
             {
@@ -42,6 +60,22 @@ namespace Entities
                 new Models.Menu { Id = 3, Name = "Roles", Url = "/master/roles", ParentId = 1, SortOrder = 3 },
                 new Models.Menu { Id = 4, Name = "User Rights", Url = "/master/user-rights", ParentId = 1, SortOrder = 4 });
             modelBuilder.Entity<Models.RoleMenu>().HasData(Enumerable.Range(1, 4).Select(x => new Models.RoleMenu { Id = x, RoleId = 1, MenuId = x }));
+
+            // The fixed lists (the codes that the code compares against among them), the mail
+            // templates, the tag contents and the modules' first free numbers.
+            modelBuilder.Entity<SeedingCustomerType>().HasData(SeedData.List<SeedingCustomerType>("Regular=Regular", "OneTime=One Time"));
+            modelBuilder.Entity<SeedingData>().HasData(SeedData.List<SeedingData>("EURO=Euro", "DOLLAR=Dollar"));
+            modelBuilder.Entity<SeedingLinkCategory>().HasData(SeedData.List<SeedingLinkCategory>("File=File", "URL=URL"));
+            modelBuilder.Entity<SeedingLinkType>().HasData(SeedData.List<SeedingLinkType>("Indian=Indian", "Global=Global"));
+            modelBuilder.Entity<SeedingMasterType>().HasData(SeedData.List<SeedingMasterType>("Customer=Customer", "Prospect=Prospect"));
+            modelBuilder.Entity<SeedingOEFType>().HasData(SeedData.List<SeedingOEFType>("Units=Units", "Spares=Spares", "Service=Service"));
+            modelBuilder.Entity<SeedingPaymentTermType>().HasData(SeedData.List<SeedingPaymentTermType>("Advance=Advance", "Credit=Credit"));
+            modelBuilder.Entity<SeedingQuotationType>().HasData(SeedData.List<SeedingQuotationType>("PP=PP", "SD=SD"));
+            modelBuilder.Entity<SeedingTextRequiredOnInvoice>().HasData(SeedData.List<SeedingTextRequiredOnInvoice>("Yes=Yes", "No=No"));
+            modelBuilder.Entity<SeedingCustomerCategory>().HasData(SeedData.CustomerCategories());
+            modelBuilder.Entity<ConfigureEmailTemplate>().HasData(SeedData.MailTemplates());
+            modelBuilder.Entity<ConfigureTagContent>().HasData(SeedData.TagContents());
+            modelBuilder.Entity<FirstFreeNo>().HasData(SeedData.FirstFreeNumbers());
         }
     }
 }

@@ -23,5 +23,10 @@ namespace PeldaTec.WebApi.Helpers
         public string SenderEmail { get; set; }
         public long AttachmentSize { get; set; }
         public string DomainVerify { get; set; }
+        public string ServerPath { get; set; }
+        public string ModuleMasterText { get; set; }
+        public string ModuleComplaintText { get; set; }
+        public string LinkFolderName { get; set; }
+        public string ConfigureContentPathFolderName { get; set; }
     }
 }

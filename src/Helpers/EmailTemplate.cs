@@ -3,7 +3,7 @@ namespace PeldaTec.WebApi.Helpers
     /// <summary>
     /// Email and Notification Templates
     /// </summary>
-    public static class EmailTemplate
+    public static class EmailTemplates
     {
         /// <summary>
         /// No Email id for unregisterd user

@@ -1,8 +1,14 @@
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class SeedingDataService : ISeedingDataService
+    public class SeedingDataService : SeedingListService<SeedingData>, ISeedingDataService
     {
+        public SeedingDataService(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
     }
 }

@@ -1,8 +1,14 @@
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class SeedingLinkCategoryService : ISeedingLinkCategoryService
+    public class SeedingLinkCategoryService : SeedingListService<SeedingLinkCategory>, ISeedingLinkCategoryService
     {
+        public SeedingLinkCategoryService(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
     }
 }

@@ -1,8 +1,14 @@
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class SeedingLinkTypeService : ISeedingLinkTypeService
+    public class SeedingLinkTypeService : SeedingListService<SeedingLinkType>, ISeedingLinkTypeService
     {
+        public SeedingLinkTypeService(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
     }
 }

@@ -1,8 +1,14 @@
+using Contract.Common;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
+using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class SeedingPaymentTermTypeService : ISeedingPaymentTermTypeService
+    public class SeedingPaymentTermTypeService : SeedingListService<SeedingPaymentTermType>, ISeedingPaymentTermTypeService
     {
+        public SeedingPaymentTermTypeService(IUnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
     }
 }

@@ -44,7 +44,23 @@ namespace PeldaTec.PeldaTec.WebApi.Helpers
             [Description("FOC")]
             FOC,
             [Description("Master")]
-            Master
+            Master,
+            /// <summary>The links are a master list: their mails use the Master module's templates.</summary>
+            [Description("Master")]
+            LinkMaster = Master
+        }
+
+        /// <summary>The codes of the SeedingLinkType and SeedingLinkCategory lists.</summary>
+        public enum SeedingLinkTypeEnum
+        {
+            Indian,
+            Global
+        }
+
+        public enum SeedingLinkCategoryEnum
+        {
+            File,
+            URL
         }
         /// <summary>
         /// TermsAndCondition is 0, the same as default(Tags), so an unset Tags value cannot be told
