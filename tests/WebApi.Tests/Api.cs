@@ -54,6 +54,26 @@ namespace WebApi.Tests
             return new JwtSecurityTokenHandler().WriteToken(token);
         }
 
+        /// <summary>
+        /// Adds an employee; with a user name, as a new user, whose signed-in client comes back.
+        /// </summary>
+        public async Task<(int Id, HttpClient Client)> AddEmployee(string name, string email, string userName = null)
+        {
+            int? userId = null;
+            HttpClient client = null;
+            if (userName != null)
+            {
+                userId = (int)(await Json(await Admin.PostAsJsonAsync("/api/Users", new { userName, password = "pass", roleId = 1, isActive = true })))["data"]["id"];
+                client = await SignIn(userName, "pass");
+            }
+            using var scope = Services.CreateScope();
+            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
+            var employee = new PeldaTec.Entities.Models.MasterEmployee { Name = name, Email = email, UserId = userId };
+            context.MasterEmployees.Add(employee);
+            context.SaveChanges();
+            return (employee.Id, client);
+        }
+
         public static async Task<JsonNode> Json(HttpResponseMessage response)
         {
             var text = await response.Content.ReadAsStringAsync();

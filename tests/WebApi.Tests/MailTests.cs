@@ -1,0 +1,176 @@
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Http.Json;
+using System.Net.Sockets;
+using System.Text;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
+using Xunit;
+using static WebApi.Tests.Api;
+
+namespace WebApi.Tests
+{
+    /// <summary>
+    /// The jobs that send mail, through the program with AppSettings:Port pointing at a sink of
+    /// this test run on 127.0.0.1:2606.
+    /// </summary>
+    [Collection("api")]
+    public class MailTests
+    {
+        private static WebApplicationFactory<Program> _mailing;
+        private readonly Api _api;
+
+        public MailTests(Api api)
+        {
+            _api = api;
+            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = SmtpSink.Port.ToString() })));
+        }
+
+        private static HttpClient Mailing(HttpClient signedIn)
+        {
+            var client = _mailing.CreateClient();
+            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
+            return client;
+        }
+
+        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var (name, value) in fields)
+            {
+                form.Add(new StringContent(value), name);
+            }
+            return form;
+        }
+
+        [Fact]
+        public async Task SendDeliversTheMailWithItsAttachment()
+        {
+            var form = Form(("ToEmail", "reader@localhost"), ("Subject", "Quarterly figures"), ("Body", "See the file."));
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("1,2,3")), "Attachments", "figures.csv");
+
+            Assert.Equal(200, (int)(await Json(await Mailing(_api.Admin).PostAsync("/api/Mail/send", form)))["status"]);
+            string mail = SmtpSink.Mails.Single(x => x.Contains("Subject: Quarterly figures"));
+            Assert.Contains("To: reader@localhost", mail);
+            Assert.Contains("figures.csv", mail);
+        }
+
+        [Fact]
+        public async Task GroupMailGoesToEachEmployeeWithTheirName()
+        {
+            var (asha, _) = await _api.AddEmployee("Asha Rao", "asha@localhost");
+            var (ravi, _) = await _api.AddEmployee("Ravi Iyer", "ravi@localhost");
+            var (_, sender) = await _api.AddEmployee("Sunil Sen", "sunil@localhost", "sender");
+            var form = Form(("MasterEmployeeIds", asha.ToString()), ("MasterEmployeeIds", ravi.ToString()), ("Subject", "Plant visit"), ("Body", "Meet at nine."));
+
+            Assert.Equal(200, (int)(await Json(await Mailing(sender).PostAsync("/api/Mail/GroupEmailsend", form)))["status"]);
+            var mails = SmtpSink.Mails.Where(x => x.Contains("Subject: Plant visit")).ToList();
+            Assert.Equal(2, mails.Count);
+            Assert.Contains(mails, x => x.Contains("To: asha@localhost") && x.Contains("Dear Asha Rao") && x.Contains("Sunil Sen"));
+            Assert.Contains(mails, x => x.Contains("To: ravi@localhost") && x.Contains("Dear Ravi Iyer") && x.Contains("Meet at nine."));
+        }
+
+        [Fact]
+        public async Task LinksAreAddedWithTheirFileAndMailedListedEditedToggledAndDeleted()
+        {
+            var (_, owner) = await _api.AddEmployee("Lata Nair", "lata@localhost", "linker");
+            var client = Mailing(owner);
+            var form = Form(("Name", "Safety guide"), ("SeedingLinkTypeValue", "Indian"), ("SeedingLinkCategoryValue", "File"), ("IsActive", "true"));
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("wear gloves")), "UploadFile", "guide.txt");
+
+            Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/MasterLink", form)).StatusCode);
+            Assert.Equal("wear gloves", File.ReadAllText("wwwroot/Files/Links/Safety guide/guide.txt"));
+            string mail = SmtpSink.Mails.Single(x => x.Contains("Subject: Link Safety guide"));
+            Assert.Contains("To: lata@localhost", mail);
+            Assert.Contains("guide.txt", mail);
+
+            var link = (await Json(await client.GetAsync("/api/MasterLink/getalls")))["data"].AsArray().Single(x => (string)x["name"] == "Safety guide");
+            int id = (int)link["id"];
+            Assert.Equal("/Files/Links/Safety guide/guide.txt", (string)link["filePath"]);
+            await client.GetAsync($"/api/MasterLink/{id}?editable=true");
+            var edit = Form(("Id", id.ToString()), ("Name", "Safety manual"), ("SeedingLinkTypeValue", "Indian"), ("SeedingLinkCategoryValue", "File"));
+            Assert.Equal("Record successfully edited", (string)(await Json(await client.PutAsync("/api/MasterLink", edit)))["message"]);
+            link = (await Json(await client.GetAsync($"/api/MasterLink/{id}")))["data"];
+            Assert.Equal("Safety manual", (string)link["name"]);
+            Assert.Equal("guide.txt", (string)link["fileName"]);
+
+            Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync($"/api/MasterLink/{id}")).StatusCode);
+            await client.PutAsync($"/api/MasterLink/{id},false", null);
+            Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"/api/MasterLink/{id}")).StatusCode);
+            Assert.Equal(HttpStatusCode.NoContent, (await client.DeleteAsync($"/api/MasterLink/{id}")).StatusCode);
+        }
+
+        [Fact]
+        public async Task AnnouncementsAreAddedAndMailedAndThoseInForceAreListed()
+        {
+            var (_, author) = await _api.AddEmployee("Anil Das", "anil@localhost", "announcer");
+            var client = Mailing(author);
+            var closed = new { name = "Plant closed on Friday", effectiveFrom = DateTime.Today, isActive = true };
+            Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync("/api/MasterAnnouncement", closed)).StatusCode);
+            await client.PostAsJsonAsync("/api/MasterAnnouncement", new { name = "Audit next month", effectiveFrom = DateTime.Today.AddDays(30), isActive = true });
+            Assert.Equal(HttpStatusCode.Conflict, (await client.PostAsJsonAsync("/api/MasterAnnouncement", closed)).StatusCode);
+            Assert.Contains("To: anil@localhost", SmtpSink.Mails.Single(x => x.Contains("Subject: Announcement Plant closed on Friday")));
+
+            var inForce = (await Json(await client.GetAsync("/api/MasterAnnouncement/GetByEffectiveDate")))["data"].AsArray();
+            Assert.Contains(inForce, x => (string)x["name"] == closed.name);
+            Assert.DoesNotContain(inForce, x => (string)x["name"] == "Audit next month");
+
+            int id = (int)(await Json(await client.GetAsync("/api/MasterAnnouncement/getalls")))["data"].AsArray().Single(x => (string)x["name"] == closed.name)["id"];
+            var item = (await Json(await client.GetAsync($"/api/MasterAnnouncement/{id}?editable=true")))["data"];
+            item["name"] = "Plant closed on Saturday";
+            Assert.Equal("Record successfully edited", (string)(await Json(await client.PutAsync("/api/MasterAnnouncement", Body(item))))["message"]);
+            await client.PutAsync($"/api/MasterAnnouncement/{id},false", null);
+            Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"/api/MasterAnnouncement/{id}")).StatusCode);
+        }
+    }
+
+    /// <summary>
+    /// An SMTP server on 127.0.0.1:2606 that keeps each mail it is sent, as its text.
+    /// </summary>
+    internal static class SmtpSink
+    {
+        public static readonly int Port = 2606;
+        public static readonly ConcurrentQueue<string> Mails = new();
+
+        static SmtpSink()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, Port);
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    _ = Serve(await listener.AcceptTcpClientAsync());
+                }
+            });
+        }
+
+        private static async Task Serve(TcpClient client)
+        {
+            using (client)
+            {
+                var reader = new StreamReader(client.GetStream());
+                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                await writer.WriteLineAsync("220 sink");
+                string line;
+                while ((line = await reader.ReadLineAsync()) != null && !line.StartsWith("QUIT"))
+                {
+                    if (line.StartsWith("DATA"))
+                    {
+                        await writer.WriteLineAsync("354 go on");
+                        var mail = new StringBuilder();
+                        while ((line = await reader.ReadLineAsync()) != ".")
+                        {
+                            mail.AppendLine(line);
+                        }
+                        Mails.Enqueue(mail.ToString());
+                    }
+                    await writer.WriteLineAsync("250 ok");
+                }
+                await writer.WriteLineAsync("221 bye");
+            }
+        }
+    }
+}
