@@ -14,6 +14,8 @@ namespace Contract.Common
         /// <summary>Null where there is no record, false where it is active, else true: it is marked deleted.</summary>
         Task<bool?> Delete(int id);
         Task Save();
+        /// <summary>Removes every row of the entity's table; the entity names the table.</summary>
+        Task TruncateEntity(TEntity entity);
     }
 
     /// <summary>
@@ -26,6 +28,10 @@ namespace Contract.Common
         Task<TViewVM> GetDataById(int id, int? editedBy = null);
         /// <summary>With a user id, only the records that user created.</summary>
         Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null);
+        /// <summary>Each field of the filter that is given narrows the list to the records whose
+        /// property of that name equals it (text: contains it, in any case).</summary>
+        Task<PaginationResult<TViewVM>> GetByFilterPagination(int pageNumber, int pageSize, object filter);
+        /// <summary>Refuses a view model that breaks its validation attributes.</summary>
         Task Create(TCreateVM createVM, int? userId);
         /// <summary>Saves the change and ends the editing.</summary>
         Task Modify(TEditVM editVM, int? userId);

@@ -314,7 +314,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBLauffMaster")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBLauffMaster([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBLauffMaster(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             BulkDIBLauffMasterResponseVM responseVm = new BulkDIBLauffMasterResponseVM

@@ -309,7 +309,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBMO")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBMO([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBMO(IFormFile file)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             BulkDIBMOResponseVM responseVm = new BulkDIBMOResponseVM();

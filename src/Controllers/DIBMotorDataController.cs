@@ -290,7 +290,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBMotorData")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBMotorData([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBMotorData(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
 

@@ -240,7 +240,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBOR")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBOR([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBOR(IFormFile file)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             BulkDIBORResponseVM responseVm = new BulkDIBORResponseVM();

@@ -241,7 +241,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBR")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBR([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBR(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             BulkDIBRResponseVM responseVm = new BulkDIBRResponseVM();

@@ -20,6 +20,11 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<DIBMO> DIBMOs { get; set; }
+        public DbSet<DIBMotorData> DIBMotorData { get; set; }
+        public DbSet<DIBOR> DIBORs { get; set; }
+        public DbSet<DIBR> DIBRs { get; set; }
+        public DbSet<DIBLauffMaster> DIBLauffMasters { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

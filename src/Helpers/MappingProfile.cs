@@ -16,6 +16,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<UserRights, ViewUserRightVM>();
             CreateMap<CreateUserRightVM, UserRights>();
             CreateMap<EditUserRightVM, UserRights>();
+            MapDIBTechnicalData();
         }
     }
 }

@@ -1,9 +1,11 @@
 using AutoMapper;
 using Contract.Common;
 using Entities.ViewModel;
+using Microsoft.EntityFrameworkCore;
 using PeldaTec.Entities.Common;
 using PeldaTec.WebApi.Helpers;
 using Services.Common;
+using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 
 namespace PeldaTec.Services.Common
@@ -56,6 +58,30 @@ namespace PeldaTec.Services.Common
             return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
         }
 
+        public virtual Task<PaginationResult<TViewVM>> GetByFilterPagination(int pageNumber, int pageSize, object filter)
+        {
+            var query = _repository.Query().Where(x => !x.IsDelete);
+            foreach (var field in filter?.GetType().GetProperties() ?? Array.Empty<System.Reflection.PropertyInfo>())
+            {
+                object value = field.GetValue(filter) is string text ? text.ToLower() : field.GetValue(filter);
+                if (value == null || value as string == string.Empty)
+                {
+                    continue;
+                }
+                var x = Expression.Parameter(typeof(TEntity), "x");
+                Expression column = Expression.Property(x, field.Name);
+                // The value is read through a closure, so that the query takes it as a parameter.
+                Expression<Func<object>> given = () => value;
+                Expression parameter = Expression.Convert(given.Body, column.Type);
+                Expression test = value is string
+                    ? Expression.Call(Expression.Call(column, "ToLower", null), "Contains", null, parameter)
+                    : Expression.Equal(column, parameter);
+                query = query.Where(Expression.Lambda<Func<TEntity, bool>>(test, x));
+            }
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
+        }
+
         public Task<bool> Exists(Expression<Func<TEntity, bool>> expression)
         {
             return Task.FromResult(_repository.Query().Any(expression));
@@ -63,6 +89,7 @@ namespace PeldaTec.Services.Common
 
         public virtual Task Create(TCreateVM createVM, int? userId)
         {
+            Validator.ValidateObject(createVM, new ValidationContext(createVM), true);
             TEntity entity = _mapper.Map<TEntity>(createVM);
             entity.CreatedBy = userId;
             entity.CreatedDate = DateTime.Now;
@@ -100,6 +127,11 @@ namespace PeldaTec.Services.Common
             }
             await Change(id, record => record.IsDelete = true);
             return true;
+        }
+
+        public async Task TruncateEntity(TEntity entity)
+        {
+            await _repository.Query().ExecuteDeleteAsync();
         }
     }
 }
