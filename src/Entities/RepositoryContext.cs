@@ -95,6 +95,11 @@ namespace Entities
         public DbSet<Template> Templates { get; set; }
         public DbSet<ConfigureTagContent> ConfigureTagContents { get; set; }
         public DbSet<FirstFreeNo> FirstFreeNos { get; set; }
+        public DbSet<DIBMO> DIBMOs { get; set; }
+        public DbSet<DIBMotorData> DIBMotorData { get; set; }
+        public DbSet<DIBOR> DIBORs { get; set; }
+        public DbSet<DIBR> DIBRs { get; set; }
+        public DbSet<DIBLauffMaster> DIBLauffMasters { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -110,6 +110,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<ConfigureTagContent, ConfigureTagContentByIdVM>();
             CreateMap<EditConfigureTagContentVM, ConfigureTagContent>();
             CreateMap<GroupMailRequest, MailRequest>();
+            MapDIBTechnicalData();
         }
     }
 }
