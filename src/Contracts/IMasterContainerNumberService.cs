@@ -1,6 +1,10 @@
+using Contract.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+
 namespace PeldaTec.Contracts
 {
-    public interface IMasterContainerNumberService
+    public interface IMasterContainerNumberService : IExcelMasterService<MasterContainerNumber, ViewMasterContainerNumberVM, CreateMasterContainerNumberVM, EditMasterContainerNumberVM>
     {
     }
 }

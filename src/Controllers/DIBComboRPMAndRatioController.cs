@@ -1,10 +1,8 @@
 using AutoMapper;
 using PeldaTec.Contracts;
 using PeldaTec.PeldaTec.WebApi.Helpers;
-using PeldaTec.Entities.DataAccess;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.Service;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using Entities.ViewModel;
@@ -24,9 +22,9 @@ namespace PeldaTec.WebApi.Controllers
     public class DIBComboRPMAndRatioController : BaseController<IDIBComboRPMAndRatioService>
     {
         private readonly IDIBComboRPMAndRatioService _dIBComboRPMAndRatioService;
-        private readonly Contracts.Common.ITokenService _tokenService;
+        private readonly global::Contracts.Common.ITokenService _tokenService;
         private readonly IMapper _mapper;
-        public DIBComboRPMAndRatioController(IDIBComboRPMAndRatioService dIBComboRPMAndRatioService, Contracts.Common.ITokenService tokenService, IMapper mapper)
+        public DIBComboRPMAndRatioController(IDIBComboRPMAndRatioService dIBComboRPMAndRatioService, global::Contracts.Common.ITokenService tokenService, IMapper mapper)
         {
             _dIBComboRPMAndRatioService = dIBComboRPMAndRatioService;
             _tokenService = tokenService;

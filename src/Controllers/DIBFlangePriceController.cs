@@ -2,7 +2,7 @@ using PeldaTec.PeldaTec.WebApi.Helpers;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using System;

@@ -1,6 +1,7 @@
 using PeldaTec.Contracts;
 using PeldaTec.PeldaTec.WebApi.Helpers;
 using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using AutoMapper;

@@ -11,6 +11,7 @@ using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using Microsoft.Extensions.Options;
 using Entities.ViewModel;
 using System.Linq.Expressions;
+using System.Net;
 using Contract.Common;
 using Contracts.Common;
 

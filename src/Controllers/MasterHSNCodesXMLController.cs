@@ -15,7 +15,7 @@ using System.Reflection;
 using System;
 using System.Linq;
 using PeldaTec.Entities.Models;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using PeldaTec.Contracts;
 using System.IO;
 using Newtonsoft.Json;

@@ -1,7 +1,7 @@
 using AutoMapper;
 using Contracts.Common;
 using PeldaTec.Contracts;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;

@@ -10,14 +10,13 @@ using Contracts.Common;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using Microsoft.AspNetCore.StaticFiles;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using Entities.ViewModel;
 
 namespace PeldaTec.WebApi.Controllers
@@ -334,14 +333,14 @@ namespace PeldaTec.WebApi.Controllers
                             var editMasterSparePartListVM = _mapper.Map<CreateMasterSparePartListVM, EditMasterSparePartListVM>(createSparePartVM);
 
                             var SparePartId = (_masterSparePartListService.
-                                FindByCondition(x => createSparePartVM.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.ToLower() &&
-                                x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber.ToLower() && !x.IsDelete)).Result.Id;
+                                FindByCondition(x => x.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.Trim().ToLower() &&
+                                x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber1.Trim().ToLower() && !x.IsDelete)).Result.Id;
                             editMasterSparePartListVM.IsActive = true;
                             editMasterSparePartListVM.IsForceEdit = true;
                             editMasterSparePartListVM.Id = SparePartId;
 
-                            if (await _masterSparePartListService.Exists(x => createSparePartVM.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.ToLower() &&
-                                x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber.ToLower() && x.Id != SparePartId && !x.IsDelete))
+                            if (await _masterSparePartListService.Exists(x => x.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.Trim().ToLower() &&
+                                x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber1.Trim().ToLower() && x.Id != SparePartId && !x.IsDelete))
                             {
                                 rowNumber = FailedRecord(responseVm, rowNumber, createSparePartVM, "Data already exist");
                                 continue;

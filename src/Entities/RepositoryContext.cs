@@ -20,6 +20,15 @@ namespace Entities
         public DbSet<Models.Layout> Layouts { get; set; }
         public DbSet<Models.Menu> Menus { get; set; }
         public DbSet<Models.RoleMenu> RoleMenus { get; set; }
+        public DbSet<MasterHSNCodesXML> MasterHSNCodesXMLs { get; set; }
+        public DbSet<MasterContainerNumber> MasterContainerNumbers { get; set; }
+        public DbSet<MasterMaterialGroup> MasterMaterialGroups { get; set; }
+        public DbSet<MasterSparePartList> MasterSparePartLists { get; set; }
+        public DbSet<DIBPartMaster> DIBPartMasters { get; set; }
+        public DbSet<DIBFlangePrice> DIBFlangePrices { get; set; }
+        public DbSet<DIBComboRPMAndRatio> DIBComboRPMAndRatios { get; set; }
+        public DbSet<DIBGBRRAndStage> DIBGBRRAndStages { get; set; }
+        public DbSet<DIBMotorPrice> DIBMotorPrices { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -42,6 +51,10 @@ namespace Entities
                 new Models.Menu { Id = 3, Name = "Roles", Url = "/master/roles", ParentId = 1, SortOrder = 3 },
                 new Models.Menu { Id = 4, Name = "User Rights", Url = "/master/user-rights", ParentId = 1, SortOrder = 4 });
             modelBuilder.Entity<Models.RoleMenu>().HasData(Enumerable.Range(1, 4).Select(x => new Models.RoleMenu { Id = x, RoleId = 1, MenuId = x }));
+
+            // The delivery and freight terms that container numbers name (their master is step 4's).
+            modelBuilder.Entity<MasterDeliveryTerm>();
+            modelBuilder.Entity<MasterFreightTerm>();
         }
     }
 }

@@ -1,5 +1,6 @@
 using Contract.Common;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Linq.Expressions;
 
 namespace Services.Common
@@ -26,5 +27,9 @@ namespace Services.Common
         public void Create(T entity) => _set.Add(entity);
 
         public void Update(T entity) => _set.Update(entity);
+
+        public void Add(T entity) => Create(entity);
+
+        public void Save() => _set.GetService<ICurrentDbContext>().Context.SaveChanges();
     }
 }
