@@ -120,6 +120,10 @@ namespace PeldaTec.WebApi.Controllers
                                 throw new InvalidExpressionException(name + " column is missing");
                             }
                         }
+                        if (dtTable.Columns.Count < columnList.Length)
+                        {
+                            throw new InvalidExpressionException(columnList[dtTable.Columns.Count] + " column is missing");
+                        }
 
                         int rowCount = 0;
                         // This loop walks the header row again, so rowCount skips the first row

@@ -260,7 +260,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBComboRPMAndRatio")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBComboRPMAndRatio([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBComboRPMAndRatio(IFormFile file)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             BulkDIBComboRPMAndRatioResponseVM responseVm = new BulkDIBComboRPMAndRatioResponseVM();

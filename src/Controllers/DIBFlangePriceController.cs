@@ -199,7 +199,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBFlangePrice")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBFlangePrice([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBFlangePrice(IFormFile file)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             BulkDIBFlangePriceResponseVM responseVm = new BulkDIBFlangePriceResponseVM();

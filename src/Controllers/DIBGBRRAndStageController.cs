@@ -241,7 +241,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBGBRRAndStage")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBGBRRAndStage([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBGBRRAndStage(IFormFile file)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             

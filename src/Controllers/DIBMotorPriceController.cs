@@ -267,7 +267,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddDIBMotorPrice")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBMotorPrice([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBMotorPrice(IFormFile file)
         {
 
             ResponseHelper responseHelper = new ResponseHelper();

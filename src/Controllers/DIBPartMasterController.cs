@@ -209,7 +209,7 @@ namespace PeldaTec.WebApi.Controllers
         }
         [HttpPost("BulkAddDIBPartMaster")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBPartMaster([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBPartMaster(IFormFile file)
         {
             ResponseHelper responseHelper = new();
             BulkDIBPartMasterResponseVM responseVm = new BulkDIBPartMasterResponseVM();

@@ -240,7 +240,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddContainerNumber")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddContainerNumber([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddContainerNumber(IFormFile file)
         {
             #region ResponseHelper
             ResponseHelper responseHelper = new ResponseHelper();

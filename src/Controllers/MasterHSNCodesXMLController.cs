@@ -226,7 +226,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkHSNCodesXML")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkHSNCodesXML([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkHSNCodesXML(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             var responseVm = new BulkHSNCodesXMLResponseVM();

@@ -204,7 +204,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddMaterialGroup")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddMaterialGroup([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddMaterialGroup(IFormFile file)
         {
             var response = new ResponseHelper();
             BulkMasterMaterialGroupResponseVM bulkMaterialGroupResponseVM = new BulkMasterMaterialGroupResponseVM

@@ -243,7 +243,7 @@ namespace PeldaTec.WebApi.Controllers
         /// <returns></returns>
         [HttpPost("BulkAddSparePart")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddSparePart([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddSparePart(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             var responseVm = new BulkMasterSparePartResponseVM();

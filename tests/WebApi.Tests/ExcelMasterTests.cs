@@ -106,6 +106,57 @@ namespace WebApi.Tests
             var answer = await _admin.PostAsync("/api/MasterMaterialGroup/BulkAddMaterialGroup", Xlsx(new[] { "MaterialGroup", "Description", "Type", "Factor", "Percentage" }));
             Assert.Equal(HttpStatusCode.BadRequest, answer.StatusCode);
             Assert.Equal("Excel format is invalid with keys Detail column is missing", (string)(await Json(answer))["message"]);
+            answer = await _admin.PostAsync("/api/MasterMaterialGroup/BulkAddMaterialGroup", Xlsx(new[] { "MaterialGroup", "Detail", "Description", "Type", "Factor" }));
+            Assert.Equal("Excel format is invalid with keys Percentage column is missing", (string)(await Json(answer))["message"]);
+        }
+
+        [Fact]
+        public async Task HSNCodesAnswerByTypeAndCode()
+        {
+            await _admin.PostAsync("/api/MasterHSNCodesXML/BulkHSNCodesXML", Xlsx(new[] { "IndianCode", "GermanCode", "GST" }, new[] { "84834000", "84834021", "18" }));
+            var german = await Json(await _admin.GetAsync("/api/MasterHSNCodesXML/GetHSNDetailByTypeAndCode/German/84834021"));
+            Assert.Equal("84834000", (string)german["data"][0]["indianCode"]);
+            var indian = await Json(await _admin.GetAsync("/api/MasterHSNCodesXML/GetHSNDetailByTypeAndCode/Indian/84834000"));
+            Assert.Equal("18", (string)indian["data"][0]["gst"]);
+            Assert.Equal(HttpStatusCode.NoContent, (await _admin.GetAsync("/api/MasterHSNCodesXML/GetHSNDetailByTypeAndCode/Indian/84834021")).StatusCode);
+        }
+
+        [Fact]
+        public async Task GBRRPercentagesChangeInBulk()
+        {
+            await _admin.PostAsync("/api/DIBGBRRAndStage/BulkAddDIBGBRRAndStage", Xlsx(new[] { "GBCombination", "Price", "PercentageIncrease", "FinalPrice" }, new[] { "R47-2", "200", "0", "200" }));
+            await _admin.PostAsJsonAsync("/api/DIBGBRRAndStage/BulkEditPercentage", new { percentageIncrease = 10 });
+            var row = (await Json(await _admin.GetAsync("/api/DIBGBRRAndStage/getalls")))["data"][0];
+            Assert.Equal(220m, decimal.Parse((string)row["finalPrice"], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public async Task AContainerUploadedAgainIsEditedUnlessOverWriteIsZero()
+        {
+            var header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ContainerExcelColumns>();
+            await _admin.PostAsync("/api/MasterContainerNumber/BulkAddContainerNumber", Xlsx(header, new[] { "1", "Mundra", "MU01", "Regular", "Advance", null, null, "2" }));
+            var edited = (await Json(await _admin.PostAsync("/api/MasterContainerNumber/BulkAddContainerNumber",
+                Xlsx(header, new[] { "1", "Mundra", "MU01", "Regular", "Advance", null, null, "3" }, new[] { "0", "Mundra", "MU01", "Regular", "Advance" }))))["data"];
+            Assert.Equal("Record successfully edited", (string)edited["successList"][0]["statusMessage"]);
+            Assert.Equal("Data already exist", (string)edited["failedList"][0]["statusMessage"]);
+            var all = (await Json(await _admin.GetAsync("/api/MasterContainerNumber/getalls")))["data"].AsArray();
+            Assert.Equal("3", (string)all.Single(x => (string)x["number"] == "MU01")["pf"]);
+        }
+
+        [Fact]
+        public async Task AStoredRowIsReadEditedToggledAndDeleted()
+        {
+            await _admin.PostAsync("/api/DIBFlangePrice/BulkAddDIBFlangePrice", Xlsx(new[] { "FrameSize", "B5FlangeRingOD", "B5FlangeRingTanNo", "NonBrakePrice" }, new[] { "100", "200", "T-100", "1500" }));
+            int id = (int)(await Json(await _admin.GetAsync("/api/DIBFlangePrice/getalls")))["data"][0]["id"];
+            Assert.Equal(1, (int)(await Json(await _admin.GetAsync($"/api/DIBFlangePrice/{id}?editable=true")))["data"]["editingBy"]);
+            await _admin.PutAsJsonAsync("/api/DIBFlangePrice", new { id, frameSize = "100", nonBrakePrice = "1600", isActive = true });
+            Assert.Equal(HttpStatusCode.BadRequest, (await _admin.DeleteAsync($"/api/DIBFlangePrice/{id}")).StatusCode);
+            await _admin.PutAsync($"/api/DIBFlangePrice/{id},false", null);
+            var row = (await Json(await _admin.GetAsync($"/api/DIBFlangePrice/{id}")))["data"];
+            Assert.Equal("1600", (string)row["nonBrakePrice"]);
+            Assert.False((bool)row["isActive"]);
+            Assert.Equal(HttpStatusCode.OK, (await _admin.DeleteAsync($"/api/DIBFlangePrice/{id}")).StatusCode);
+            Assert.Equal(HttpStatusCode.NoContent, (await _admin.GetAsync($"/api/DIBFlangePrice/{id}")).StatusCode);
         }
     }
 }
