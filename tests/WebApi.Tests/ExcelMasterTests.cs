@@ -131,16 +131,18 @@ namespace WebApi.Tests
         }
 
         [Fact]
-        public async Task AContainerUploadedAgainIsEditedUnlessOverWriteIsZero()
+        public async Task AContainerUploadedAgainIsEditedUnlessOverWriteIsZeroAndItsNewTermIsAdded()
         {
             var header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ContainerExcelColumns>();
-            await _admin.PostAsync("/api/MasterContainerNumber/BulkAddContainerNumber", Xlsx(header, new[] { "1", "Mundra", "MU01", "Regular", "Advance", null, null, "2" }));
+            await _admin.PostAsync("/api/MasterContainerNumber/BulkAddContainerNumber", Xlsx(header, new[] { "2", "Mundra", "MU01", "Regular", "Advance", null, "FOR", "2" }));
             var edited = (await Json(await _admin.PostAsync("/api/MasterContainerNumber/BulkAddContainerNumber",
-                Xlsx(header, new[] { "1", "Mundra", "MU01", "Regular", "Advance", null, null, "3" }, new[] { "0", "Mundra", "MU01", "Regular", "Advance" }))))["data"];
+                Xlsx(header, new[] { "1", "Mundra", "MU01", "Regular", "Advance", null, "for", "3" }, new[] { "0", "Mundra", "MU01", "Regular", "Advance" }))))["data"];
             Assert.Equal("Record successfully edited", (string)edited["successList"][0]["statusMessage"]);
             Assert.Equal("Data already exist", (string)edited["failedList"][0]["statusMessage"]);
             var all = (await Json(await _admin.GetAsync("/api/MasterContainerNumber/getalls")))["data"].AsArray();
-            Assert.Equal("3", (string)all.Single(x => (string)x["number"] == "MU01")["pf"]);
+            var container = all.Single(x => (string)x["number"] == "MU01");
+            Assert.Equal("3", (string)container["pf"]);
+            Assert.NotNull(container["masterFrieghtTermId"]);
         }
 
         [Fact]
