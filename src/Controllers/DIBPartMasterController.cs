@@ -1,6 +1,7 @@
 using PeldaTec.Contracts;
 using PeldaTec.PeldaTec.WebApi.Helpers;
 using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using AutoMapper;
@@ -208,7 +209,7 @@ namespace PeldaTec.WebApi.Controllers
         }
         [HttpPost("BulkAddDIBPartMaster")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddDIBPartMaster([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddDIBPartMaster(IFormFile file)
         {
             ResponseHelper responseHelper = new();
             BulkDIBPartMasterResponseVM responseVm = new BulkDIBPartMasterResponseVM();

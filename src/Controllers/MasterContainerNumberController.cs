@@ -11,6 +11,7 @@ using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using Microsoft.Extensions.Options;
 using Entities.ViewModel;
 using System.Linq.Expressions;
+using System.Net;
 using Contract.Common;
 using Contracts.Common;
 
@@ -239,7 +240,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddContainerNumber")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddContainerNumber([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddContainerNumber(IFormFile file)
         {
             #region ResponseHelper
             ResponseHelper responseHelper = new ResponseHelper();

@@ -15,7 +15,7 @@ using System.Reflection;
 using System;
 using System.Linq;
 using PeldaTec.Entities.Models;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using PeldaTec.Contracts;
 using System.IO;
 using Newtonsoft.Json;
@@ -226,7 +226,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkHSNCodesXML")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkHSNCodesXML([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkHSNCodesXML(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             var responseVm = new BulkHSNCodesXMLResponseVM();

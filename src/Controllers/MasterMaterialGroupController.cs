@@ -1,7 +1,7 @@
 using AutoMapper;
 using Contracts.Common;
 using PeldaTec.Contracts;
-using PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
@@ -204,7 +204,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddMaterialGroup")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddMaterialGroup([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddMaterialGroup(IFormFile file)
         {
             var response = new ResponseHelper();
             BulkMasterMaterialGroupResponseVM bulkMaterialGroupResponseVM = new BulkMasterMaterialGroupResponseVM

@@ -100,6 +100,15 @@ namespace Entities
         public DbSet<DIBOR> DIBORs { get; set; }
         public DbSet<DIBR> DIBRs { get; set; }
         public DbSet<DIBLauffMaster> DIBLauffMasters { get; set; }
+        public DbSet<MasterHSNCodesXML> MasterHSNCodesXMLs { get; set; }
+        public DbSet<MasterContainerNumber> MasterContainerNumbers { get; set; }
+        public DbSet<MasterMaterialGroup> MasterMaterialGroups { get; set; }
+        public DbSet<MasterSparePartList> MasterSparePartLists { get; set; }
+        public DbSet<DIBPartMaster> DIBPartMasters { get; set; }
+        public DbSet<DIBFlangePrice> DIBFlangePrices { get; set; }
+        public DbSet<DIBComboRPMAndRatio> DIBComboRPMAndRatios { get; set; }
+        public DbSet<DIBGBRRAndStage> DIBGBRRAndStages { get; set; }
+        public DbSet<DIBMotorPrice> DIBMotorPrices { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -138,6 +147,7 @@ namespace Entities
             modelBuilder.Entity<ConfigureEmailTemplate>().HasData(SeedData.MailTemplates());
             modelBuilder.Entity<ConfigureTagContent>().HasData(SeedData.TagContents());
             modelBuilder.Entity<FirstFreeNo>().HasData(SeedData.FirstFreeNumbers());
+            // The delivery and freight terms that container numbers name (their master is step 4's).
         }
     }
 }
