@@ -4,9 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/postgres.sh
-if ! command -v wkhtmltopdf >/dev/null; then
-  apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y wkhtmltopdf
-fi
+bash scripts/wkhtmltopdf.sh
 /usr/bin/python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
 trap 'kill $!' EXIT
 cd src

@@ -4,4 +4,6 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/postgres.sh
+bash scripts/wkhtmltopdf.sh
+export QT_QPA_PLATFORM=offscreen
 dotnet test tests/WebApi.Tests

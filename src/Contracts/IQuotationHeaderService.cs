@@ -2,5 +2,6 @@ namespace PeldaTec.Contracts
 {
     public interface IQuotationHeaderService
     {
+        Task<byte[]> GetFileByPath(string filePath);
     }
 }
