@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")/.."
 bash scripts/postgres.sh
 bash scripts/wkhtmltopdf.sh
-/usr/bin/python3 -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
+/usr/bin/python3 -u -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:2525 &
 trap 'kill $!' EXIT
 cd src
 QT_QPA_PLATFORM=offscreen dotnet run
