@@ -14,5 +14,8 @@ namespace Contract.Common
         IEnumerable<T> FindAll(Expression<Func<T, bool>> expression);
         void Create(T entity);
         void Update(T entity);
+        void Add(T entity);
+        /// <summary>Saves the context's changes.</summary>
+        void Save();
     }
 }

@@ -2,13 +2,13 @@ namespace PeldaTec.WebApi.Controllers
 {
     using AutoMapper;
     using Contract.Common;
-    using Contracts.Common;
-    using PeldaTec.Contracts;
-    using PeldaTec.Entities.Models;
-    using PeldaTec.Entities.ViewModel;
-    using PeldaTec.Services;
-    using PeldaTec.WebApi.Filters;
-    using PeldaTec.WebApi.Helpers;
+    using global::Contracts.Common;
+    using global::PeldaTec.Contracts;
+    using global::PeldaTec.Entities.Models;
+    using global::PeldaTec.Entities.ViewModel;
+    using global::PeldaTec.Services;
+    using global::PeldaTec.WebApi.Filters;
+    using global::PeldaTec.WebApi.Helpers;
     using Microsoft.AspNetCore.Mvc;
     using Microsoft.Extensions.Options;
     using System;
@@ -133,7 +133,7 @@ namespace PeldaTec.WebApi.Controllers
                     mailRequestBody.DocNo = null;
                     mailRequestBody.UserName = employees.FirstOrDefault(x => x.Id == createMapping.MasterEmployeeId)?.Name;
                     mailRequestBody.ReceiverName = employees.FirstOrDefault(x => x.Id == createMapping.MasterEmployeeId)?.Name;
-                    mailRequestBody.ModuleId = (int)TemplateModuleENUM.DriveFlow;
+                    mailRequestBody.ModuleId = (int)global::PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ModuleEnum.Flow;
                     mailRequestBody.EmailTEmplateName = "MapDriveFlowEmployee";
                     mailRequestBody.Status = null;
                     mailRequestBody.UserId = GetUserIdFromAccessToken();

@@ -163,7 +163,7 @@ namespace PeldaTec.WebApi.Controllers
         public async Task<IActionResult> GetUserIdByEmail(string email)
         {
             ResponseHelper responseHelper = new ResponseHelper();
-            Task<string> data = await Task.FromResult(_masterEmployeeService.GetUserIdByEmail(email));
+            string data = await _masterEmployeeService.GetUserIdByEmail(email);
 
             responseHelper.Status = StatusCodes.Status200OK;
             responseHelper.Message = "Get Data Successfully";
@@ -176,7 +176,7 @@ namespace PeldaTec.WebApi.Controllers
         public async Task<IActionResult> GetEmpNameByUserId(string userId)
         {
             ResponseHelper responseHelper = new ResponseHelper();
-            Task<string> data = await Task.FromResult(_masterEmployeeService.GetEmpNameByUserId(userId));
+            string data = await _masterEmployeeService.GetEmpNameByUserId(userId);
 
             responseHelper.Status = StatusCodes.Status200OK;
             responseHelper.Message = "Get Data Successfully";
@@ -435,7 +435,7 @@ namespace PeldaTec.WebApi.Controllers
             if (!employeeOfficeVM.IsForceedit)
             {
                 //Check WIP
-                var notificationData = await _notificationService.GetNotifyCount(userId, _connectionStrings.SqlServer);
+                var notificationData = await _notificationService.GetNotifyCount(userId, _connectionStrings.PostgreSQL);
                 if (notificationData.CopsCount > 0)
                 {
                     ModuleListOfWIP = string.IsNullOrEmpty(ModuleListOfWIP) ? EnumList.ModuleEnum.COPS.ToString() : ModuleListOfWIP + "," + EnumList.ModuleEnum.COPS.ToString();
@@ -484,7 +484,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost("BulkAddEmployee")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> BulkAddEmployee([FromForm] IFormFile file)
+        public async Task<IActionResult> BulkAddEmployee(IFormFile file)
         {
             var responseHelper = new ResponseHelper();
             var responseVm = new BulkMasterEmployeeResponseVM();

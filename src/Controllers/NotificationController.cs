@@ -30,7 +30,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new ResponseHelper();
 
-            var notificationCount = await _notificationService.GetNotifyCount(GetUserIdFromAccessToken(),  _connectionStrings.SqlServer);
+            var notificationCount = await _notificationService.GetNotifyCount(GetUserIdFromAccessToken(),  _connectionStrings.PostgreSQL);
 
             responseHelper.Status = StatusCodes.Status200OK;
             responseHelper.Message = "Success";

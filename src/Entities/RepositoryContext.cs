@@ -100,6 +100,12 @@ namespace Entities
         public DbSet<DIBOR> DIBORs { get; set; }
         public DbSet<DIBR> DIBRs { get; set; }
         public DbSet<DIBLauffMaster> DIBLauffMasters { get; set; }
+        public DbSet<MasterEmployeeRegion> MasterEmployeeRegions { get; set; }
+        public DbSet<MasterEmployeeBranch> MasterEmployeeBranches { get; set; }
+        public DbSet<MasterEmployeeSalesOffice> MasterEmployeeSalesOffices { get; set; }
+        public DbSet<MappingDriveFlowEmployee> MappingDriveFlowEmployees { get; set; }
+        public DbSet<Notification> Notifications { get; set; }
+        public DbSet<UserNotification> UserNotifications { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

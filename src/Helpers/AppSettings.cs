@@ -28,5 +28,6 @@ namespace PeldaTec.WebApi.Helpers
         public string ModuleComplaintText { get; set; }
         public string LinkFolderName { get; set; }
         public string ConfigureContentPathFolderName { get; set; }
+        public string ModuleFlowText { get; set; }
     }
 }

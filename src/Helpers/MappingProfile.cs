@@ -111,6 +111,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<EditConfigureTagContentVM, ConfigureTagContent>();
             CreateMap<GroupMailRequest, MailRequest>();
             MapDIBTechnicalData();
+            MapEmployees();
         }
     }
 }

@@ -17,11 +17,12 @@ namespace PeldaTec.Services
         protected override IQueryable<MasterBranch> Read() => _repository.Query().Include(x => x.MasterRegion);
 
         /// <summary>
-        /// The branches that are not deleted; with a user id, only those that user created.
+        /// The branches that are not deleted; with a user id, only those of that user's employee.
         /// </summary>
         public Task<List<ViewBranchVM>> GetAllData(int? userId)
         {
-            return Task.FromResult(_mapper.Map<List<ViewBranchVM>>(Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId)).OrderBy(x => x.Id).ToList()));
+            var branchIds = _unitOfWork.GetRepository<MasterEmployee>().Query().Where(x => x.UserId == userId).SelectMany(x => x.BranchList.Select(branch => branch.MasterBranchId));
+            return Task.FromResult(_mapper.Map<List<ViewBranchVM>>(Read().Where(x => !x.IsDelete && (userId == null || branchIds.Contains(x.Id))).OrderBy(x => x.Id).ToList()));
         }
 
         /// <summary>

@@ -57,9 +57,15 @@ namespace Services
             await Change(id, user => user.IsActive = isActive);
         }
 
-        public async Task Delete(int id)
+        public Task<bool> Exists(System.Linq.Expressions.Expression<Func<User, bool>> expression)
+        {
+            return Task.FromResult(_repository.Query().Any(expression));
+        }
+
+        public async Task<bool> Delete(int id)
         {
             await Change(id, user => user.IsDelete = true);
+            return true;
         }
 
         public async Task<bool> ChangePassword(int id, string newPassword)

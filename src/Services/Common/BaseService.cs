@@ -65,7 +65,7 @@ namespace PeldaTec.Services.Common
 
         public virtual Task<PaginationResult<TViewVM>> GetByFilterPagination(int pageNumber, int pageSize, object filter)
         {
-            var query = _repository.Query().Where(x => !x.IsDelete);
+            var query = Read().Where(x => !x.IsDelete);
             foreach (var field in filter?.GetType().GetProperties() ?? Array.Empty<System.Reflection.PropertyInfo>())
             {
                 object value = field.GetValue(filter) is string text ? text.ToLower() : field.GetValue(filter);

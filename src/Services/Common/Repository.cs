@@ -7,9 +7,11 @@ namespace Services.Common
     public class Repository<T> : IRepository<T> where T : class
     {
         private readonly DbSet<T> _set;
+        private readonly Entities.RepositoryContext _context;
 
         public Repository(Entities.RepositoryContext context)
         {
+            _context = context;
             _set = context.Set<T>();
         }
 
@@ -26,5 +28,9 @@ namespace Services.Common
         public void Create(T entity) => _set.Add(entity);
 
         public void Update(T entity) => _set.Update(entity);
+
+        public void Add(T entity) => _set.Add(entity);
+
+        public void Save() => _context.SaveChanges();
     }
 }

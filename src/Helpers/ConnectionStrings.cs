@@ -1,4 +1,4 @@
-namespace PeldaTec.Entities.Common
+namespace PeldaTec.WebApi.Helpers
 {
     public class ConnectionStrings
     {
