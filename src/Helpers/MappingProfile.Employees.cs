@@ -15,7 +15,6 @@ namespace PeldaTec.WebApi.Helpers
                 .ForMember(x => x.Department, x => x.MapFrom(employee => employee.MasterDepartment.Name))
                 .ForMember(x => x.Designation, x => x.MapFrom(employee => employee.MasterDesignation.Code))
                 .ForMember(x => x.Username, x => x.MapFrom(employee => employee.User.UserName))
-                .ForMember(x => x.UserName, x => x.MapFrom(employee => employee.User.UserName))
                 .ForMember(x => x.RoleId, x => x.MapFrom(employee => employee.User.RoleId));
             CreateMap<CreateMasterEmployeeVM, MasterEmployee>();
             CreateMap<EditMasterEmployeeVM, MasterEmployee>();

@@ -132,22 +132,25 @@ namespace WebApi.Tests
     internal static class SmtpSink
     {
         public static readonly int Port = 2606;
-        public static readonly ConcurrentQueue<string> Mails = new();
+        public static readonly ConcurrentQueue<string> Mails = Listen(Port);
 
-        static SmtpSink()
+        /// <summary>A sink on the port: the mails that it takes come into the queue.</summary>
+        public static ConcurrentQueue<string> Listen(int port)
         {
-            var listener = new TcpListener(IPAddress.Loopback, Port);
+            var mails = new ConcurrentQueue<string>();
+            var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Task.Run(async () =>
             {
                 while (true)
                 {
-                    _ = Serve(await listener.AcceptTcpClientAsync());
+                    _ = Serve(await listener.AcceptTcpClientAsync(), mails);
                 }
             });
+            return mails;
         }
 
-        private static async Task Serve(TcpClient client)
+        private static async Task Serve(TcpClient client, ConcurrentQueue<string> mails)
         {
             using (client)
             {
@@ -165,7 +168,7 @@ namespace WebApi.Tests
                         {
                             mail.AppendLine(line);
                         }
-                        Mails.Enqueue(mail.ToString());
+                        mails.Enqueue(mail.ToString());
                     }
                     await writer.WriteLineAsync("250 ok");
                 }

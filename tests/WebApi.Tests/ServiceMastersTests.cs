@@ -111,9 +111,12 @@ namespace WebApi.Tests
         [Fact]
         public async Task FOCReasonsAreListedByWarrantyCriteriaAndTheUsersDepartment()
         {
+            // An employee's department is a real department.
+            await _admin.PostAsJsonAsync("/api/MasterDepartment", new { name = "FOC works", isActive = true });
+            int eight = (int)(await Json(await _admin.GetAsync("/api/MasterDepartment/getalls")))["data"].AsArray().Single(x => (string)x["name"] == "FOC works")["id"];
             await _admin.PostAsJsonAsync("/api/MasterFOCReason", new { name = "Wrong supply", masterDepartmentId = 7, seedingWarrantyCriteriaValue = "OutOfWarranty", isActive = true });
-            await _admin.PostAsJsonAsync("/api/MasterFOCReason", new { name = "Goodwill", masterDepartmentId = 8, seedingWarrantyCriteriaValue = "OutOfWarranty", isActive = true });
-            await _admin.PostAsJsonAsync("/api/MasterFOCReason", new { name = "Late delivery", masterDepartmentId = 8, seedingWarrantyCriteriaValue = "Commercial", isActive = true });
+            await _admin.PostAsJsonAsync("/api/MasterFOCReason", new { name = "Goodwill", masterDepartmentId = eight, seedingWarrantyCriteriaValue = "OutOfWarranty", isActive = true });
+            await _admin.PostAsJsonAsync("/api/MasterFOCReason", new { name = "Late delivery", masterDepartmentId = eight, seedingWarrantyCriteriaValue = "Commercial", isActive = true });
             async Task<IEnumerable<string>> Reasons() =>
                 (await Json(await _admin.GetAsync("/api/MasterFOCReason/GetByWarrantyCriteria?warrantyCriteria=OutOfWarranty")))["data"].AsArray().Select(x => (string)x["name"]);
 
@@ -121,7 +124,7 @@ namespace WebApi.Tests
             using (var scope = _api.Services.CreateScope())
             {
                 var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                var employee = context.MasterEmployees.Add(new MasterEmployee { UserId = 1, MasterDepartmentId = 8 }).Entity;
+                var employee = context.MasterEmployees.Add(new MasterEmployee { UserId = 1, MasterDepartmentId = eight }).Entity;
                 context.SaveChanges();
                 Assert.Equal(new[] { "Goodwill" }, await Reasons());
                 context.MasterEmployees.Remove(employee);

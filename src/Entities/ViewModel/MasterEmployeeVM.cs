@@ -7,13 +7,20 @@ namespace PeldaTec.Entities.ViewModel
     /// Designation, Region, Branch, SalesOffice and the user names of the employees it hands work to)
     /// are the columns of the sheet that BulkAddEmployee reads.
     /// </summary>
-    public class CreateMasterEmployeeVM
+    public class CreateMasterEmployeeVM : MasterEmployeeFieldsVM
+    {
+        public string UserName { get; set; }
+    }
+
+    /// <summary>
+    /// The fields of an employee that its view shares; the view names its user Username.
+    /// </summary>
+    public abstract class MasterEmployeeFieldsVM
     {
         [Required]
         public string Name { get; set; }
         public string Email { get; set; }
         public string Mobile { get; set; }
-        public string UserName { get; set; }
         public int RoleId { get; set; }
         public int? MasterDepartmentId { get; set; }
         public int? MasterDesignationId { get; set; }
@@ -78,9 +85,9 @@ namespace PeldaTec.Entities.ViewModel
 
     /// <summary>
     /// An employee with the names of its department (Department), designation (Designation) and
-    /// user (Username, also UserName).
+    /// user (Username).
     /// </summary>
-    public class ViewMasterEmployeeVM : CreateMasterEmployeeVM
+    public class ViewMasterEmployeeVM : MasterEmployeeFieldsVM
     {
         public int Id { get; set; }
         public int? UserId { get; set; }
