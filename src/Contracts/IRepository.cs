@@ -15,7 +15,7 @@ namespace Contract.Common
         void Create(T entity);
         void Update(T entity);
         void Add(T entity);
-        /// <summary>Saves the context's changes.</summary>
+        /// <summary>Saves every change of the context the repository belongs to.</summary>
         void Save();
     }
 }

@@ -26,8 +26,14 @@ namespace PeldaTec.WebApi.Helpers
         public string ServerPath { get; set; }
         public string ModuleMasterText { get; set; }
         public string ModuleComplaintText { get; set; }
+        public string ModuleQuotationText { get; set; }
+        public string ModuleCOPSText { get; set; }
+        public string ModuleFlowText { get; set; }
+        public string ModuleCustomerText { get; set; }
+        public string ModuleDisassemblyText { get; set; }
+        public string ModuleAmendmentText { get; set; }
+        public string ModuleFOCText { get; set; }
         public string LinkFolderName { get; set; }
         public string ConfigureContentPathFolderName { get; set; }
-        public string ModuleFlowText { get; set; }
     }
 }

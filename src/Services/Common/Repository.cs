@@ -1,5 +1,6 @@
 using Contract.Common;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Linq.Expressions;
 
 namespace Services.Common
@@ -7,11 +8,9 @@ namespace Services.Common
     public class Repository<T> : IRepository<T> where T : class
     {
         private readonly DbSet<T> _set;
-        private readonly Entities.RepositoryContext _context;
 
         public Repository(Entities.RepositoryContext context)
         {
-            _context = context;
             _set = context.Set<T>();
         }
 
@@ -29,8 +28,8 @@ namespace Services.Common
 
         public void Update(T entity) => _set.Update(entity);
 
-        public void Add(T entity) => _set.Add(entity);
+        public void Add(T entity) => Create(entity);
 
-        public void Save() => _context.SaveChanges();
+        public void Save() => _set.GetService<ICurrentDbContext>().Context.SaveChanges();
     }
 }
