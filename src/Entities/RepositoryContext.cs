@@ -109,6 +109,12 @@ namespace Entities
         public DbSet<DIBComboRPMAndRatio> DIBComboRPMAndRatios { get; set; }
         public DbSet<DIBGBRRAndStage> DIBGBRRAndStages { get; set; }
         public DbSet<DIBMotorPrice> DIBMotorPrices { get; set; }
+        public DbSet<MasterEmployeeRegion> MasterEmployeeRegions { get; set; }
+        public DbSet<MasterEmployeeBranch> MasterEmployeeBranches { get; set; }
+        public DbSet<MasterEmployeeSalesOffice> MasterEmployeeSalesOffices { get; set; }
+        public DbSet<MappingDriveFlowEmployee> MappingDriveFlowEmployees { get; set; }
+        public DbSet<Notification> Notifications { get; set; }
+        public DbSet<UserNotification> UserNotifications { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
