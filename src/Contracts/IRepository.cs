@@ -17,5 +17,8 @@ namespace Contract.Common
         void Add(T entity);
         /// <summary>Saves every change of the context the repository belongs to.</summary>
         void Save();
+        Task AddAsync(T entity);
+        /// <summary>Saves every change of the context, then lets go of what was saved.</summary>
+        Task SaveAsync();
     }
 }

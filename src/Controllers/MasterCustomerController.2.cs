@@ -1,7 +1,5 @@
 using AutoMapper;
 using PeldaTec.Contracts;
-using PeldaTec.Entities.Commands;
-using PeldaTec.WebAPI.Controllers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Features;
 using Microsoft.AspNetCore.Mvc;
@@ -18,13 +16,9 @@ using System.Linq;
 using ClosedXML.Excel;
 using Microsoft.Extensions.Configuration.Json;
 using System.Net.Mail;
-using Microsoft.AspNetCore.Razor.Language;
-using PeldaTec.Entities.Enums;
-using NPOI.XSSF.UserModel;
 using OfficeOpenXml.Table.PivotTable;
 using OfficeOpenXml.DataValidation;
 using System.Reflection;
-using static Dapper.SqlMapper;
 using static System.Net.WebRequestMethods;
 using System.Data.SqlTypes;
 using DocumentFormat.OpenXml.Drawing.Charts;
@@ -39,9 +33,6 @@ namespace PeldaTec.WebApi.Controllers
         {
             using (ExcelPackage package = new ExcelPackage(new FileInfo(destinationFilePath)))
             {
-                FieldInfo field = typeof(ExcelPackage).GetField("_licenseContext", BindingFlags.Static | BindingFlags.NonPublic);
-                field?.SetValue(null, OfficeOpenXml.LicenseContext.NonCommercial);
-
                 DateFormatConverter dateFormatConverter = new DateFormatConverter();
                 // A workbook with no worksheets is neither filled nor saved. A workbook that has
                 // sheets must contain sheets named "SEW CRF" and "Sheet2", or the cell writes

@@ -3,7 +3,6 @@ using PeldaTec.Contracts;
 using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.WebApi.Extensions;
 using PeldaTec.WebApi.Helpers;
 using PeldaTec.WebApi.ModelBinding;
 using Entities.Models;
@@ -16,10 +15,10 @@ using System.Threading.Tasks;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
-    public class MasterCustomerController : BaseController<IMasterCustomerService>
+    public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
+        // Left out: Create stands again in MasterCustomerController.4.cs, which is the one built (see the README).
+#if CUSTOMER_CREATE_BY_DESIGNATION
         [HttpPost]
         public async Task<IActionResult> Create([FromForm(Name = "MasterCustomer")][ModelBinder(typeof(JsonWithFilesFormDataModelBinder))] CreateMasterCustomerVM createCustomerVM)
         {
@@ -353,6 +352,8 @@ namespace PeldaTec.WebApi.Controllers
             }
         }
 
+#endif
+
         [HttpPut]
         [Route("UpdateCustomer")]
         public async Task<IActionResult> UpdateCustomer([FromForm(Name = "MasterCustomer")][ModelBinder(typeof(JsonWithFilesFormDataModelBinder))] EditMasterCustomerVM editCustomerVM)
@@ -376,7 +377,7 @@ namespace PeldaTec.WebApi.Controllers
             if ((cLaims.designationId == 5 || cLaims.departmentId == 8))
             {
                 getApprovalData = _global.FindCustomerApprovalRequiredEmployee(editCustomerVM.UseAddress);
-                if (getApprovalData == null || getApprovalData.data == null)
+                if (getApprovalData == null || getApprovalData.Data == null)
                     return new BadRequestObjectResult(new ErrorResponse("Waiting Employee Not Found. Check Location and Employee ?"));
             }
 

@@ -12,8 +12,6 @@ using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
     public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
         /// <summary>

@@ -29,6 +29,7 @@ namespace PeldaTec.WebApi.Controllers
         /// either SuccessList or FailedList, so the call returns 200 even when every row fails.
         /// Only an unreadable file gives a 400.
         /// </summary>
+        [HttpPost("BulkAddCustomer")]
         public async Task<IActionResult> Post(IFormFile file)
         {
             ResponseHelper response = new ResponseHelper();
@@ -685,7 +686,7 @@ namespace PeldaTec.WebApi.Controllers
                         {
                             // Loads every container number and filters in memory, comparing
                             // without trimming either side.
-                            var masterContainerNumberService = _masterContainerNumberService.GetAll().Result.FirstOrDefault(x => x.Number.ToLower() == createCustomerVM.ContainerNumber.ToLower());
+                            var masterContainerNumberService = _masterContainerNumberService.GetAllData().Result.FirstOrDefault(x => x.Number.ToLower() == createCustomerVM.ContainerNumber.ToLower());
                             if (masterContainerNumberService == null)
                             {
                                 if (createCustomerVM.IsOverWrite.ToLower() != "null" && createCustomerVM.IsOverWrite.ToLower() != "2")
@@ -714,7 +715,7 @@ namespace PeldaTec.WebApi.Controllers
                                     await _masterContainerNumberService.Create(createMasterContainerNumberVM, userID);
                                     // Read back by number after Create. The null-conditional
                                     // leaves the id null if the new entry cannot be found again.
-                                    createCustomerVM.MasterContainerNumberId = _masterContainerNumberService.GetAll().Result.FirstOrDefault(x => x.Number.ToLower() == createCustomerVM.ContainerNumber.ToLower())?.Id;
+                                    createCustomerVM.MasterContainerNumberId = _masterContainerNumberService.GetAllData().Result.FirstOrDefault(x => x.Number.ToLower() == createCustomerVM.ContainerNumber.ToLower())?.Id;
                                 }
                             }
                             else

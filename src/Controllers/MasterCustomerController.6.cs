@@ -2,9 +2,7 @@ using AutoMapper;
 using PeldaTec.Contracts;
 using PeldaTec.Entities;
 using PeldaTec.Entities.Common;
-using PeldaTec.Entities.Enum;
 using PeldaTec.Entities.Models;
-using PeldaTec.Entities.SharedVM;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.Services;
 using PeldaTec.WebApi.Helpers;
@@ -16,10 +14,8 @@ using Rotativa.AspNetCore;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
 
-    public class MasterCustomerController : BaseController<IMasterCustomerService>
+    public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
 
         /// <summary>

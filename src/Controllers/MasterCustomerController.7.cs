@@ -1,10 +1,6 @@
 using PeldaTec.Contracts;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Helpers;
-using PeldaTec.WebApi.Models.CommonModels;
-using PeldaTec.WebApi.SwaggerExamples.Responses;
-using PeldaTec.WebApi.SwaggerExamples.Responses.Customer;
-using Services.Implementation;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -16,14 +12,11 @@ using PeldaTec.Entities.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
-using static PeldaTec.WebApi.Extensions.Common;
 using PeldaTec.Services;
 using Microsoft.Data.SqlClient;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
     public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
         [HttpPut]

@@ -22,6 +22,7 @@ namespace PeldaTec.WebApi.Controllers
         /// returns, but only when the matching template is active. The response reports whether a
         /// next approver was assigned.
         /// </summary>
+        [HttpPost("UpdateApprovalStatus")]
         public async Task<IActionResult> UpdateApprovalStatus(ApprovalHistoryVM approvalHistoryVM)
         {
             ResponseHelper responseHelper = new ResponseHelper();
@@ -187,7 +188,7 @@ namespace PeldaTec.WebApi.Controllers
                                 {
                                     // The document is generated again for each recipient in the
                                     // loop, not once per request.
-                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId,approvalHistoryVM.CustomerAprovalTypeValue);
+                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId,CustomerAprovalType.CustomerCreditApproval.ToString());
                                     if (file != null)
                                     {
                                         mailRequest.Attachments.Add(file);
@@ -311,7 +312,7 @@ namespace PeldaTec.WebApi.Controllers
                             {
                                 if (result.SeedingApprovalStatusValue == ApprovalStatus.Approved.ToString())
                                 {
-                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId, approvalHistoryVM.CustomerAprovalTypeValue);
+                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId, CustomerAprovalType.CustomerMaster.ToString());
                                     if (file != null)
                                     {
                                         mailRequest.Attachments.Add(file);

@@ -360,7 +360,7 @@ namespace PeldaTec.WebApi.Controllers
             {
                 foreach (var file in AttachmentFile)
                 {
-                    var directoryPath = _appSettings.FilePath + _appSettings.CustomerMasterExcelFile + "/";
+                    var directoryPath = Path.Combine(_appSettings.FilePath, _appSettings.CustomerMasterExcelFile) + "/";
                     var fileName = Path.GetFileName(AttachmentId + "-" + file.FileName);
                     var filePath = Path.Combine(directoryPath, fileName);
                     if (file.Length > 0)
@@ -389,7 +389,7 @@ namespace PeldaTec.WebApi.Controllers
                 fileCount = 0;
                 foreach (var file in SupportingDocumentFile)
                 {
-                    var directoryPath = _appSettings.FilePath + _appSettings.CustomerMasterExcelFile + "/";
+                    var directoryPath = Path.Combine(_appSettings.FilePath, _appSettings.CustomerMasterExcelFile) + "/";
                     var fileName = Path.GetFileName(supportingDocumentId + "-" + file.FileName);
                     var filePath = Path.Combine(directoryPath, fileName);
                     if (file.Length > 0)
@@ -449,11 +449,11 @@ namespace PeldaTec.WebApi.Controllers
             var ContentRootPath = _env.ContentRootPath;
             if (CustomerAprovalTypeValue == CustomerAprovalType.CustomerCreditApproval.ToString())
             {
-                sourceFilePath = _env.ContentRootPath + "\\wwwroot\\Files\\Customer_Credit_Approval_Form.xlsx";
+                sourceFilePath = Path.Combine(_env.ContentRootPath, "wwwroot", "Files", "Customer_Credit_Approval_Form.xlsx");
             }
             else if (CustomerAprovalTypeValue == CustomerAprovalType.CustomerMaster.ToString())
             {
-                sourceFilePath = _env.ContentRootPath + "\\wwwroot\\Files\\Customer_master_format.xlsx";
+                sourceFilePath = Path.Combine(_env.ContentRootPath, "wwwroot", "Files", "Customer_master_format.xlsx");
             }
             if (System.IO.File.Exists(sourceFilePath))
             {
@@ -509,6 +509,9 @@ namespace PeldaTec.WebApi.Controllers
             file.ContentType = contentType;
             return file;
         }
+        // Left out: UpdateApprovalStatus stands again, fuller, in MasterCustomerController.8.cs, which takes this
+        // route (see the README).
+#if CUSTOMER_APPROVAL_BY_STATE
         [HttpPost("UpdateApprovalStatus")]
         [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> UpdateApprovalStatus(CustomerApprovalHistoryVM approvalHistoryVM)
@@ -636,5 +639,6 @@ namespace PeldaTec.WebApi.Controllers
                 }
             }
         }
+#endif
     }
 }

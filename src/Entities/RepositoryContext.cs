@@ -109,6 +109,10 @@ namespace Entities
         public DbSet<DIBComboRPMAndRatio> DIBComboRPMAndRatios { get; set; }
         public DbSet<DIBGBRRAndStage> DIBGBRRAndStages { get; set; }
         public DbSet<DIBMotorPrice> DIBMotorPrices { get; set; }
+        public DbSet<MasterCustomer> MasterCustomers { get; set; }
+        public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
+        public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
+        public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -35,5 +35,10 @@ namespace PeldaTec.WebApi.Helpers
         public string ModuleFOCText { get; set; }
         public string LinkFolderName { get; set; }
         public string ConfigureContentPathFolderName { get; set; }
+        public string CustomerFolderName { get; set; }
+        public string CustomerMasterExcelFile { get; set; }
+        public string AmendmentFolderName { get; set; }
+        public bool IsSendEmailToCreator { get; set; }
+        public string NextUserNotAssignedMessage { get; set; }
     }
 }

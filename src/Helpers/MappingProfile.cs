@@ -156,6 +156,7 @@ namespace PeldaTec.WebApi.Helpers
                 .ForMember(x => x.SeedingCustomerTypeValue, o => o.MapFrom(x => x.CustomerType))
                 .ForMember(x => x.SeedingPaymentTermTypeValue, o => o.MapFrom(x => x.PaymentTermType))
                 .ReverseMap();
+            MapCustomers();
         }
     }
 }

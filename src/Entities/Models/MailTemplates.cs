@@ -51,5 +51,6 @@ namespace PeldaTec.Entities.Models
         public string LinkName { get; set; }
         public string LinkPath { get; set; }
         public string MarQName { get; set; }
+        public string CustomerName { get; set; }
     }
 }

@@ -9,6 +9,8 @@ namespace PeldaTec.Entities.Models
     {
         public string Name { get; set; }
         public string SapCode { get; set; }
+        /// <summary>Where order acknowledgements go (the customer sheet's OAEmail).</summary>
+        public string Email { get; set; }
         public int MasterBranchId { get; set; }
         public MasterBranch MasterBranch { get; set; }
     }

@@ -31,5 +31,14 @@ namespace Services.Common
         public void Add(T entity) => Create(entity);
 
         public void Save() => _set.GetService<ICurrentDbContext>().Context.SaveChanges();
+
+        public async Task AddAsync(T entity) => await _set.AddAsync(entity);
+
+        public async Task SaveAsync()
+        {
+            var context = _set.GetService<ICurrentDbContext>().Context;
+            await context.SaveChangesAsync();
+            context.ChangeTracker.Clear();
+        }
     }
 }
