@@ -47,7 +47,7 @@ namespace PeldaTec.WebApi.Controllers
                 MailRequestBody.UserId = userId;
                 MailRequestBody.ServerPath = _appSettings.ServerPath;
                 MailRequestBody.CustomerName = result.CustomerName;
-                MailRequestBody.LoggedInUser = employeeById.Where(x => x.Id == userId).FirstOrDefault()?.Name;
+                MailRequestBody.LoggedInUser = employeeById.Where(x => x.UserId == userId).FirstOrDefault()?.Name;
 
                 // The null check comes after the > 0 test, which is already false for null, so a
                 // null id never sends mail.

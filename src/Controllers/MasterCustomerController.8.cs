@@ -98,7 +98,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Rejection
@@ -171,7 +171,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Approval
@@ -235,7 +235,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Rejection
@@ -300,7 +300,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Approval

@@ -1,0 +1,222 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using ClosedXML.Excel;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+using static WebApi.Tests.Api;
+
+namespace WebApi.Tests
+{
+    /// <summary>
+    /// Customers: add, list, lock, edit, the Excel load, and their approvals with the mails they send (to the sink
+    /// of the mail tests).
+    /// </summary>
+    [Collection("api")]
+    public class CustomerTests
+    {
+        private static WebApplicationFactory<Program> _mailing;
+        private readonly Api _api;
+
+        public CustomerTests(Api api)
+        {
+            _api = api;
+            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = SmtpSink.Port.ToString() })));
+        }
+
+        private static HttpClient Mailing(HttpClient signedIn)
+        {
+            var client = _mailing.CreateClient();
+            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
+            return client;
+        }
+
+        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var (name, value) in fields)
+            {
+                form.Add(new StringContent(value), name);
+            }
+            return form;
+        }
+
+        private static void File(MultipartFormDataContent form, string name, string fileName, string text) =>
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes(text)), name, fileName);
+
+        private static async Task<JsonNode> Customer(HttpClient client, string name) =>
+            (await Json(await client.GetAsync("/api/MasterCustomer/getalls")))["data"].AsArray().Single(x => (string)x["name"] == name);
+
+        /// <summary>Adds a customer through Add, waiting for the approvers given, as the creator; its id comes back.</summary>
+        private async Task<int> AddForApproval(HttpClient creator, string name, int approver, int paymentApprover)
+        {
+            var form = Form(("CustomerTemp.Name", name), ("CustomerTemp.CustomerCode", "C-" + name), ("CustomerTemp.MasterSalesOfficeId", "3"),
+                ("CustomerTemp.WaitingEmployeeId", approver.ToString()), ("CustomerTemp.PaymentTypeWaitingEmployeeId", paymentApprover.ToString()),
+                ("CustomerTemp.CustomerContactInformation[0].Name", "Owner of " + name), ("CustomerTemp.CustomerContactInformation[0].Email", "owner@" + name),
+                ("CustomerTemp.CustomerContactInformation[0].Mobile", "98450"), ("RegisteredOfficeAddress", "Plot 4"), ("CreditBureauJson", "{\"score\":700}"),
+                ("createdByEmail", "creator@localhost"), ("AttachmentId", "3"), ("CustomerAttachment[0].FileName", "kyc.txt"));
+            File(form, "AttachmentFile", "kyc.txt", "know your customer");
+            Assert.Equal(HttpStatusCode.OK, (await Mailing(creator).PostAsync("/api/MasterCustomer", form)).StatusCode);
+            return (int)(await Customer(_api.Admin, name))["customerId"];
+        }
+
+        private static Task<HttpResponseMessage> Approve(HttpClient client, int id, string type, string done, string remarks, int? next = null) =>
+            Mailing(client).PostAsJsonAsync("/api/MasterCustomer/UpdateApprovalStatus", new
+            {
+                masterCustomerId = id, customerName = "x", customerAprovalTypeValue = type, seedingApprovalEventValue = done, remarks, nextEmployeeId = next
+            });
+
+        [Fact]
+        public async Task CustomersAreAddedListedLockedAndEdited()
+        {
+            var client = _api.Admin;
+            var form = Form(("Name", "Acme Gears"), ("MasterSalesOfficeId", "907"), ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"),
+                ("CustomerContactInformation[0].Name", "Asha"), ("CustomerContactInformation[0].Email", "asha@acme"), ("CustomerContactInformation[0].Mobile", "9000"),
+                ("CustomerAttachmentList[0].SystemName", "KYC"));
+            File(form, "CustomerAttachmentList[0].Attachment", "acme-kyc.pdf", "%PDF kyc");
+            Assert.Equal("Record successfully created", (string)(await Json(await client.PostAsync("/api/MasterCustomer/Create", form)))["message"]);
+            Assert.Equal(HttpStatusCode.Conflict, (await client.PostAsync("/api/MasterCustomer/Create", Form(("Name", "Acme Gears"), ("MasterSalesOfficeId", "907"),
+                ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"), ("IsActive", "true")))).StatusCode);
+
+            var acme = await Customer(client, "Acme Gears");
+            int id = (int)acme["customerId"];
+            Assert.Equal("/Files/Customer/acme-kyc.pdf", (string)acme["attachments"][0]["filePath"]);
+            Assert.Equal("acme-kyc.pdf", (string)(await Json(await client.GetAsync($"/api/MasterCustomer/GetAttachment/{id}")))["data"][0]["fileName"]);
+            Assert.Contains((await Json(await client.GetAsync("/api/MasterCustomer/GetAllByPagination?PageNumber=1&PageSize=50")))["data"]["items"].AsArray(), x => (int)x["customerId"] == id);
+            var page = (await Json(await client.PostAsJsonAsync("/api/MasterCustomer/GetByFilterPagination?PageNumber=1&PageSize=10", new { name = "acme gear" })))["data"];
+            Assert.Equal(id, (int)page["items"].AsArray().Single()["customerId"]);
+            Assert.Equal("Acme Gears", (string)(await Json(await client.GetAsync("/api/MasterCustomer/GetBySalesOfficeId?salesOfficeId=907")))["data"].AsArray().Single()["name"]);
+            Assert.Contains((await Json(await client.GetAsync("/api/MasterCustomer/GetDataForDDSelection")))["data"].AsArray(), x => (int)x["id"] == id);
+
+            Assert.Equal(1, (int)(await Json(await client.GetAsync($"/api/MasterCustomer/{id}?editable=true")))["data"]["editingBy"]);
+            var edit = Form(("Id", id.ToString()), ("Name", "Acme Gear Works"), ("MasterSalesOfficeId", "907"), ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"),
+                ("CustomerContactInformation[0].Name", "Ravi"), ("CustomerContactInformation[0].Email", "ravi@acme"), ("CustomerContactInformation[0].Mobile", "9001"));
+            Assert.Equal("Record successfully edited", (string)(await Json(await client.PutAsync("/api/MasterCustomer/EditMasterCustomer", edit)))["message"]);
+            await client.GetAsync($"/api/MasterCustomer/{id}?editable=true");
+            await client.GetAsync($"/api/MasterCustomer/cancelEditing/{id}");
+            Assert.Null((await Json(await client.GetAsync($"/api/MasterCustomer/{id}")))["data"]["editingBy"]);
+
+            var update = new MultipartFormDataContent
+            {
+                { new StringContent(JsonSerializer.Serialize(new
+                {
+                    id, companyName = "Acme Gear Works Ltd", masterSalesOfficeId = 907, billingAddress = "1 Mill Road", shippingAddress = "2 Dock Road", billingAmount = "5000",
+                    customerContactInformations = new[] { new { name = "Meera", email = "meera@acme", mobile = "9002" } },
+                    customerAttachments = new[] { new { systemName = "GST" } }
+                })), "MasterCustomer" }
+            };
+            File(update, "customerAttachments[0].Attachment", "acme-gst.pdf", "%PDF gst");
+            Assert.Equal(HttpStatusCode.OK, (await client.PutAsync("/api/MasterCustomer/UpdateCustomer", update)).StatusCode);
+            var updated = (await Json(await client.GetAsync($"/api/MasterCustomer/{id}")))["data"];
+            Assert.Equal(("Acme Gear Works Ltd", "5000"), ((string)updated["name"], (string)updated["billingAmount"]));
+            Assert.Equal(new[] { "Asha", "Meera", "Ravi" }, updated["customerContactInformation"].AsArray().Select(x => (string)x["name"]).Order());
+            Assert.Contains(updated["attachments"].AsArray(), x => (string)x["filePath"] == "/Files/Customer/acme-gst.pdf");
+        }
+
+        [Fact]
+        public async Task CustomersLoadFromASheetAndABadRowComesBackWithItsReason()
+        {
+            using (var scope = _api.Services.CreateScope())
+            {
+                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
+                context.MasterPaymentTerms.Add(new PeldaTec.Entities.Models.MasterPaymentTerm { Code = "P30", Term = "30 days", IsActive = true });
+                context.SaveChanges();
+            }
+            string[] header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.CustomerExcelColumns>();
+            Dictionary<string, string> Row(string name, string paymentTerm) => new()
+            {
+                ["OverWrite"] = "2", ["SAPNo"] = "null", ["Name"] = name, ["BillingAddress"] = "Ring Road", ["ShippingAddress"] = "Ring Road", ["Country"] = "India",
+                ["State"] = "Karnataka", ["District"] = "Bengaluru Urban", ["City"] = "Bengaluru", ["Region"] = "South", ["Branch"] = "Bengaluru", ["SalesOffice"] = "Peenya",
+                ["OAEmail"] = "oa@peenya", ["CustomerType"] = "Regular", ["ContactPersonName"] = "Contact " + name, ["ContactPersonEmail"] = name + "@mail",
+                ["ContactPersonMobile"] = "9100", ["IndustryType"] = "Cement", ["Application"] = "Conveyor", ["PaymentTerm"] = paymentTerm, ["DeliveryTerms"] = "Ex works",
+                ["TransporterTerms"] = "By road", ["GSTTerms"] = "18%", ["FreightTerms"] = "To pay"
+            };
+            var stream = new MemoryStream();
+            using (var book = new XLWorkbook())
+            {
+                var sheet = book.AddWorksheet("Customers");
+                var rows = new[] { Row("Sheet One", "P30"), Row("Sheet Two", "30 days"), Row("Sheet Bad", "P99") };
+                for (int c = 0; c < header.Length; c++)
+                {
+                    sheet.Cell(1, c + 1).Value = header[c];
+                    for (int r = 0; r < rows.Length; r++)
+                    {
+                        if (rows[r].TryGetValue(header[c], out string value)) sheet.Cell(r + 2, c + 1).Value = value;
+                    }
+                }
+                book.SaveAs(stream);
+            }
+            var upload = new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "customers.xlsx" } };
+
+            var answer = (await Json(await _api.Admin.PostAsync("/api/MasterCustomer/BulkAddCustomer", upload)))["data"];
+            Assert.Equal(new[] { "Sheet One", "Sheet Two" }, answer["successList"].AsArray().Select(x => (string)x["name"]));
+            Assert.Equal("Data not found , PaymentTerm :P99", (string)answer["failedList"].AsArray().Single()["statusMessage"]);
+            var stored = await Customer(_api.Admin, "Sheet Two");
+            Assert.Equal("Contact Sheet Two", (string)stored["customerContactInformation"][0]["name"]);
+            Assert.Equal(stored["masterSalesOfficeId"].ToString(), (await Customer(_api.Admin, "Sheet One"))["masterSalesOfficeId"].ToString());
+        }
+
+        [Fact]
+        public async Task ApprovalsGoFromEmployeeToEmployeeWithTheirMailsAndTheFilledForms()
+        {
+            var (_, creator) = await _api.AddEmployee("Chitra Rao", "chitra@localhost", "cust-creator");
+            var (first, firstClient) = await _api.AddEmployee("Arun Pai", "arun@localhost", "cust-first");
+            var (second, secondClient) = await _api.AddEmployee("Bina Shah", "bina@localhost", "cust-second");
+            var (payment, paymentClient) = await _api.AddEmployee("Prem Das", "prem@localhost", "cust-payment");
+            int id = await AddForApproval(creator, "Globe Pumps", first, payment);
+
+            string created = SmtpSink.Mails.Single(x => x.Contains("Subject: CustomerCreate C-Globe Pumps"));
+            Assert.Contains("arun@localhost", created);
+            Assert.Contains("Customer_master_format.xlsx", created);
+            using (var form = new XLWorkbook($"wwwroot/Files/CustomerMasterExcel/{id}/Customer_master_format.xlsx"))
+            {
+                Assert.Equal("Globe Pumps", form.Worksheet("SEW CRF").Cell(7, 4).GetString());
+                Assert.Equal("Owner of Globe Pumps", form.Worksheet("SEW CRF").Cell(25, 4).GetString());
+            }
+            Assert.Contains((await Json(await firstClient.GetAsync("/api/MasterCustomer/GetPendingApproval/Customer")))["data"].AsArray(), x => (int)x["customerId"] == id);
+
+            Assert.Equal("Approved and sent on", (string)(await Json(await Approve(firstClient, id, "Customer", "Approval", "Fine", second)))["message"]);
+            Assert.Contains(SmtpSink.Mails, x => x.Contains("Subject: CustomerApprove C-Globe Pumps") && x.Contains("To: bina@localhost"));
+            Assert.Equal(second, (int)(await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"]["waitingEmployeeId"]);
+
+            Assert.Equal(HttpStatusCode.OK, (await Mailing(secondClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approved", null)).StatusCode);
+            Assert.Contains(SmtpSink.Mails, x => x.Contains("Subject: PaymentCustomerCreate") && x.Contains("To: prem@localhost"));
+            Assert.Contains((await Json(await paymentClient.GetAsync("/api/MasterCustomer/GetPendingApproval/Payment")))["data"].AsArray(), x => (int)x["customerId"] == id);
+
+            Assert.Equal(HttpStatusCode.OK, (await Approve(paymentClient, id, "Payment", "Approval", "Terms agreed")).StatusCode);
+            string approved = SmtpSink.Mails.First(x => x.Contains("Subject: PaymentCustomerApprove C-Globe Pumps"));
+            Assert.Contains("To: chitra@localhost", approved);
+            Assert.Contains("Customer_Credit_Approval_Form.xlsx", approved);
+            var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"];
+            Assert.Equal(("Approved", "Approved"), ((string)customer["seedingApprovalStatusValue"], (string)customer["paymentApprovalStatusValue"]));
+            Assert.Equal(new[] { "Arun Pai", "Bina Shah", "Prem Das" }, customer["approvalHistory"].AsArray().Select(x => (string)x["fromEmployee"]));
+            Assert.Equal(HttpStatusCode.BadRequest, (await Approve(paymentClient, id, "Payment", "Approval", "Again")).StatusCode);
+        }
+
+        [Fact]
+        public async Task ARejectionIsKeptInTheHistoryWithItsRemarksAndMailedToTheCreator()
+        {
+            var (_, creator) = await _api.AddEmployee("Dev Iyer", "dev@localhost", "rej-creator");
+            var (approver, approverClient) = await _api.AddEmployee("Esha Kaur", "esha@localhost", "rej-approver");
+            var (payment, paymentClient) = await _api.AddEmployee("Farid Ali", "farid@localhost", "rej-payment");
+            int id = await AddForApproval(creator, "Star Cranes", approver, payment);
+
+            Assert.Equal("Rejected successfully", (string)(await Json(await Approve(approverClient, id, "Customer", "Rejection", "GST number missing")))["message"]);
+            Assert.Contains("To: dev@localhost", SmtpSink.Mails.First(x => x.Contains("Subject: CustomerReject C-Star Cranes")));
+            Assert.Equal(HttpStatusCode.OK, (await Mailing(paymentClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Rejection", null)).StatusCode);
+
+            var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"];
+            Assert.Equal(("Rejected", "Rejected"), ((string)customer["seedingApprovalStatusValue"], (string)customer["paymentApprovalStatusValue"]));
+            var history = customer["approvalHistory"].AsArray();
+            Assert.Equal(("Rejection", "Rejected", "GST number missing", "Esha Kaur", "Dev Iyer"), ((string)history[0]["seedingApprovalEventValue"],
+                (string)history[0]["seedingApprovalStatusValue"], (string)history[0]["remarks"], (string)history[0]["fromEmployee"], (string)history[0]["toEmployee"]));
+            Assert.Equal(("Payment", "Farid Ali"), ((string)history[1]["customerAprovalTypeValue"], (string)history[1]["fromEmployee"]));
+        }
+    }
+}
