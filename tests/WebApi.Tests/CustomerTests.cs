@@ -125,23 +125,23 @@ namespace WebApi.Tests
             using (var scope = _api.Services.CreateScope())
             {
                 var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.MasterPaymentTerms.Add(new PeldaTec.Entities.Models.MasterPaymentTerm { Code = "P30", Term = "30 days", IsActive = true });
+                context.MasterPaymentTerms.Add(new PeldaTec.Entities.Models.MasterPaymentTerm { Code = "PS30", Term = "Sheet 30 days", IsActive = true });
                 context.SaveChanges();
             }
             string[] header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.CustomerExcelColumns>();
             Dictionary<string, string> Row(string name, string paymentTerm) => new()
             {
-                ["OverWrite"] = "2", ["SAPNo"] = "null", ["Name"] = name, ["BillingAddress"] = "Ring Road", ["ShippingAddress"] = "Ring Road", ["Country"] = "India",
-                ["State"] = "Karnataka", ["District"] = "Bengaluru Urban", ["City"] = "Bengaluru", ["Region"] = "South", ["Branch"] = "Bengaluru", ["SalesOffice"] = "Peenya",
+                ["OverWrite"] = "2", ["SAPNo"] = "null", ["Name"] = name, ["BillingAddress"] = "Ring Road", ["ShippingAddress"] = "Ring Road", ["Country"] = "Sheetland",
+                ["State"] = "Sheet State", ["District"] = "Sheet District", ["City"] = "Sheet City", ["Region"] = "Sheet Region", ["Branch"] = "Sheet Branch", ["SalesOffice"] = "Sheet Office",
                 ["OAEmail"] = "oa@peenya", ["CustomerType"] = "Regular", ["ContactPersonName"] = "Contact " + name, ["ContactPersonEmail"] = name + "@mail",
-                ["ContactPersonMobile"] = "9100", ["IndustryType"] = "Cement", ["Application"] = "Conveyor", ["PaymentTerm"] = paymentTerm, ["DeliveryTerms"] = "Ex works",
-                ["TransporterTerms"] = "By road", ["GSTTerms"] = "18%", ["FreightTerms"] = "To pay"
+                ["ContactPersonMobile"] = "9100", ["IndustryType"] = "Sheet Industry", ["Application"] = "Sheet Application", ["PaymentTerm"] = paymentTerm, ["DeliveryTerms"] = "Sheet delivery",
+                ["TransporterTerms"] = "Sheet transport", ["GSTTerms"] = "Sheet GST", ["FreightTerms"] = "Sheet freight"
             };
             var stream = new MemoryStream();
             using (var book = new XLWorkbook())
             {
                 var sheet = book.AddWorksheet("Customers");
-                var rows = new[] { Row("Sheet One", "P30"), Row("Sheet Two", "30 days"), Row("Sheet Bad", "P99") };
+                var rows = new[] { Row("Sheet One", "PS30"), Row("Sheet Two", "Sheet 30 days"), Row("Sheet Bad", "PS99") };
                 for (int c = 0; c < header.Length; c++)
                 {
                     sheet.Cell(1, c + 1).Value = header[c];
@@ -156,7 +156,7 @@ namespace WebApi.Tests
 
             var answer = (await Json(await _api.Admin.PostAsync("/api/MasterCustomer/BulkAddCustomer", upload)))["data"];
             Assert.Equal(new[] { "Sheet One", "Sheet Two" }, answer["successList"].AsArray().Select(x => (string)x["name"]));
-            Assert.Equal("Data not found , PaymentTerm :P99", (string)answer["failedList"].AsArray().Single()["statusMessage"]);
+            Assert.Equal("Data not found , PaymentTerm :PS99", (string)answer["failedList"].AsArray().Single()["statusMessage"]);
             var stored = await Customer(_api.Admin, "Sheet Two");
             Assert.Equal("Contact Sheet Two", (string)stored["customerContactInformation"][0]["name"]);
             Assert.Equal(stored["masterSalesOfficeId"].ToString(), (await Customer(_api.Admin, "Sheet One"))["masterSalesOfficeId"].ToString());
