@@ -102,14 +102,14 @@ namespace PeldaTec.Services
             return Task.FromResult(_mapper.Map<List<ViewMasterCustomerVM>>(query.OrderBy(x => x.Id).ToList()));
         }
 
-        public List<SelectionDataVM> GetDataForDDSelection()
-        {
-            return _repository.Query().Where(x => !x.IsDelete && x.IsActive).OrderBy(x => x.Name).Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
-        }
+        public List<SelectionDataVM> GetDataForDDSelection() => Selection(_repository.Query());
 
-        public List<SelectionDataVM> GetDataBySalesOfficeId(int salesOfficeId)
+        public List<SelectionDataVM> GetDataBySalesOfficeId(int salesOfficeId) => Selection(_repository.Query().Where(x => x.MasterSalesOfficeId == salesOfficeId));
+
+        /// <summary>The active customers of the query, by name.</summary>
+        private static List<SelectionDataVM> Selection(IQueryable<MasterCustomer> query)
         {
-            return GetDataForDDSelection().Where(x => _repository.Query().Any(c => c.Id == x.Id && c.MasterSalesOfficeId == salesOfficeId)).ToList();
+            return query.Where(x => !x.IsDelete && x.IsActive).OrderBy(x => x.Name).Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
         }
 
         public Task<List<ViewAttachmentVM>> GetAttachment(int masterCustomerId)
