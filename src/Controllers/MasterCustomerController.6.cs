@@ -2,9 +2,7 @@ using AutoMapper;
 using PeldaTec.Contracts;
 using PeldaTec.Entities;
 using PeldaTec.Entities.Common;
-using PeldaTec.Entities.Enum;
 using PeldaTec.Entities.Models;
-using PeldaTec.Entities.SharedVM;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.Services;
 using PeldaTec.WebApi.Helpers;
@@ -16,10 +14,8 @@ using Rotativa.AspNetCore;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
 
-    public class MasterCustomerController : BaseController<IMasterCustomerService>
+    public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
 
         /// <summary>
@@ -51,7 +47,7 @@ namespace PeldaTec.WebApi.Controllers
                 MailRequestBody.UserId = userId;
                 MailRequestBody.ServerPath = _appSettings.ServerPath;
                 MailRequestBody.CustomerName = result.CustomerName;
-                MailRequestBody.LoggedInUser = employeeById.Where(x => x.Id == userId).FirstOrDefault()?.Name;
+                MailRequestBody.LoggedInUser = employeeById.Where(x => x.UserId == userId).FirstOrDefault()?.Name;
 
                 // The null check comes after the > 0 test, which is already false for null, so a
                 // null id never sends mail.

@@ -22,6 +22,7 @@ namespace PeldaTec.WebApi.Controllers
         /// returns, but only when the matching template is active. The response reports whether a
         /// next approver was assigned.
         /// </summary>
+        [HttpPost("UpdateApprovalStatus")]
         public async Task<IActionResult> UpdateApprovalStatus(ApprovalHistoryVM approvalHistoryVM)
         {
             ResponseHelper responseHelper = new ResponseHelper();
@@ -97,7 +98,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Rejection
@@ -170,7 +171,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Approval
@@ -187,7 +188,7 @@ namespace PeldaTec.WebApi.Controllers
                                 {
                                     // The document is generated again for each recipient in the
                                     // loop, not once per request.
-                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId,approvalHistoryVM.CustomerAprovalTypeValue);
+                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId,CustomerAprovalType.CustomerCreditApproval.ToString());
                                     if (file != null)
                                     {
                                         mailRequest.Attachments.Add(file);
@@ -234,7 +235,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Rejection
@@ -299,7 +300,7 @@ namespace PeldaTec.WebApi.Controllers
                                 Subject = approvalHistoryVM.Remarks,
                                 ServerPath = _appSettings.ServerPath,
                                 CustomerName = approvalHistoryVM.CustomerName,
-                                LoggedInUser = employees.FirstOrDefault(x => x.Id == userid)?.Name,
+                                LoggedInUser = employees.FirstOrDefault(x => x.UserId == userid)?.Name,
                             };
 
                             #region Send Mail For Approval
@@ -311,7 +312,7 @@ namespace PeldaTec.WebApi.Controllers
                             {
                                 if (result.SeedingApprovalStatusValue == ApprovalStatus.Approved.ToString())
                                 {
-                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId, approvalHistoryVM.CustomerAprovalTypeValue);
+                                    IFormFile? file = await generateMasterCustomerAttachment(approvalHistoryVM.MasterCustomerId, CustomerAprovalType.CustomerMaster.ToString());
                                     if (file != null)
                                     {
                                         mailRequest.Attachments.Add(file);

@@ -115,6 +115,10 @@ namespace Entities
         public DbSet<MappingDriveFlowEmployee> MappingDriveFlowEmployees { get; set; }
         public DbSet<Notification> Notifications { get; set; }
         public DbSet<UserNotification> UserNotifications { get; set; }
+        public DbSet<MasterCustomer> MasterCustomers { get; set; }
+        public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
+        public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
+        public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -157,6 +157,7 @@ namespace PeldaTec.WebApi.Helpers
                 .ForMember(x => x.SeedingPaymentTermTypeValue, o => o.MapFrom(x => x.PaymentTermType))
                 .ReverseMap();
             MapEmployees();
+            MapCustomers();
         }
     }
 }

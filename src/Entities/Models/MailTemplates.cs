@@ -52,5 +52,6 @@ namespace PeldaTec.Entities.Models
         public string LinkPath { get; set; }
         public string MarQName { get; set; }
         public string Status { get; set; }
+        public string CustomerName { get; set; }
     }
 }
