@@ -119,6 +119,10 @@ namespace Entities
         public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
         public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
         public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
+        public DbSet<AmendmentHeader> AmendmentHeaders { get; set; }
+        public DbSet<AmendmentDetail> AmendmentDetails { get; set; }
+        public DbSet<AmendmentAttachment> AmendmentAttachments { get; set; }
+        public DbSet<AmendmentApprovalHistory> AmendmentApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -40,5 +40,6 @@ namespace PeldaTec.WebApi.Helpers
         public string AmendmentFolderName { get; set; }
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
+        public string CreatedEmailSubject { get; set; }
     }
 }

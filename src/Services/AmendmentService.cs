@@ -1,8 +1,225 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Options;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.PeldaTec.WebApi.Helpers;
+using PeldaTec.Services.Common;
+using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.Services
 {
-    public class AmendmentService : IAmendmentService
+    public class AmendmentService : BaseService<AmendmentHeader, ViewAmendmentHeaderByIdVM, CreateAmendmentHeaderVM, EditAmendmentHeaderVM>, IAmendmentService
     {
+        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
+        private readonly IRepository<AmendmentDetail> _details;
+        private readonly IRepository<AmendmentAttachment> _attachments;
+        private readonly IRepository<AmendmentApprovalHistory> _history;
+        private readonly IRepository<MasterEmployee> _employees;
+        private readonly IMailService _mailService;
+        private readonly IConfigureEmailTemplateService _configureEmailTemplateService;
+        private readonly AppSettings _appSettings;
+
+        public AmendmentService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper)
+        {
+            _details = unitOfWork.GetRepository<AmendmentDetail>();
+            _attachments = unitOfWork.GetRepository<AmendmentAttachment>();
+            _history = unitOfWork.GetRepository<AmendmentApprovalHistory>();
+            _employees = unitOfWork.GetRepository<MasterEmployee>();
+            _mailService = mailService;
+            _configureEmailTemplateService = configureEmailTemplateService;
+            _appSettings = appSettings.Value;
+        }
+
+        protected override IQueryable<AmendmentHeader> Read() => _repository.Query().Include(x => x.MasterCustomer).Include(x => x.Attachments)
+            .Include(x => x.Details).ThenInclude(x => x.MasterAmendmentType).Include(x => x.Details).ThenInclude(x => x.MasterAmendmentTypeDetail);
+
+        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
+
+        private MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
+
+        private IQueryable<AmendmentHeader> Owned(int? userId)
+        {
+            var query = Read().Where(x => !x.IsDelete);
+            int? employeeId = EmployeeOfUser(userId);
+            return userId == null ? query : query.Where(x => x.CreatedBy == userId || (employeeId != null && x.WaitingEmployeeId == employeeId));
+        }
+
+        private IQueryable<AmendmentHeader> Filter(ViewAmendmentByFilterVM f, int? userId)
+        {
+            return Owned(userId).Where(x => (string.IsNullOrEmpty(f.DocumentNo) || x.DocumentNo.ToLower().Contains(f.DocumentNo.ToLower()))
+                && (string.IsNullOrEmpty(f.OANo) || x.OANo.ToLower().Contains(f.OANo.ToLower()))
+                && (f.MasterCustomerId == null || x.MasterCustomerId == f.MasterCustomerId)
+                && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
+        }
+
+        private List<ViewAmendmentHeaderVM> List(IQueryable<AmendmentHeader> query) => _mapper.Map<List<ViewAmendmentHeaderVM>>(query.OrderBy(x => x.Id).ToList());
+
+        private PaginationResult<ViewAmendmentHeaderVM> Page(IQueryable<AmendmentHeader> query, int pageNumber, int pageSize)
+        {
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return new PaginationResult<ViewAmendmentHeaderVM> { Items = _mapper.Map<List<ViewAmendmentHeaderVM>>(list), TotalCount = count };
+        }
+
+        public Task<List<ViewAmendmentHeaderVM>> GetAllData(int? userId) => Task.FromResult(List(Owned(userId)));
+
+        public Task<List<ViewAmendmentHeaderVM>> GetByFilter(ViewAmendmentByFilterVM filter, int? userId) => Task.FromResult(List(Filter(filter, userId)));
+
+        public new Task<PaginationResult<ViewAmendmentHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId)
+        {
+            return Task.FromResult(Page(Owned(userId), pageNumber, pageSize));
+        }
+
+        public Task<PaginationResult<ViewAmendmentHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewAmendmentByFilterVM filter, int? userId)
+        {
+            return Task.FromResult(Page(Filter(filter, userId), pageNumber, pageSize));
+        }
+
+        public async Task<ReturnBy<ViewAmendmentHeaderVM>> GetPaginated(PaginationBy paginationBy)
+        {
+            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
+            var (list, count) = await Page(Read().Where(x => !x.IsDelete && (x.DocumentNo.ToLower().Contains(search) || (x.OANo ?? "").ToLower().Contains(search)
+                || (x.MasterCustomer.Name ?? "").ToLower().Contains(search))), paginationBy);
+            return new ReturnBy<ViewAmendmentHeaderVM> { list = _mapper.Map<List<ViewAmendmentHeaderVM>>(list), RecordCount = count };
+        }
+
+        public Task<List<ViewAttachmentVM>> GetAttachment(int headerId)
+        {
+            return Task.FromResult(_mapper.Map<List<ViewAttachmentVM>>(_attachments.FindAll(x => x.AmendmentHeaderId == headerId)));
+        }
+
+        public override async Task<ViewAmendmentHeaderByIdVM> GetDataById(int id, int? editedBy = null)
+        {
+            ViewAmendmentHeaderByIdVM vm = await base.GetDataById(id, editedBy);
+            if (vm != null)
+            {
+                vm.MasterBackupType = vm.MasterBackupTypeId == null ? null : _unitOfWork.GetRepository<MasterBackupType>().GetById(vm.MasterBackupTypeId.Value)?.Type;
+                vm.WaitingEmployee = Employee(vm.WaitingEmployeeId)?.Name;
+                vm.ApprovalHistory = _history.FindAll(x => x.AmendmentHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
+                {
+                    SeedingApprovalEventValue = x.SeedingApprovalEventValue,
+                    SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
+                    FromEmployee = Employee(x.FromEmployeeId)?.Name,
+                    ToEmployee = Employee(x.ToEmployeeId)?.Name,
+                    Remarks = x.Remarks,
+                    CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
+                }).ToList();
+            }
+            return vm;
+        }
+
+        public Task<ViewAmendmentHeaderVM> Create(CreateAmendmentHeaderVM createVM, int? userId, List<AmendmentAttachmentVM> attachments, string documentNumber)
+        {
+            AmendmentHeader header = _mapper.Map<AmendmentHeader>(createVM);
+            header.Attachments = _mapper.Map<List<AmendmentAttachment>>(attachments);
+            (header.DocumentNo, header.FromUserId, header.IsActive, header.CreatedBy, header.CreatedDate) = (documentNumber, userId, true, userId, DateTime.Now);
+            header.SeedingApprovalStatusValue = header.WaitingEmployeeId == null ? null : Waiting;
+            _repository.Create(header);
+            return Task.FromResult(_mapper.Map<ViewAmendmentHeaderVM>(header));
+        }
+
+        public async Task Modify(EditAmendmentHeaderVM editVM, int? userId, List<AmendmentAttachmentVM> attachments)
+        {
+            await Change(editVM.Id, header =>
+            {
+                _mapper.Map(editVM, header);
+                (header.ModifiedBy, header.ModifiedDate, header.EditingBy) = (userId, DateTime.Now, null);
+            });
+            if (editVM.Details != null)
+            {
+                await _details.Query().Where(x => x.AmendmentHeaderId == editVM.Id).ExecuteDeleteAsync();
+                _mapper.Map<List<AmendmentDetail>>(editVM.Details).ForEach(x => { x.AmendmentHeaderId = editVM.Id; _details.Create(x); });
+            }
+            _mapper.Map<List<AmendmentAttachment>>(attachments).ForEach(x => { x.AmendmentHeaderId = editVM.Id; _attachments.Create(x); });
+            await _unitOfWork.SaveAsync();
+        }
+
+        public async Task<ApprovalResponseVM> ChangeStatus(int id, string seedingApprovalEventValue, string remarks)
+        {
+            AmendmentHeader header = _repository.Find(x => x.Id == id && !x.IsDelete);
+            if (header == null)
+            {
+                return new ApprovalResponseVM { Message = StatusMessages.NotFound };
+            }
+            int? approver = header.WaitingEmployeeId;
+            var step = new ApprovalStep { Status = header.SeedingApprovalStatusValue, WaitingEmployeeId = approver };
+            ApprovalResponseVM result = ApprovalFlow.Apply(step, seedingApprovalEventValue, EmployeeOfUser(header.CreatedBy), Employee(approver)?.QuotationApprovalUserId);
+            if (result.IsEventCompleted)
+            {
+                (header.SeedingApprovalStatusValue, header.WaitingEmployeeId) = (step.Status, step.WaitingEmployeeId);
+                _repository.Update(header);
+                _history.Create(new AmendmentApprovalHistory
+                {
+                    AmendmentHeaderId = id,
+                    SeedingApprovalEventValue = seedingApprovalEventValue,
+                    SeedingApprovalStatusValue = step.Status,
+                    FromEmployeeId = approver,
+                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
+                    Remarks = remarks,
+                    CreatedDate = DateTime.Now
+                });
+                await _unitOfWork.SaveAsync();
+                if (step.Status == Waiting)
+                {
+                    await MailApprover(header, Employee(approver)?.Name, remarks);
+                }
+            }
+            result.DocumentNumber = header.DocumentNo;
+            result.WaitingEmployeeId = header.WaitingEmployeeId;
+            return result;
+        }
+
+        /// <summary>Mails the employee that the amendment now waits for, under the AmendmentCreate template, while it is active.</summary>
+        private async Task MailApprover(AmendmentHeader header, string sender, string remarks)
+        {
+            if (!await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleAmendmentText, EmailTemplates.AmendmentCreate))
+            {
+                return;
+            }
+            MasterEmployee receiver = Employee(header.WaitingEmployeeId);
+            var body = new MailRequestBody
+            {
+                ModuleId = (int)EnumList.ModuleEnum.Amendment,
+                EmailTEmplateName = EmailTemplates.AmendmentCreate,
+                DocNo = header.DocumentNo,
+                ReceiverName = receiver?.Name,
+                LoggedInUser = sender,
+                Message = remarks,
+                Status = header.SeedingApprovalStatusValue,
+                ServerPath = _appSettings.ServerPath
+            };
+            var mail = new MailRequest
+            {
+                ToEmail = receiver?.Email,
+                Subject = await _configureEmailTemplateService.GetSubjectByModuleId(body),
+                Body = await _configureEmailTemplateService.GetBodyByModuleId(body)
+            };
+            var settings = new MailSettingsVM
+            {
+                Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
+                Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
+            };
+            await _mailService.SendEmailAsync(mail, settings, body);
+        }
+
+        public async Task<bool> DeleteAttachmentById(int id)
+        {
+            AmendmentAttachment attachment = _attachments.GetById(id);
+            if (attachment == null)
+            {
+                return false;
+            }
+            string file = Path.Combine(_appSettings.FilePath, attachment.FilePath);
+            if (File.Exists(file))
+            {
+                File.Delete(file);
+            }
+            await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync();
+            return true;
+        }
     }
 }
