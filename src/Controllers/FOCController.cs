@@ -7,7 +7,6 @@ using PeldaTec.Contracts;
 using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using Entities.ViewModel;
@@ -284,7 +283,7 @@ namespace PeldaTec.WebApi.Controllers
             }
             int? userid = GetUserIdFromAccessToken();
 
-            List<PeldaTec.Entities.ViewModel.FOCAttachmentVM> lstFile = new List<PeldaTec.Entities.ViewModel.FOCAttachmentVM>();
+            List<global::PeldaTec.Entities.ViewModel.FOCAttachmentVM> lstFile = new List<global::PeldaTec.Entities.ViewModel.FOCAttachmentVM>();
 
             if (createFOCVM.FOCAttachmentList != null && createFOCVM.FOCAttachmentList.Count > 0)
             {
@@ -340,7 +339,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [ServiceFilter(typeof(TokenVerify))]
         [HttpPost("UpdateApprovalStatus")]
-        public async Task<IActionResult> UpdateApprovalStatus(PeldaTec.Entities.ViewModel.FOCApprovalHistoryVM approvalHistoryVM)
+        public async Task<IActionResult> UpdateApprovalStatus(global::PeldaTec.Entities.ViewModel.FOCApprovalHistoryVM approvalHistoryVM)
         {
             ResponseHelper responseHelper = new ResponseHelper();
             if (!ModelState.IsValid)
@@ -351,7 +350,7 @@ namespace PeldaTec.WebApi.Controllers
             }
 
             int userid = GetUserIdFromAccessToken().Value;
-            PeldaTec.Entities.ViewModel.ApprovalResponseVM result = await _focService.UpdateApprovalStatus(approvalHistoryVM, userid).ConfigureAwait(true);
+            global::PeldaTec.Entities.ViewModel.ApprovalResponseVM result = await _focService.UpdateApprovalStatus(approvalHistoryVM, userid).ConfigureAwait(true);
             await _focService.Save();
             if (!result.IsEventCompleted)
             {
@@ -488,11 +487,8 @@ namespace PeldaTec.WebApi.Controllers
         }
         private async Task<IFormFile> FOCPdf(int id)
         {
-            FOCHeaderByIdVM result = new FOCHeaderByIdVM()
-            {
-                printType = "Free Of Cost Approval Format"
-            };
-            result = await _focService.GetDataById(id, GetUserIdFromAccessToken()).ConfigureAwait(true);
+            FOCHeaderByIdVM result = await _focService.GetDataById(id, GetUserIdFromAccessToken()).ConfigureAwait(true);
+            result.printType = "Free Of Cost Approval Format";
             string viewName = "~/Views/RotativaPDF/FOCApproval.cshtml";
 
             var pdf = FOCPDF(viewName, result);
@@ -559,7 +555,7 @@ namespace PeldaTec.WebApi.Controllers
             {
                 int? userid = GetUserIdFromAccessToken();
 
-                List<PeldaTec.Entities.ViewModel.FOCAttachmentVM> lstFile = new List<FOCAttachmentVM>();
+                List<global::PeldaTec.Entities.ViewModel.FOCAttachmentVM> lstFile = new List<FOCAttachmentVM>();
 
                 if (editFOCVM.FOCAttachmentList != null && editFOCVM.FOCAttachmentList.Count > 0)
                 {
@@ -796,7 +792,7 @@ namespace PeldaTec.WebApi.Controllers
         public async Task<IActionResult> SendPendingApprovalNotification(int? employeeId = default)
         {
             ResponseHelper responseHelper = new ResponseHelper();
-            List<PeldaTec.Entities.ViewModel.PendingApprovalNotificationVM> result = new List<PendingApprovalNotificationVM>();
+            List<global::PeldaTec.Entities.ViewModel.PendingApprovalNotificationVM> result = new List<PendingApprovalNotificationVM>();
             if (employeeId != null)
             {
                 result = await Task.FromResult(_focService.GetPendingApprovalForNotification(employeeId))

@@ -119,6 +119,10 @@ namespace Entities
         public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
         public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
         public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
+        public DbSet<FOCHeader> FOCHeaders { get; set; }
+        public DbSet<FOCDetail> FOCDetails { get; set; }
+        public DbSet<FOCAttachment> FOCAttachments { get; set; }
+        public DbSet<FOCApprovalHistory> FOCApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

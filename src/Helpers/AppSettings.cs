@@ -40,5 +40,8 @@ namespace PeldaTec.WebApi.Helpers
         public string AmendmentFolderName { get; set; }
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
+        public string FOCFolderName { get; set; }
+        public string UpdatedEmailSubject { get; set; }
+        public int PendingAprovalNotificationInDays { get; set; }
     }
 }

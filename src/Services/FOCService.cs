@@ -1,8 +1,250 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Options;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.Services.Common;
+using PeldaTec.WebApi.Helpers;
+using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 
 namespace PeldaTec.Services
 {
-    public class FOCService : IFOCService
+    /// <summary>
+    /// FOC documents with their lines, attachments and approval history. An FOC waits for the FOC approver of its
+    /// creator (MasterEmployee.FOCApprovalUserId); an approval sends it on to the FOC approver of the employee it
+    /// waited for, and where that one has none, it is approved.
+    /// </summary>
+    public class FOCService : BaseService<FOCHeader, FOCHeaderVM, CreateFOCHeaderVM, EditFOCHeaderVM>, IFOCService
     {
+        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
+        private readonly IRepository<FOCDetail> _details;
+        private readonly IRepository<FOCAttachment> _attachments;
+        private readonly IRepository<FOCApprovalHistory> _history;
+        private readonly IRepository<MasterEmployee> _employees;
+        private readonly IMailService _mailService;
+        private readonly IConfigureEmailTemplateService _configureEmailTemplateService;
+        private readonly AppSettings _appSettings;
+
+        public FOCService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper)
+        {
+            _details = unitOfWork.GetRepository<FOCDetail>();
+            _attachments = unitOfWork.GetRepository<FOCAttachment>();
+            _history = unitOfWork.GetRepository<FOCApprovalHistory>();
+            _employees = unitOfWork.GetRepository<MasterEmployee>();
+            _mailService = mailService;
+            _configureEmailTemplateService = configureEmailTemplateService;
+            _appSettings = appSettings.Value;
+        }
+
+        protected override IQueryable<FOCHeader> Read() => _repository.Query().Include(x => x.MasterCustomer).Include(x => x.MasterFOCReason)
+            .Include(x => x.MasterWarrantyType).Include(x => x.MasterSEWFOCSupply).Include(x => x.WaitingEmployee).Include(x => x.Attachments);
+
+        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
+
+        private T Of<T>(int? id) where T : class => id == null ? null : _unitOfWork.GetRepository<T>().GetById(id.Value);
+
+        private IQueryable<FOCHeader> Owned(int? userId)
+        {
+            int? employeeId = EmployeeOfUser(userId);
+            return Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId || (employeeId != null && x.WaitingEmployeeId == employeeId)));
+        }
+
+        private IQueryable<FOCHeader> Filter(ViewFOCByFilterVM f, int? userId)
+        {
+            return Owned(userId).Where(x => (string.IsNullOrEmpty(f.DocumentNo) || x.DocumentNo.Contains(f.DocumentNo))
+                && (f.MasterCustomerId == null || x.MasterCustomerId == f.MasterCustomerId)
+                && (f.MasterFOCReasonId == null || x.MasterFOCReasonId == f.MasterFOCReasonId)
+                && (string.IsNullOrEmpty(f.SeedingOEFTypeValue) || x.SeedingOEFTypeValue == f.SeedingOEFTypeValue)
+                && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
+        }
+
+        private Task<List<FOCHeaderVM>> List(IQueryable<FOCHeader> query) => Task.FromResult(_mapper.Map<List<FOCHeaderVM>>(query.OrderBy(x => x.Id).ToList()));
+
+        private Task<PaginationResult<FOCHeaderVM>> Page(IQueryable<FOCHeader> query, int pageNumber, int pageSize)
+        {
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return Task.FromResult(new PaginationResult<FOCHeaderVM> { Items = _mapper.Map<List<FOCHeaderVM>>(list), TotalCount = count });
+        }
+
+        public Task<List<FOCHeaderVM>> GetAllData(int? userId = null) => List(Owned(userId));
+
+        public override Task<PaginationResult<FOCHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null) => Page(Owned(userId), pageNumber, pageSize);
+
+        public Task<List<FOCHeaderVM>> GetByFilter(ViewFOCByFilterVM filter, int? userId = null) => List(Filter(filter, userId));
+
+        public Task<PaginationResult<FOCHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewFOCByFilterVM filter, int? userId = null) => Page(Filter(filter, userId), pageNumber, pageSize);
+
+        public Task<List<FOCHeaderVM>> GetPendingApprovalData(int? userId = null)
+        {
+            int? employeeId = EmployeeOfUser(userId);
+            return List(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || x.WaitingEmployeeId == employeeId)));
+        }
+
+        public Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null)
+        {
+            return Task.FromResult(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (employeeId == null || x.WaitingEmployeeId == employeeId))
+                .OrderBy(x => x.Id).ToList().Select(x => new PendingApprovalNotificationVM
+                {
+                    DocumentNo = x.DocumentNo, WaitingEmployeeId = x.WaitingEmployeeId, WaitingEmployee = x.WaitingEmployee?.Name,
+                    WaitingEmployeeEmail = x.WaitingEmployee?.Email, WaitingFromDays = (DateTime.Now - x.WaitingFromDate.Value).Days
+                }).ToList());
+        }
+
+        public new async Task<FOCHeaderByIdVM> GetDataById(int id, int? editedBy = null)
+        {
+            FOCHeaderByIdVM vm = _mapper.Map<FOCHeaderByIdVM>(Read().Include(x => x.Details).FirstOrDefault(x => x.Id == id && !x.IsDelete));
+            if (vm == null)
+            {
+                return null;
+            }
+            if (editedBy != null)
+            {
+                await Change(id, record => record.EditingBy = editedBy);
+                vm.EditingBy = editedBy;
+            }
+            vm.ApprovalHistory = _history.FindAll(x => x.FOCHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
+            {
+                SeedingApprovalEventValue = x.SeedingApprovalEventValue,
+                SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
+                FromEmployee = Of<MasterEmployee>(x.FromEmployeeId)?.Name ?? Of<User>(x.CreatedBy)?.UserName,
+                ToEmployee = Of<MasterEmployee>(x.ToEmployeeId)?.Name,
+                Remarks = x.Remarks,
+                CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
+            }).ToList();
+            return vm;
+        }
+
+        public Task<List<FOCAttachmentVM>> GetAttachment(int headerId)
+        {
+            return Task.FromResult(_mapper.Map<List<FOCAttachmentVM>>(_attachments.FindAll(x => x.FOCHeaderId == headerId)));
+        }
+
+        public async Task<bool> DeleteAttachmentById(int id)
+        {
+            return await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync() > 0;
+        }
+
+        /// <summary>The OEF types; department-wise, those that the name of the user's department names.</summary>
+        public Task<List<SeedingCommonDataVM>> GetOEFType(bool isDepartmentWise, int? userId)
+        {
+            string department = _employees.Query().Where(x => x.UserId == userId).Select(x => x.MasterDepartment.Name).FirstOrDefault() ?? string.Empty;
+            return Task.FromResult(_unitOfWork.GetRepository<SeedingOEFType>().Query().OrderBy(x => x.Id).ToList()
+                .Where(x => !isDepartmentWise || department.Contains(x.Value, StringComparison.OrdinalIgnoreCase))
+                .Select(x => new SeedingCommonDataVM { Id = x.Id, Code = x.Code, Value = x.Value }).ToList());
+        }
+
+        /// <summary>Sends the FOC to its creator's FOC approver, where the creator has one.</summary>
+        private void Submit(FOCHeader header)
+        {
+            header.WaitingEmployeeId = _employees.Find(x => x.UserId == header.CreatedBy)?.FOCApprovalUserId;
+            header.SeedingApprovalStatusValue = header.WaitingEmployeeId == null ? null : Waiting;
+            header.WaitingFromDate = DateTime.Now;
+        }
+
+        /// <summary>Adds the FOC, waiting for its creator's FOC approver, and mails the approver while FOCCreate is active.</summary>
+        public async Task<FOCHeaderVM> Create(CreateFOCHeaderVM createVM, int? userId, List<FOCAttachmentVM> attachments, string documentNo)
+        {
+            FOCHeader header = _mapper.Map<FOCHeader>(createVM);
+            header.Attachments = _mapper.Map<List<FOCAttachment>>(attachments);
+            (header.DocumentNo, header.IsActive, header.CreatedBy, header.CreatedDate) = (documentNo, true, userId, DateTime.Now);
+            Submit(header);
+            _repository.Create(header);
+            if (await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleFOCText, "FOCCreate"))
+            {
+                MasterEmployee receiver = Of<MasterEmployee>(header.WaitingEmployeeId);
+                var body = new MailRequestBody
+                {
+                    ModuleId = (int)ModuleEnum.FOC, EmailTEmplateName = "FOCCreate", UserId = userId, DocNo = documentNo, ReceiverName = receiver?.Name,
+                    LoggedInUser = _employees.Find(x => x.UserId == userId)?.Name, ServerPath = _appSettings.ServerPath
+                };
+                var mail = new MailRequest
+                {
+                    ToEmail = receiver?.Email,
+                    Subject = await _configureEmailTemplateService.GetSubjectByModuleId(body),
+                    Body = await _configureEmailTemplateService.GetBodyByModuleId(body)
+                };
+                var settings = new MailSettingsVM
+                {
+                    Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
+                    Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
+                };
+                await _mailService.SendEmailAsync(mail, settings, body);
+            }
+            return _mapper.Map<FOCHeaderVM>(header);
+        }
+
+        /// <summary>Edits the FOC, its lines and new attachments; an FOC that was sent back goes to its creator's FOC approver again.</summary>
+        public async Task<ApprovalResponseVM> Modify(EditFOCHeaderVM editVM, int? userId, List<FOCAttachmentVM> attachments)
+        {
+            if (editVM.Details != null)
+            {
+                var kept = editVM.Details.Select(x => x.Id).ToList();
+                await _details.Query().Where(x => x.FOCHeaderId == editVM.Id && !kept.Contains(x.Id)).ExecuteDeleteAsync();
+            }
+            FOCHeader header = null;
+            await Change(editVM.Id, record =>
+            {
+                _mapper.Map(editVM, record);
+                record.Attachments = _mapper.Map<List<FOCAttachment>>(attachments);
+                (record.ModifiedBy, record.ModifiedDate, record.EditingBy) = (userId, DateTime.Now, null);
+                if (record.SeedingApprovalStatusValue == ApprovalStatus.SendBack.ToString())
+                {
+                    Submit(record);
+                }
+                header = record;
+            });
+            return new ApprovalResponseVM { DocumentNumber = header.DocumentNo, WaitingEmployeeId = header.WaitingEmployeeId, DocumentCreatorId = EmployeeOfUser(header.CreatedBy) };
+        }
+
+        public Task<ApprovalResponseVM> UpdateApprovalStatus(FOCApprovalHistoryVM approvalHistoryVM, int userId)
+        {
+            return Approve(approvalHistoryVM.FOCHeaderId, approvalHistoryVM.SeedingApprovalEventValue, userId, approvalHistoryVM.Remarks);
+        }
+
+        public Task<ApprovalResponseVM> ChangeApprovalStatus(int id, int userId, string seedingApprovalEventValue, string remarks)
+        {
+            return Approve(id, seedingApprovalEventValue, userId, remarks);
+        }
+
+        /// <summary>
+        /// One step of the FOC's approval through the shared flow (ToApprove approves, ToReject rejects), with a
+        /// history row.
+        /// </summary>
+        private async Task<ApprovalResponseVM> Approve(int id, string seedingApprovalEventValue, int userId, string remarks)
+        {
+            FOCHeader header = _repository.GetById(id);
+            if (header == null)
+            {
+                return new ApprovalResponseVM { Message = StatusMessages.NotFound };
+            }
+            var step = new ApprovalStep { Status = header.SeedingApprovalStatusValue, WaitingEmployeeId = header.WaitingEmployeeId };
+            string done = seedingApprovalEventValue == ApprovalEvent.ToApprove.ToString() ? ApprovalEvent.Approval.ToString()
+                : seedingApprovalEventValue == ApprovalEvent.ToReject.ToString() ? ApprovalEvent.Rejection.ToString() : seedingApprovalEventValue;
+            ApprovalResponseVM result = ApprovalFlow.Apply(step, done, EmployeeOfUser(header.CreatedBy), Of<MasterEmployee>(header.WaitingEmployeeId)?.FOCApprovalUserId);
+            result.SeedingApprovalEventValue = seedingApprovalEventValue;
+            if (result.IsEventCompleted)
+            {
+                (header.SeedingApprovalStatusValue, header.WaitingEmployeeId, header.WaitingFromDate) = (step.Status, step.WaitingEmployeeId, DateTime.Now);
+                _repository.Update(header);
+                _history.Create(new FOCApprovalHistory
+                {
+                    FOCHeaderId = id,
+                    SeedingApprovalEventValue = seedingApprovalEventValue,
+                    SeedingApprovalStatusValue = step.Status,
+                    FromEmployeeId = EmployeeOfUser(userId),
+                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
+                    Remarks = remarks,
+                    CreatedBy = userId,
+                    CreatedDate = DateTime.Now
+                });
+                await _unitOfWork.SaveAsync();
+            }
+            result.DocumentNumber = header.DocumentNo;
+            return result;
+        }
     }
 }

@@ -8,7 +8,10 @@ namespace PeldaTec.Entities.Common
         Approval,
         Rejection,
         SendBack,
-        Approved
+        Approved,
+        /// <summary>An FOC's approval and rejection.</summary>
+        ToApprove,
+        ToReject
     }
 
     /// <summary>Where a document's approval stands.</summary>
