@@ -123,6 +123,10 @@ namespace Entities
         public DbSet<AmendmentDetail> AmendmentDetails { get; set; }
         public DbSet<AmendmentAttachment> AmendmentAttachments { get; set; }
         public DbSet<AmendmentApprovalHistory> AmendmentApprovalHistories { get; set; }
+        public DbSet<FOCHeader> FOCHeaders { get; set; }
+        public DbSet<FOCDetail> FOCDetails { get; set; }
+        public DbSet<FOCAttachment> FOCAttachments { get; set; }
+        public DbSet<FOCApprovalHistory> FOCApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

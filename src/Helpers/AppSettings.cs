@@ -41,5 +41,8 @@ namespace PeldaTec.WebApi.Helpers
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
         public string CreatedEmailSubject { get; set; }
+        public string FOCFolderName { get; set; }
+        public string UpdatedEmailSubject { get; set; }
+        public int PendingAprovalNotificationInDays { get; set; }
     }
 }

@@ -159,6 +159,7 @@ namespace PeldaTec.WebApi.Helpers
             MapEmployees();
             MapCustomers();
             MapAmendments();
+            MapFOC();
         }
     }
 }
