@@ -119,6 +119,10 @@ namespace Entities
         public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
         public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
         public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
+        public DbSet<DisassemblyHeader> DisassemblyHeaders { get; set; }
+        public DbSet<DisassemblyDetail> DisassemblyDetails { get; set; }
+        public DbSet<DisassemblyAttachment> DisassemblyAttachments { get; set; }
+        public DbSet<DisassemblyApprovalHistory> DisassemblyApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

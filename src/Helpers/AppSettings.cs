@@ -40,5 +40,9 @@ namespace PeldaTec.WebApi.Helpers
         public string AmendmentFolderName { get; set; }
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
+        public string DisassemblyFolderName { get; set; }
+        public string UpdatedEmailSubject { get; set; }
+        /// <summary>A document that has waited longer than this many days is mailed about.</summary>
+        public int PendingAprovalNotificationInDays { get; set; }
     }
 }

@@ -8,7 +8,11 @@ namespace PeldaTec.Entities.Common
         Approval,
         Rejection,
         SendBack,
-        Approved
+        Approved,
+        /// <summary>A disassembly report handed on: submitted by its creator, or approved.</summary>
+        Submit,
+        /// <summary>A disassembly report sent back to its creator.</summary>
+        Forward
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -17,7 +21,9 @@ namespace PeldaTec.Entities.Common
         Waiting,
         Approved,
         Rejected,
-        SendBack
+        SendBack,
+        /// <summary>Approved by the last approver of a disassembly report.</summary>
+        Completed
     }
 
     /// <summary>
