@@ -127,6 +127,10 @@ namespace Entities
         public DbSet<FOCDetail> FOCDetails { get; set; }
         public DbSet<FOCAttachment> FOCAttachments { get; set; }
         public DbSet<FOCApprovalHistory> FOCApprovalHistories { get; set; }
+        public DbSet<DisassemblyHeader> DisassemblyHeaders { get; set; }
+        public DbSet<DisassemblyDetail> DisassemblyDetails { get; set; }
+        public DbSet<DisassemblyAttachment> DisassemblyAttachments { get; set; }
+        public DbSet<DisassemblyApprovalHistory> DisassemblyApprovalHistories { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -43,6 +43,8 @@ namespace PeldaTec.WebApi.Helpers
         public string CreatedEmailSubject { get; set; }
         public string FOCFolderName { get; set; }
         public string UpdatedEmailSubject { get; set; }
+        public string DisassemblyFolderName { get; set; }
+        /// <summary>A document that has waited longer than this many days is mailed about.</summary>
         public int PendingAprovalNotificationInDays { get; set; }
     }
 }

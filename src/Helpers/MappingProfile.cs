@@ -160,6 +160,7 @@ namespace PeldaTec.WebApi.Helpers
             MapCustomers();
             MapAmendments();
             MapFOC();
+            MapDisassembly();
         }
     }
 }

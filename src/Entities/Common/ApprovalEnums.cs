@@ -11,7 +11,11 @@ namespace PeldaTec.Entities.Common
         Approved,
         /// <summary>An FOC's approval and rejection.</summary>
         ToApprove,
-        ToReject
+        ToReject,
+        /// <summary>A disassembly report handed on: submitted by its creator, or approved.</summary>
+        Submit,
+        /// <summary>A disassembly report sent back to its creator.</summary>
+        Forward
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -20,7 +24,9 @@ namespace PeldaTec.Entities.Common
         Waiting,
         Approved,
         Rejected,
-        SendBack
+        SendBack,
+        /// <summary>Approved by the last approver of a disassembly report.</summary>
+        Completed
     }
 
     /// <summary>

@@ -54,5 +54,6 @@ namespace PeldaTec.Entities.Models
         public string Status { get; set; }
         public string CustomerName { get; set; }
         public string OEFType { get; set; }
+        public string OrderNO { get; set; }
     }
 }
