@@ -10,5 +10,9 @@ namespace PeldaTec.Contracts
         Task<string> GetSubjectByModuleId(MailRequestBody mailRequestBody);
         /// <summary>The text of the body's template, filled with the body's fields.</summary>
         Task<string> GetBodyByModuleId(MailRequestBody mailRequestBody);
+        /// <summary>The active template of that name.</summary>
+        Task<ConfigureEmailTemplate> GetByCode(string code);
+        /// <summary>The template's mail to the address, about the document, filled with its number and the name given (LoggedInUser).</summary>
+        MailRequest Create(EmailAddress to, string documentNo, ConfigureEmailTemplate template, string name = null);
     }
 }

@@ -8,6 +8,7 @@ namespace Contract.Common
     public interface IRepository<T> where T : class
     {
         IQueryable<T> Query();
+        IQueryable<T> GetQueryable(Expression<Func<T, bool>> expression);
         IEnumerable<T> GetAll();
         T GetById(int id);
         T Find(Expression<Func<T, bool>> expression);

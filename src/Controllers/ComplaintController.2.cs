@@ -1,10 +1,8 @@
 using AutoMapper;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Common;
-using PeldaTec.Entities.DTO;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 using PeldaTec.WebApi.Helpers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -27,7 +25,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new ResponseHelper();
             MailRequest mail = new MailRequest();
-            int userId = GetUserIdFromAccessToken();
+            int userId = GetUserIdFromAccessToken().Value;
             // The status change runs first. Its result supplies the waiting employee, document
             // number, type and status that the email needs, so the email step cannot come earlier.
             var result = await _complaintService.ChangeApprovalStatus(id, userId, SeedingApprovalEventValue, remarks);
@@ -35,7 +33,7 @@ namespace PeldaTec.WebApi.Controllers
             // Mail goes out only for the CREATE event, only when the service flags IsEmail, and
             // only when the ComplaintCreate template is active. The event is compared
             // case-insensitively after trimming.
-            if (SeedingApprovalEventValue.Trim().ToLower() == ApprovalEvent.CREATE.ToString().Trim().ToLower() && result.IsEmail == true && await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleComplaintText, Entities.Common.EmailTemplate.ComplaintCreate))
+            if (SeedingApprovalEventValue.Trim().ToLower() == ApprovalEvent.CREATE.ToString().Trim().ToLower() && result.IsEmail == true && await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleComplaintText, EmailTemplates.ComplaintCreate))
             {
                 var mailBody = new MailRequestBody();
                 // If no employee matches WaitingEmployeeId, ToEmail and ReceiverName become null.
@@ -44,7 +42,7 @@ namespace PeldaTec.WebApi.Controllers
                 mailBody.UserName = GetUserNameFromAccessToken();
                 mailBody.ReceiverName = _employeeRepository.Query().Where(x => x.Id == result.WaitingEmployeeId)?.FirstOrDefault()?.Name;
                 mailBody.ModuleId = (int)Module.COMPLAINT;
-                mailBody.EmailTEmplateName = Entities.Common.EmailTemplate.ComplaintCreate;
+                mailBody.EmailTEmplateName = EmailTemplates.ComplaintCreate;
                 mailBody.UserId = userId;
                 mailBody.ServerPath = _appSettings.ServerPath;
                 mailBody.LoggedInUser = _employeeRepository.Query().Where(x => x.UserId == userId)?.FirstOrDefault()?.Name;
@@ -52,6 +50,8 @@ namespace PeldaTec.WebApi.Controllers
                 mailBody.Status = result.ComplaintStatus;
                 mail.Subject = await _configureEmailTemplateService.GetSubjectByModuleId(mailBody);
                 mail.Body = await _configureEmailTemplateService.GetBodyByModuleId(mailBody);
+                // The complaint's PDF (ComplaintPdf, which nothing else calls) goes with the mail.
+                mail.Attachments = new List<IFormFile> { await ComplaintPdf(id) };
                 await _mailService.SendEmailAsync(mail, GetEmailSetting(_appSettings), mailBody);
             }
 

@@ -29,7 +29,7 @@ namespace PeldaTec.WebApi.Controllers
 {
     [Route("api/[controller]")]
     [ApiController]
-    public class ComplaintController : BaseController<IComplaintService>
+    public partial class ComplaintController : BaseController<IComplaintService>
     {
         private IComplaintService _complaintService;
         private ITokenService _tokenService;
@@ -348,7 +348,7 @@ namespace PeldaTec.WebApi.Controllers
                     var account = await _employeeRepository.GetQueryable(g => g.Id == createComplaintVM.AdministratorId).FirstOrDefaultAsync();
                     to = new EmailAddress
                     {
-                        Address = account.OfficialEmail
+                        Address = account.Email
                     };
                 }
 
@@ -402,7 +402,7 @@ namespace PeldaTec.WebApi.Controllers
                     var account = await _employeeRepository.GetQueryable(g => g.Id == createComplaintVM.LevelAAdministratorEmployeeId).FirstOrDefaultAsync();
                     to = new EmailAddress
                     {
-                        Address = account.OfficialEmail
+                        Address = account.Email
                     };
                 }
 
@@ -476,7 +476,7 @@ namespace PeldaTec.WebApi.Controllers
                 //Declaring Email Properties
                 var toAddressRequestor = new EmailAddress
                 {
-                    Address = requestorEmail.OfficialEmail
+                    Address = requestorEmail.Email
                 };
 
                 var mailTemplateNotice = await _configureEmailTemplateService.GetByCode(_appSettings.ApprovalRequestorNoticeCode);
@@ -514,7 +514,7 @@ namespace PeldaTec.WebApi.Controllers
                 //Declaring Email Properties
                 var approverEmail = new EmailAddress
                 {
-                    Address = firstApprover.OfficialEmail
+                    Address = firstApprover.Email
                 };
 
 

@@ -119,6 +119,12 @@ namespace Entities
         public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
         public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
         public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
+        public DbSet<Complaint> Complaints { get; set; }
+        public DbSet<ComplaintDetail> ComplaintDetails { get; set; }
+        public DbSet<ComplaintAttachment> ComplaintAttachments { get; set; }
+        public DbSet<ComplaintApprovalHistory> ComplaintApprovalHistories { get; set; }
+        public DbSet<SeedingComplaintStatus> SeedingComplaintStatuses { get; set; }
+        public DbSet<SeedingComplaintAcceptedStatus> SeedingComplaintAcceptedStatuses { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -158,6 +164,9 @@ namespace Entities
             modelBuilder.Entity<ConfigureTagContent>().HasData(SeedData.TagContents());
             modelBuilder.Entity<FirstFreeNo>().HasData(SeedData.FirstFreeNumbers());
             // The delivery and freight terms that container numbers name (their master is step 4's).
+            // The complaint statuses (their codes are AppSettings' Complaint...StatusCode) and acceptances.
+            modelBuilder.Entity<SeedingComplaintStatus>().HasData(SeedData.List<SeedingComplaintStatus>("Draft=Draft", "InProgress=In Progress", "Redirect=Redirected", "Popup=Sent for Approval", "Closed=Closed"));
+            modelBuilder.Entity<SeedingComplaintAcceptedStatus>().HasData(SeedData.List<SeedingComplaintAcceptedStatus>("Accepted=Accepted", "NotAccepted=Not Accepted"));
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Entities
                 (ModuleEnum.Quotation, "QuotationCreate QuotationUpdate QuotationApprove QuotationReject QuotationClose QuotationConvertToCops"),
                 (ModuleEnum.COPS, "CopsCreate CopsAccept CopsApprove CopsClosed CopsConvertToFlow CopsTransfer SubjectExist NotRegisterUser"),
                 (ModuleEnum.Flow, "FlowCreate FlowTransfer PendingFlow FlowReminder MapDriveFlowEmployee"),
-                (ModuleEnum.Complaint, "ComplaintCreate"),
+                (ModuleEnum.Complaint, "ComplaintCreate ComplaintSent ComplaintUpdate"),
                 (ModuleEnum.Customer, "CustomerCreate CustomerApprove CustomerReject PaymentCustomerCreate PaymentCustomerApprove PaymentCustomerReject"),
                 (ModuleEnum.Disassembly, "DisassemblyCreate DisassemblyUpdate DisassemblyApprove DisassemblyReject DisassemblyConvertToFlow DisassemblyPendingApproval"),
                 (ModuleEnum.Amendment, "AmendmentCreate AmendmentConvertToFlow"),

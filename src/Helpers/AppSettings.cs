@@ -40,5 +40,14 @@ namespace PeldaTec.WebApi.Helpers
         public string AmendmentFolderName { get; set; }
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
+        public string ComplaintDraftStatusCode { get; set; }
+        public string ComplaintInprogressStatusCode { get; set; }
+        public string ComplaintRedirectStatusCode { get; set; }
+        public string ComplaintPopupStatusCode { get; set; }
+        public string ApprovalRejectValue { get; set; }
+        public string ApprovalRequestorNoticeCode { get; set; }
+        public string ApprovalMailNoticeCode { get; set; }
+        public string ComplaintFolderName { get; set; }
+        public string ComplaintPDFFolderName { get; set; }
     }
 }

@@ -26,6 +26,17 @@ namespace PeldaTec.Services
             return Task.FromResult(Fill(Template(mailRequestBody)?.Body, mailRequestBody));
         }
 
+        public Task<ConfigureEmailTemplate> GetByCode(string code)
+        {
+            return Task.FromResult(_repository.Find(x => x.Name == code && x.IsActive));
+        }
+
+        public MailRequest Create(EmailAddress to, string documentNo, ConfigureEmailTemplate template, string name = null)
+        {
+            var body = new MailRequestBody { DocNo = documentNo, LoggedInUser = name };
+            return new MailRequest { ToEmail = to?.Address, Subject = Fill(template?.Subject, body), Body = Fill(template?.Body, body) };
+        }
+
         private ConfigureEmailTemplate Template(MailRequestBody body)
         {
             return _repository.Find(x => x.ModulesId == body.ModuleId && x.Name == body.EmailTEmplateName);

@@ -1,13 +1,31 @@
 using System.Net;
 using System.Net.Mail;
+using Microsoft.Extensions.Options;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
+using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.Services
 {
     public class MailService : IMailService
     {
+        private readonly AppSettings _appSettings;
+
+        public MailService(IOptions<AppSettings> appSettings)
+        {
+            _appSettings = appSettings.Value;
+        }
+
+        public Task SendEmailAsync(MailRequest mailRequest)
+        {
+            return SendEmailAsync(mailRequest, new MailSettingsVM
+            {
+                Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
+                Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
+            }, null);
+        }
+
         /// <summary>
         /// Sends from SenderEmail (answers go to the body's FromEmail, where it has one) to each
         /// address of ToEmail; a mail without any address is not sent. Attachments go with it while

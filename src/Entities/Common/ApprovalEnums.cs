@@ -8,7 +8,10 @@ namespace PeldaTec.Entities.Common
         Approval,
         Rejection,
         SendBack,
-        Approved
+        Approved,
+        /// <summary>A complaint is sent to its administrator, or closed.</summary>
+        CREATE,
+        CLOSE
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -35,6 +38,7 @@ namespace PeldaTec.Entities.Common
     /// <summary>The modules by the ids their mail templates are kept under.</summary>
     public enum Module
     {
-        MasterCustomer = 5
+        MasterCustomer = 5,
+        COMPLAINT = 4
     }
 }

@@ -53,5 +53,6 @@ namespace PeldaTec.Entities.Models
         public string MarQName { get; set; }
         public string Status { get; set; }
         public string CustomerName { get; set; }
+        public string LocationLink { get; set; }
     }
 }

@@ -16,6 +16,8 @@ namespace Services.Common
 
         public IQueryable<T> Query() => _set;
 
+        public IQueryable<T> GetQueryable(Expression<Func<T, bool>> expression) => _set.Where(expression);
+
         public IEnumerable<T> GetAll() => _set.ToList();
 
         public T GetById(int id) => _set.FirstOrDefault(x => EF.Property<int>(x, "Id") == id);
