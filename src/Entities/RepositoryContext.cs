@@ -131,6 +131,12 @@ namespace Entities
         public DbSet<DisassemblyDetail> DisassemblyDetails { get; set; }
         public DbSet<DisassemblyAttachment> DisassemblyAttachments { get; set; }
         public DbSet<DisassemblyApprovalHistory> DisassemblyApprovalHistories { get; set; }
+        public DbSet<Complaint> Complaints { get; set; }
+        public DbSet<ComplaintDetail> ComplaintDetails { get; set; }
+        public DbSet<ComplaintAttachment> ComplaintAttachments { get; set; }
+        public DbSet<ComplaintApprovalHistory> ComplaintApprovalHistories { get; set; }
+        public DbSet<SeedingComplaintStatus> SeedingComplaintStatuses { get; set; }
+        public DbSet<SeedingComplaintAcceptedStatus> SeedingComplaintAcceptedStatuses { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -170,6 +176,9 @@ namespace Entities
             modelBuilder.Entity<ConfigureTagContent>().HasData(SeedData.TagContents());
             modelBuilder.Entity<FirstFreeNo>().HasData(SeedData.FirstFreeNumbers());
             // The delivery and freight terms that container numbers name (their master is step 4's).
+            // The complaint statuses (their codes are AppSettings' Complaint...StatusCode) and acceptances.
+            modelBuilder.Entity<SeedingComplaintStatus>().HasData(SeedData.List<SeedingComplaintStatus>("Draft=Draft", "InProgress=In Progress", "Redirect=Redirected", "Popup=Sent for Approval", "Closed=Closed"));
+            modelBuilder.Entity<SeedingComplaintAcceptedStatus>().HasData(SeedData.List<SeedingComplaintAcceptedStatus>("Accepted=Accepted", "NotAccepted=Not Accepted"));
         }
     }
 }

@@ -46,5 +46,14 @@ namespace PeldaTec.WebApi.Helpers
         public string DisassemblyFolderName { get; set; }
         /// <summary>A document that has waited longer than this many days is mailed about.</summary>
         public int PendingAprovalNotificationInDays { get; set; }
+        public string ComplaintDraftStatusCode { get; set; }
+        public string ComplaintInprogressStatusCode { get; set; }
+        public string ComplaintRedirectStatusCode { get; set; }
+        public string ComplaintPopupStatusCode { get; set; }
+        public string ApprovalRejectValue { get; set; }
+        public string ApprovalRequestorNoticeCode { get; set; }
+        public string ApprovalMailNoticeCode { get; set; }
+        public string ComplaintFolderName { get; set; }
+        public string ComplaintPDFFolderName { get; set; }
     }
 }

@@ -161,6 +161,7 @@ namespace PeldaTec.WebApi.Helpers
             MapAmendments();
             MapFOC();
             MapDisassembly();
+            MapComplaints();
         }
     }
 }

@@ -15,7 +15,10 @@ namespace PeldaTec.Entities.Common
         /// <summary>A disassembly report handed on: submitted by its creator, or approved.</summary>
         Submit,
         /// <summary>A disassembly report sent back to its creator.</summary>
-        Forward
+        Forward,
+        /// <summary>A complaint is sent to its administrator, or closed.</summary>
+        CREATE,
+        CLOSE
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -44,6 +47,7 @@ namespace PeldaTec.Entities.Common
     /// <summary>The modules by the ids their mail templates are kept under.</summary>
     public enum Module
     {
-        MasterCustomer = 5
+        MasterCustomer = 5,
+        COMPLAINT = 4
     }
 }

@@ -55,5 +55,6 @@ namespace PeldaTec.Entities.Models
         public string CustomerName { get; set; }
         public string OEFType { get; set; }
         public string OrderNO { get; set; }
+        public string LocationLink { get; set; }
     }
 }
