@@ -20,7 +20,8 @@ namespace PeldaTec.Services.Common
         public static ApprovalResponseVM Apply(ApprovalStep step, string seedingApprovalEventValue, int? creatorId, int? nextEmployeeId = null)
         {
             var result = new ApprovalResponseVM { SeedingApprovalEventValue = seedingApprovalEventValue, DocumentCreatorId = creatorId };
-            if (step.Status != ApprovalStatus.Waiting.ToString() || !Enum.TryParse(seedingApprovalEventValue, out ApprovalEvent done) || !Enum.IsDefined(done))
+            if (step.Status != ApprovalStatus.Waiting.ToString() || !Enum.TryParse(seedingApprovalEventValue, out ApprovalEvent done)
+                || !new[] { ApprovalEvent.Approval, ApprovalEvent.Approved, ApprovalEvent.Rejection, ApprovalEvent.SendBack }.Contains(done))
             {
                 result.Message = "Nothing waits for this approval";
                 return result;
