@@ -2,5 +2,6 @@ namespace PeldaTec.Contracts
 {
     public interface IQuotationXMLTechDataService
     {
+        Task addOrModifyTechData(string quoteNumber, int? userId);
     }
 }

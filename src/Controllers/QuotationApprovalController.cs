@@ -5,7 +5,6 @@ using PeldaTec.WebApi.Helpers;
 using Microsoft.Extensions.Options;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 
 namespace PeldaTec.WebApi.Controllers
 {

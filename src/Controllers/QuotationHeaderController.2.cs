@@ -1,7 +1,6 @@
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 using PeldaTec.Services;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
@@ -18,9 +17,7 @@ using ResponseFormat = PeldaTec.Entities.Common.CommonVM.ResponseFormat;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
-    public class QuotationHeaderController : BaseController<IQuotationHeaderService>
+    public partial class QuotationHeaderController : BaseController<IQuotationHeaderService>
     {
         /// <summary>
         /// Changes the approval status of quotation id for the user in the access token, then mails

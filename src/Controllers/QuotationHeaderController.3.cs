@@ -1,6 +1,5 @@
 using AutoMapper;
 using PeldaTec.Contracts;
-using AspNetCore;
 using PeldaTec.Entities.Models;
 using PeldaTec.Services;
 using PeldaTec.WebApi.Helpers;

@@ -15,6 +15,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Options;
 using Rotativa.AspNetCore;
 using static log4net.LogManager;
+using static PeldaTec.Entities.Common.CommonVM;
 
 namespace PeldaTec.WebApi.Controllers
 {
@@ -57,7 +58,7 @@ namespace PeldaTec.WebApi.Controllers
                         mailrequestbody.DocNo = result.DocumentNumber;
                         mailrequestbody.UserName = employees.FirstOrDefault( x => x.Id == result.DocumentOwnerId)?.Name;
                         mailrequestbody.ReceiverName = employees.FirstOrDefault(x => x.Id == result.DocumentOwnerId)?.Name;
-                        mailrequestbody.ModuleId = (int)Modules.QuotationManagement;
+                        mailrequestbody.ModuleId = (int)MailModule.Quotation;
                         mailrequestbody.EmailTEmplateName = "QuotationClose";
                         mailrequestbody.UserId = userid;
                         mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;
@@ -96,7 +97,7 @@ namespace PeldaTec.WebApi.Controllers
                                 mailrequestbody.DocNo = result.DocumentNumber;
                                 mailrequestbody.UserName = employees.FirstOrDefault(x => x.Id == result.DocumentOwnerId)?.Name;
                                 mailrequestbody.ReceiverName = employees.FirstOrDefault(x => x.Id == item.ToEmployeeId)?.Name;
-                                mailrequestbody.ModuleId = (int)Modules.QuotationManagement;
+                                mailrequestbody.ModuleId = (int)MailModule.Quotation;
                                 mailrequestbody.EmailTEmplateName = "QuotationReject";
                                 mailrequestbody.UserId = userid;
                                 mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;
@@ -141,7 +142,7 @@ namespace PeldaTec.WebApi.Controllers
                             mailrequestbody.DocNo = result.DocumentNumber;
                             mailrequestbody.UserName = employees.FirstOrDefault(x => x.Id == result.DocumentOwnerId)?.Name;
                             mailrequestbody.ReceiverName = employees.FirstOrDefault(x => x.Id == result.DocumentOwnerId)?.Name;
-                            mailrequestbody.ModuleId = (int)Modules.QuotationManagement;
+                            mailrequestbody.ModuleId = (int)MailModule.Quotation;
                             mailrequestbody.EmailTEmplateName = "QuotationApprove";
                             mailrequestbody.UserId = userid;
                             mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;

@@ -7,7 +7,6 @@ using PeldaTec.Contracts;
 using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.Services.Service;
 using PeldaTec.WebApi.Helpers;
 using Entities.Models;
 using Microsoft.AspNetCore.Http;
@@ -160,7 +159,7 @@ namespace PeldaTec.WebApi.Controllers
 
             if (IsMailTemplateActive)
             {
-                global::Entities.Models.User Creator = _userRepository.Query().FirstOrDefault(x => x.Id == userid);
+                Entities.Models.User Creator = _userRepository.Query().FirstOrDefault(x => x.Id == userid);
                 mailRequest.ToEmail = Creator.Email;
                 mailRequest.Subject = DocNo + _appSettings.ModuleQuotationText + _appSettings.CreatedEmailSubject;
                 var mailRequestBody = new MailRequestBody();

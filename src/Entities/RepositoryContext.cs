@@ -119,6 +119,14 @@ namespace Entities
         public DbSet<MasterCustomerContactInformation> MasterCustomerContactInformations { get; set; }
         public DbSet<MasterCustomerAttachment> MasterCustomerAttachments { get; set; }
         public DbSet<MasterCustomerApprovalHistory> MasterCustomerApprovalHistories { get; set; }
+        public DbSet<QuotationHeader> QuotationHeaders { get; set; }
+        public DbSet<QuotationDetail> QuotationDetails { get; set; }
+        public DbSet<QuotationAttachment> QuotationAttachments { get; set; }
+        public DbSet<QuotationApproval> QuotationApprovals { get; set; }
+        public DbSet<QuotationApprovalHistory> QuotationApprovalHistories { get; set; }
+        public DbSet<QuotationXMLTechData> QuotationXMLTechDatas { get; set; }
+        public DbSet<QuotationApprovedDiscountLogDetails> QuotationApprovedDiscountLogDetails { get; set; }
+        public DbSet<PerformaInvoiceHeader> PerformaInvoiceHeaders { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

@@ -32,7 +32,7 @@ namespace Entities
         {
             var names = new (ModuleEnum Module, string Names)[]
             {
-                (ModuleEnum.Quotation, "QuotationCreate QuotationUpdate QuotationApprove QuotationReject QuotationClose QuotationConvertToCops"),
+                (ModuleEnum.Quotation, "QuotationCreate QuotationUpdate QuotationApprove QuotationReject QuotationClose QuotationConvertToCops QuotationModified"),
                 (ModuleEnum.COPS, "CopsCreate CopsAccept CopsApprove CopsClosed CopsConvertToFlow CopsTransfer SubjectExist NotRegisterUser"),
                 (ModuleEnum.Flow, "FlowCreate FlowTransfer PendingFlow FlowReminder MapDriveFlowEmployee"),
                 (ModuleEnum.Complaint, "ComplaintCreate"),

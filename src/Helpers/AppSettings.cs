@@ -40,5 +40,8 @@ namespace PeldaTec.WebApi.Helpers
         public string AmendmentFolderName { get; set; }
         public bool IsSendEmailToCreator { get; set; }
         public string NextUserNotAssignedMessage { get; set; }
+        public string QuotationFolderName { get; set; }
+        public string CreatedEmailSubject { get; set; }
+        public string UpdatedEmailSubject { get; set; }
     }
 }

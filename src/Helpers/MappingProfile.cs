@@ -158,6 +158,7 @@ namespace PeldaTec.WebApi.Helpers
                 .ReverseMap();
             MapEmployees();
             MapCustomers();
+            MapQuotations();
         }
     }
 }

@@ -8,7 +8,13 @@ namespace PeldaTec.Entities.Common
         Approval,
         Rejection,
         SendBack,
-        Approved
+        Approved,
+        /// <summary>A quotation's: its creator sends it for approval (Approve) or closes it (Reject); an approver
+        /// rejects one quotation type (Rejected); its owner marks an approved one as quoted (Quoted).</summary>
+        Approve,
+        Reject,
+        Rejected,
+        Quoted
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -17,7 +23,11 @@ namespace PeldaTec.Entities.Common
         Waiting,
         Approved,
         Rejected,
-        SendBack
+        SendBack,
+        /// <summary>A quotation's: its last approver approved it; it was edited; it was closed.</summary>
+        Finalized,
+        Updated,
+        Closed
     }
 
     /// <summary>

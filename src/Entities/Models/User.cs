@@ -19,5 +19,9 @@ namespace PeldaTec.Entities.Models
         public string ProfilePhotoPath { get; set; }
         public int PageSize { get; set; }
         public int? DefaultModuleId { get; set; }
+        /// <summary>The user's name and mail address, which a quotation's mails go to.</summary>
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace PeldaTec.Entities.ViewModel
         public decimal? LPEuro { get; set; }
         public decimal? Quantity { get; set; }
         public decimal? TotalLineAmount { get; set; }
+        public string SeedingOrderTypeValue { get; set; }
+        public string Description { get; set; }
+        public decimal? DiscountPercentage { get; set; }
     }
 }
