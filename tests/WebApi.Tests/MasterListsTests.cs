@@ -121,7 +121,7 @@ namespace WebApi.Tests
         [Fact]
         public async Task FirstFreeNoGivesTheModulesLastNumber()
         {
-            Assert.Equal(0, (int)(await Json(await _admin.GetAsync("/api/FirstFreeNo/1")))["data"]);
+            Assert.Equal(0, (int)(await Json(await _admin.GetAsync("/api/FirstFreeNo/6")))["data"]);
         }
     }
 }
