@@ -137,6 +137,14 @@ namespace Entities
         public DbSet<ComplaintApprovalHistory> ComplaintApprovalHistories { get; set; }
         public DbSet<SeedingComplaintStatus> SeedingComplaintStatuses { get; set; }
         public DbSet<SeedingComplaintAcceptedStatus> SeedingComplaintAcceptedStatuses { get; set; }
+        public DbSet<QuotationHeader> QuotationHeaders { get; set; }
+        public DbSet<QuotationDetail> QuotationDetails { get; set; }
+        public DbSet<QuotationAttachment> QuotationAttachments { get; set; }
+        public DbSet<QuotationApproval> QuotationApprovals { get; set; }
+        public DbSet<QuotationApprovalHistory> QuotationApprovalHistories { get; set; }
+        public DbSet<QuotationXMLTechData> QuotationXMLTechDatas { get; set; }
+        public DbSet<QuotationApprovedDiscountLogDetails> QuotationApprovedDiscountLogDetails { get; set; }
+        public DbSet<PerformaInvoiceHeader> PerformaInvoiceHeaders { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

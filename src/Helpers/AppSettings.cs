@@ -55,5 +55,6 @@ namespace PeldaTec.WebApi.Helpers
         public string ApprovalMailNoticeCode { get; set; }
         public string ComplaintFolderName { get; set; }
         public string ComplaintPDFFolderName { get; set; }
+        public string QuotationFolderName { get; set; }
     }
 }

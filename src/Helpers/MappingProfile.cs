@@ -162,6 +162,7 @@ namespace PeldaTec.WebApi.Helpers
             MapFOC();
             MapDisassembly();
             MapComplaints();
+            MapQuotations();
         }
     }
 }

@@ -18,7 +18,13 @@ namespace PeldaTec.Entities.Common
         Forward,
         /// <summary>A complaint is sent to its administrator, or closed.</summary>
         CREATE,
-        CLOSE
+        CLOSE,
+        /// <summary>A quotation's: its creator sends it for approval (Approve) or closes it (Reject); an approver
+        /// rejects one quotation type (Rejected); its owner marks an approved one as quoted (Quoted).</summary>
+        Approve,
+        Reject,
+        Rejected,
+        Quoted
     }
 
     /// <summary>Where a document's approval stands.</summary>
@@ -29,7 +35,11 @@ namespace PeldaTec.Entities.Common
         Rejected,
         SendBack,
         /// <summary>Approved by the last approver of a disassembly report.</summary>
-        Completed
+        Completed,
+        /// <summary>A quotation's: its last approver approved it; it was edited; it was closed.</summary>
+        Finalized,
+        Updated,
+        Closed
     }
 
     /// <summary>
