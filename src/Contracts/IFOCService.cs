@@ -24,5 +24,7 @@ namespace PeldaTec.Contracts
         Task<bool?> Delete(int id);
         Task<bool> DeleteAttachmentById(int id);
         Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null);
+        /// <summary>Marks the FOC as converted (to a COPS order).</summary>
+        Task ConvertToFlow(int id);
     }
 }

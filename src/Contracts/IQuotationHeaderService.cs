@@ -14,5 +14,7 @@ namespace PeldaTec.Contracts
         Task<QuotationApprovalResponseVM> ApprovalInitiateEditQuotationById(EditQuotationHeaderVM editQuotationHeaderVM);
         Task<QuotationApprovalResponseVM> ChangeApprovalStatus(int id, int userId, string seedingApprovalEventValue, string remarks);
         Task<QuotationApprovalResponseVM> UpdateApprovalStatus(QuotationApprovalHistoryVM quotationApprovalHistoryVM, int userId);
+        /// <summary>Marks the quotation as converted to a COPS order.</summary>
+        Task ConvertToCops(int id);
     }
 }

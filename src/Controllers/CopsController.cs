@@ -8,8 +8,6 @@ using PeldaTec.Entities.ViewModel;
 using PeldaTec.Services.Common;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
-using PeldaTec.WebApi.LoggerService;
-using Entities.Helper;
 using Entities.ViewModel;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -20,12 +18,10 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using PeldaTec.Entities.Models;
-using Contracts.Common.Model;
-using PeldaTec.LoggerService;
 using Microsoft.Extensions.Configuration;
 using System.Data;
 using Microsoft.Extensions.Options;
-using static PeldaTec.LoggerService.FlowLogs;
+using ModuleIDs = PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ModuleEnum;
 using Microsoft.AspNetCore.Hosting;
 using System.Net.Http;
 using Newtonsoft.Json;
@@ -304,8 +300,8 @@ namespace PeldaTec.WebApi.Controllers
             var userid = GetUserIdFromAccessToken();
             if (result)
             {
-                var emailConfigureCheck = createCopsHeaderVM.FromServiceEmailId != null ? await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleCOPSText, "SubjectExist") : false;
-                if (createCopsHeaderVM.FromServiceEmailId != null && emailConfigureCheck)
+                var subjectExistCheck = createCopsHeaderVM.FromServiceEmailId != null ? await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleCOPSText, "SubjectExist") : false;
+                if (createCopsHeaderVM.FromServiceEmailId != null && subjectExistCheck)
                 {
                     var _allEmployee = _employeeRepository.GetAll();
                     var _mailRequestBody = new MailRequestBody();
@@ -1083,8 +1079,8 @@ namespace PeldaTec.WebApi.Controllers
                     await _mailService.SendEmailAsync(_mailRequest, GetEmailSetting(_appSettings), _mailRequestBody);
                     if (_appSettings.IsSendEmailToCreator && result.DocumentCreatorId != result.WaitingEmployeeId)
                     {
-                        _mailRequest.ToEmail = _allEmployee.FirstOrDefault(x => x.UserId == result.DocumentCreatorId)?.Email;
-                        _mailRequestBody.ReceiverName = _allEmployee.FirstOrDefault(x => x.UserId == result.DocumentCreatorId)?.Name;
+                        _mailRequest.ToEmail = _allEmployee.FirstOrDefault(x => x.Id == result.DocumentCreatorId)?.Email;
+                        _mailRequestBody.ReceiverName = _allEmployee.FirstOrDefault(x => x.Id == result.DocumentCreatorId)?.Name;
                         await _mailService.SendEmailAsync(_mailRequest, GetEmailSetting(_appSettings), _mailRequestBody);
                     }
                 }

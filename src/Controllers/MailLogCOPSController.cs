@@ -11,12 +11,12 @@ namespace PeldaTec.WebApi.Controllers
 {
     [ApiController]
     [Route("api/[controller]")]
-    public class MailLogCOPSController : BaseController<PeldaTec.Contracts.IMailLogCOPSService>
+    public class MailLogCOPSController : BaseController<global::PeldaTec.Contracts.IMailLogCOPSService>
     {
-        private PeldaTec.Contracts.IMailLogCOPSService _mailLogCOPSService;
+        private global::PeldaTec.Contracts.IMailLogCOPSService _mailLogCOPSService;
         private ITokenService _tokenService;
 
-        public MailLogCOPSController(PeldaTec.Contracts.IMailLogCOPSService mailLogCOPSService,ITokenService tokenService)
+        public MailLogCOPSController(global::PeldaTec.Contracts.IMailLogCOPSService mailLogCOPSService,ITokenService tokenService)
         {
             _mailLogCOPSService = mailLogCOPSService;
             _tokenService = tokenService;

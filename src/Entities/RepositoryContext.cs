@@ -145,6 +145,13 @@ namespace Entities
         public DbSet<QuotationXMLTechData> QuotationXMLTechDatas { get; set; }
         public DbSet<QuotationApprovedDiscountLogDetails> QuotationApprovedDiscountLogDetails { get; set; }
         public DbSet<PerformaInvoiceHeader> PerformaInvoiceHeaders { get; set; }
+        public DbSet<COPSHeader> COPSHeaders { get; set; }
+        public DbSet<COPSOrderNumber> COPSOrderNumbers { get; set; }
+        public DbSet<COPSAttachment> COPSAttachments { get; set; }
+        public DbSet<COPSHistory> COPSHistories { get; set; }
+        public DbSet<COPSConversionHistory> COPSConversionHistories { get; set; }
+        public DbSet<MailLogCOPS> MailLogCOPS { get; set; }
+        public DbSet<SeedingCOPSStatus> SeedingCOPSStatuses { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
@@ -187,6 +194,8 @@ namespace Entities
             // The complaint statuses (their codes are AppSettings' Complaint...StatusCode) and acceptances.
             modelBuilder.Entity<SeedingComplaintStatus>().HasData(SeedData.List<SeedingComplaintStatus>("Draft=Draft", "InProgress=In Progress", "Redirect=Redirected", "Popup=Sent for Approval", "Closed=Closed"));
             modelBuilder.Entity<SeedingComplaintAcceptedStatus>().HasData(SeedData.List<SeedingComplaintAcceptedStatus>("Accepted=Accepted", "NotAccepted=Not Accepted"));
+            // The COPS statuses (their codes are CopsStatus).
+            modelBuilder.Entity<SeedingCOPSStatus>().HasData(SeedData.List<SeedingCOPSStatus>("Pending=Pending", "Accepted=Accepted", "Transferred=Transferred", "De_Duplicated=De-Duplicated", "Approved=Approved", "Closed=Closed"));
         }
     }
 }

@@ -56,5 +56,7 @@ namespace PeldaTec.WebApi.Helpers
         public string ComplaintFolderName { get; set; }
         public string ComplaintPDFFolderName { get; set; }
         public string QuotationFolderName { get; set; }
+        public string CopsFolderName { get; set; }
+        public string FlowConversionFolderName { get; set; }
     }
 }

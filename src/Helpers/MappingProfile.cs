@@ -163,6 +163,7 @@ namespace PeldaTec.WebApi.Helpers
             MapDisassembly();
             MapComplaints();
             MapQuotations();
+            MapCops();
         }
     }
 }

@@ -246,5 +246,7 @@ namespace PeldaTec.Services
             result.DocumentNumber = header.DocumentNo;
             return result;
         }
+
+        public Task ConvertToFlow(int id) => Change(id, x => x.IsConvertedToFlow = true);
     }
 }

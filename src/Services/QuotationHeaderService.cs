@@ -294,6 +294,8 @@ namespace PeldaTec.Services
             return result;
         }
 
+        public Task ConvertToCops(int id) => Change(id, x => x.IsConvertedToCops = true);
+
         private static int WaitingEmployee(QuotationHeader header, QuotationType type) =>
             header.Approvals.FirstOrDefault(x => x.SeedingQuotationTypeValue == type.ToString() && x.SeedingApprovalStatusValue == Waiting)?.WaitingEmployeeId ?? 0;
 

@@ -24,7 +24,9 @@ namespace PeldaTec.Entities.Common
         Approve,
         Reject,
         Rejected,
-        Quoted
+        Quoted,
+        /// <summary>A COPS order is closed.</summary>
+        Closed
     }
 
     /// <summary>Where a document's approval stands.</summary>

@@ -23,6 +23,7 @@ namespace PeldaTec.Entities.Models
         public int? WaitingEmployeeId { get; set; }
         public MasterEmployee WaitingEmployee { get; set; }
         public DateTime? WaitingFromDate { get; set; }
+        public bool IsConvertedToFlow { get; set; }
         public List<FOCDetail> Details { get; set; }
         public List<FOCAttachment> Attachments { get; set; }
     }

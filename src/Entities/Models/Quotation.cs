@@ -17,6 +17,9 @@ namespace PeldaTec.Entities.Models
         public string SeedingCurrencyTypeValue { get; set; }
         public string SeedingApprovalStatusValue { get; set; }
         public string Remarks { get; set; }
+        public bool IsConvertedToCops { get; set; }
+        /// <summary>The sales office whose letterhead its PDF carries.</summary>
+        public int? MasterSalesOfficeId { get; set; }
         public List<QuotationDetail> QuotationDetails { get; set; }
         public List<QuotationAttachment> Attachments { get; set; }
         public List<QuotationApproval> Approvals { get; set; }

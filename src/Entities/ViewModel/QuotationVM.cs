@@ -12,6 +12,7 @@ namespace PeldaTec.Entities.ViewModel
         public string SeedingCurrencyTypeValue { get; set; }
         public string Remarks { get; set; }
         public bool IsSelfApproved { get; set; }
+        public int? MasterSalesOfficeId { get; set; }
         public List<QuotationDetailVM> QuotationDetails { get; set; } = new List<QuotationDetailVM>();
         public List<QuotationAttachmentVM> QuotationAttachmentList { get; set; }
     }
@@ -74,6 +75,9 @@ namespace PeldaTec.Entities.ViewModel
         public bool IsSelfApproved { get; set; }
         public int WaitingEmployeePP { get; set; }
         public int WaitingEmployeeSD { get; set; }
+        public int? MasterSalesOfficeId { get; set; }
+        /// <summary>The title of its PDF.</summary>
+        public string printType { get; set; }
         public List<QuotationDetailVM> QuotationDetails { get; set; }
         public List<QuotationAttachmentVM> Attachments { get; set; }
         public List<QuotationHistoryVM> QuotationHistory { get; set; }
