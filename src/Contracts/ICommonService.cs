@@ -1,3 +1,4 @@
+using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 
 namespace PeldaTec.Contracts
@@ -6,5 +7,10 @@ namespace PeldaTec.Contracts
     {
         /// <summary>Stores a document's PDF under filePath/folderName/moduleText/documentNo and returns it as an attachment (FilePath under filePath).</summary>
         Task<AttachmentToFlowVM> addFlowConversionFilePdf(byte[] bytes, string filePath, string folderName, string moduleText, string documentNo, int? userId, int id);
+        /// <summary>Zips the attachments (under filePath) into filePath/zipPath and returns the link to the .zip under virtualPath.</summary>
+        Task<string> CreateZipFiles(ZipAttachmentVM zipAttachmentVM, string zipPath, string filePath, string virtualPath);
+        Task EmailProcesserLog(EmailProcesserAudits emailProcesserAudit);
+        /// <summary>The time of the last logged run of the e-mail processor; null before the first.</summary>
+        Task<DateTime?> GetLastEmailProcesserLog();
     }
 }

@@ -10,6 +10,8 @@ namespace PeldaTec.Contracts
         Task<ViewQuotationHeaderByIdVM> Create(CreateQuotationHeaderVM createQuotationHeaderVM, List<QuotationAttachmentVM> attachments, List<QuotationDetailVM> details, string quoteNumber, int userId);
         Task Save();
         ViewQuotationHeaderByIdVM GetDataById(int id);
+        /// <summary>The quotation as its approval PDF prints it (CommonOperation's printPDF).</summary>
+        ViewQuotationHeaderByIdVM GetDataById_PP(int id, int? userId);
         Task<ViewQuotationHeaderByIdVM> Modify(EditQuotationHeaderVM editQuotationHeaderVM, List<QuotationAttachmentVM> attachments, List<QuotationDetailVM> details, int? userId);
         Task<QuotationApprovalResponseVM> ApprovalInitiateEditQuotationById(EditQuotationHeaderVM editQuotationHeaderVM);
         Task<QuotationApprovalResponseVM> ChangeApprovalStatus(int id, int userId, string seedingApprovalEventValue, string remarks);

@@ -27,7 +27,7 @@ namespace PeldaTec.WebApi.Controllers
         /// The unit of work goes to the base controller; the report service, options and token
         /// service are held here for the actions below.
         /// </summary>
-        public ReportController(Contract.Common.IUnitOfWork unitOfWork, IReportService reportService, IOptions<ConnectionStrings> connectionStrings, IConfiguration iConfig, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings) : base(unitOfWork)
+        public ReportController(Contract.Common.IUnitOfWork unitOfWork, IReportService reportService, IOptions<ConnectionStrings> connectionStrings, IConfiguration iConfig, global::Contracts.Common.ITokenService tokenService, IOptions<AppSettings> appSettings) : base()
         {
             this._tokenService = tokenService;
             _appSettings = appSettings.Value;
@@ -44,7 +44,7 @@ namespace PeldaTec.WebApi.Controllers
 
             // The user id is read from the access token after TokenVerify has run, so each report
             // is produced in the context of the calling user.
-            var data = await _reportService.GetComplaintReport(complaintMasterReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetComplaintReport(complaintMasterReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -58,7 +58,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetAmendmentReport(amendmentReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetAmendmentReport(amendmentReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -72,7 +72,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetQuotationReport(quotationReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetQuotationReport(quotationReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -85,7 +85,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetDisassemblyReport(disassemblyReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetDisassemblyReport(disassemblyReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -98,7 +98,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetCustomerMasterReport(customerMasterReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetCustomerMasterReport(customerMasterReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -111,7 +111,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetFOCReport(focReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetFOCReport(focReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -124,7 +124,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetCopsReport(copsReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetCopsReport(copsReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -137,7 +137,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetDriveflowReport(driveFlowReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetDriveflowReport(driveFlowReport, _appSettings.VirtualPath,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -152,7 +152,7 @@ namespace PeldaTec.WebApi.Controllers
 
             // The dashboard and working reports take no virtual path, unlike the other report
             // calls.
-            var data = await _reportService.GetCopsDashboard(copsReport, GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetCopsDashboard(copsReport, GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;
@@ -165,7 +165,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             ResponseHelper responseHelper = new();
 
-            var data = await _reportService.GetMyWorkingReport(driveFlowWorkingReport,GetUserIdFromAccessToken(), _connectionStrings.SqlServer);
+            var data = await _reportService.GetMyWorkingReport(driveFlowWorkingReport,GetUserIdFromAccessToken(), _connectionStrings.PostgreSQL);
             responseHelper.Status = 200;
             responseHelper.Message = "Success";
             responseHelper.Data = data;

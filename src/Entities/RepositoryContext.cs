@@ -152,6 +152,7 @@ namespace Entities
         public DbSet<COPSConversionHistory> COPSConversionHistories { get; set; }
         public DbSet<MailLogCOPS> MailLogCOPS { get; set; }
         public DbSet<SeedingCOPSStatus> SeedingCOPSStatuses { get; set; }
+        public DbSet<EmailProcesserAudits> EmailProcesserAudits { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

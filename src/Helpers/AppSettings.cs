@@ -58,5 +58,6 @@ namespace PeldaTec.WebApi.Helpers
         public string QuotationFolderName { get; set; }
         public string CopsFolderName { get; set; }
         public string FlowConversionFolderName { get; set; }
+        public string ZipPath { get; set; }
     }
 }

@@ -1,10 +1,21 @@
+using Contract.Common;
+using Microsoft.EntityFrameworkCore;
 using PeldaTec.Contracts;
+using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
+using System.IO.Compression;
 
 namespace PeldaTec.Services
 {
     public class CommonService : ICommonService
     {
+        private readonly IRepository<EmailProcesserAudits> _emailProcesserAudits;
+
+        public CommonService(IUnitOfWork unitOfWork)
+        {
+            _emailProcesserAudits = unitOfWork.GetRepository<EmailProcesserAudits>();
+        }
+
         /// <summary>Each call stores a new file, named by the document and the time.</summary>
         public async Task<AttachmentToFlowVM> addFlowConversionFilePdf(byte[] bytes, string filePath, string folderName, string moduleText, string documentNo, int? userId, int id)
         {
@@ -14,5 +25,34 @@ namespace PeldaTec.Services
             await File.WriteAllBytesAsync(Path.Combine(filePath, folder, fileName), bytes);
             return new AttachmentToFlowVM { FileName = fileName, FilePath = Path.Combine(folder, fileName), SystemName = moduleText, SeedingValidityTypeValue = "Valid", Date = DateTime.Now };
         }
+
+        /// <summary>Each attachment goes into the .zip under its FileName (or the name of its file).</summary>
+        public Task<string> CreateZipFiles(ZipAttachmentVM zipAttachmentVM, string zipPath, string filePath, string virtualPath)
+        {
+            string zipName = $"{(string.IsNullOrEmpty(zipAttachmentVM.ZipName) ? "Attachments" : zipAttachmentVM.ZipName)}_{DateTime.Now:yyyyMMddHHmmssfff}.zip";
+            Directory.CreateDirectory(Path.Combine(filePath, zipPath));
+            using (ZipArchive zip = ZipFile.Open(Path.Combine(filePath, zipPath, zipName), ZipArchiveMode.Create))
+            {
+                foreach (var attachment in zipAttachmentVM.COPSAttachments)
+                {
+                    zip.CreateEntryFromFile(Path.Combine(filePath, attachment.FilePath), attachment.FileName ?? Path.GetFileName(attachment.FilePath));
+                }
+            }
+            return Task.FromResult($"{virtualPath}/{zipPath}/{zipName}");
+        }
+
+        /// <summary>A run logged without its time is logged at the time of the call.</summary>
+        public async Task EmailProcesserLog(EmailProcesserAudits emailProcesserAudit)
+        {
+            if (emailProcesserAudit.SchedulerTime == default)
+            {
+                emailProcesserAudit.SchedulerTime = DateTime.Now;
+            }
+            await _emailProcesserAudits.AddAsync(emailProcesserAudit);
+            await _emailProcesserAudits.SaveAsync();
+        }
+
+        public async Task<DateTime?> GetLastEmailProcesserLog() =>
+            await _emailProcesserAudits.Query().OrderByDescending(x => x.Id).Select(x => (DateTime?)x.SchedulerTime).FirstOrDefaultAsync();
     }
 }

@@ -83,6 +83,8 @@ namespace PeldaTec.Services
             return header == null ? null : Result(header);
         }
 
+        public ViewQuotationHeaderByIdVM GetDataById_PP(int id, int? userId) => GetDataById(id);
+
         public async Task<ViewQuotationHeaderByIdVM> Modify(EditQuotationHeaderVM editQuotationHeaderVM, List<QuotationAttachmentVM> attachments, List<QuotationDetailVM> details, int? userId)
         {
             QuotationHeader header = Quotation(editQuotationHeaderVM.Id);

@@ -82,6 +82,14 @@ namespace PeldaTec.Entities.ViewModel
         public List<QuotationAttachmentVM> Attachments { get; set; }
         public List<QuotationHistoryVM> QuotationHistory { get; set; }
         public QuotationApprovedDiscountLogVM ApprovedDiscountLog { get; set; }
+        /// <summary>The approval PDF's figures (printPDF works them out); the rates and air freight are the quotation's own where it has them, which none stores yet.</summary>
+        public decimal? TotalAmount { get; set; }
+        public decimal? TotalDiscount { get; set; }
+        public decimal? DiscPer { get; set; }
+        public decimal? AirFreight { get; set; }
+        public decimal? EuroPP { get; set; }
+        public decimal? EuroRegular { get; set; }
+        public decimal? EuroQuartley { get; set; }
     }
 
     public class QuotationApprovedDiscountLogVM
