@@ -26,7 +26,7 @@ namespace PeldaTec.Services
             return new AttachmentToFlowVM { FileName = fileName, FilePath = Path.Combine(folder, fileName), SystemName = moduleText, SeedingValidityTypeValue = "Valid", Date = DateTime.Now };
         }
 
-        /// <summary>Each attachment goes into the .zip under its FileName (or the name of its file).</summary>
+        /// <summary>Each attachment (its FilePath as stored, or as the lists give it, under virtualPath) goes into the .zip under its FileName.</summary>
         public Task<string> CreateZipFiles(ZipAttachmentVM zipAttachmentVM, string zipPath, string filePath, string virtualPath)
         {
             string zipName = $"{(string.IsNullOrEmpty(zipAttachmentVM.ZipName) ? "Attachments" : zipAttachmentVM.ZipName)}_{DateTime.Now:yyyyMMddHHmmssfff}.zip";
@@ -35,7 +35,8 @@ namespace PeldaTec.Services
             {
                 foreach (var attachment in zipAttachmentVM.COPSAttachments)
                 {
-                    zip.CreateEntryFromFile(Path.Combine(filePath, attachment.FilePath), attachment.FileName ?? Path.GetFileName(attachment.FilePath));
+                    string path = attachment.FilePath.StartsWith(virtualPath + "/") ? attachment.FilePath[virtualPath.Length..] : attachment.FilePath;
+                    zip.CreateEntryFromFile(Path.Combine(filePath, path.TrimStart('/')), attachment.FileName ?? Path.GetFileName(path));
                 }
             }
             return Task.FromResult($"{virtualPath}/{zipPath}/{zipName}");
