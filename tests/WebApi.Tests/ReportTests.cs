@@ -38,7 +38,7 @@ namespace WebApi.Tests
             using var scope = _api.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
             DateTime now = DateTime.Now;
-            context.Add(new MasterCurrency { EffectiveFrom = now.AddDays(-1), Dollar = 1, Euro = 1, EuroPP = 1, IsActive = true, CreatedDate = now });
+            context.Add(new MasterCurrency { EffectiveFrom = now.AddYears(-1), Dollar = 1, Euro = 1, EuroPP = 1, IsActive = true, CreatedDate = now });
             var customers = new[] { "Waiting", "Approved" }.Select((s, i) => new MasterCustomer { Name = "Report customer", CustomerCode = $"R18-C-{i + 1}", MasterBranchId = Branch,
                 SeedingApprovalStatusValue = s, WaitingEmployeeId = i == 0 ? _employee : null, IsActive = true, CreatedDate = now }).ToArray();
             context.AddRange(customers);
