@@ -31,5 +31,7 @@ namespace PeldaTec.Contracts
         Task<ApprovalResponseVM> ChangeStatus(int id, string seedingApprovalEventValue, string remarks);
         /// <summary>Removes the attachment and its file; false where there is none.</summary>
         Task<bool> DeleteAttachmentById(int id);
+        /// <summary>Marks it as converted to a flow, of the order number given (again on an edit of that flow).</summary>
+        Task ConvertToFlow(int id, string orderNumber, bool isFlowEdit = false);
     }
 }

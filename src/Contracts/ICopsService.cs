@@ -31,5 +31,7 @@ namespace PeldaTec.Contracts
         Task<CopsResponseVM> AcceptCops(AcceptrCopsVM acceptrCopsVM, int userId);
         Task<CopsResponseVM> ChangeApprovalStatus(int id, int userId, string seedingApprovalEventValue, string remarks);
         Task<bool> DeleteAttachmentById(int id);
+        /// <summary>Marks the order's order numbers given as converted to a flow.</summary>
+        Task ConvertToFlow(int id, List<string> orderNoList);
     }
 }

@@ -29,5 +29,7 @@ namespace PeldaTec.Contracts
         Task<bool> DeleteAttachmentById(int id);
         /// <summary>The reports that wait (for that employee, where given), with whom they wait for and since how many days.</summary>
         Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null);
+        /// <summary>Marks it as converted to a flow, of the order number given (again on an edit of that flow).</summary>
+        Task ConvertToFlow(int id, string orderNumber, bool isFlowEdit = false);
     }
 }

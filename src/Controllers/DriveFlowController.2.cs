@@ -1,7 +1,6 @@
 using AutoMapper;
 using PeldaTec.Contracts;
 using PeldaTec.Contracts.Common;
-using PeldaTec.Entities.ReponseModel;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;

@@ -1,7 +1,6 @@
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
-using PeldaTec.LoggerService;
 using PeldaTec.WebApi.Helpers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

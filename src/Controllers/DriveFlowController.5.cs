@@ -7,7 +7,7 @@ using PeldaTec.Entities.Models;
 using PeldaTec.Entities.Payload;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.WebApi.Helpers;
-using EPPlus.Core.Extensions;
+using AllModules = PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ModuleEnum;
 using LoggerService;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -18,8 +18,6 @@ using System.Globalization;
 
 namespace PeldaTec.WebApi.Controllers
 {
-    [Route("api/[controller]")]
-    [ApiController]
     public partial class DriveFlowController : BaseController<IDriveFlowService>
     {
         [HttpGet("SendFlowReminderNotification")]
@@ -95,9 +93,9 @@ namespace PeldaTec.WebApi.Controllers
             var pendingApproval = new List<PendingApprovalNotificationVM>();
             var userId = GetUserIdFromAccessToken();
             if(employeeId!=null)
-                pendingApproval = (await _driveFlowService.PendingFlowForNotification(employeeId)).Where(x => x.WaitingEmployeeId != x.WaitingEmployeeId).ToList();
+                pendingApproval = (await _driveFlowService.PendingFlowForNotification(employeeId)).Where(x => x.WaitingFromDays > _appSettings.PendingFlowNotificationInDays).ToList();
             else
-                pendingApproval = (await _driveFlowService.PendingFlowForNotification(null)).Where(x => x.WaitingEmployeeId != x.WaitingEmployeeId).ToList();
+                pendingApproval = (await _driveFlowService.PendingFlowForNotification(null)).Where(x => x.WaitingFromDays > _appSettings.PendingFlowNotificationInDays).ToList();
 
             // With the PendingFlow template inactive, the pending list is still returned but no
             // one is emailed.
@@ -149,7 +147,7 @@ namespace PeldaTec.WebApi.Controllers
         {
             try
             {
-                DriveFlowServicePendingFlowEmail(Convert.ToInt32(payload));
+                DriveFlowServicePendingFlowEmail(Convert.ToInt32(payload.MasterEmployeeId));
 
                 return Ok(new { Response = HttpContext.Response.StatusCode });
             }

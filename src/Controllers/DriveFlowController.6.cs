@@ -25,11 +25,11 @@ namespace PeldaTec.WebApi.Controllers
         /// Hands workflow items to an employee, then emails each item's details when the transfer
         /// template is active.
         /// </summary>
-        [HttpPost]
+        [HttpPost("WorkAssigned")]
         public async Task<IActionResult> WorkAssigned(WorkAssignVM workAssignVM)
         {
             var result = new ResponseHelper();
-            int userId = GetUserIdFromAccessToken();
+            int userId = GetUserIdFromAccessToken().Value;
 
             // The body carries 424 while the HTTP response itself is 400.
             if (!ModelState.IsValid)

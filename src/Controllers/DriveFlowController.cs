@@ -269,8 +269,8 @@ namespace PeldaTec.WebApi.Controllers
             var driveFlowHeaderModel = _mapper.Map<DriveFlowHeader>(driveFlowHeaderResultData);
             driveFlowHeaderModel.CreatedBy = GetUserIdFromAccessToken().Value;
             driveFlowHeaderModel.ModifiedBy = GetUserIdFromAccessToken().Value;
-            var flowCreator = _employeeRepository.FindBy(x =>
-            x.Id.Equals(GetUserIdFromAccessToken().Value)).FirstOrDefault();
+            var flowCreator = _employeeRepository.FindAll(x =>
+            x.UserId == GetUserIdFromAccessToken().Value).FirstOrDefault();
             driveFlowHeaderModel.CurrentAssignedToText = "Finance Fulfilment (Admin)";
             driveFlowHeaderResultData.IsChangeInFlow = false;
 
@@ -292,7 +292,7 @@ namespace PeldaTec.WebApi.Controllers
                 ReferenceNumber = "DVR" + driveFlowHeaderModel.FlowNumberId.ToString(),
                 Module = "Drive",
                 SubModule = "Drive Flow",
-                Details = flowCreator.FirstName+flowCreator.LastName+" created "+"<b>"+driveFlowHeaderModel.FlowNumberId.ToString()+"</b>",
+                Details = flowCreator.Name+" created "+"<b>"+driveFlowHeaderModel.FlowNumberId.ToString()+"</b>",
                 Route = "driveflow/list/" + driveFlowHeaderModel.Id + "/" + true,
                 Title = "Create DRIVEFLOW",
                 ActionModeId = 1,//Demi Flow Created No Action User,
@@ -313,15 +313,10 @@ namespace PeldaTec.WebApi.Controllers
             var driveFlowSendMailViewModel = new DriveFlowSendMailVM()
             {
                 Id = driveFlowHeaderModel.Id,
-                SeedingDate = driveFlowHeaderModel.SeedingDate,
-                FlowStatus = driveFlowHeaderModel.FlowStatus,
-                QlikApp = driveFlowHeaderModel.CompanyBranch.QlikView,
-                Company = driveFlowHeaderModel.CompanyBranch.Company.Name,
-                OrderNumberList = driveFlowHeaderModel.DriveFlowDetails,
-                ServiceStandardText = driveFlowHeaderModel.ServiceStandard.ToString(),
-                DriveSegmentType = driveFlowHeaderModel.DriveSegment.TypeValue,
-                Location = driveFlowHeaderModel.CompanyBranch.Location,
-                Department = driveFlowHeaderModel.EmployeeSubDepartment.Department.Value,
+                FlowStatus = driveFlowHeaderResultData.MasterStatusName,
+                OrderNumber = driveFlowHeaderModel.OrderNumber,
+                Location = driveFlowHeaderResultData.MasterBranchName,
+                Department = driveFlowHeaderResultData.MasterSubDepartmentName,
                 CreatedDateText = driveFlowHeaderModel.CreatedDate.ToShortDateString(),
                 AttachmentList = driveFlowHeaderModel.Attachments
 
@@ -331,8 +326,8 @@ namespace PeldaTec.WebApi.Controllers
 
             int[] employeeMailIds = { flowCreator.Id };
             var mailSendingServices_ = await CommonServiceService<ViewDriveFlowHeaderByIdVM, CreateDriveFlowHeaderVM, EditDriveFlowHeaderVM>.NotificationSendMail(_employeeRepository,
-            _mailService, flowCreator.EmailId, _appSettings,
-            "Drive Flow Finance Fulfilment", "Drive Flow Information", "<<User>> created a new flow.", flowCreator.EmailId, "Drive Flow",
+            _mailService, flowCreator.Email, _appSettings,
+            "Drive Flow Finance Fulfilment", "Drive Flow Information", "<<User>> created a new flow.", flowCreator.Email, "Drive Flow",
             driveFlowSendMailViewModel, employeeMailIds, _configureEmailTemplateService, notification);
 
             var newIntMode = JobManager.Instance.CreateBackGroundJob("CreateDriveFlow", mailSendingServices_.Item1,
@@ -402,10 +397,10 @@ namespace PeldaTec.WebApi.Controllers
             var driveFlowHeaderModel = _mapper.Map<DriveFlowHeader>(driveFlowHeaderResultData);
             driveFlowHeaderModel.CreatedBy = GetUserIdFromAccessToken().Value;
             driveFlowHeaderModel.ModifiedBy = GetUserIdFromAccessToken().Value;
-            var flowCreator = _employeeRepository.FindBy(x =>
-            x.Id.Equals(GetUserIdFromAccessToken().Value), x=>x.BranchModuleMappings, y => y.IsadForQuotations).FirstOrDefault();
+            var flowCreator = _employeeRepository.FindAll(x =>
+            x.UserId == GetUserIdFromAccessToken().Value).FirstOrDefault();
 
-            driveFlowHeaderModel.CurrentAssignedToText = "Demi Fulfilment (HQ) - " + flowCreator.IsadForQuotations.Isad.ToString();
+            driveFlowHeaderModel.CurrentAssignedToText = "Demi Fulfilment (HQ) - " + flowCreator.Name;
             driveFlowHeaderResultData.IsChangeInFlow = false;
 
             _driveFlowConversionHistoryRepository.Create(new DriveFlowConversionHistory()
@@ -426,7 +421,7 @@ namespace PeldaTec.WebApi.Controllers
                 ReferenceNumber = "DVR" + driveFlowHeaderModel.FlowNumberId.ToString(),
                 Module = "Drive",
                 SubModule = "Drive Flow",
-                Details = flowCreator.FirstName + flowCreator.LastName + " created " + "<b>" + driveFlowHeaderModel.FlowNumberId.ToString() + "</b>",
+                Details = flowCreator.Name + " created " + "<b>" + driveFlowHeaderModel.FlowNumberId.ToString() + "</b>",
                 Route = "driveflow/list/" + driveFlowHeaderModel.Id + "/" + true,
                 Title = "Create DRIVEFLOW",
                 ActionModeId = 1,//Demi Flow Created No Action User,
@@ -447,15 +442,10 @@ namespace PeldaTec.WebApi.Controllers
             var driveFlowSendMailViewModel = new DriveFlowSendMailVM()
             {
                 Id = driveFlowHeaderModel.Id,
-                SeedingDate = driveFlowHeaderModel.SeedingDate,
-                FlowStatus = driveFlowHeaderModel.FlowStatus,
-                QlikApp = driveFlowHeaderModel.CompanyBranch.QlikView,
-                Company = driveFlowHeaderModel.CompanyBranch.Company.Name,
-                OrderNumberList = driveFlowHeaderModel.DriveFlowDetails,
-                ServiceStandardText = driveFlowHeaderModel.ServiceStandard.ToString(),
-                DriveSegmentType = driveFlowHeaderModel.DriveSegment.TypeValue,
-                Location = driveFlowHeaderModel.CompanyBranch.Location,
-                Department = driveFlowHeaderModel.EmployeeSubDepartment.Department.Value,
+                FlowStatus = driveFlowHeaderResultData.MasterStatusName,
+                OrderNumber = driveFlowHeaderModel.OrderNumber,
+                Location = driveFlowHeaderResultData.MasterBranchName,
+                Department = driveFlowHeaderResultData.MasterSubDepartmentName,
                 CreatedDateText = driveFlowHeaderModel.CreatedDate.ToShortDateString(),
                 AttachmentList = driveFlowHeaderModel.Attachments
 
@@ -466,8 +456,8 @@ namespace PeldaTec.WebApi.Controllers
 
             //Store Mail Content Here
             var mailSendingServices_ = await CommonServiceService<ViewDriveFlowHeaderByIdVM, CreateDriveFlowHeaderVM, EditDriveFlowHeaderVM>.NotificationSendMail(_employeeRepository,
-            _mailService, flowCreator.EmailId, _appSettings,
-            "Drive Flow Converted for Demi Fulfilment", "Drive Flow Information", "<<User>> created a new flow.", flowCreator.EmailId, "Drive Flow",
+            _mailService, flowCreator.Email, _appSettings,
+            "Drive Flow Converted for Demi Fulfilment", "Drive Flow Information", "<<User>> created a new flow.", flowCreator.Email, "Drive Flow",
             driveFlowSendMailViewModel, employeeMailIds, _configureEmailTemplateService, notification);
 
             var newIntMode = JobManager.Instance.CreateBackGroundJob("ConvertCopToFlow", mailSendingServices_.Item1,
@@ -480,6 +470,8 @@ namespace PeldaTec.WebApi.Controllers
             return Ok(new ResponseHelper() { Status = StatusCodes.Status201Created, Message = $"New  {driveFlowHeaderModel.FlowNumberId} Added Successfully" });
         }
 
+        // Left out: Edit stands again, fuller, in DriveFlowController.4.cs, which is the one built (see the README).
+#if DRIVEFLOW_EDIT_BY_FLOW_STATUS
         [HttpPut]
         [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> Edit([FromForm] EditDriveFlowHeaderVM editFlowHeaderVM)
@@ -535,6 +527,7 @@ namespace PeldaTec.WebApi.Controllers
             };
             return Ok(responseHelper);
         }
+#endif
         [HttpPut("{id},{isActive}")]
         [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> ToogleStatus(int id, bool isActive)

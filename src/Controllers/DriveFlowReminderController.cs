@@ -19,7 +19,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [HttpPost]
-        [ServiceFilter(typeof(PeldaTec.WebApi.Filters.TokenVerify))]
+        [ServiceFilter(typeof(global::PeldaTec.WebApi.Filters.TokenVerify))]
         public async Task<IActionResult> Add(CreateDriveFlowReminderVM driveFlowReminderVM)
         {
             ResponseHelper response = new ResponseHelper();

@@ -152,6 +152,11 @@ namespace Entities
         public DbSet<COPSConversionHistory> COPSConversionHistories { get; set; }
         public DbSet<MailLogCOPS> MailLogCOPS { get; set; }
         public DbSet<SeedingCOPSStatus> SeedingCOPSStatuses { get; set; }
+        public DbSet<DriveFlowHeader> DriveFlowHeaders { get; set; }
+        public DbSet<DriveFlowAttachment> DriveFlowAttachments { get; set; }
+        public DbSet<DriveFlowConversionHistory> DriveFlowConversionHistories { get; set; }
+        public DbSet<DriveFlowWorkAssign> DriveFlowWorkAssigns { get; set; }
+        public DbSet<DriveFlowReminder> DriveFlowReminders { get; set; }
 
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {

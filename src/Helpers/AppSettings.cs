@@ -58,5 +58,8 @@ namespace PeldaTec.WebApi.Helpers
         public string QuotationFolderName { get; set; }
         public string CopsFolderName { get; set; }
         public string FlowConversionFolderName { get; set; }
+        public string DriveFlowFolderName { get; set; }
+        /// <summary>A flow that has waited longer than this many days is pending: marked in the lists and mailed about.</summary>
+        public int PendingFlowNotificationInDays { get; set; }
     }
 }

@@ -164,6 +164,7 @@ namespace PeldaTec.WebApi.Helpers
             MapComplaints();
             MapQuotations();
             MapCops();
+            MapDriveFlow();
         }
     }
 }

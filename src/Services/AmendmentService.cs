@@ -221,5 +221,7 @@ namespace PeldaTec.Services
             await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync();
             return true;
         }
+
+        public Task ConvertToFlow(int id, string orderNumber, bool isFlowEdit = false) => Change(id, x => (x.IsConvertedToFlow, x.FlowOrderNumber) = (true, orderNumber));
     }
 }

@@ -264,5 +264,10 @@ namespace PeldaTec.Services
             result.SeedingApprovalEventValue = seedingApprovalEventValue;
             return result;
         }
+
+        public async Task ConvertToFlow(int id, List<string> orderNoList)
+        {
+            await _orderNumbers.Query().Where(x => x.COPSHeaderId == id && orderNoList.Contains(x.OrderNumber)).ExecuteUpdateAsync(x => x.SetProperty(o => o.IsFlowAssigned, true));
+        }
     }
 }

@@ -219,5 +219,7 @@ namespace PeldaTec.Services
                 WaitingFromDays = (DateTime.Now - (_history.Query().Where(h => h.DisassemblyHeaderId == x.Id).Max(h => (DateTime?)h.CreatedDate) ?? x.CreatedDate)).Days
             }).ToList());
         }
+
+        public Task ConvertToFlow(int id, string orderNumber, bool isFlowEdit = false) => Change(id, x => (x.IsConvertedToFlow, x.FlowOrderNumber) = (true, orderNumber));
     }
 }

@@ -17,6 +17,9 @@ namespace PeldaTec.Entities.Models
         public int? FromUserId { get; set; }
         public int? WaitingEmployeeId { get; set; }
         public string SeedingApprovalStatusValue { get; set; }
+        /// <summary>Converted to a flow, of this order number.</summary>
+        public bool IsConvertedToFlow { get; set; }
+        public string FlowOrderNumber { get; set; }
         public List<AmendmentDetail> Details { get; set; }
         public List<AmendmentAttachment> Attachments { get; set; }
     }

@@ -13,6 +13,9 @@ namespace PeldaTec.Entities.Models
         public MasterCustomer MasterCustomer { get; set; }
         public string OANo { get; set; }
         public string SeedingApprovalStatusValue { get; set; }
+        /// <summary>Converted to a flow, of this order number.</summary>
+        public bool IsConvertedToFlow { get; set; }
+        public string FlowOrderNumber { get; set; }
         public int? DocumentCreatorId { get; set; }
         public MasterEmployee DocumentCreator { get; set; }
         public int? WaitingEmployeeId { get; set; }

@@ -56,5 +56,7 @@ namespace PeldaTec.Entities.Models
         public string OEFType { get; set; }
         public string OrderNO { get; set; }
         public string LocationLink { get; set; }
+        public string LastComment { get; set; }
+        public string WaitingUser { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace PeldaTec.Entities.Models
     public class MasterAmendmentType : BaseMasterEntity
     {
         public string Type { get; set; }
+        public string ShortName { get; set; }
     }
 }

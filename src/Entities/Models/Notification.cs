@@ -8,6 +8,16 @@ namespace PeldaTec.Entities.Models
         public int Id { get; set; }
         public string Module { get; set; }
         public string SubModule { get; set; }
+        public string ReferenceNumber { get; set; }
+        public string Title { get; set; }
+        public string Details { get; set; }
+        /// <summary>Where the front end opens the document.</summary>
+        public string Route { get; set; }
+        public int ActionModeId { get; set; }
+        public int PriorityId { get; set; }
+        public bool IsNotificationSentMail { get; set; }
+        public string SendMailHangFireJobId { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 
     public class UserNotification

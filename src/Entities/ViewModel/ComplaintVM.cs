@@ -38,6 +38,23 @@ namespace PeldaTec.Entities.ViewModel
         public string printType { get; set; }
         public List<ComplaintDetailVM> Details { get; set; }
         public List<ViewApprovalHistoryVM> ApprovalHistory { get; set; }
+        /// <summary>The units' serial numbers and descriptions, as the summary of a conversion to a flow shows them.</summary>
+        public string UnitSerialNumber => string.Join(", ", Details?.Select(x => x.UnitSerialNumber) ?? Enumerable.Empty<string>());
+        public string UnitDescription => string.Join(", ", Details?.Select(x => x.UnitDescription) ?? Enumerable.Empty<string>());
+        /// <summary>The fields of the summary of a conversion to a flow that the complaint does not keep.</summary>
+        public string Branch { get; set; }
+        public string IsBoxQtyAffected { get; set; }
+        public string RootCause { get; set; }
+        public string Correction { get; set; }
+        public string CorrectiveAction { get; set; }
+        public string CauserResponse { get; set; }
+        public string OtherResponsibility { get; set; }
+        public string GCOMin { get; set; }
+        public string SRFSRSId { get; set; }
+        public string BranchDebitDetail { get; set; }
+        public string CorrectionPlant { get; set; }
+        public string CAPADate { get; set; }
+        public string TransporterTerm { get; set; }
     }
 
     public class ComplaintDetailVM

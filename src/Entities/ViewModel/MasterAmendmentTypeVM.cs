@@ -4,6 +4,7 @@ namespace PeldaTec.Entities.ViewModel
     {
         public int Id { get; set; }
         public string Type { get; set; }
+        public string ShortName { get; set; }
         public bool IsActive { get; set; }
         public int? EditingBy { get; set; }
     }
@@ -11,6 +12,7 @@ namespace PeldaTec.Entities.ViewModel
     public class CreateMasterAmendmentTypeVM
     {
         public string Type { get; set; }
+        public string ShortName { get; set; }
         public bool IsActive { get; set; }
     }
 
@@ -18,6 +20,7 @@ namespace PeldaTec.Entities.ViewModel
     {
         public int Id { get; set; }
         public string Type { get; set; }
+        public string ShortName { get; set; }
         public bool IsActive { get; set; }
         /// <summary>Edit even where another user has the record open.</summary>
         public bool? IsForceEdit { get; set; }
