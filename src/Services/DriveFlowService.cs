@@ -53,7 +53,7 @@ namespace PeldaTec.Services
 
         private IQueryable<DriveFlowHeader> Filter(ViewFlowByFilterVM f, int? userId)
         {
-            return Owned(userId).Where(x => (string.IsNullOrEmpty(f.DocumentNo) || x.DocumentNo.Contains(f.DocumentNo))
+            return Owned(userId).Where(x => (string.IsNullOrEmpty(f.DocumentNo) || x.DocumentNo == f.DocumentNo)
                 && (string.IsNullOrEmpty(f.Subject) || x.Subject.ToLower().Contains(f.Subject.ToLower()))
                 && (string.IsNullOrEmpty(f.OrderNumber) || x.OrderNumber.Contains(f.OrderNumber))
                 && (f.MasterStatusId == null || x.MasterStatusId == f.MasterStatusId));

@@ -109,7 +109,7 @@ namespace PeldaTec.Entities.ViewModel
         public bool IsChangeInFlow { get; set; }
     }
 
-    /// <summary>Each field given narrows the list (text: contains it).</summary>
+    /// <summary>Each field given narrows the list (the subject and order number: contain it).</summary>
     public class ViewFlowByFilterVM
     {
         public string DocumentNo { get; set; }
