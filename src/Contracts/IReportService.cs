@@ -15,10 +15,10 @@ namespace PeldaTec.Contracts
         Task<List<CustomerMasterReportRowVM>> GetCustomerMasterReport(CustomerMasterReport filter, string virtualPath, int? userId, string connectionString);
         Task<List<FOCReportRowVM>> GetFOCReport(FOCReport filter, string virtualPath, int? userId, string connectionString);
         Task<List<COPSReportRowVM>> GetCopsReport(COPSReport filter, string virtualPath, int? userId, string connectionString);
-        Task<List<ReportRowVM>> GetDriveflowReport(DriveFlowReport filter, string virtualPath, int? userId, string connectionString);
+        Task<List<DriveFlowReportRowVM>> GetDriveflowReport(DriveFlowReport filter, string virtualPath, int? userId, string connectionString);
         /// <summary>Every COPS status with the number of orders in the filter that have it.</summary>
         Task<List<COPSDashboardCountVM>> GetCopsDashboard(COPSDashboard filter, int? userId, string connectionString);
         /// <summary>The drive flows of the signed-in user's employee.</summary>
-        Task<List<ReportRowVM>> GetMyWorkingReport(DriveFlowWorkingReport filter, int? userId, string connectionString);
+        Task<List<DriveFlowReportRowVM>> GetMyWorkingReport(DriveFlowWorkingReport filter, int? userId, string connectionString);
     }
 }

@@ -19,6 +19,7 @@ namespace WebApi.Tests
     {
         private const int Branch = 18018;
         private static int _employee;
+        private static HttpClient _employeeClient;
         private static Dictionary<string, int> _ids;
         private readonly Api _api;
 
@@ -27,7 +28,7 @@ namespace WebApi.Tests
             _api = api;
             if (_ids == null)
             {
-                _employee = api.AddEmployee("Emp report", "report@localhost").Result.Id;
+                (_employee, _employeeClient) = api.AddEmployee("Emp report", "report@localhost", "report18").Result;
                 _ids = Documents();
             }
         }
@@ -58,6 +59,7 @@ namespace WebApi.Tests
                 context.Add(new DisassemblyHeader { DocumentNo = $"R18-DA-{i + 1}", MasterCustomer = customers[0], SeedingApprovalStatusValue = Status(i), WaitingEmployeeId = Waiting(i), OANo = "OA", CreatedDate = now });
                 context.Add(new FOCHeader { DocumentNo = $"R18-FC-{i + 1}", MasterCustomer = customers[0], MasterFOCReason = reason, SeedingOEFTypeValue = "Units", SeedingApprovalStatusValue = Status(i),
                     WaitingEmployeeId = Waiting(i), CreatedDate = now, Details = new() { new FOCDetail { MaterialNo = "M1", Quantity = 1, Value = 50 } } });
+                context.Add(new DriveFlowHeader { DocumentNo = $"R18-DF-{i + 1}", Subject = "Flow", SeedingApprovalStatusValue = Status(i), WaitingUserId = Waiting(i), CreatedDate = now });
                 context.Add(new COPSHeader { DocumentNo = $"R18-CO-{i + 1}", Subject = "Order", SeedingCopsStatusValue = i == 0 ? "Pending" : "Closed", WaitingUserId = _employee, CreatedDate = now,
                     OrderNumbers = new() { new COPSOrderNumber { OrderNumber = "4500" } } });
             }
@@ -127,6 +129,20 @@ namespace WebApi.Tests
 
             Assert.Equal(new[] { number }, rows.AsArray().Select(x => (string)x["documentNo"]));
             Assert.Empty(none.AsArray());
+        }
+
+        [Fact]
+        public async Task DriveFlowReports_GiveTheFlowsOfTheFilterAndOfTheSignedInEmployee()
+        {
+            object Filter(DateTime from) => new { fromDate = from.Date, toDate = DateTime.Today, employeeId = _employee, seedingApprovalStatusValue = "Waiting" };
+
+            var rows = await Data(_api.Admin.PostAsync("/api/Report/GetDriveFlowReport", Body(Filter(DateTime.Today))));
+            var none = await Data(_api.Admin.PostAsync("/api/Report/GetDriveFlowReport", Body(Filter(DateTime.Today.AddDays(1)))));
+            var mine = await Data(_employeeClient.PostAsync("/api/Report/GetMyWorkingReport", Body(new { })));
+
+            Assert.Equal(new[] { "R18-DF-1" }, rows.AsArray().Select(x => (string)x["documentNo"]));
+            Assert.Empty(none.AsArray());
+            Assert.Equal(new[] { "R18-DF-1" }, mine.AsArray().Select(x => (string)x["documentNo"]));
         }
 
         [Fact]
