@@ -41,7 +41,7 @@ namespace WebApi
         public void ConfigureServices(IServiceCollection services)
         {
             services.AddCors();
-            services.AddControllersWithViews();
+            services.AddControllers();
             services.AddOptions();
             // Register the Swagger generator, defining 1 or more Swagger documents
             services.AddSwaggerGen(c =>
@@ -72,14 +72,13 @@ namespace WebApi
                     });
             });
 
-            // This reads appsettings.json straight from the application base directory, with the
-            // environment variables over it (such as ConnectionStrings__PostgreSQL), bypassing the
-            // injected Configuration: environment-specific files and command-line overrides do not
-            // affect the database type or connection string read from it.
+            // This reads appsettings.json straight from the application base directory, bypassing
+            // the injected Configuration. Environment-specific files, environment variables and
+            // command-line overrides do not affect the database type or connection string read
+            // from it.
             IConfigurationRoot objConfig = new ConfigurationBuilder()
             .SetBasePath(AppDomain.CurrentDomain.BaseDirectory)
             .AddJsonFile("appsettings.json")
-            .AddEnvironmentVariables()
             .Build();
             services.AddMvc().SetCompatibilityVersion(CompatibilityVersion.Latest);
             var strDbType = objConfig.GetValue<string>("DataBase:ConnectionType");
