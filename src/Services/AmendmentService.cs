@@ -4,7 +4,6 @@ using Entities.ViewModel;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Options;
 using PeldaTec.Contracts;
-using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 using PeldaTec.PeldaTec.WebApi.Helpers;
@@ -13,41 +12,19 @@ using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.Services
 {
-    public class AmendmentService : BaseService<AmendmentHeader, ViewAmendmentHeaderByIdVM, CreateAmendmentHeaderVM, EditAmendmentHeaderVM>, IAmendmentService
+    public class AmendmentService : DocumentService<AmendmentHeader, AmendmentAttachment, ViewAmendmentHeaderByIdVM, CreateAmendmentHeaderVM, EditAmendmentHeaderVM>, IAmendmentService
     {
-        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
         private readonly IRepository<AmendmentDetail> _details;
-        private readonly IRepository<AmendmentAttachment> _attachments;
         private readonly IRepository<AmendmentApprovalHistory> _history;
-        private readonly IRepository<MasterEmployee> _employees;
-        private readonly IMailService _mailService;
-        private readonly IConfigureEmailTemplateService _configureEmailTemplateService;
-        private readonly AppSettings _appSettings;
 
-        public AmendmentService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper)
+        public AmendmentService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper, appSettings, mailService, configureEmailTemplateService)
         {
             _details = unitOfWork.GetRepository<AmendmentDetail>();
-            _attachments = unitOfWork.GetRepository<AmendmentAttachment>();
             _history = unitOfWork.GetRepository<AmendmentApprovalHistory>();
-            _employees = unitOfWork.GetRepository<MasterEmployee>();
-            _mailService = mailService;
-            _configureEmailTemplateService = configureEmailTemplateService;
-            _appSettings = appSettings.Value;
         }
 
         protected override IQueryable<AmendmentHeader> Read() => _repository.Query().Include(x => x.MasterCustomer).Include(x => x.Attachments)
             .Include(x => x.Details).ThenInclude(x => x.MasterAmendmentType).Include(x => x.Details).ThenInclude(x => x.MasterAmendmentTypeDetail);
-
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
-        private MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
-
-        private IQueryable<AmendmentHeader> Owned(int? userId)
-        {
-            var query = Read().Where(x => !x.IsDelete);
-            int? employeeId = EmployeeOfUser(userId);
-            return userId == null ? query : query.Where(x => x.CreatedBy == userId || (employeeId != null && x.WaitingEmployeeId == employeeId));
-        }
 
         private IQueryable<AmendmentHeader> Filter(ViewAmendmentByFilterVM f, int? userId)
         {
@@ -57,26 +34,18 @@ namespace PeldaTec.Services
                 && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
         }
 
-        private List<ViewAmendmentHeaderVM> List(IQueryable<AmendmentHeader> query) => _mapper.Map<List<ViewAmendmentHeaderVM>>(query.OrderBy(x => x.Id).ToList());
+        public Task<List<ViewAmendmentHeaderVM>> GetAllData(int? userId) => Task.FromResult(List<ViewAmendmentHeaderVM>(Owned(userId)));
 
-        private PaginationResult<ViewAmendmentHeaderVM> Page(IQueryable<AmendmentHeader> query, int pageNumber, int pageSize)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return new PaginationResult<ViewAmendmentHeaderVM> { Items = _mapper.Map<List<ViewAmendmentHeaderVM>>(list), TotalCount = count };
-        }
-
-        public Task<List<ViewAmendmentHeaderVM>> GetAllData(int? userId) => Task.FromResult(List(Owned(userId)));
-
-        public Task<List<ViewAmendmentHeaderVM>> GetByFilter(ViewAmendmentByFilterVM filter, int? userId) => Task.FromResult(List(Filter(filter, userId)));
+        public Task<List<ViewAmendmentHeaderVM>> GetByFilter(ViewAmendmentByFilterVM filter, int? userId) => Task.FromResult(List<ViewAmendmentHeaderVM>(Filter(filter, userId)));
 
         public new Task<PaginationResult<ViewAmendmentHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId)
         {
-            return Task.FromResult(Page(Owned(userId), pageNumber, pageSize));
+            return Task.FromResult(Page<ViewAmendmentHeaderVM>(Owned(userId), pageNumber, pageSize));
         }
 
         public Task<PaginationResult<ViewAmendmentHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewAmendmentByFilterVM filter, int? userId)
         {
-            return Task.FromResult(Page(Filter(filter, userId), pageNumber, pageSize));
+            return Task.FromResult(Page<ViewAmendmentHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
         }
 
         public async Task<ReturnBy<ViewAmendmentHeaderVM>> GetPaginated(PaginationBy paginationBy)
@@ -192,18 +161,7 @@ namespace PeldaTec.Services
                 Status = header.SeedingApprovalStatusValue,
                 ServerPath = _appSettings.ServerPath
             };
-            var mail = new MailRequest
-            {
-                ToEmail = receiver?.Email,
-                Subject = await _configureEmailTemplateService.GetSubjectByModuleId(body),
-                Body = await _configureEmailTemplateService.GetBodyByModuleId(body)
-            };
-            var settings = new MailSettingsVM
-            {
-                Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
-                Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
-            };
-            await _mailService.SendEmailAsync(mail, settings, body);
+            await Mail(new MailRequest { ToEmail = receiver?.Email }, body);
         }
 
         public async Task<bool> DeleteAttachmentById(int id)

@@ -16,27 +16,19 @@ namespace PeldaTec.Services
     /// one that is out of office hands it to its stand-in (OutOfOfficeUserId), one that has taken its MaxLoadPerDay
     /// today to its COPSNextUserId. An order can be transferred to another employee, who accepts it.
     /// </summary>
-    public class CopsService : BaseService<COPSHeader, ViewCopsHeaderVM, CreateCopsHeaderVM, EditCopsHeaderVM>, ICopsService
+    public class CopsService : DocumentService<COPSHeader, COPSAttachment, ViewCopsHeaderVM, CreateCopsHeaderVM, EditCopsHeaderVM>, ICopsService
     {
         private static readonly string Closed = CopsStatus.Closed.ToString();
         private readonly IRepository<COPSOrderNumber> _orderNumbers;
-        private readonly IRepository<COPSAttachment> _attachments;
         private readonly IRepository<COPSHistory> _history;
-        private readonly IRepository<MasterEmployee> _employees;
 
         public CopsService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
             _orderNumbers = unitOfWork.GetRepository<COPSOrderNumber>();
-            _attachments = unitOfWork.GetRepository<COPSAttachment>();
             _history = unitOfWork.GetRepository<COPSHistory>();
-            _employees = unitOfWork.GetRepository<MasterEmployee>();
         }
 
         protected override IQueryable<COPSHeader> Read() => _repository.Query().Include(x => x.FlowCreator).Include(x => x.WaitingUser).Include(x => x.Attachments);
-
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
-        private MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
 
         private IQueryable<COPSHeader> Owned(int? userId, bool? isInbox = null)
         {
@@ -53,21 +45,13 @@ namespace PeldaTec.Services
                 && (string.IsNullOrEmpty(f.SeedingCopsStatusValue) || x.SeedingCopsStatusValue == f.SeedingCopsStatusValue));
         }
 
-        private Task<List<ViewCopsHeaderVM>> List(IQueryable<COPSHeader> query) => Task.FromResult(_mapper.Map<List<ViewCopsHeaderVM>>(query.OrderBy(x => x.Id).ToList()));
+        public Task<List<ViewCopsHeaderVM>> GetAllData(int? userId = null) => Task.FromResult(List<ViewCopsHeaderVM>(Owned(userId)));
 
-        private Task<PaginationResult<ViewCopsHeaderVM>> Page(IQueryable<COPSHeader> query, int pageNumber, int pageSize)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return Task.FromResult(new PaginationResult<ViewCopsHeaderVM> { Items = _mapper.Map<List<ViewCopsHeaderVM>>(list), TotalCount = count });
-        }
+        public Task<PaginationResult<ViewCopsHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null, bool? IsInbox = null) => Task.FromResult(Page<ViewCopsHeaderVM>(Owned(userId, IsInbox), pageNumber, pageSize));
 
-        public Task<List<ViewCopsHeaderVM>> GetAllData(int? userId = null) => List(Owned(userId));
+        public Task<List<ViewCopsHeaderVM>> GetByFilter(ViewCOPSByFilterVM filter, int? userId = null) => Task.FromResult(List<ViewCopsHeaderVM>(Filter(filter, userId)));
 
-        public Task<PaginationResult<ViewCopsHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null, bool? IsInbox = null) => Page(Owned(userId, IsInbox), pageNumber, pageSize);
-
-        public Task<List<ViewCopsHeaderVM>> GetByFilter(ViewCOPSByFilterVM filter, int? userId = null) => List(Filter(filter, userId));
-
-        public Task<PaginationResult<ViewCopsHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewCOPSByFilterVM filter, int? userId = null) => Page(Filter(filter, userId), pageNumber, pageSize);
+        public Task<PaginationResult<ViewCopsHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewCOPSByFilterVM filter, int? userId = null) => Task.FromResult(Page<ViewCopsHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
 
         public new async Task<ViewCopsHeaderByIdVM> GetDataById(int id, int? editedBy = null)
         {
@@ -99,10 +83,7 @@ namespace PeldaTec.Services
             return Task.FromResult(_mapper.Map<List<ViewCOPSAttachmentVM>>(_attachments.FindAll(x => x.COPSHeaderId == headerId).OrderBy(x => x.Id)));
         }
 
-        public async Task<bool> DeleteAttachmentById(int id)
-        {
-            return await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync() > 0;
-        }
+        public Task<bool> DeleteAttachmentById(int id) => DeleteAttachment(id);
 
         public Task<ViewCopsHeaderVM> GetCopsHeaderByMessageId(string messageId)
         {

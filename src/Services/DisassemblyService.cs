@@ -11,36 +11,20 @@ using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.Services
 {
-    public class DisassemblyService : BaseService<DisassemblyHeader, ViewDisassemblyHeaderVM, CreateDisassemblyHeaderVM, EditDisassemblyHeaderVM>, IDisassemblyService
+    public class DisassemblyService : DocumentService<DisassemblyHeader, DisassemblyAttachment, ViewDisassemblyHeaderVM, CreateDisassemblyHeaderVM, EditDisassemblyHeaderVM>, IDisassemblyService
     {
-        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
         private static readonly string Completed = ApprovalStatus.Completed.ToString();
         private readonly IRepository<DisassemblyDetail> _details;
-        private readonly IRepository<DisassemblyAttachment> _attachments;
         private readonly IRepository<DisassemblyApprovalHistory> _history;
-        private readonly IRepository<MasterEmployee> _employees;
 
         public DisassemblyService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
             _details = unitOfWork.GetRepository<DisassemblyDetail>();
-            _attachments = unitOfWork.GetRepository<DisassemblyAttachment>();
             _history = unitOfWork.GetRepository<DisassemblyApprovalHistory>();
-            _employees = unitOfWork.GetRepository<MasterEmployee>();
         }
 
         protected override IQueryable<DisassemblyHeader> Read() => _repository.Query()
             .Include(x => x.MasterCustomer).Include(x => x.DocumentCreator).Include(x => x.WaitingEmployee).Include(x => x.Attachments);
-
-        private MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
-
-        /// <summary>The MasterEmployee that the user is.</summary>
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
-        private IQueryable<DisassemblyHeader> Owned(int? userId)
-        {
-            int? employeeId = EmployeeOfUser(userId);
-            return Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId || (employeeId != null && x.WaitingEmployeeId == employeeId)));
-        }
 
         private IQueryable<DisassemblyHeader> Filter(ViewDisassemblyByFilterVM f, int? userId)
         {
@@ -49,32 +33,21 @@ namespace PeldaTec.Services
                 && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
         }
 
-        private Task<List<ViewDisassemblyHeaderVM>> List(IQueryable<DisassemblyHeader> query)
-        {
-            return Task.FromResult(_mapper.Map<List<ViewDisassemblyHeaderVM>>(query.OrderBy(x => x.Id).ToList()));
-        }
-
-        private Task<PaginationResult<ViewDisassemblyHeaderVM>> Page(IQueryable<DisassemblyHeader> query, int pageNumber, int pageSize)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return Task.FromResult(new PaginationResult<ViewDisassemblyHeaderVM> { Items = _mapper.Map<List<ViewDisassemblyHeaderVM>>(list), TotalCount = count });
-        }
-
-        public Task<List<ViewDisassemblyHeaderVM>> GetAllData(int? userId = null) => List(Owned(userId));
+        public Task<List<ViewDisassemblyHeaderVM>> GetAllData(int? userId = null) => Task.FromResult(List<ViewDisassemblyHeaderVM>(Owned(userId)));
 
         public Task<List<ViewDisassemblyHeaderVM>> GetPendingApproval(int? userId = null)
         {
             int? employeeId = EmployeeOfUser(userId);
-            return List(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || (employeeId != null && x.WaitingEmployeeId == employeeId))));
+            return Task.FromResult(List<ViewDisassemblyHeaderVM>(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || (employeeId != null && x.WaitingEmployeeId == employeeId)))));
         }
 
-        public Task<List<ViewDisassemblyHeaderVM>> GetByFilter(ViewDisassemblyByFilterVM filter, int? userId = null) => List(Filter(filter, userId));
+        public Task<List<ViewDisassemblyHeaderVM>> GetByFilter(ViewDisassemblyByFilterVM filter, int? userId = null) => Task.FromResult(List<ViewDisassemblyHeaderVM>(Filter(filter, userId)));
 
-        public override Task<PaginationResult<ViewDisassemblyHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null) => Page(Owned(userId), pageNumber, pageSize);
+        public override Task<PaginationResult<ViewDisassemblyHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null) => Task.FromResult(Page<ViewDisassemblyHeaderVM>(Owned(userId), pageNumber, pageSize));
 
         public Task<PaginationResult<ViewDisassemblyHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewDisassemblyByFilterVM filter, int? userId = null)
         {
-            return Page(Filter(filter, userId), pageNumber, pageSize);
+            return Task.FromResult(Page<ViewDisassemblyHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
         }
 
         public Task<List<ViewAttachmentVM>> GetAttachment(int headerId)
@@ -143,10 +116,7 @@ namespace PeldaTec.Services
             return _mapper.Map<ViewDisassemblyHeaderVM>(_repository.GetById(editVM.Id));
         }
 
-        public async Task<bool> DeleteAttachmentById(int id)
-        {
-            return await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync() > 0;
-        }
+        public Task<bool> DeleteAttachmentById(int id) => DeleteAttachment(id);
 
         public Task<ApprovalResponseVM> UpdateApprovalStatus(DisassemblyApprovalHistoryVM approvalHistoryVM, int userId)
         {

@@ -18,40 +18,19 @@ namespace PeldaTec.Services
     /// creator (MasterEmployee.FOCApprovalUserId); an approval sends it on to the FOC approver of the employee it
     /// waited for, and where that one has none, it is approved.
     /// </summary>
-    public class FOCService : BaseService<FOCHeader, FOCHeaderVM, CreateFOCHeaderVM, EditFOCHeaderVM>, IFOCService
+    public class FOCService : DocumentService<FOCHeader, FOCAttachment, FOCHeaderVM, CreateFOCHeaderVM, EditFOCHeaderVM>, IFOCService
     {
-        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
         private readonly IRepository<FOCDetail> _details;
-        private readonly IRepository<FOCAttachment> _attachments;
         private readonly IRepository<FOCApprovalHistory> _history;
-        private readonly IRepository<MasterEmployee> _employees;
-        private readonly IMailService _mailService;
-        private readonly IConfigureEmailTemplateService _configureEmailTemplateService;
-        private readonly AppSettings _appSettings;
 
-        public FOCService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper)
+        public FOCService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper, appSettings, mailService, configureEmailTemplateService)
         {
             _details = unitOfWork.GetRepository<FOCDetail>();
-            _attachments = unitOfWork.GetRepository<FOCAttachment>();
             _history = unitOfWork.GetRepository<FOCApprovalHistory>();
-            _employees = unitOfWork.GetRepository<MasterEmployee>();
-            _mailService = mailService;
-            _configureEmailTemplateService = configureEmailTemplateService;
-            _appSettings = appSettings.Value;
         }
 
         protected override IQueryable<FOCHeader> Read() => _repository.Query().Include(x => x.MasterCustomer).Include(x => x.MasterFOCReason)
             .Include(x => x.MasterWarrantyType).Include(x => x.MasterSEWFOCSupply).Include(x => x.WaitingEmployee).Include(x => x.Attachments);
-
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
-        private T Of<T>(int? id) where T : class => id == null ? null : _unitOfWork.GetRepository<T>().GetById(id.Value);
-
-        private IQueryable<FOCHeader> Owned(int? userId)
-        {
-            int? employeeId = EmployeeOfUser(userId);
-            return Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId || (employeeId != null && x.WaitingEmployeeId == employeeId)));
-        }
 
         private IQueryable<FOCHeader> Filter(ViewFOCByFilterVM f, int? userId)
         {
@@ -62,26 +41,18 @@ namespace PeldaTec.Services
                 && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
         }
 
-        private Task<List<FOCHeaderVM>> List(IQueryable<FOCHeader> query) => Task.FromResult(_mapper.Map<List<FOCHeaderVM>>(query.OrderBy(x => x.Id).ToList()));
+        public Task<List<FOCHeaderVM>> GetAllData(int? userId = null) => Task.FromResult(List<FOCHeaderVM>(Owned(userId)));
 
-        private Task<PaginationResult<FOCHeaderVM>> Page(IQueryable<FOCHeader> query, int pageNumber, int pageSize)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return Task.FromResult(new PaginationResult<FOCHeaderVM> { Items = _mapper.Map<List<FOCHeaderVM>>(list), TotalCount = count });
-        }
+        public override Task<PaginationResult<FOCHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null) => Task.FromResult(Page<FOCHeaderVM>(Owned(userId), pageNumber, pageSize));
 
-        public Task<List<FOCHeaderVM>> GetAllData(int? userId = null) => List(Owned(userId));
+        public Task<List<FOCHeaderVM>> GetByFilter(ViewFOCByFilterVM filter, int? userId = null) => Task.FromResult(List<FOCHeaderVM>(Filter(filter, userId)));
 
-        public override Task<PaginationResult<FOCHeaderVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null) => Page(Owned(userId), pageNumber, pageSize);
-
-        public Task<List<FOCHeaderVM>> GetByFilter(ViewFOCByFilterVM filter, int? userId = null) => List(Filter(filter, userId));
-
-        public Task<PaginationResult<FOCHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewFOCByFilterVM filter, int? userId = null) => Page(Filter(filter, userId), pageNumber, pageSize);
+        public Task<PaginationResult<FOCHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewFOCByFilterVM filter, int? userId = null) => Task.FromResult(Page<FOCHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
 
         public Task<List<FOCHeaderVM>> GetPendingApprovalData(int? userId = null)
         {
             int? employeeId = EmployeeOfUser(userId);
-            return List(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || x.WaitingEmployeeId == employeeId)));
+            return Task.FromResult(List<FOCHeaderVM>(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || x.WaitingEmployeeId == employeeId))));
         }
 
         public Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null)
@@ -123,10 +94,7 @@ namespace PeldaTec.Services
             return Task.FromResult(_mapper.Map<List<FOCAttachmentVM>>(_attachments.FindAll(x => x.FOCHeaderId == headerId)));
         }
 
-        public async Task<bool> DeleteAttachmentById(int id)
-        {
-            return await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync() > 0;
-        }
+        public Task<bool> DeleteAttachmentById(int id) => DeleteAttachment(id);
 
         /// <summary>The OEF types; department-wise, those that the name of the user's department names.</summary>
         public Task<List<SeedingCommonDataVM>> GetOEFType(bool isDepartmentWise, int? userId)
@@ -161,18 +129,7 @@ namespace PeldaTec.Services
                     ModuleId = (int)ModuleEnum.FOC, EmailTEmplateName = "FOCCreate", UserId = userId, DocNo = documentNo, ReceiverName = receiver?.Name,
                     LoggedInUser = _employees.Find(x => x.UserId == userId)?.Name, ServerPath = _appSettings.ServerPath
                 };
-                var mail = new MailRequest
-                {
-                    ToEmail = receiver?.Email,
-                    Subject = await _configureEmailTemplateService.GetSubjectByModuleId(body),
-                    Body = await _configureEmailTemplateService.GetBodyByModuleId(body)
-                };
-                var settings = new MailSettingsVM
-                {
-                    Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
-                    Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
-                };
-                await _mailService.SendEmailAsync(mail, settings, body);
+                await Mail(new MailRequest { ToEmail = receiver?.Email }, body);
             }
             return _mapper.Map<FOCHeaderVM>(header);
         }

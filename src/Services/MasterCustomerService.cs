@@ -14,32 +14,18 @@ using PeldaTec.WebApi.Helpers;
 
 namespace PeldaTec.Services
 {
-    public class MasterCustomerService : BaseService<MasterCustomer, MasterCustomerVM, CreateMasterCustomerVM, EditMasterCustomerVM>, IMasterCustomerService
+    public class MasterCustomerService : DocumentService<MasterCustomer, MasterCustomerAttachment, MasterCustomerVM, CreateMasterCustomerVM, EditMasterCustomerVM>, IMasterCustomerService
     {
-        private static readonly string Waiting = ApprovalStatus.Waiting.ToString();
         private readonly IRepository<MasterCustomerContactInformation> _contacts;
-        private readonly IRepository<MasterCustomerAttachment> _attachments;
         private readonly IRepository<MasterCustomerApprovalHistory> _history;
-        private readonly IRepository<MasterEmployee> _employees;
-        private readonly IMailService _mailService;
-        private readonly IConfigureEmailTemplateService _configureEmailTemplateService;
-        private readonly AppSettings _appSettings;
 
-        public MasterCustomerService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper)
+        public MasterCustomerService(IUnitOfWork unitOfWork, IMapper mapper, IMailService mailService, IConfigureEmailTemplateService configureEmailTemplateService, IOptions<AppSettings> appSettings) : base(unitOfWork, mapper, appSettings, mailService, configureEmailTemplateService)
         {
             _contacts = unitOfWork.GetRepository<MasterCustomerContactInformation>();
-            _attachments = unitOfWork.GetRepository<MasterCustomerAttachment>();
             _history = unitOfWork.GetRepository<MasterCustomerApprovalHistory>();
-            _employees = unitOfWork.GetRepository<MasterEmployee>();
-            _mailService = mailService;
-            _configureEmailTemplateService = configureEmailTemplateService;
-            _appSettings = appSettings.Value;
         }
 
         protected override IQueryable<MasterCustomer> Read() => _repository.Query().Include(x => x.CustomerContactInformation).Include(x => x.Attachments);
-
-        /// <summary>The MasterEmployee that the user is (MasterEmployee is read through its repository).</summary>
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
 
         private IQueryable<MasterCustomer> Owned(bool isEmployeerWise, bool employeeBranchOnly, int? userId)
         {
@@ -64,30 +50,24 @@ namespace PeldaTec.Services
                 && (string.IsNullOrEmpty(f.SeedingApprovalStatusValue) || x.SeedingApprovalStatusValue == f.SeedingApprovalStatusValue));
         }
 
-        private PaginationResult<ViewMasterCustomerVM> Page(IQueryable<MasterCustomer> query, int pageNumber, int pageSize)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return new PaginationResult<ViewMasterCustomerVM> { Items = _mapper.Map<List<ViewMasterCustomerVM>>(list), TotalCount = count };
-        }
-
         public List<ViewMasterCustomerVM> GetAllData(bool isEmployeerWise, bool employeeBranchOnly, int? userId = null)
         {
-            return _mapper.Map<List<ViewMasterCustomerVM>>(Owned(isEmployeerWise, employeeBranchOnly, userId).OrderBy(x => x.Id).ToList());
+            return List<ViewMasterCustomerVM>(Owned(isEmployeerWise, employeeBranchOnly, userId));
         }
 
         public Task<PaginationResult<ViewMasterCustomerVM>> GetAllDataByPagination(bool isEmployeerWise, bool employeeBranchOnly, int pageNumber, int pageSize, int? userId = null)
         {
-            return Task.FromResult(Page(Owned(isEmployeerWise, employeeBranchOnly, userId), pageNumber, pageSize));
+            return Task.FromResult(Page<ViewMasterCustomerVM>(Owned(isEmployeerWise, employeeBranchOnly, userId), pageNumber, pageSize));
         }
 
         public Task<List<ViewMasterCustomerVM>> GetByFilter(ViewCustomerByFilterVM filter, int? userId = null)
         {
-            return Task.FromResult(_mapper.Map<List<ViewMasterCustomerVM>>(Filter(filter, userId).OrderBy(x => x.Id).ToList()));
+            return Task.FromResult(List<ViewMasterCustomerVM>(Filter(filter, userId)));
         }
 
         public Task<PaginationResult<ViewMasterCustomerVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewCustomerByFilterVM filter, int? userId = null)
         {
-            return Task.FromResult(Page(Filter(filter, userId), pageNumber, pageSize));
+            return Task.FromResult(Page<ViewMasterCustomerVM>(Filter(filter, userId), pageNumber, pageSize));
         }
 
         public Task<List<ViewMasterCustomerVM>> GetPendingApproval(string customerAprovalTypeValue, int? userId = null)
@@ -99,7 +79,7 @@ namespace PeldaTec.Services
             {
                 query = query.Where(x => employeeId != null && (payment ? x.PaymentTypeWaitingEmployeeId : x.WaitingEmployeeId) == employeeId);
             }
-            return Task.FromResult(_mapper.Map<List<ViewMasterCustomerVM>>(query.OrderBy(x => x.Id).ToList()));
+            return Task.FromResult(List<ViewMasterCustomerVM>(query));
         }
 
         public List<SelectionDataVM> GetDataForDDSelection() => Selection(_repository.Query());
@@ -126,8 +106,6 @@ namespace PeldaTec.Services
             }
             return vm;
         }
-
-        private T Of<T>(int? id) where T : class => id == null ? null : _unitOfWork.GetRepository<T>().GetById(id.Value);
 
         /// <summary>Gives the customer the names (and SAP codes) of what it points at, its creator's name and its approval history.</summary>
         private void Describe(MasterCustomerVM vm)
@@ -313,8 +291,6 @@ namespace PeldaTec.Services
             var mail = new MailRequest
             {
                 ToEmail = string.Join(",", new[] { receiver?.Email, createdByEmail }.Where(x => !string.IsNullOrEmpty(x))),
-                Subject = _configureEmailTemplateService.GetSubjectByModuleId(body).Result,
-                Body = _configureEmailTemplateService.GetBodyByModuleId(body).Result,
                 Attachments = new List<IFormFile>()
             };
             // The customer form that the controller filled for this customer goes with it.
@@ -324,12 +300,7 @@ namespace PeldaTec.Services
                 byte[] content = File.ReadAllBytes(form);
                 mail.Attachments.Add(new FormFile(new MemoryStream(content), 0, content.Length, "Data", Path.GetFileName(form)) { Headers = new HeaderDictionary(), ContentType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" });
             }
-            var settings = new MailSettingsVM
-            {
-                Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
-                Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
-            };
-            _mailService.SendEmailAsync(mail, settings, body).GetAwaiter().GetResult();
+            Mail(mail, body).GetAwaiter().GetResult();
         }
 
         public MasterCustomer FindByCustomerById(int id)

@@ -3,7 +3,6 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -22,16 +21,10 @@ namespace WebApi.Tests
         public AmendmentTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2614" })));
+            _mailing ??= api.MailingTo(2614);
         }
 
-        private static HttpClient Mailing(HttpClient signedIn)
-        {
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
-            return client;
-        }
+        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         private T Stored<T>(T entity) where T : class
         {

@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.IdentityModel.Tokens;
 using Xunit;
@@ -32,6 +33,22 @@ namespace WebApi.Tests
                 database.EnsureCreated();
             }
             Admin = SignIn(AdminName, AdminPassword).Result;
+        }
+
+        /// <summary>
+        /// The program as this one, but mailing through the SMTP server on the local port given (a test's mail sink).
+        /// </summary>
+        public WebApplicationFactory<Program> MailingTo(int port) => WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
+            config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = port.ToString() })));
+
+        /// <summary>
+        /// A client of the factory, signed in as the client given is.
+        /// </summary>
+        public static HttpClient SignedInAs(WebApplicationFactory<Program> factory, HttpClient signedIn)
+        {
+            var client = factory.CreateClient();
+            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
+            return client;
         }
 
         public async Task<HttpClient> SignIn(string userName, string password)
@@ -74,10 +91,48 @@ namespace WebApi.Tests
             return (employee.Id, client);
         }
 
+        /// <summary>
+        /// Changes the database through a context of its own and saves it.
+        /// </summary>
+        public void Db(Action<Entities.RepositoryContext> change)
+        {
+            using var scope = Services.CreateScope();
+            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
+            change(context);
+            context.SaveChanges();
+        }
+
+        /// <summary>
+        /// Adds the entity to the database; it comes back with its id.
+        /// </summary>
+        public T Stored<T>(T entity) where T : class
+        {
+            Db(context => context.Add(entity));
+            return entity;
+        }
+
         public static async Task<JsonNode> Json(HttpResponseMessage response)
         {
             var text = await response.Content.ReadAsStringAsync();
             return string.IsNullOrEmpty(text) ? null : JsonNode.Parse(text);
+        }
+
+        /// <summary>
+        /// The data of the answer to the call.
+        /// </summary>
+        public static async Task<JsonNode> Data(Task<HttpResponseMessage> call) => (await Json(await call))["data"];
+
+        /// <summary>
+        /// A multipart form of the fields.
+        /// </summary>
+        public static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var (name, value) in fields)
+            {
+                form.Add(new StringContent(value), name);
+            }
+            return form;
         }
 
         public static JsonContent Body(object value) => JsonContent.Create(value);

@@ -4,8 +4,6 @@ using System.Text;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -27,28 +25,17 @@ namespace WebApi.Tests
         public ComplaintTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2615" })));
-            _admin = _mailing.CreateClient();
-            _admin.DefaultRequestHeaders.Authorization = api.Admin.DefaultRequestHeaders.Authorization;
-        }
-
-        private T Stored<T>(T entity) where T : class
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            context.Add(entity);
-            context.SaveChanges();
-            return entity;
+            _mailing ??= api.MailingTo(2615);
+            _admin = SignedInAs(_mailing, api.Admin);
         }
 
         /// <summary>A complaint type and plant, with an administrator (whose employee id comes back) in the matrix.</summary>
         private async Task<(int Type, int Plant, int Administrator)> Matrix(string name)
         {
-            var type = Stored(new MasterComplaintType { Type = name, IsActive = true });
-            var plant = Stored(new MasterPlant { Name = name + " plant", IsActive = true });
+            var type = _api.Stored(new MasterComplaintType { Type = name, IsActive = true });
+            var plant = _api.Stored(new MasterPlant { Name = name + " plant", IsActive = true });
             var (administrator, _) = await _api.AddEmployee(name + " admin", name + "@localhost");
-            Stored(new MasterComplaintAdministrator { MasterComplaintTypeId = type.Id, MasterPlantId = plant.Id, MasterEmployeeId = administrator, IsActive = true });
+            _api.Stored(new MasterComplaintAdministrator { MasterComplaintTypeId = type.Id, MasterPlantId = plant.Id, MasterEmployeeId = administrator, IsActive = true });
             return (type.Id, plant.Id, administrator);
         }
 

@@ -2,10 +2,8 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
-using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -30,13 +28,12 @@ namespace WebApi.Tests
         public CopsTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2616" })));
+            _mailing ??= api.MailingTo(2616);
             if (_creator == null)
             {
                 _desk = Employee("cops-desk").Result.Id;
                 int main = Employee("cops-main").Result.Id;
-                Db(context =>
+                _api.Db(context =>
                 {
                     context.MasterEmployees.Where(x => x.IsCOPSMainUser).ExecuteUpdate(x => x.SetProperty(e => e.IsCOPSMainUser, false));
                     var employee = context.Update(context.MasterEmployees.Find(main)).Entity;
@@ -46,33 +43,11 @@ namespace WebApi.Tests
             }
         }
 
-        private void Db(Action<Entities.RepositoryContext> change)
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            change(context);
-            context.SaveChanges();
-        }
-
         /// <summary>An employee with a user; its client sends mail to the sink.</summary>
         private async Task<(int Id, HttpClient Client)> Employee(string userName)
         {
             var (id, client) = await _api.AddEmployee("Emp " + userName, userName + "@localhost", userName);
-            var mailing = _mailing.CreateClient();
-            mailing.DefaultRequestHeaders.Authorization = client.DefaultRequestHeaders.Authorization;
-            return (id, mailing);
-        }
-
-        private static async Task<JsonNode> Data(Task<HttpResponseMessage> call) => (await Json(await call))["data"];
-
-        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
-        {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
-            return form;
+            return (id, SignedInAs(_mailing, client));
         }
 
         /// <summary>Adds a Pending order with a note as its attachment, mailed; its id and number come back.</summary>
@@ -125,7 +100,7 @@ namespace WebApi.Tests
         {
             var (id, no) = await Add("Order 4712 motors", ("MessageId", "m-4712@mail"), ("FromServiceEmailId", "cops-creator@localhost"), ("EmailServiceAttachments", "[]"));
             int? creator = null;
-            Db(context => creator = context.MasterEmployees.Single(x => x.Email == "cops-creator@localhost").UserId);
+            _api.Db(context => creator = context.MasterEmployees.Single(x => x.Email == "cops-creator@localhost").UserId);
             Assert.Equal(creator, (int)await Data(_api.Admin.GetAsync("/api/Cops/getEmpByEmail/cops-creator@localhost")));
             Assert.Equal(0, (int)await Data(_api.Admin.GetAsync("/api/Cops/getEmpByEmail/nobody@localhost")));
             var order = await Data(_api.Admin.GetAsync("/api/Cops/GetCopsHeaderByMessageId/m-4712@mail"));
@@ -142,7 +117,7 @@ namespace WebApi.Tests
         public async Task AnOrderTransferredToAnEmployeeWithinItsLoadIsAcceptedAndClosed()
         {
             var (branch, branchClient) = await Employee("cops-branch");
-            Db(context => context.Update(context.MasterEmployees.Find(branch)).Entity.MaxLoadOtherBranch = 0);
+            _api.Db(context => context.Update(context.MasterEmployees.Find(branch)).Entity.MaxLoadOtherBranch = 0);
             var (id, no) = await Add("Order 4713 spares");
             var (otherId, _) = await Add("Order 4714 spares");
 
@@ -173,7 +148,7 @@ namespace WebApi.Tests
         {
             int id = 0;
             string no = module[0] + "-900";
-            Db(context =>
+            _api.Db(context =>
             {
                 var customer = new MasterCustomer { Name = "Conversion Mills", IsActive = true };
                 context.Add(customer);

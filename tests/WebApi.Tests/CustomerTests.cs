@@ -6,7 +6,6 @@ using System.Text.Json.Nodes;
 using ClosedXML.Excel;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -26,26 +25,10 @@ namespace WebApi.Tests
         public CustomerTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = SmtpSink.Port.ToString() })));
+            _mailing ??= api.MailingTo(SmtpSink.Port);
         }
 
-        private static HttpClient Mailing(HttpClient signedIn)
-        {
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
-            return client;
-        }
-
-        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
-        {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
-            return form;
-        }
+        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         private static void File(MultipartFormDataContent form, string name, string fileName, string text) =>
             form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes(text)), name, fileName);

@@ -6,7 +6,6 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -29,16 +28,10 @@ namespace WebApi.Tests
         public DisassemblyTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2613" })));
+            _mailing ??= api.MailingTo(2613);
         }
 
-        private HttpClient Mailing(HttpClient signedIn)
-        {
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
-            return client;
-        }
+        private HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         /// <summary>A creator whose disassembly approver is the approver, a customer and the masters of a line.</summary>
         private async Task<(HttpClient Creator, HttpClient Approver, int ApproverId, int Customer, int Damage, int Backup, int Cost)> Data()
@@ -59,16 +52,6 @@ namespace WebApi.Tests
                 _data = (Mailing(creator.Client), Mailing(approver.Client), approver.Id, customer.Id, damage.Id, backup.Id, cost.Id);
             }
             return _data;
-        }
-
-        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
-        {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
-            return form;
         }
 
         /// <summary>Adds a report with one line and, where named, an attachment; it comes back from getalls.</summary>

@@ -2,10 +2,8 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
-using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -30,53 +28,24 @@ namespace WebApi.Tests
         public DriveFlowTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2617" })));
+            _mailing ??= api.MailingTo(2617);
             if (_creator == null)
             {
                 (_creatorId, _creator) = Employee("flow-creator").Result;
                 _desk = Employee("flow-desk").Result.Id;
-                var branch = Stored(new MasterBranch { Name = "Flow town", MasterRegion = new MasterRegion { Name = "Flow region" }, IsActive = true });
-                var sub = Stored(new MasterSubDepartment { Name = "Drives", MasterDepartment = new MasterDepartment { Name = "Service" }, IsActive = true });
+                var branch = _api.Stored(new MasterBranch { Name = "Flow town", MasterRegion = new MasterRegion { Name = "Flow region" }, IsActive = true });
+                var sub = _api.Stored(new MasterSubDepartment { Name = "Drives", MasterDepartment = new MasterDepartment { Name = "Service" }, IsActive = true });
                 (_branch, _subDepartment) = (branch.Id, sub.Id);
-                Stored(new MappingDriveFlowEmployee { MasterBranchId = _branch, MasterSubDepartmentId = _subDepartment, MasterEmployeeId = _creatorId, IsActive = true });
-                Stored(new MappingDriveFlowEmployee { MasterBranchId = _branch, MasterSubDepartmentId = _subDepartment, MasterEmployeeId = _desk, IsDefault = true, IsActive = true });
-                Stored(new MasterStatus { Name = "Draft", IsDefault = true, IsActive = true });
+                _api.Stored(new MappingDriveFlowEmployee { MasterBranchId = _branch, MasterSubDepartmentId = _subDepartment, MasterEmployeeId = _creatorId, IsActive = true });
+                _api.Stored(new MappingDriveFlowEmployee { MasterBranchId = _branch, MasterSubDepartmentId = _subDepartment, MasterEmployeeId = _desk, IsDefault = true, IsActive = true });
+                _api.Stored(new MasterStatus { Name = "Draft", IsDefault = true, IsActive = true });
             }
-        }
-
-        private T Stored<T>(T entity) where T : class
-        {
-            Db(context => context.Add(entity));
-            return entity;
-        }
-
-        private void Db(Action<Entities.RepositoryContext> change)
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            change(context);
-            context.SaveChanges();
         }
 
         private async Task<(int Id, HttpClient Client)> Employee(string userName)
         {
             var (id, client) = await _api.AddEmployee("Emp " + userName, userName + "@localhost", userName);
-            var mailing = _mailing.CreateClient();
-            mailing.DefaultRequestHeaders.Authorization = client.DefaultRequestHeaders.Authorization;
-            return (id, mailing);
-        }
-
-        private static async Task<JsonNode> Data(Task<HttpResponseMessage> call) => (await Json(await call))["data"];
-
-        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
-        {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
-            return form;
+            return (id, SignedInAs(_mailing, client));
         }
 
         /// <summary>A flow's form with a file; the fields given replace the usual ones.</summary>
@@ -140,7 +109,7 @@ namespace WebApi.Tests
             await _creator.GetAsync($"/api/DriveFlow/cancelEditing/{id}");
             Assert.Null((await Data(_api.Admin.GetAsync($"/api/DriveFlow/{id}")))["editingBy"]);
 
-            int status = Stored(new MasterStatus { Name = "Open", IsActive = true }).Id;
+            int status = _api.Stored(new MasterStatus { Name = "Open", IsActive = true }).Id;
             var edit = new[] { ("Id", id.ToString()), ("DocumentNo", no), ("Subject", "Coupling worn out, replaced"), ("OrderNoList[0]", "SO-77"), ("MasterStatusId", status.ToString()),
                 ("ToUserId", _creatorId.ToString()), ("IsEmailToFlow", "true") };
             var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit)));
@@ -149,7 +118,7 @@ namespace WebApi.Tests
             var edited = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{id}"));
             Assert.Equal(("Coupling worn out, replaced", "SO-77", "Open"), ((string)edited["subject"], (string)edited["orderNumber"], (string)edited["masterStatusName"]));
             int draft = 0;
-            Db(context => draft = context.Set<MasterStatus>().First(x => x.IsDefault).Id);
+            _api.Db(context => draft = context.Set<MasterStatus>().First(x => x.IsDefault).Id);
             edit[4] = ("MasterStatusId", draft.ToString());
             Assert.Equal(HttpStatusCode.BadRequest, (await _creator.PutAsync("/api/DriveFlow/edit", Form(edit))).StatusCode);
 
@@ -174,7 +143,7 @@ namespace WebApi.Tests
         {
             int id = 0;
             string no = module[0] + "-" + route.Length;
-            Db(context =>
+            _api.Db(context =>
             {
                 var customer = new MasterCustomer { Name = "Flow Mills", IsActive = true };
                 var backup = context.Add(new MasterBackupType { Type = "Backup", ShortName = "BK" }).Entity;
@@ -225,7 +194,7 @@ namespace WebApi.Tests
         public async Task WorkIsAssignedAndMailedAndAFlowApproved()
         {
             var (other, _) = await Employee("flow-other");
-            int cops = Stored(new COPSHeader { DocumentNo = "C-77", Subject = "Order for the desk", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-77" } }, IsActive = true }).Id;
+            int cops = _api.Stored(new COPSHeader { DocumentNo = "C-77", Subject = "Order for the desk", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-77" } }, IsActive = true }).Id;
             var answer = await Json(await _creator.PostAsJsonAsync("/api/DriveFlow/WorkAssign", new { conversionId = cops, masterEmployeeId = other, remarks = "Yours" }));
             Assert.Equal(201, (int)answer["status"]);
             var flow = (await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Order for the desk" }))).AsArray().Single();
@@ -253,7 +222,7 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.OK, (await _creator.PutAsync("/api/DriveFlow/reminder/notification-email", null)).StatusCode);
             Assert.Contains(Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-desk@localhost"));
 
-            Db(context => context.DriveFlowHeaders.Where(x => x.Id == id).ExecuteUpdate(x => x.SetProperty(f => f.WaitingFromDate, DateTime.Now.AddDays(-5))));
+            _api.Db(context => context.DriveFlowHeaders.Where(x => x.Id == id).ExecuteUpdate(x => x.SetProperty(f => f.WaitingFromDate, DateTime.Now.AddDays(-5))));
             var pending = await Data(_creator.GetAsync($"/api/DriveFlow/SendPendingApprovalNotification?employeeId={_desk}"));
             Assert.Equal(no, (string)pending.AsArray().Single()["documentNo"]);
             Assert.Contains(Mails, x => x.Contains($"Subject: PendingFlow {no}\n") && x.Contains("To: flow-desk@localhost"));

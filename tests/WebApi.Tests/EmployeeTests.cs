@@ -4,8 +4,6 @@ using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using ClosedXML.Excel;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
@@ -30,26 +28,16 @@ namespace WebApi.Tests
         {
             _api = api;
             _admin = api.Admin;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2609" })));
+            _mailing ??= api.MailingTo(2609);
         }
 
         /// <summary>Stores the records straight in the database.</summary>
-        private T Stored<T>(T entity) where T : class
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            context.Add(entity);
-            context.SaveChanges();
-            return entity;
-        }
-
         private async Task<JsonNode> Get(string url, HttpClient client = null) => (await Json(await (client ?? _admin).GetAsync(url)))["data"];
 
         /// <summary>Adds an employee whose user has a role that is not the admin's; its record comes back.</summary>
         private async Task<JsonNode> Added(string name, string userName, object fields = null)
         {
-            var role = Stored(new Entities.Models.Role { Name = "Staff " + userName, IsActive = true });
+            var role = _api.Stored(new Entities.Models.Role { Name = "Staff " + userName, IsActive = true });
             var body = System.Text.Json.JsonSerializer.SerializeToNode(fields ?? new { }).AsObject();
             body["name"] = name;
             body["email"] = userName + "@localhost";
@@ -62,10 +50,10 @@ namespace WebApi.Tests
         [Fact]
         public async Task EmployeesAreAddedWithTheirUsersListedLockedEditedToggledAndDeleted()
         {
-            var department = Stored(new MasterDepartment { Name = "Sales", IsActive = true });
-            var region = Stored(new MasterRegion { Name = "West", IsActive = true });
-            var pune = Stored(new MasterBranch { Name = "Pune", MasterRegionId = region.Id, IsActive = true });
-            Stored(new MasterBranch { Name = "Nashik", MasterRegionId = region.Id, IsActive = true });
+            var department = _api.Stored(new MasterDepartment { Name = "Sales", IsActive = true });
+            var region = _api.Stored(new MasterRegion { Name = "West", IsActive = true });
+            var pune = _api.Stored(new MasterBranch { Name = "Pune", MasterRegionId = region.Id, IsActive = true });
+            _api.Stored(new MasterBranch { Name = "Nashik", MasterRegionId = region.Id, IsActive = true });
             var fields = new { masterDepartmentId = department.Id, branchList = new[] { new { masterBranchId = pune.Id } } };
             var meera = await Added("Meera Das", "meera", fields);
             await Added("Kiran Rao", "kiran", fields);
@@ -101,7 +89,7 @@ namespace WebApi.Tests
         [Fact]
         public async Task LookupsFindEmployeesByDesignationCopsAndUser()
         {
-            var designation = Stored(new MasterDesignation { Code = "LKP", Description = "Looker", IsActive = true });
+            var designation = _api.Stored(new MasterDesignation { Code = "LKP", Description = "Looker", IsActive = true });
             var one = await Added("Lookup One", "lookone", new { masterDesignationId = designation.Id, isCOPSMainUser = true });
             var two = await Added("Lookup Two", "looktwo");
             await _admin.PutAsJsonAsync("/api/MasterEmployee/ModifyUserPermissions", new { employeeId = (int)two["id"], userPermissions = new[] { new { modulesId = (int)ModuleEnum.COPS, ifAccessGranted = 1 } } });
@@ -153,8 +141,8 @@ namespace WebApi.Tests
         public async Task NotificationsAreCountedForTheUserAndHoldOffOutOfOffice()
         {
             int id = (int)(await Added("Vijay Nair", "vijay"))["id"];
-            var notification = Stored(new Notification { Module = "Drive", SubModule = "Drive Flow" });
-            Stored(new UserNotification { NotificationId = notification.Id, MasterEmployeeId = id });
+            var notification = _api.Stored(new Notification { Module = "Drive", SubModule = "Drive Flow" });
+            _api.Stored(new UserNotification { NotificationId = notification.Id, MasterEmployeeId = id });
             var client = await _api.SignIn("vijay", Password);
 
             Assert.Equal(1, (int)(await Get("/api/Notification/GetNotificationCount", client))["driveflowCount"]);
@@ -183,8 +171,8 @@ namespace WebApi.Tests
         [Fact]
         public async Task BulkAddStoresTheGoodRowsAndReturnsTheBadOne()
         {
-            Stored(new MasterDepartment { Name = "Bulk Works", IsActive = true });
-            Stored(new MasterDesignation { Code = "BLK", Description = "Bulk worker", IsActive = true });
+            _api.Stored(new MasterDepartment { Name = "Bulk Works", IsActive = true });
+            _api.Stored(new MasterDesignation { Code = "BLK", Description = "Bulk worker", IsActive = true });
             string[] columns = Enum.GetNames<EmployeExcelColumns>();
             var answer = (await Json(await Upload(columns,
                 new { OverWrite = "0", EmpName = "Bulk One", Department = "Bulk Works", Designation = "BLK", Email = "b1@localhost", UserName = "bulkone" },
@@ -204,14 +192,13 @@ namespace WebApi.Tests
         [Fact]
         public async Task DriveFlowEmployeesAreMappedWithAMailListedEditedToggledAndDeleted()
         {
-            var region = Stored(new MasterRegion { Name = "Flow region", IsActive = true });
-            var branch = Stored(new MasterBranch { Name = "Flow branch", MasterRegionId = region.Id, IsActive = true });
-            var department = Stored(new MasterDepartment { Name = "Flow works", IsActive = true });
-            var field = Stored(new MasterSubDepartment { Name = "Field", MasterDepartmentId = department.Id, IsActive = true });
-            var shop = Stored(new MasterSubDepartment { Name = "Shop", MasterDepartmentId = department.Id, IsActive = true });
+            var region = _api.Stored(new MasterRegion { Name = "Flow region", IsActive = true });
+            var branch = _api.Stored(new MasterBranch { Name = "Flow branch", MasterRegionId = region.Id, IsActive = true });
+            var department = _api.Stored(new MasterDepartment { Name = "Flow works", IsActive = true });
+            var field = _api.Stored(new MasterSubDepartment { Name = "Field", MasterDepartmentId = department.Id, IsActive = true });
+            var shop = _api.Stored(new MasterSubDepartment { Name = "Shop", MasterDepartmentId = department.Id, IsActive = true });
             var (employee, _) = await _api.AddEmployee("Ravi Flow", "raviflow@localhost");
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = _admin.DefaultRequestHeaders.Authorization;
+            var client = SignedInAs(_mailing, _admin);
             var mapping = new
             {
                 masterBranchId = branch.Id, masterEmployeeId = employee, isActive = true,

@@ -2,9 +2,7 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
-using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -28,12 +26,10 @@ namespace WebApi.Tests
         public FOCTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2612" })));
+            _mailing ??= api.MailingTo(2612);
             if (_admin == null)
             {
-                _admin = _mailing.CreateClient();
-                _admin.DefaultRequestHeaders.Authorization = api.Admin.DefaultRequestHeaders.Authorization;
+                _admin = SignedInAs(_mailing, api.Admin);
                 var department = Stored(new MasterDepartment { Name = "Service Department", IsActive = true });
                 _masters = (Stored(new MasterCustomer { Name = "Ferro Mills", IsActive = true }).Id, Stored(new MasterFOCReason { Name = "Gear failure", MasterDepartmentId = department.Id, IsActive = true }).Id,
                     Stored(new MasterWarrantyType { Type = "In warranty", IsActive = true }).Id, Stored(new MasterSEWFOCSupply { Name = "From stock", IsActive = true }).Id, department.Id);
@@ -55,12 +51,9 @@ namespace WebApi.Tests
             var role = Stored(new Entities.Models.Role { Name = "FOC " + userName, IsActive = true });
             int userId = (int)(await Json(await _api.Admin.PostAsJsonAsync("/api/Users", new { userName, password = "pass", roleId = role.Id, isActive = true })))["data"]["id"];
             var employee = Stored(new MasterEmployee { Name = "Emp " + userName, Email = userName + "@localhost", UserId = userId, FOCApprovalUserId = approver, MasterDepartmentId = _masters.Department });
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = (await _api.SignIn(userName, "pass")).DefaultRequestHeaders.Authorization;
+            var client = SignedInAs(_mailing, await _api.SignIn(userName, "pass"));
             return (employee.Id, client);
         }
-
-        private static async Task<JsonNode> Data(Task<HttpResponseMessage> call) => (await Json(await call))["data"];
 
         /// <summary>Adds an FOC with two lines and a note as its attachment; its id and number come back.</summary>
         private async Task<(int Id, string No)> Add(HttpClient client, string remarks)

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -24,26 +23,10 @@ namespace WebApi.Tests
         public MailTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = SmtpSink.Port.ToString() })));
+            _mailing ??= api.MailingTo(SmtpSink.Port);
         }
 
-        private static HttpClient Mailing(HttpClient signedIn)
-        {
-            var client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
-            return client;
-        }
-
-        private static MultipartFormDataContent Form(params (string Name, string Value)[] fields)
-        {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
-            return form;
-        }
+        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         [Fact]
         public async Task SendDeliversTheMailWithItsAttachment()

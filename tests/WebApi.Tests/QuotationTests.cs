@@ -3,8 +3,6 @@ using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.Configuration;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -26,18 +24,8 @@ namespace WebApi.Tests
         public QuotationTests(Api api)
         {
             _api = api;
-            _mailing ??= api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "2611" })));
-            _client = _mailing.CreateClient();
-            _client.DefaultRequestHeaders.Authorization = api.Admin.DefaultRequestHeaders.Authorization;
-        }
-
-        private void Db(Action<Entities.RepositoryContext> change)
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            change(context);
-            context.SaveChanges();
+            _mailing ??= api.MailingTo(2611);
+            _client = SignedInAs(_mailing, api.Admin);
         }
 
         /// <summary>
@@ -50,7 +38,7 @@ namespace WebApi.Tests
             var (first, _) = await _api.AddEmployee("First " + name, name + "-first@localhost");
             var (final, _) = await _api.AddEmployee("Final " + name, name + "-final@localhost");
             int customer = 0;
-            Db(context =>
+            _api.Db(context =>
             {
                 var designation = new MasterDesignation { Code = "GM-" + name, IsActive = true };
                 context.Add(designation);
@@ -66,8 +54,7 @@ namespace WebApi.Tests
                 context.SaveChanges();
                 customer = row.Id;
             });
-            client = _mailing.CreateClient();
-            client.DefaultRequestHeaders.Authorization = (await _api.SignIn(name + "-creator", "pass")).DefaultRequestHeaders.Authorization;
+            client = SignedInAs(_mailing, await _api.SignIn(name + "-creator", "pass"));
             return (client, first, final, customer);
         }
 
@@ -90,7 +77,7 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
             string number = (string)(await Json(answer))["data"];
             int id = 0;
-            Db(context => id = context.Set<QuotationHeader>().Single(x => x.QuoteNumber == number).Id);
+            _api.Db(context => id = context.Set<QuotationHeader>().Single(x => x.QuoteNumber == number).Id);
             return (number, id);
         }
 
@@ -102,9 +89,9 @@ namespace WebApi.Tests
         {
             var (creator, first, _, customer) = await Chain("create");
             var parameter = new MasterXMLParameters { Name = "Ratio", IsActive = true };
-            Db(context => context.Add(parameter));
+            _api.Db(context => context.Add(parameter));
             var (number, id) = await Create(creator, customer);
-            Db(context => context.Remove(parameter));
+            _api.Db(context => context.Remove(parameter));
 
             Assert.StartsWith("PP", number);
             Assert.Contains(Mails, x => x.Contains("Subject: " + number + "Quotation created") && x.Contains("To: create-creator@localhost"));
@@ -161,7 +148,7 @@ namespace WebApi.Tests
             var (_, _, _, customer) = await Chain("solo");
             string number = (string)(await Json(await creator.PostAsJsonAsync("/api/QuotationHeader", Quotation(customer, "PP", "PP", selfApproved: false))))["data"];
             int id = 0;
-            Db(context => id = context.Set<QuotationHeader>().Single(x => x.QuoteNumber == number).Id);
+            _api.Db(context => id = context.Set<QuotationHeader>().Single(x => x.QuoteNumber == number).Id);
 
             var answer = await _client.PostAsync($"/api/QuotationHeader/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approve", null);
             Assert.Equal(HttpStatusCode.BadRequest, answer.StatusCode);
@@ -187,7 +174,7 @@ namespace WebApi.Tests
             var pdf = await (await _api.Admin.PostAsJsonAsync("/api/PerformaInvoiceHeader", new { quotationHeaderId = id, date = DateTime.Today, remarks = "Advance" })).Content.ReadAsByteArrayAsync();
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(pdf, 0, 4));
             int invoice = 0;
-            Db(context => invoice = context.Set<PerformaInvoiceHeader>().Single(x => x.QuotationHeaderId == id).Id);
+            _api.Db(context => invoice = context.Set<PerformaInvoiceHeader>().Single(x => x.QuotationHeaderId == id).Id);
             var read = (await Json(await _api.Admin.GetAsync($"/api/PerformaInvoiceHeader/{invoice}")))["data"];
             Assert.Equal((number, "Customer invoice"), ((string)read["quoteNumber"], (string)read["customerName"]));
         }

@@ -70,8 +70,6 @@ namespace WebApi.Tests
             return ids.Where(x => x.No != null && x.No.StartsWith("R18-")).ToDictionary(x => x.No, x => x.Id);
         }
 
-        private static async Task<JsonNode> Data(Task<HttpResponseMessage> call) => (await Json(await call))["data"];
-
         [Fact]
         public async Task CreateZipFiles_UnzipsToTheAttachments()
         {

@@ -1,0 +1,95 @@
+using AutoMapper;
+using Contract.Common;
+using Entities.ViewModel;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Options;
+using PeldaTec.Contracts;
+using PeldaTec.Entities.Common;
+using PeldaTec.Entities.Models;
+using PeldaTec.Entities.ViewModel;
+using PeldaTec.WebApi.Helpers;
+
+namespace PeldaTec.Services.Common
+{
+    /// <summary>
+    /// The members that the document services share: documents that their employees make and wait for, with
+    /// attachments of the type TAttachment, and the settings and mail services of those that mail.
+    /// </summary>
+    public abstract class DocumentService<TEntity, TAttachment, TViewVM, TCreateVM, TEditVM> : BaseService<TEntity, TViewVM, TCreateVM, TEditVM>
+        where TEntity : BaseMasterEntity
+        where TAttachment : class
+    {
+        protected static readonly string Waiting = ApprovalStatus.Waiting.ToString();
+        protected readonly IRepository<TAttachment> _attachments;
+        protected readonly IRepository<MasterEmployee> _employees;
+        protected readonly IMailService _mailService;
+        protected readonly IConfigureEmailTemplateService _configureEmailTemplateService;
+        protected readonly AppSettings _appSettings;
+
+        /// <summary>
+        /// The settings and the mail services are given by the services that use them.
+        /// </summary>
+        protected DocumentService(IUnitOfWork unitOfWork, IMapper mapper, IOptions<AppSettings> appSettings = null, IMailService mailService = null,
+            IConfigureEmailTemplateService configureEmailTemplateService = null) : base(unitOfWork, mapper)
+        {
+            _attachments = unitOfWork.GetRepository<TAttachment>();
+            _employees = unitOfWork.GetRepository<MasterEmployee>();
+            _mailService = mailService;
+            _configureEmailTemplateService = configureEmailTemplateService;
+            _appSettings = appSettings?.Value;
+        }
+
+        /// <summary>The MasterEmployee that the user is.</summary>
+        protected int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
+
+        protected MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
+
+        protected T Of<T>(int? id) where T : class => id == null ? null : _unitOfWork.GetRepository<T>().GetById(id.Value);
+
+        /// <summary>
+        /// The documents of the user: made by them, or waiting for their employee (the document's WaitingEmployeeId).
+        /// Without a user (the admin), every document.
+        /// </summary>
+        protected IQueryable<TEntity> Owned(int? userId)
+        {
+            int? employeeId = EmployeeOfUser(userId);
+            return Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId
+                || (employeeId != null && EF.Property<int?>(x, "WaitingEmployeeId") == employeeId)));
+        }
+
+        /// <summary>The documents of the query in the order they were made, as view models of that type.</summary>
+        protected List<TVM> List<TVM>(IQueryable<TEntity> query) => _mapper.Map<List<TVM>>(query.OrderBy(x => x.Id).ToList());
+
+        /// <summary>
+        /// One page of the query, the newest first (pages are counted from 1), with the count of all its documents;
+        /// the documents become view models of that type, or what the map makes of them.
+        /// </summary>
+        protected PaginationResult<TVM> Page<TVM>(IQueryable<TEntity> query, int pageNumber, int pageSize, Func<IEnumerable<TEntity>, List<TVM>> map = null)
+        {
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return new PaginationResult<TVM> { Items = map == null ? _mapper.Map<List<TVM>>(list) : map(list), TotalCount = count };
+        }
+
+        /// <summary>Deletes the attachment's record (its file stays); false where there is none.</summary>
+        protected async Task<bool> DeleteAttachment(int id)
+        {
+            return await _attachments.Query().Where(x => EF.Property<int>(x, "Id") == id).ExecuteDeleteAsync() > 0;
+        }
+
+        /// <summary>
+        /// Mails the request with the subject and body of the template that the body names, through the mail server
+        /// of AppSettings.
+        /// </summary>
+        protected async Task Mail(MailRequest mail, MailRequestBody body)
+        {
+            mail.Subject = await _configureEmailTemplateService.GetSubjectByModuleId(body);
+            mail.Body = await _configureEmailTemplateService.GetBodyByModuleId(body);
+            var settings = new MailSettingsVM
+            {
+                Server = _appSettings.Server, Port = _appSettings.Port, SenderEmail = _appSettings.SenderEmail, UserName = _appSettings.UserName,
+                Password = _appSettings.Password, AttachmentSize = _appSettings.AttachmentSize, DomainVerify = _appSettings.DomainVerify
+            };
+            await _mailService.SendEmailAsync(mail, settings, body);
+        }
+    }
+}
