@@ -149,9 +149,15 @@ namespace PeldaTec.Services
             }).ToList();
         }
 
-        /// <summary>Each approval that names its employee waits for them.</summary>
-        private static void Wait(MasterCustomer customer)
+        /// <summary>
+        /// Each approval waits for the employee that it names, else for the creator's customer (or payment terms)
+        /// approver of the employee master.
+        /// </summary>
+        private void Wait(MasterCustomer customer)
         {
+            MasterEmployee creator = Employee(EmployeeOfUser(customer.CreatedBy));
+            customer.WaitingEmployeeId ??= creator?.CustomerApprovalUserId;
+            customer.PaymentTypeWaitingEmployeeId ??= creator?.PaymentTypeApprovalUserId;
             customer.SeedingApprovalStatusValue = customer.WaitingEmployeeId == null ? null : Waiting;
             customer.PaymentApprovalStatusValue = customer.PaymentTypeWaitingEmployeeId == null ? null : Waiting;
         }

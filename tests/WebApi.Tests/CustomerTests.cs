@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
@@ -36,11 +37,11 @@ namespace WebApi.Tests
         private static async Task<JsonNode> Customer(HttpClient client, string name) =>
             (await Json(await client.GetAsync("/api/MasterCustomer/getalls")))["data"].AsArray().Single(x => (string)x["name"] == name);
 
-        /// <summary>Adds a customer through Add, waiting for the approvers given, as the creator; its id comes back.</summary>
-        private async Task<int> AddForApproval(HttpClient creator, string name, int approver, int paymentApprover)
+        /// <summary>Adds a customer through Add, waiting for the approvers given (none: the creator's), as the creator; its id comes back.</summary>
+        private async Task<int> AddForApproval(HttpClient creator, string name, int? approver, int? paymentApprover)
         {
             var form = Form(("CustomerTemp.Name", name), ("CustomerTemp.CustomerCode", "C-" + name), ("CustomerTemp.MasterSalesOfficeId", "3"),
-                ("CustomerTemp.WaitingEmployeeId", approver.ToString()), ("CustomerTemp.PaymentTypeWaitingEmployeeId", paymentApprover.ToString()),
+                ("CustomerTemp.WaitingEmployeeId", approver?.ToString() ?? ""), ("CustomerTemp.PaymentTypeWaitingEmployeeId", paymentApprover?.ToString() ?? ""),
                 ("CustomerTemp.CustomerContactInformation[0].Name", "Owner of " + name), ("CustomerTemp.CustomerContactInformation[0].Email", "owner@" + name),
                 ("CustomerTemp.CustomerContactInformation[0].Mobile", "98450"), ("RegisteredOfficeAddress", "Plot 4"), ("CreditBureauJson", "{\"score\":700}"),
                 ("createdByEmail", "creator@localhost"), ("AttachmentId", "3"), ("CustomerAttachment[0].FileName", "kyc.txt"));
@@ -180,6 +181,20 @@ namespace WebApi.Tests
             Assert.Equal(("Approved", "Approved"), ((string)customer["seedingApprovalStatusValue"], (string)customer["paymentApprovalStatusValue"]));
             Assert.Equal(new[] { "Arun Pai", "Bina Shah", "Prem Das" }, customer["approvalHistory"].AsArray().Select(x => (string)x["fromEmployee"]));
             Assert.Equal(HttpStatusCode.BadRequest, (await Approve(paymentClient, id, "Payment", "Approval", "Again")).StatusCode);
+        }
+
+        [Fact]
+        public async Task ACustomerThatNamesNoApproverWaitsForTheCreatorsApproversOfTheEmployeeMaster()
+        {
+            var (creatorId, creator) = await _api.AddEmployee("Gita Menon", "gita@localhost", "def-creator");
+            var (approver, _) = await _api.AddEmployee("Hari Nair", "hari@localhost");
+            var (payment, _) = await _api.AddEmployee("Indu Rao", "indu@localhost");
+            _api.Db(context => context.MasterEmployees.Where(x => x.Id == creatorId).ExecuteUpdate(x => x
+                .SetProperty(e => e.CustomerApprovalUserId, approver).SetProperty(e => e.PaymentTypeApprovalUserId, payment)));
+
+            var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{await AddForApproval(creator, "Tara Pumps", null, null)}")))["data"];
+
+            Assert.Equal((approver, payment, "Waiting"), ((int)customer["waitingEmployeeId"], (int)customer["paymentTypeWaitingEmployeeId"], (string)customer["seedingApprovalStatusValue"]));
         }
 
         [Fact]
