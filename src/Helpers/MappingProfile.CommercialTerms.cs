@@ -1,4 +1,3 @@
-using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 
@@ -7,7 +6,7 @@ namespace PeldaTec.WebApi.Helpers
     public partial class MappingProfile
     {
         /// <summary>
-        /// The commercial terms and document masters: each entity to its view, and its create and edit models to it.
+        /// The commercial terms and document masters.
         /// </summary>
         private void MapCommercialTerms()
         {
@@ -29,13 +28,6 @@ namespace PeldaTec.WebApi.Helpers
             Master<MasterCoverLetter, ViewMasterCoverLetterVM, CreateMasterCoverLetterVM, EditMasterCoverLetterVM>();
             Master<MasterDocumentType, ViewMasterDocumentTypeVM, CreateMasterDocumentTypeVM, EditMasterDocumentTypeVM>();
             Master<MasterDocumentFinalApprover, ViewMasterDocumentFinalApproverVM, CreateMasterDocumentFinalApproverVM, EditMasterDocumentFinalApproverVM>();
-        }
-
-        private void Master<TEntity, TViewVM, TCreateVM, TEditVM>() where TEntity : BaseMasterEntity
-        {
-            CreateMap<TEntity, TViewVM>();
-            CreateMap<TCreateVM, TEntity>();
-            CreateMap<TEditVM, TEntity>();
         }
     }
 }

@@ -31,9 +31,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<CreateMasterEmployeeVM, BulkMasterEmployeeVM>()
                 .ForMember(x => x.EmpName, x => x.MapFrom(employee => employee.Name))
                 .ForMember(x => x.OverWrite, x => x.MapFrom(employee => employee.IsOverWrite));
-            CreateMap<MappingDriveFlowEmployee, MappingDriveFlowEmployeeVM>();
-            CreateMap<CreateMappingDriveFlowEmployeeVM, MappingDriveFlowEmployee>();
-            CreateMap<EditMappingDriveFlowEmployeeVM, MappingDriveFlowEmployee>();
+            Master<MappingDriveFlowEmployee, MappingDriveFlowEmployeeVM, CreateMappingDriveFlowEmployeeVM, EditMappingDriveFlowEmployeeVM>();
             CreateMap<MappingDriveFlowEmployeeVM, MappingDriveFlowEmployee>();
         }
     }

@@ -1,4 +1,5 @@
 using AutoMapper;
+using PeldaTec.Entities.Common;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
 
@@ -12,54 +13,32 @@ namespace PeldaTec.WebApi.Helpers
         /// </summary>
         private void MapPlacesAndOrganisation()
         {
-            CreateMap<MasterCountry, ViewMasterCountryVM>();
-            CreateMap<CreateMasterCountryVM, MasterCountry>();
-            CreateMap<EditMasterCountryVM, MasterCountry>();
-            CreateMap<MasterState, ViewMasterStateVM>();
-            CreateMap<CreateMasterStateVM, MasterState>();
-            CreateMap<EditMasterStateVM, MasterState>();
-            CreateMap<MasterDistrict, ViewMasterDistrictVM>();
-            CreateMap<CreateMasterDistrictVM, MasterDistrict>();
-            CreateMap<EditMasterDistrictVM, MasterDistrict>();
-            CreateMap<MasterCity, ViewMasterCityVM>();
-            CreateMap<CreateMasterCityVM, MasterCity>();
-            CreateMap<EditMasterCityVM, MasterCity>();
-            CreateMap<MasterRegion, ViewMasterRegionVM>();
-            CreateMap<CreateMasterRegionVM, MasterRegion>();
-            CreateMap<EditMasterRegionVM, MasterRegion>();
-            CreateMap<MasterBranch, ViewBranchVM>();
-            CreateMap<CreateBranchVM, MasterBranch>();
-            CreateMap<EditBranchVM, MasterBranch>();
-            CreateMap<MasterSalesOffice, MasterSalesOfficeViewVM>();
-            CreateMap<CreateMasterSalesOfficeVM, MasterSalesOffice>();
-            CreateMap<EditMasterSalesOfficeVM, MasterSalesOffice>();
-            CreateMap<MasterPlant, ViewMasterPlantVM>();
-            CreateMap<CreateMasterPlantVM, MasterPlant>();
-            CreateMap<EditMasterPlantVM, MasterPlant>();
-            CreateMap<MasterDepartment, ViewMasterDepartmentVM>();
-            CreateMap<CreateMasterDepartmentVM, MasterDepartment>();
-            CreateMap<EditMasterDepartmentVM, MasterDepartment>();
-            CreateMap<MasterSubDepartment, ViewMasterSubDepartment>();
-            CreateMap<CreateMasterSubDepartment, MasterSubDepartment>();
-            CreateMap<EditMasterSubDepartment, MasterSubDepartment>();
-            CreateMap<MasterDesignation, ViewMasterDesignationVM>();
-            CreateMap<CreateMasterDesignationVM, MasterDesignation>();
-            CreateMap<EditMasterDesignationVM, MasterDesignation>();
-            CreateMap<MasterIndustryType, ViewMasterIndustryTypeVM>();
-            CreateMap<CreateMasterIndustryTypeVM, MasterIndustryType>();
-            CreateMap<EditMasterIndustryTypeVM, MasterIndustryType>();
-            CreateMap<MasterApplication, ViewMasterApplicationVM>();
-            CreateMap<CreateMasterApplicationVM, MasterApplication>();
-            CreateMap<EditMasterApplicationVM, MasterApplication>();
-            CreateMap<MasterStatus, ViewMasterStatusVM>();
-            CreateMap<CreateMasterStatusVM, MasterStatus>();
-            CreateMap<EditMasterStatusVM, MasterStatus>();
-            CreateMap<MasterCategory, ViewMasterCategoryVM>();
-            CreateMap<CreateMasterCategoryVM, MasterCategory>();
-            CreateMap<EditMasterCategoryVM, MasterCategory>();
-            CreateMap<MasterCurrency, ViewMasterCurrencyVM>();
-            CreateMap<CreateMasterCurrencyVM, MasterCurrency>();
-            CreateMap<EditMasterCurrencyVM, MasterCurrency>();
+            Master<MasterCountry, ViewMasterCountryVM, CreateMasterCountryVM, EditMasterCountryVM>();
+            Master<MasterState, ViewMasterStateVM, CreateMasterStateVM, EditMasterStateVM>();
+            Master<MasterDistrict, ViewMasterDistrictVM, CreateMasterDistrictVM, EditMasterDistrictVM>();
+            Master<MasterCity, ViewMasterCityVM, CreateMasterCityVM, EditMasterCityVM>();
+            Master<MasterRegion, ViewMasterRegionVM, CreateMasterRegionVM, EditMasterRegionVM>();
+            Master<MasterBranch, ViewBranchVM, CreateBranchVM, EditBranchVM>();
+            Master<MasterSalesOffice, MasterSalesOfficeViewVM, CreateMasterSalesOfficeVM, EditMasterSalesOfficeVM>();
+            Master<MasterPlant, ViewMasterPlantVM, CreateMasterPlantVM, EditMasterPlantVM>();
+            Master<MasterDepartment, ViewMasterDepartmentVM, CreateMasterDepartmentVM, EditMasterDepartmentVM>();
+            Master<MasterSubDepartment, ViewMasterSubDepartment, CreateMasterSubDepartment, EditMasterSubDepartment>();
+            Master<MasterDesignation, ViewMasterDesignationVM, CreateMasterDesignationVM, EditMasterDesignationVM>();
+            Master<MasterIndustryType, ViewMasterIndustryTypeVM, CreateMasterIndustryTypeVM, EditMasterIndustryTypeVM>();
+            Master<MasterApplication, ViewMasterApplicationVM, CreateMasterApplicationVM, EditMasterApplicationVM>();
+            Master<MasterStatus, ViewMasterStatusVM, CreateMasterStatusVM, EditMasterStatusVM>();
+            Master<MasterCategory, ViewMasterCategoryVM, CreateMasterCategoryVM, EditMasterCategoryVM>();
+            Master<MasterCurrency, ViewMasterCurrencyVM, CreateMasterCurrencyVM, EditMasterCurrencyVM>();
+        }
+
+        /// <summary>
+        /// A master: the entity to its view, and its create and edit models to it.
+        /// </summary>
+        private void Master<TEntity, TViewVM, TCreateVM, TEditVM>() where TEntity : BaseMasterEntity
+        {
+            CreateMap<TEntity, TViewVM>();
+            CreateMap<TCreateVM, TEntity>();
+            CreateMap<TEditVM, TEntity>();
         }
     }
 }
