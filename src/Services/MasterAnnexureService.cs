@@ -15,9 +15,7 @@ namespace PeldaTec.Services
 
         public Task<ViewMasterAnnexureVM> GetByEffectiveDate()
         {
-            var record = _repository.Query().Where(x => x.IsActive && !x.IsDelete && x.EffectiveFrom.Date <= DateTime.Today)
-                .OrderByDescending(x => x.EffectiveFrom).ThenByDescending(x => x.Id).FirstOrDefault();
-            return Task.FromResult(_mapper.Map<ViewMasterAnnexureVM>(record));
+            return Task.FromResult(_mapper.Map<ViewMasterAnnexureVM>(_repository.Query().InEffect().FirstOrDefault()));
         }
     }
 }

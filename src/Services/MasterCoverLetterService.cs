@@ -15,9 +15,7 @@ namespace PeldaTec.Services
 
         public Task<ViewMasterCoverLetterVM> GetByEffectiveDate()
         {
-            var record = _repository.Query().Where(x => x.IsActive && !x.IsDelete && x.EffectiveFrom.Date <= DateTime.Today)
-                .OrderByDescending(x => x.EffectiveFrom).ThenByDescending(x => x.Id).FirstOrDefault();
-            return Task.FromResult(_mapper.Map<ViewMasterCoverLetterVM>(record));
+            return Task.FromResult(_mapper.Map<ViewMasterCoverLetterVM>(_repository.Query().InEffect().FirstOrDefault()));
         }
     }
 }

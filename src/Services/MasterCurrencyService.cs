@@ -18,9 +18,7 @@ namespace PeldaTec.Services
         /// </summary>
         public Task<ViewMasterCurrencyVM> GetByEffectiveDate()
         {
-            MasterCurrency currency = _repository.Query().Where(x => x.IsActive && !x.IsDelete && x.EffectiveFrom <= DateTime.Now)
-                .OrderByDescending(x => x.EffectiveFrom).FirstOrDefault();
-            return Task.FromResult(_mapper.Map<ViewMasterCurrencyVM>(currency));
+            return Task.FromResult(_mapper.Map<ViewMasterCurrencyVM>(_repository.Query().InEffect().FirstOrDefault()));
         }
     }
 }

@@ -31,9 +31,7 @@ namespace PeldaTec.Services
 
         public Task<ViewByEffectiveFromDiscountVM> GetByEffectiveDate()
         {
-            var inEffect = _repository.Query().Where(x => x.IsActive && !x.IsDelete && x.EffectiveFrom.Date <= DateTime.Today).ToList()
-                .GroupBy(x => x.SeedingQuotationTypeValue)
-                .Select(x => x.OrderByDescending(y => y.EffectiveFrom).ThenByDescending(y => y.Id).First());
+            var inEffect = _repository.Query().InEffect().ToList().GroupBy(x => x.SeedingQuotationTypeValue).Select(x => x.First());
             return Task.FromResult(new ViewByEffectiveFromDiscountVM { Discounts = _mapper.Map<List<ViewMasterDiscountVM>>(inEffect) });
         }
     }

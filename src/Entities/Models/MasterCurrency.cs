@@ -5,7 +5,7 @@ namespace PeldaTec.Entities.Models
     /// <summary>
     /// The exchange rates in force from EffectiveFrom.
     /// </summary>
-    public class MasterCurrency : BaseMasterEntity
+    public class MasterCurrency : BaseMasterEntity, IEffectiveFrom
     {
         public DateTime EffectiveFrom { get; set; }
         public decimal Dollar { get; set; }

@@ -5,7 +5,7 @@ namespace PeldaTec.Entities.Models
     /// <summary>
     /// The range of discount allowed on a quotation type, in effect from a date.
     /// </summary>
-    public class MasterDiscount : BaseMasterEntity
+    public class MasterDiscount : BaseMasterEntity, IEffectiveFrom
     {
         public string SeedingQuotationTypeValue { get; set; }
         public DateTime EffectiveFrom { get; set; }
