@@ -39,10 +39,6 @@ namespace PeldaTec.WebApi.Helpers
             Master<MasterBoxType, ViewMasterBoxTypeVM, CreateMasterBoxTypeVM, EditMasterBoxTypeVM>();
             Master<MasterMaterialType, ViewMasterMaterialTypeVM, CreateMasterMaterialTypeVM, EditMasterMaterialTypeVM>();
             CreateMap<Modules, SelectionDataVM>();
-            CreateMap<MasterBoxType, SelectionDataVM>();
-            CreateMap<MasterCodeofNature, SelectionDataVM>();
-            CreateMap<MasterNatureRootCause, SelectionDataVM>();
-            CreateMap<MasterComplaintDocumentType, SelectionDataVM>();
             CreateMap<SeedingCustomerCategory, SeedingCustomerCategoryVM>();
             CreateMap<EditSeedingCustomerCategoryVM, SeedingCustomerCategory>();
             Master<MasterLink, MasterLinkVM, CreateMasterLinkVM, EditMasterLinkVM>();

@@ -30,8 +30,7 @@ namespace PeldaTec.Services
         /// </summary>
         public List<SelectionDataVM> GetDataByRegionIds(int[] regionIds)
         {
-            return _repository.Query().Where(x => regionIds.Contains(x.MasterRegionId) && x.IsActive && !x.IsDelete).OrderBy(x => x.Name)
-                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
+            return _repository.Query().Where(x => regionIds.Contains(x.MasterRegionId)).Selection();
         }
     }
 }

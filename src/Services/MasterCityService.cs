@@ -21,8 +21,7 @@ namespace PeldaTec.Services
         /// </summary>
         public List<SelectionDataVM> GetDataByDistrictId(int districtId)
         {
-            return _repository.Query().Where(x => x.MasterDistrictId == districtId && x.IsActive && !x.IsDelete).OrderBy(x => x.Name)
-                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
+            return _repository.Query().Where(x => x.MasterDistrictId == districtId).Selection();
         }
     }
 }

@@ -21,8 +21,7 @@ namespace PeldaTec.Services
         /// </summary>
         public List<SelectionDataVM> GetDataByStateId(int stateId)
         {
-            return _repository.Query().Where(x => x.MasterStateId == stateId && x.IsActive && !x.IsDelete).OrderBy(x => x.Name)
-                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
+            return _repository.Query().Where(x => x.MasterStateId == stateId).Selection();
         }
     }
 }

@@ -10,7 +10,6 @@ using PeldaTec.Services.Common;
 using PeldaTec.WebApi.Exceptions;
 using PeldaTec.WebApi.Helpers;
 using System.ComponentModel.DataAnnotations;
-using System.Linq.Expressions;
 using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 
 namespace PeldaTec.Services
@@ -43,26 +42,17 @@ namespace PeldaTec.Services
 
         public async Task<List<ViewMasterEmployeeVM>> GetByFilter(ViewEmployeeByFilter filter) => (await GetByFilterPagination(1, int.MaxValue, filter)).Items;
 
-        public List<SelectionDataVM> GetAllEmployeesList() => Selection(x => true);
+        public List<SelectionDataVM> GetAllEmployeesList() => _repository.Query().Selection();
 
         public List<SelectionDataVM> GetCOPSEmployeeData(int? userId)
         {
             var copsUsers = _userRightsRepository.Query().Where(x => x.ModulesId == (int)ModuleEnum.COPS && x.IfAccessGranted == 1 && x.IsActive && !x.IsDelete).Select(x => x.UserId);
-            return Selection(x => copsUsers.Contains(x.UserId.Value) && x.UserId != userId);
+            return _repository.Query().Where(x => copsUsers.Contains(x.UserId.Value) && x.UserId != userId).Selection();
         }
 
-        public Task<List<SelectionDataVM>> GetEmployeeByDesignationId(int designationId) => Task.FromResult(Selection(x => x.MasterDesignationId == designationId));
+        public Task<List<SelectionDataVM>> GetEmployeeByDesignationId(int designationId) => Task.FromResult(_repository.Query().Where(x => x.MasterDesignationId == designationId).Selection());
 
-        public Task<List<SelectionDataVM>> GetCopsMainEmployees() => Task.FromResult(Selection(x => x.IsCOPSMainUser));
-
-        /// <summary>
-        /// The active employees that match, by name, for a drop-down list.
-        /// </summary>
-        private List<SelectionDataVM> Selection(Expression<Func<MasterEmployee, bool>> expression)
-        {
-            return _repository.Query().Where(x => x.IsActive && !x.IsDelete).Where(expression).OrderBy(x => x.Name)
-                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
-        }
+        public Task<List<SelectionDataVM>> GetCopsMainEmployees() => Task.FromResult(_repository.Query().Where(x => x.IsCOPSMainUser).Selection());
 
         public Task<string> GetUserIdByEmail(string email) => Task.FromResult(_repository.Find(x => x.Email == email && !x.IsDelete)?.UserId?.ToString());
 

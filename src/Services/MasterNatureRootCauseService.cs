@@ -15,7 +15,7 @@ namespace PeldaTec.Services
 
         public Task<List<SelectionDataVM>> GetAllNatureRootCauseList()
         {
-            return Task.FromResult(_mapper.Map<List<SelectionDataVM>>(_repository.FindAll(x => x.IsActive && !x.IsDelete)));
+            return Task.FromResult(_repository.Query().Selection());
         }
     }
 }

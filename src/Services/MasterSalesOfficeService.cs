@@ -21,8 +21,7 @@ namespace PeldaTec.Services
         /// </summary>
         public List<SelectionDataVM> GetDataByBranchIds(int[] branchIds)
         {
-            return _repository.Query().Where(x => branchIds.Contains(x.MasterBranchId) && x.IsActive && !x.IsDelete).OrderBy(x => x.Name)
-                .Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
+            return _repository.Query().Where(x => branchIds.Contains(x.MasterBranchId)).Selection();
         }
     }
 }

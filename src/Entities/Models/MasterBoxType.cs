@@ -2,7 +2,7 @@ using PeldaTec.Entities.Common;
 
 namespace PeldaTec.Entities.Models
 {
-    public class MasterBoxType : BaseMasterEntity
+    public class MasterBoxType : BaseMasterEntity, INamed
     {
         public string Name { get; set; }
     }

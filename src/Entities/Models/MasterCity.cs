@@ -5,7 +5,7 @@ namespace PeldaTec.Entities.Models
     /// <summary>
     /// A city of a district.
     /// </summary>
-    public class MasterCity : BaseMasterEntity
+    public class MasterCity : BaseMasterEntity, INamed
     {
         public string Name { get; set; }
         public int MasterDistrictId { get; set; }

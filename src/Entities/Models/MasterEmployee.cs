@@ -6,7 +6,7 @@ namespace PeldaTec.Entities.Models
     /// An employee, with its sign-in user, department, designation, the regions, branches and sales
     /// offices it works for, and the employees it hands work to (approvals, COPS, out of office).
     /// </summary>
-    public class MasterEmployee : BaseMasterEntity
+    public class MasterEmployee : BaseMasterEntity, INamed
     {
         public int? UserId { get; set; }
         public User User { get; set; }

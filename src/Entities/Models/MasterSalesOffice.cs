@@ -5,7 +5,7 @@ namespace PeldaTec.Entities.Models
     /// <summary>
     /// A sales office of a branch.
     /// </summary>
-    public class MasterSalesOffice : BaseMasterEntity
+    public class MasterSalesOffice : BaseMasterEntity, INamed
     {
         public string Name { get; set; }
         public string SapCode { get; set; }

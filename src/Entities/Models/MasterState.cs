@@ -5,7 +5,7 @@ namespace PeldaTec.Entities.Models
     /// <summary>
     /// A state of a country.
     /// </summary>
-    public class MasterState : BaseMasterEntity
+    public class MasterState : BaseMasterEntity, INamed
     {
         public string Name { get; set; }
         public string SapCode { get; set; }
