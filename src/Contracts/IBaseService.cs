@@ -9,6 +9,7 @@ namespace Contract.Common
     public interface IBaseService<TEntity> where TEntity : class
     {
         Task<bool> Exists(Expression<Func<TEntity, bool>> expression);
+        Task<TEntity> FindByCondition(Expression<Func<TEntity, bool>> expression);
         Task CancelEditingById(int id, int userId);
         Task ToogleStatus(int id, bool isActive);
         /// <summary>Null where there is no record, false where it is active, else true: it is marked deleted.</summary>

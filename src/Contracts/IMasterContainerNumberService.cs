@@ -4,7 +4,7 @@ using PeldaTec.Entities.ViewModel;
 
 namespace PeldaTec.Contracts
 {
-    public interface IMasterContainerNumberService : IExcelMasterService<MasterContainerNumber, ViewMasterContainerNumberVM, CreateMasterContainerNumberVM, EditMasterContainerNumberVM>
+    public interface IMasterContainerNumberService : IBaseService<MasterContainerNumber, ViewMasterContainerNumberVM, CreateMasterContainerNumberVM, EditMasterContainerNumberVM>
     {
     }
 }

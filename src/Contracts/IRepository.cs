@@ -15,11 +15,13 @@ namespace Contract.Common
         IEnumerable<T> FindAll(Expression<Func<T, bool>> expression);
         void Create(T entity);
         void Update(T entity);
+        /// <summary>The same as Create.</summary>
         void Add(T entity);
         /// <summary>Saves every change of the context the repository belongs to.</summary>
         void Save();
+        /// <summary>The same as Create.</summary>
         Task AddAsync(T entity);
-        /// <summary>Saves every change of the context, then lets go of what was saved.</summary>
+        /// <summary>The unit of work's SaveAsync: saves every change of the context, then lets go of what was saved.</summary>
         Task SaveAsync();
     }
 }

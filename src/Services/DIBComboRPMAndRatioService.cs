@@ -1,6 +1,5 @@
 using AutoMapper;
 using Contract.Common;
-using Entities.ViewModel;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
@@ -8,15 +7,10 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class DIBComboRPMAndRatioService : ExcelMasterService<DIBComboRPMAndRatio, DIBComboRPMAndRatioVM, CreateDIBComboRPMAndRatioVM, EditDIBComboRPMAndRatioVM>, IDIBComboRPMAndRatioService
+    public class DIBComboRPMAndRatioService : BaseService<DIBComboRPMAndRatio, DIBComboRPMAndRatioVM, CreateDIBComboRPMAndRatioVM, EditDIBComboRPMAndRatioVM>, IDIBComboRPMAndRatioService
     {
         public DIBComboRPMAndRatioService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
-        }
-
-        public Task<PaginationResult<DIBComboRPMAndRatioVM>> GetByFilterPagination(int pageNumber, int pageSize, DIBComboRPMAndRatioByFilterVM filterVM)
-        {
-            return PageWhere(pageNumber, pageSize, (x => x.Combo, filterVM.Combo), (x => x.GBRR, filterVM.GBRR), (x => x.Motor, filterVM.Motor));
         }
     }
 }

@@ -1,6 +1,5 @@
 using AutoMapper;
 using Contract.Common;
-using Entities.ViewModel;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
@@ -8,15 +7,10 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class DIBFlangePriceService : ExcelMasterService<DIBFlangePrice, DIBFlangePriceVM, CreateDIBFlangePriceVM, EditDIBFlangePriceVM>, IDIBFlangePriceService
+    public class DIBFlangePriceService : BaseService<DIBFlangePrice, DIBFlangePriceVM, CreateDIBFlangePriceVM, EditDIBFlangePriceVM>, IDIBFlangePriceService
     {
         public DIBFlangePriceService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
-        }
-
-        public Task<PaginationResult<DIBFlangePriceVM>> GetByFilterPagination(int pageNumber, int pageSize, DIBFlangePriceByFilterVM filterVM)
-        {
-            return PageWhere(pageNumber, pageSize, (x => x.FrameSize, filterVM.FrameSize), (x => x.B5FlangeRingTanNo, filterVM.B5FlangeRingTanNo));
         }
     }
 }

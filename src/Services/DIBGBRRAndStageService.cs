@@ -1,6 +1,5 @@
 using AutoMapper;
 using Contract.Common;
-using Entities.ViewModel;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
@@ -8,15 +7,10 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class DIBGBRRAndStageService : ExcelMasterService<DIBGBRRAndStage, DIBGBRRAndStageVM, CreateDIBGBRRAndStageVM, EditDIBGBRRAndStageVM>, IDIBGBRRAndStageService
+    public class DIBGBRRAndStageService : BaseService<DIBGBRRAndStage, DIBGBRRAndStageVM, CreateDIBGBRRAndStageVM, EditDIBGBRRAndStageVM>, IDIBGBRRAndStageService
     {
         public DIBGBRRAndStageService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
-        }
-
-        public Task<PaginationResult<DIBGBRRAndStageVM>> GetByFilterPagination(int pageNumber, int pageSize, DIBGBRRAndStageByFilterVM filterVM)
-        {
-            return PageWhere(pageNumber, pageSize, (x => x.GBCombination, filterVM.GBCombination));
         }
 
         public async Task BulkModifyPercentage(BulkDIBGBRRAndStagePercentageVM percentageVM, int? userId)

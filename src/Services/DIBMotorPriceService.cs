@@ -1,6 +1,5 @@
 using AutoMapper;
 using Contract.Common;
-using Entities.ViewModel;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
@@ -8,15 +7,10 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class DIBMotorPriceService : ExcelMasterService<DIBMotorPrice, DIBMotorPriceVM, CreateDIBMotorPriceVM, EditDIBMotorPriceVM>, IDIBMotorPriceService
+    public class DIBMotorPriceService : BaseService<DIBMotorPrice, DIBMotorPriceVM, CreateDIBMotorPriceVM, EditDIBMotorPriceVM>, IDIBMotorPriceService
     {
         public DIBMotorPriceService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
-        }
-
-        public Task<PaginationResult<DIBMotorPriceVM>> GetByFilterPagination(int pageNumber, int pageSize, DIBMotorPriceByFilterVM filterVM)
-        {
-            return PageWhere(pageNumber, pageSize, (x => x.FrameSize, filterVM.FrameSize), (x => x.PowerKW, filterVM.PowerKW), (x => x.BrakeOption, filterVM.BrakeOption));
         }
 
         /// <summary>

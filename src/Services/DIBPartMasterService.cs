@@ -1,6 +1,5 @@
 using AutoMapper;
 using Contract.Common;
-using Entities.ViewModel;
 using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.ViewModel;
@@ -8,15 +7,10 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class DIBPartMasterService : ExcelMasterService<DIBPartMaster, ViewDIBPartMasterVM, CreateDIBPartMasterVM, EditDIBPartMasterVM>, IDIBPartMasterService
+    public class DIBPartMasterService : BaseService<DIBPartMaster, ViewDIBPartMasterVM, CreateDIBPartMasterVM, EditDIBPartMasterVM>, IDIBPartMasterService
     {
         public DIBPartMasterService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
-        }
-
-        public Task<PaginationResult<ViewDIBPartMasterVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewDIBPartMasterByFilterVM filterVM)
-        {
-            return PageWhere(pageNumber, pageSize, (x => x.Motor, filterVM.Motor), (x => x.MotorCode, filterVM.MotorCode), (x => x.MotorType, filterVM.MotorType), (x => x.FrameSize, filterVM.FrameSize));
         }
     }
 }

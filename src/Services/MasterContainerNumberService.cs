@@ -7,7 +7,7 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterContainerNumberService : ExcelMasterService<MasterContainerNumber, ViewMasterContainerNumberVM, CreateMasterContainerNumberVM, EditMasterContainerNumberVM>, IMasterContainerNumberService
+    public class MasterContainerNumberService : BaseService<MasterContainerNumber, ViewMasterContainerNumberVM, CreateMasterContainerNumberVM, EditMasterContainerNumberVM>, IMasterContainerNumberService
     {
         public MasterContainerNumberService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {

@@ -8,7 +8,7 @@ using PeldaTec.Services.Common;
 
 namespace PeldaTec.Services
 {
-    public class MasterHSNCodesXMLService : ExcelMasterService<MasterHSNCodesXML, ViewMasterHSNCodesXMLVM, CreateMasterHSNCodesXMLVM, EditMasterHSNCodesXMLVM>, IMasterHSNCodesXMLService
+    public class MasterHSNCodesXMLService : BaseService<MasterHSNCodesXML, ViewMasterHSNCodesXMLVM, CreateMasterHSNCodesXMLVM, EditMasterHSNCodesXMLVM>, IMasterHSNCodesXMLService
     {
         public MasterHSNCodesXMLService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {

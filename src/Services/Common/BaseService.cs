@@ -29,9 +29,22 @@ namespace PeldaTec.Services.Common
         /// </summary>
         protected virtual IQueryable<TEntity> Read() => _repository.Query();
 
+        /// <summary>The records of the query in the order they were made, as view models of that type.</summary>
+        protected List<TVM> List<TVM>(IQueryable<TEntity> query) => _mapper.Map<List<TVM>>(query.OrderBy(x => x.Id).ToList());
+
+        /// <summary>
+        /// One page of the query, the newest first (pages are counted from 1), with the count of all its records;
+        /// the records become view models of that type, or what the map makes of them.
+        /// </summary>
+        protected PaginationResult<TVM> Page<TVM>(IQueryable<TEntity> query, int pageNumber, int pageSize, Func<IEnumerable<TEntity>, List<TVM>> map = null)
+        {
+            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
+            return new PaginationResult<TVM> { Items = map == null ? _mapper.Map<List<TVM>>(list) : map(list), TotalCount = count };
+        }
+
         public virtual Task<List<TViewVM>> GetAllData()
         {
-            return Task.FromResult(_mapper.Map<List<TViewVM>>(Read().Where(x => !x.IsDelete).OrderBy(x => x.Id).ToList()));
+            return Task.FromResult(List<TViewVM>(Read().Where(x => !x.IsDelete)));
         }
 
         public virtual async Task<TViewVM> GetDataById(int id, int? editedBy = null)
@@ -58,9 +71,7 @@ namespace PeldaTec.Services.Common
 
         public virtual Task<PaginationResult<TViewVM>> GetAllDataByPagination(int pageNumber, int pageSize, int? userId = null)
         {
-            var query = Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId));
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
+            return Task.FromResult(Page<TViewVM>(Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId)), pageNumber, pageSize));
         }
 
         public virtual Task<PaginationResult<TViewVM>> GetByFilterPagination(int pageNumber, int pageSize, object filter)
@@ -83,13 +94,17 @@ namespace PeldaTec.Services.Common
                     : Expression.Equal(column, parameter);
                 query = query.Where(Expression.Lambda<Func<TEntity, bool>>(test, x));
             }
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return Task.FromResult(new PaginationResult<TViewVM> { Items = _mapper.Map<List<TViewVM>>(list), TotalCount = count });
+            return Task.FromResult(Page<TViewVM>(query, pageNumber, pageSize));
         }
 
         public Task<bool> Exists(Expression<Func<TEntity, bool>> expression)
         {
             return Task.FromResult(_repository.Query().Any(expression));
+        }
+
+        public Task<TEntity> FindByCondition(Expression<Func<TEntity, bool>> expression)
+        {
+            return Task.FromResult(_repository.Find(expression));
         }
 
         public virtual Task Create(TCreateVM createVM, int? userId)

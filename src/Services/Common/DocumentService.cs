@@ -57,19 +57,6 @@ namespace PeldaTec.Services.Common
                 || (employeeId != null && EF.Property<int?>(x, "WaitingEmployeeId") == employeeId)));
         }
 
-        /// <summary>The documents of the query in the order they were made, as view models of that type.</summary>
-        protected List<TVM> List<TVM>(IQueryable<TEntity> query) => _mapper.Map<List<TVM>>(query.OrderBy(x => x.Id).ToList());
-
-        /// <summary>
-        /// One page of the query, the newest first (pages are counted from 1), with the count of all its documents;
-        /// the documents become view models of that type, or what the map makes of them.
-        /// </summary>
-        protected PaginationResult<TVM> Page<TVM>(IQueryable<TEntity> query, int pageNumber, int pageSize, Func<IEnumerable<TEntity>, List<TVM>> map = null)
-        {
-            var (list, count) = query.OrderByDescending(x => x.Id).ToPage(Math.Max(pageNumber - 1, 0), pageSize);
-            return new PaginationResult<TVM> { Items = map == null ? _mapper.Map<List<TVM>>(list) : map(list), TotalCount = count };
-        }
-
         /// <summary>Deletes the attachment's record (its file stays); false where there is none.</summary>
         protected async Task<bool> DeleteAttachment(int id)
         {

@@ -1,16 +1,19 @@
 using Contract.Common;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.EntityFrameworkCore.Infrastructure;
 using System.Linq.Expressions;
 
 namespace Services.Common
 {
     public class Repository<T> : IRepository<T> where T : class
     {
+        private readonly Entities.RepositoryContext _context;
+        private readonly IUnitOfWork _unitOfWork;
         private readonly DbSet<T> _set;
 
-        public Repository(Entities.RepositoryContext context)
+        public Repository(Entities.RepositoryContext context, IUnitOfWork unitOfWork)
         {
+            _context = context;
+            _unitOfWork = unitOfWork;
             _set = context.Set<T>();
         }
 
@@ -32,15 +35,14 @@ namespace Services.Common
 
         public void Add(T entity) => Create(entity);
 
-        public void Save() => _set.GetService<ICurrentDbContext>().Context.SaveChanges();
+        public void Save() => _context.SaveChanges();
 
-        public async Task AddAsync(T entity) => await _set.AddAsync(entity);
-
-        public async Task SaveAsync()
+        public Task AddAsync(T entity)
         {
-            var context = _set.GetService<ICurrentDbContext>().Context;
-            await context.SaveChangesAsync();
-            context.ChangeTracker.Clear();
+            Create(entity);
+            return Task.CompletedTask;
         }
+
+        public Task SaveAsync() => _unitOfWork.SaveAsync();
     }
 }

@@ -11,7 +11,7 @@ namespace Services.Common
             _context = context;
         }
 
-        public IRepository<T> GetRepository<T>() where T : class => new Repository<T>(_context);
+        public IRepository<T> GetRepository<T>() where T : class => new Repository<T>(_context, this);
 
         /// <summary>
         /// Saves, then lets go of what was saved, so that a later update in the same request can
