@@ -196,7 +196,6 @@ namespace Entities
             modelBuilder.Entity<ConfigureEmailTemplate>().HasData(SeedData.MailTemplates());
             modelBuilder.Entity<ConfigureTagContent>().HasData(SeedData.TagContents());
             modelBuilder.Entity<FirstFreeNo>().HasData(SeedData.FirstFreeNumbers());
-            // The delivery and freight terms that container numbers name (their master is step 4's).
             // The complaint statuses (their codes are AppSettings' Complaint...StatusCode) and acceptances.
             modelBuilder.Entity<SeedingComplaintStatus>().HasData(SeedData.List<SeedingComplaintStatus>("Draft=Draft", "InProgress=In Progress", "Redirect=Redirected", "Popup=Sent for Approval", "Closed=Closed"));
             modelBuilder.Entity<SeedingComplaintAcceptedStatus>().HasData(SeedData.List<SeedingComplaintAcceptedStatus>("Accepted=Accepted", "NotAccepted=Not Accepted"));

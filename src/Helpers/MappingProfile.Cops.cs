@@ -6,14 +6,14 @@ namespace PeldaTec.WebApi.Helpers
     public partial class MappingProfile
     {
         /// <summary>
-        /// COPS orders and their mail log; an order's creator and history are set by its service, and a quotation or
-        /// an FOC maps to the data of a new order.
+        /// COPS orders and their mail log; an order's creator, order numbers and history are set by its service, and a
+        /// quotation or an FOC maps to the data of a new order.
         /// </summary>
         private void MapCops()
         {
             CreateMap<COPSHeader, ViewCopsHeaderVM>();
             CreateMap<COPSHeader, ViewCopsHeaderByIdVM>().IncludeBase<COPSHeader, ViewCopsHeaderVM>()
-                .ForMember(x => x.OrderNumberList, o => o.MapFrom(x => x.OrderNumbers)).ForMember(x => x.History, o => o.Ignore());
+                .ForMember(x => x.OrderNumberList, o => o.Ignore()).ForMember(x => x.History, o => o.Ignore());
             CreateMap<CreateCopsHeaderVM, COPSHeader>().ForMember(x => x.FlowCreatorId, o => o.Ignore());
             CreateMap<COPSOrderNumber, COPSOrderNumberVM>();
             CreateMap<COPSAttachmentVM, COPSAttachment>();

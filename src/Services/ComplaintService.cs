@@ -274,8 +274,7 @@ namespace PeldaTec.Services
                 return false;
             }
             File.Delete(Path.Combine(_appSettings.FilePath, attachment.FilePath));
-            await _attachments.Query().Where(x => x.Id == id).ExecuteDeleteAsync();
-            return true;
+            return await DeleteAttachment(id);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace PeldaTec.Services
     /// one that is out of office hands it to its stand-in (OutOfOfficeUserId), one that has taken its MaxLoadPerDay
     /// today to its COPSNextUserId. An order can be transferred to another employee, who accepts it.
     /// </summary>
-    public class CopsService : DocumentService<COPSHeader, COPSAttachment, ViewCopsHeaderVM, CreateCopsHeaderVM, EditCopsHeaderVM>, ICopsService
+    public class CopsService : DocumentService<COPSHeader, COPSAttachment, ViewCopsHeaderByIdVM, CreateCopsHeaderVM, EditCopsHeaderVM>, ICopsService
     {
         private static readonly string Closed = CopsStatus.Closed.ToString();
         private readonly IRepository<COPSOrderNumber> _orderNumbers;
@@ -53,18 +53,14 @@ namespace PeldaTec.Services
 
         public Task<PaginationResult<ViewCopsHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewCOPSByFilterVM filter, int? userId = null) => Task.FromResult(Page<ViewCopsHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
 
-        public new async Task<ViewCopsHeaderByIdVM> GetDataById(int id, int? editedBy = null)
+        public override async Task<ViewCopsHeaderByIdVM> GetDataById(int id, int? editedBy = null)
         {
-            var vm = _mapper.Map<ViewCopsHeaderByIdVM>(Read().Include(x => x.OrderNumbers).AsSplitQuery().FirstOrDefault(x => x.Id == id && !x.IsDelete));
+            ViewCopsHeaderByIdVM vm = await base.GetDataById(id, editedBy);
             if (vm == null)
             {
                 return null;
             }
-            if (editedBy != null)
-            {
-                await Change(id, record => record.EditingBy = editedBy);
-                vm.EditingBy = editedBy;
-            }
+            vm.OrderNumberList = _mapper.Map<List<COPSOrderNumberVM>>(_orderNumbers.FindAll(x => x.COPSHeaderId == id).OrderBy(x => x.Id));
             vm.History = _history.FindAll(x => x.COPSHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewCOPSHistoryVM
             {
                 Event = x.Event,

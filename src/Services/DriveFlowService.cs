@@ -16,7 +16,7 @@ namespace PeldaTec.Services
     /// employee it is sent to (else the default employee mapped to its branch and sub-department, else its creator);
     /// its approval goes through the shared flow.
     /// </summary>
-    public class DriveFlowService : DocumentService<DriveFlowHeader, DriveFlowAttachment, ViewDriveFlowHeaderVM, CreateDriveFlowHeaderVM, EditDriveFlowHeaderVM>, IDriveFlowService
+    public class DriveFlowService : DocumentService<DriveFlowHeader, DriveFlowAttachment, ViewDriveFlowHeaderByIdVM, CreateDriveFlowHeaderVM, EditDriveFlowHeaderVM>, IDriveFlowService
     {
         private readonly IRepository<DriveFlowWorkAssign> _workAssigns;
         private readonly IRepository<DriveFlowReminder> _reminders;
@@ -73,16 +73,7 @@ namespace PeldaTec.Services
 
         public Task<PaginationResult<ViewDriveFlowHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewFlowByFilterVM filter, int pendingDays, int? userId) => Page(Filter(filter, userId), pageNumber, pageSize, pendingDays);
 
-        public async Task<ViewDriveFlowHeaderByIdVM> GetDataById(int id, int? editedBy = null, bool isView = false)
-        {
-            var vm = _mapper.Map<ViewDriveFlowHeaderByIdVM>(Read().FirstOrDefault(x => x.Id == id && !x.IsDelete));
-            if (vm != null && editedBy != null)
-            {
-                await Change(id, record => record.EditingBy = editedBy);
-                vm.EditingBy = editedBy;
-            }
-            return vm;
-        }
+        public Task<ViewDriveFlowHeaderByIdVM> GetDataById(int id, int? editedBy = null, bool isView = false) => base.GetDataById(id, editedBy);
 
         public Task<List<ViewDriveFlowAttachmentVM>> GetAttachment(int headerId)
         {

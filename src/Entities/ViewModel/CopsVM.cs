@@ -74,7 +74,7 @@ namespace PeldaTec.Entities.ViewModel
         public bool? IsFlowAssigned { get; set; }
     }
 
-    /// <summary>A COPS order in the lists, with its status's text and the names of its employees.</summary>
+    /// <summary>A COPS order in the lists, with the names of its employees.</summary>
     public class ViewCopsHeaderVM
     {
         public int Id { get; set; }
@@ -84,7 +84,6 @@ namespace PeldaTec.Entities.ViewModel
         public string FromServiceEmailId { get; set; }
         public bool CreatedFromEmailService { get; set; }
         public string SeedingCopsStatusValue { get; set; }
-        public string SeedingCopsStatusName { get; set; }
         public int? FlowCreatorId { get; set; }
         public string FlowCreatorName { get; set; }
         public int? WaitingUserId { get; set; }

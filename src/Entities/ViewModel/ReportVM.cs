@@ -31,7 +31,6 @@ namespace PeldaTec.Entities.ViewModel
         public string SeedingApprovalStatusValue { get; set; }
     }
 
-    /// <summary>The dates of a quotation report are the quotations' own dates.</summary>
     public class QuotationReportVM : CustomerReportFilterVM
     {
         public string SeedingApprovalStatusValue { get; set; }
