@@ -1,5 +1,3 @@
-using Microsoft.AspNetCore.Http;
-
 namespace PeldaTec.Entities.ViewModel
 {
     /// <summary>An amendment as Add takes it (a form): WaitingEmployeeId names the employee who approves it first.</summary>
@@ -32,18 +30,8 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment: in a form, its file (Attachment); stored, its FilePath under AppSettings:FilePath.</summary>
-    public class AmendmentAttachmentVM
+    public class AmendmentAttachmentVM : DocumentAttachmentVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
     }
 
     public class ViewAmendmentHeaderVM

@@ -26,6 +26,13 @@ namespace PeldaTec.Entities.ViewModel
         public int ToEmployeeId { get; set; }
     }
 
+    /// <summary>What an approver does to a document (an ApprovalEvent), with remarks.</summary>
+    public class ApprovalEventVM
+    {
+        public string SeedingApprovalEventValue { get; set; }
+        public string Remarks { get; set; }
+    }
+
     /// <summary>A row of a document's approval history, with the names of the employees.</summary>
     public class ViewApprovalHistoryVM
     {

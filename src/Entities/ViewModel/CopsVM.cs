@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.Http;
 using System.ComponentModel.DataAnnotations;
 
 namespace PeldaTec.Entities.ViewModel
@@ -35,29 +34,13 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment as an add or edit sends it: a file, or the path of a stored one (under VirtualPath).</summary>
-    public class COPSAttachmentModelVM
+    public class COPSAttachmentModelVM : AttachmentModelVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
     }
 
     /// <summary>An attachment stored for a COPS order; FilePath is under AppSettings:FilePath.</summary>
-    public class COPSAttachmentVM
+    public class COPSAttachmentVM : StoredAttachmentVM
     {
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
         public int? ModifiedBy { get; set; }
         public DateTime? ModifiedDate { get; set; }
     }
@@ -157,16 +140,10 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment handed on to a COPS order or a flow; FilePath is under AppSettings:FilePath; CreatedDate is Date as the lists show it.</summary>
-    public class AttachmentToFlowVM
+    public class AttachmentToFlowVM : AttachmentVM
     {
         public int Id { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
         public string CreatedDate { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
     }
 
     public class CreateMailLogCOPSVM

@@ -1,5 +1,3 @@
-using Microsoft.AspNetCore.Http;
-
 namespace PeldaTec.Entities.ViewModel
 {
     /// <summary>A new disassembly report, with its lines and the files to attach.</summary>
@@ -31,18 +29,8 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment: the file sent (Attachment), or where the controller stored it (FilePath).</summary>
-    public class DisassemblyAttachmentVM
+    public class DisassemblyAttachmentVM : DocumentAttachmentVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
     }
 
     /// <summary>A report in the lists, with its customer's and employees' names and its attachments.</summary>
@@ -84,11 +72,9 @@ namespace PeldaTec.Entities.ViewModel
     /// An approver's step on a report (an ApprovalEvent: Approval, Rejection, SendBack, or Submit), with the
     /// customer's name and order number for the mails.
     /// </summary>
-    public class DisassemblyApprovalHistoryVM
+    public class DisassemblyApprovalHistoryVM : ApprovalEventVM
     {
         public int DisassemblyHeaderId { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string Remarks { get; set; }
         public string CustomerName { get; set; }
         public string OANo { get; set; }
     }

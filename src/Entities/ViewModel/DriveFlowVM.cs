@@ -1,4 +1,3 @@
-using Microsoft.AspNetCore.Http;
 using PeldaTec.Entities.Models;
 using System.ComponentModel.DataAnnotations;
 
@@ -36,29 +35,13 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment as an add or edit sends it: a file, or the path of a stored one (under VirtualPath).</summary>
-    public class DriveFlowAttachmentModelVM
+    public class DriveFlowAttachmentModelVM : AttachmentModelVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
     }
 
     /// <summary>An attachment stored for a flow; FilePath is under AppSettings:FilePath.</summary>
-    public class DriveFlowAttachmentVM
+    public class DriveFlowAttachmentVM : StoredAttachmentVM
     {
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
     }
 
     public class ViewDriveFlowAttachmentVM : DriveFlowAttachmentVM

@@ -1,5 +1,3 @@
-using Microsoft.AspNetCore.Http;
-
 namespace PeldaTec.Entities.ViewModel
 {
     /// <summary>An FOC in the lists, with the names of what it points at.</summary>
@@ -67,18 +65,8 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An attachment of an FOC; Attachment is the file an add or edit sends.</summary>
-    public class FOCAttachmentVM
+    public class FOCAttachmentVM : DocumentAttachmentVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
     }
 
     public class ViewFOCByFilterVM
@@ -91,11 +79,9 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>An approval step of an FOC: what is done (ToApprove, ToReject or SendBack), with remarks.</summary>
-    public class FOCApprovalHistoryVM
+    public class FOCApprovalHistoryVM : ApprovalEventVM
     {
         public int FOCHeaderId { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string Remarks { get; set; }
         public string OEFTypeValue { get; set; }
     }
 }

@@ -205,29 +205,17 @@ namespace PeldaTec.Entities.ViewModel
     /// One approval step of a customer: its approval type (Customer or Payment), what is done (an ApprovalEvent)
     /// with remarks, and, for an approval that goes on, the employee who approves next.
     /// </summary>
-    public class ApprovalHistoryVM
+    public class ApprovalHistoryVM : ApprovalEventVM
     {
         public int MasterCustomerId { get; set; }
         public string CustomerName { get; set; }
         public string CustomerAprovalTypeValue { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string Remarks { get; set; }
         public int? NextEmployeeId { get; set; }
     }
 
     /// <summary>An attachment of a customer: the file that comes with it, or where it is stored.</summary>
-    public class CustomerAttachmentVM
+    public class CustomerAttachmentVM : DocumentAttachmentVM
     {
-        public int? Id { get; set; }
-        public IFormFile Attachment { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
-        public DateTime? CreatedDate { get; set; }
     }
 
     /// <summary>An attachment of Add, stored by the controller; AttachmentId names its sub-attachment type.</summary>

@@ -40,18 +40,10 @@ namespace PeldaTec.Entities.ViewModel
         public IFormFile Attachment { get; set; }
     }
 
-    public class QuotationAttachmentVM
+    public class QuotationAttachmentVM : AttachmentModelVM
     {
-        public int? Id { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
         public int? CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
-        public IFormFile Attachment { get; set; }
     }
 
     /// <summary>
@@ -109,12 +101,10 @@ namespace PeldaTec.Entities.ViewModel
     }
 
     /// <summary>What an approver does to the approval of one quotation type of a quotation (an ApprovalEvent).</summary>
-    public class QuotationApprovalHistoryVM
+    public class QuotationApprovalHistoryVM : ApprovalEventVM
     {
         public int QuotationHeaderId { get; set; }
         public string SeedingQuotationTypeValue { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string Remarks { get; set; }
         public string CustomerName { get; set; }
     }
 
