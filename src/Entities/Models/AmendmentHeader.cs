@@ -36,31 +36,15 @@ namespace PeldaTec.Entities.Models
         public string Description { get; set; }
     }
 
-    public class AmendmentAttachment
+    public class AmendmentAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int AmendmentHeaderId { get; set; }
-        public string FileName { get; set; }
-        /// <summary>Under AppSettings:FilePath.</summary>
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
     }
 
     /// <summary>One step of an amendment's approval: the employee it waited for, what was done, and whom it went to.</summary>
-    public class AmendmentApprovalHistory
+    public class AmendmentApprovalHistory : ApprovalHistory
     {
-        public int Id { get; set; }
         public int AmendmentHeaderId { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string SeedingApprovalStatusValue { get; set; }
-        public int? FromEmployeeId { get; set; }
-        public int? ToEmployeeId { get; set; }
-        public string Remarks { get; set; }
-        public DateTime CreatedDate { get; set; }
     }
 }

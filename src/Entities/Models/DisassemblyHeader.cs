@@ -38,32 +38,16 @@ namespace PeldaTec.Entities.Models
         public MasterCostOfDisassembly MasterCostOfDisassembly { get; set; }
     }
 
-    public class DisassemblyAttachment
+    public class DisassemblyAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int DisassemblyHeaderId { get; set; }
-        public string FileName { get; set; }
-        /// <summary>Under AppSettings:FilePath.</summary>
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
     }
 
     /// <summary>One step of a report's approval: who acted (FromEmployeeId), what they did, and whom it went to.</summary>
-    public class DisassemblyApprovalHistory
+    public class DisassemblyApprovalHistory : ApprovalHistory
     {
-        public int Id { get; set; }
         public int DisassemblyHeaderId { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string SeedingApprovalStatusValue { get; set; }
-        public int? FromEmployeeId { get; set; }
-        public int? ToEmployeeId { get; set; }
-        public string Remarks { get; set; }
         public int? CreatedBy { get; set; }
-        public DateTime CreatedDate { get; set; }
     }
 }

@@ -86,18 +86,9 @@ namespace PeldaTec.Entities.Models
         public DateTime? CreatedDate { get; set; }
     }
 
-    public class MasterCustomerAttachment
+    public class MasterCustomerAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int MasterCustomerId { get; set; }
-        public string FileName { get; set; }
-        /// <summary>Under AppSettings:FilePath.</summary>
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
     }
 
@@ -105,17 +96,10 @@ namespace PeldaTec.Entities.Models
     /// One step of a customer's approval: who acted (FromEmployeeId, a MasterEmployee id), what they did, and
     /// whom the customer went to.
     /// </summary>
-    public class MasterCustomerApprovalHistory
+    public class MasterCustomerApprovalHistory : ApprovalHistory
     {
-        public int Id { get; set; }
         public int MasterCustomerId { get; set; }
         public string CustomerAprovalTypeValue { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string SeedingApprovalStatusValue { get; set; }
-        public int? FromEmployeeId { get; set; }
-        public int? ToEmployeeId { get; set; }
-        public string Remarks { get; set; }
         public int? CreatedBy { get; set; }
-        public DateTime CreatedDate { get; set; }
     }
 }

@@ -43,17 +43,9 @@ namespace PeldaTec.Entities.Models
         public string FileType { get; set; }
     }
 
-    public class QuotationAttachment
+    public class QuotationAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int QuotationHeaderId { get; set; }
-        public string FileName { get; set; }
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
     }
 
@@ -70,18 +62,11 @@ namespace PeldaTec.Entities.Models
         public DateTime CreatedDate { get; set; }
     }
 
-    public class QuotationApprovalHistory
+    public class QuotationApprovalHistory : ApprovalHistory
     {
-        public int Id { get; set; }
         public int QuotationHeaderId { get; set; }
         public string SeedingQuotationTypeValue { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string SeedingApprovalStatusValue { get; set; }
-        public int? FromEmployeeId { get; set; }
-        public int? ToEmployeeId { get; set; }
-        public string Remarks { get; set; }
         public int? CreatedBy { get; set; }
-        public DateTime CreatedDate { get; set; }
     }
 
     /// <summary>A value of a line's XML file, of a parameter that MasterXMLParameters names.</summary>
