@@ -1,6 +1,5 @@
 using System.Net;
 using System.Net.Http.Json;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -119,12 +118,7 @@ namespace WebApi.Tests
         [Fact]
         public async Task AnEmployeesLockIsKeptAndReturnedAtSignIn()
         {
-            using (var scope = _api.Services.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.MasterEmployees.Add(new PeldaTec.Entities.Models.MasterEmployee { UserId = 1 });
-                context.SaveChanges();
-            }
+            _api.Stored(new PeldaTec.Entities.Models.MasterEmployee { UserId = 1 });
             var added = await Json(await _admin.PostAsJsonAsync("/api/LockData", new { value = "quotation 7" }));
             Assert.Equal("quotation 7", (string)added["data"]);
 

@@ -1,9 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json.Nodes;
-using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -14,50 +11,35 @@ namespace WebApi.Tests
     [Collection("api")]
     public class AmendmentTests
     {
-        private static readonly System.Collections.Concurrent.ConcurrentQueue<string> Mails = SmtpSink.Listen(2614);
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public AmendmentTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2614);
-        }
-
-        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
-
-        private T Stored<T>(T entity) where T : class
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            context.Update(entity);
-            context.SaveChanges();
-            return entity;
+            _mail = api.MailingTo(2614);
         }
 
         /// <summary>Adds an amendment of that order with one line and one attachment; it comes back as getalls lists it.</summary>
         private async Task<JsonNode> Add(HttpClient client, string oaNo, int? approver = null)
         {
-            var type = Stored(new MasterAmendmentType { Type = "Price", IsActive = true });
-            var detail = Stored(new MasterAmendmentTypeDetail { Type = "Discount", MasterAmendmentTypeId = type.Id, IsActive = true });
-            var customer = Stored(new MasterCustomer { Name = "Customer of " + oaNo });
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent(customer.Id.ToString()), "MasterCustomerId" }, { new StringContent(oaNo), "OANo" }, { new StringContent("New price"), "Remarks" },
-                { new StringContent(type.Id.ToString()), "Details[0].MasterAmendmentTypeId" }, { new StringContent(detail.Id.ToString()), "Details[0].MasterAmendmentTypeDetailId" },
-                { new StringContent("5% off"), "Details[0].Description" }, { new StringContent("Valid"), "AmendmentAttachmentList[0].SeedingValidityTypeValue" },
-                { new ByteArrayContent(Encoding.ASCII.GetBytes("order copy")), "AmendmentAttachmentList[0].Attachment", "order.txt" }
-            };
+            var type = _api.Stored(new MasterAmendmentType { Type = "Price", IsActive = true });
+            var detail = _api.Stored(new MasterAmendmentTypeDetail { Type = "Discount", MasterAmendmentTypeId = type.Id, IsActive = true });
+            var customer = _api.Stored(new MasterCustomer { Name = "Customer of " + oaNo });
+            var form = Form(("MasterCustomerId", customer.Id.ToString()), ("OANo", oaNo), ("Remarks", "New price"),
+                ("Details[0].MasterAmendmentTypeId", type.Id.ToString()), ("Details[0].MasterAmendmentTypeDetailId", detail.Id.ToString()),
+                ("Details[0].Description", "5% off"), ("AmendmentAttachmentList[0].SeedingValidityTypeValue", "Valid"));
+            AddFile(form, "AmendmentAttachmentList[0].Attachment", "order.txt", "order copy");
             if (approver != null)
             {
                 form.Add(new StringContent(approver.ToString()), "WaitingEmployeeId");
             }
-            Assert.Equal(HttpStatusCode.OK, (await Mailing(client).PostAsync("/api/Amendment", form)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await _mail.Client(client).PostAsync("/api/Amendment", form)).StatusCode);
             return (await Json(await _api.Admin.GetAsync("/api/Amendment/getalls")))["data"].AsArray().Single(x => (string)x["oaNo"] == oaNo);
         }
 
         private async Task<JsonNode> Approve(int id, string seedingApprovalEventValue, string remarks) =>
-            await Json(await Mailing(_api.Admin).PutAsync($"/api/Amendment/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue={seedingApprovalEventValue}&remarks={remarks}", null));
+            await Json(await _mail.Client(_api.Admin).PutAsync($"/api/Amendment/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue={seedingApprovalEventValue}&remarks={remarks}", null));
 
         [Fact]
         public async Task AnAmendmentGetsTheNextNumberItsLinesAndAttachmentAndItsMailGoesToItsCreator()
@@ -67,7 +49,7 @@ namespace WebApi.Tests
             var amendment = await Add(creator, "OA-101");
 
             Assert.Equal((first + 1).ToString(), (string)amendment["documentNo"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: {first + 1}Amendment created") && x.Contains("To: gita@localhost") && x.Contains("order.txt"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: {first + 1}Amendment created") && x.Contains("To: gita@localhost") && x.Contains("order.txt"));
             Assert.Equal(("Price", "Discount", "5% off"), ((string)amendment["details"][0]["masterAmendmentType"], (string)amendment["details"][0]["masterAmendmentTypeDetail"], (string)amendment["details"][0]["description"]));
             Assert.Equal($"/Files/Amendment/{first + 1}/order.txt", (string)amendment["attachments"][0]["filePath"]);
             Assert.Equal("Customer of OA-101", (string)amendment["masterCustomerName"]);
@@ -91,13 +73,9 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.OK, (await _api.Admin.DeleteAsync($"/api/Amendment/DeleteAttachment/{attachment}")).StatusCode);
             Assert.Equal(HttpStatusCode.NoContent, (await _api.Admin.DeleteAsync($"/api/Amendment/DeleteAttachment/{attachment}")).StatusCode);
 
-            var edit = new MultipartFormDataContent
-            {
-                { new StringContent(id.ToString()), "Id" }, { new StringContent((string)amendment["documentNo"]), "DocumentNo" }, { new StringContent("true"), "IsForceEdit" },
-                { new StringContent("OA-201"), "OANo" }, { new StringContent("Two lines"), "Details[0].Description" }, { new StringContent("Second"), "Details[1].Description" },
-                { new StringContent("Drawing"), "AmendmentAttachmentList[0].SystemName" },
-                { new ByteArrayContent(Encoding.ASCII.GetBytes("drawing")), "AmendmentAttachmentList[0].Attachment", "drawing.txt" }
-            };
+            var edit = Form(("Id", id.ToString()), ("DocumentNo", (string)amendment["documentNo"]), ("IsForceEdit", "true"),
+                ("OANo", "OA-201"), ("Details[0].Description", "Two lines"), ("Details[1].Description", "Second"), ("AmendmentAttachmentList[0].SystemName", "Drawing"));
+            AddFile(edit, "AmendmentAttachmentList[0].Attachment", "drawing.txt", "drawing");
             Assert.Equal("Record successfully edited", (string)(await Json(await _api.Admin.PutAsync("/api/Amendment", edit)))["message"]);
             var edited = (await Json(await _api.Admin.GetAsync($"/api/Amendment/{id}")))["data"];
             Assert.Equal(("OA-201", 2, "drawing.txt"), ((string)edited["oaNo"], edited["details"].AsArray().Count, (string)edited["attachments"].AsArray().Single()["fileName"]));
@@ -113,12 +91,12 @@ namespace WebApi.Tests
         {
             var (second, _) = await _api.AddEmployee("Hari Nair", "hari@localhost");
             var (first, _) = await _api.AddEmployee("Isha Gupta", "isha@localhost");
-            Stored(new MasterEmployee { Id = first, Name = "Isha Gupta", Email = "isha@localhost", QuotationApprovalUserId = second });
+            _api.Db(context => context.Update(context.MasterEmployees.Find(first)).Entity.QuotationApprovalUserId = second);
             var amendment = await Add(_api.Admin, "OA-300", first);
             int id = (int)amendment["id"];
 
             Assert.Equal("Approved and sent on", (string)(await Approve(id, "Approval", "Fine"))["message"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: AmendmentCreate {amendment["documentNo"]}") && x.Contains("To: hari@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: AmendmentCreate {amendment["documentNo"]}") && x.Contains("To: hari@localhost"));
             Assert.Equal("Approved successfully", (string)(await Approve(id, "Approved", "Done"))["message"]);
             Assert.Equal("Nothing waits for this approval", (string)(await Approve(id, "Approval", "Again"))["message"]);
 

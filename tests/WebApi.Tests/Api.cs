@@ -1,9 +1,13 @@
+using System.Collections.Concurrent;
 using System.IdentityModel.Tokens.Jwt;
+using System.Net;
 using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
+using System.Net.Sockets;
 using System.Text.Json.Nodes;
+using ClosedXML.Excel;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -35,20 +39,18 @@ namespace WebApi.Tests
             Admin = SignIn(AdminName, AdminPassword).Result;
         }
 
-        /// <summary>
-        /// The program as this one, but mailing through the SMTP server on the local port given (a test's mail sink).
-        /// </summary>
-        public WebApplicationFactory<Program> MailingTo(int port) => WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
-            config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = port.ToString() })));
+        private readonly Dictionary<int, MailSink> _sinks = new();
 
         /// <summary>
-        /// A client of the factory, signed in as the client given is.
+        /// The program as this one, but mailing through a sink of this test run on the local port given.
         /// </summary>
-        public static HttpClient SignedInAs(WebApplicationFactory<Program> factory, HttpClient signedIn)
+        public MailSink MailingTo(int port)
         {
-            var client = factory.CreateClient();
-            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
-            return client;
+            if (!_sinks.TryGetValue(port, out var sink))
+            {
+                _sinks[port] = sink = new MailSink(this, port);
+            }
+            return sink;
         }
 
         public async Task<HttpClient> SignIn(string userName, string password)
@@ -135,6 +137,40 @@ namespace WebApi.Tests
             return form;
         }
 
+        /// <summary>
+        /// Adds a file of the text to the form, under the name given.
+        /// </summary>
+        public static void AddFile(MultipartFormDataContent form, string name, string fileName, string text) =>
+            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes(text)), name, fileName);
+
+        /// <summary>
+        /// An upload of a workbook (under "file") of one sheet: the rows' cells in order; a null cell stays empty.
+        /// </summary>
+        public static MultipartFormDataContent Xlsx(params object[][] rows)
+        {
+            using var book = new XLWorkbook();
+            var sheet = book.AddWorksheet("Sheet1");
+            for (int r = 0; r < rows.Length; r++)
+            {
+                for (int c = 0; c < rows[r].Length; c++)
+                {
+                    if (rows[r][c] != null)
+                    {
+                        sheet.Cell(r + 1, c + 1).Value = XLCellValue.FromObject(rows[r][c]);
+                    }
+                }
+            }
+            var stream = new MemoryStream();
+            book.SaveAs(stream);
+            return new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "list.xlsx" } };
+        }
+
+        /// <summary>
+        /// The same with the columns named in its first row: each row fills the columns that its properties name.
+        /// </summary>
+        public static MultipartFormDataContent XlsxOf(string[] columns, params object[] rows) =>
+            Xlsx(rows.Select(row => columns.Select(column => row.GetType().GetProperty(column)?.GetValue(row)).ToArray()).Prepend(columns).ToArray());
+
         public static JsonContent Body(object value) => JsonContent.Create(value);
 
         /// <summary>
@@ -146,6 +182,78 @@ namespace WebApi.Tests
             order = new[] { new { column = 0, dir = "asc" } },
             columns = new[] { new { data = "id", search = new { value = "" } } }
         };
+    }
+
+    /// <summary>
+    /// An SMTP server on a local port that keeps each mail it is sent, as its text, and the program mailing to it.
+    /// </summary>
+    public class MailSink
+    {
+        private readonly Api _api;
+        private readonly WebApplicationFactory<Program> _program;
+
+        public ConcurrentQueue<string> Mails { get; } = new();
+
+        public MailSink(Api api, int port)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    _ = Serve(await listener.AcceptTcpClientAsync());
+                }
+            });
+            _api = api;
+            _program = api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = port.ToString() })));
+        }
+
+        /// <summary>
+        /// A client of the program mailing here, signed in as the client given is.
+        /// </summary>
+        public HttpClient Client(HttpClient signedIn)
+        {
+            var client = _program.CreateClient();
+            client.DefaultRequestHeaders.Authorization = signedIn.DefaultRequestHeaders.Authorization;
+            return client;
+        }
+
+        /// <summary>
+        /// An employee "Emp (user name)" of the new user, mailed at (user name)@localhost; its client mails here.
+        /// </summary>
+        public async Task<(int Id, HttpClient Client)> Employee(string userName)
+        {
+            var (id, client) = await _api.AddEmployee("Emp " + userName, userName + "@localhost", userName);
+            return (id, Client(client));
+        }
+
+        private async Task Serve(TcpClient client)
+        {
+            using (client)
+            {
+                var reader = new StreamReader(client.GetStream());
+                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                await writer.WriteLineAsync("220 sink");
+                string line;
+                while ((line = await reader.ReadLineAsync()) != null && !line.StartsWith("QUIT"))
+                {
+                    if (line.StartsWith("DATA"))
+                    {
+                        await writer.WriteLineAsync("354 go on");
+                        var mail = new StringBuilder();
+                        while ((line = await reader.ReadLineAsync()) != ".")
+                        {
+                            mail.AppendLine(line);
+                        }
+                        Mails.Enqueue(mail.ToString());
+                    }
+                    await writer.WriteLineAsync("250 ok");
+                }
+                await writer.WriteLineAsync("221 bye");
+            }
+        }
     }
 
     [CollectionDefinition("api")]

@@ -1,9 +1,6 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Text;
 using System.Text.Json.Nodes;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Mvc.Testing;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -17,16 +14,15 @@ namespace WebApi.Tests
     [Collection("api")]
     public class ComplaintTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2615);
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
         private readonly HttpClient _admin;
 
         public ComplaintTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2615);
-            _admin = SignedInAs(_mailing, api.Admin);
+            _mail = api.MailingTo(2615);
+            _admin = _mail.Client(api.Admin);
         }
 
         /// <summary>A complaint type and plant, with an administrator (whose employee id comes back) in the matrix.</summary>
@@ -41,16 +37,9 @@ namespace WebApi.Tests
 
         private static MultipartFormDataContent Form((int Type, int Plant, int) matrix, string status, params (string Name, string Value)[] fields)
         {
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent(matrix.Type.ToString()), "MasterComplaintTypeId" }, { new StringContent(matrix.Plant.ToString()), "MasterPlantId" },
-                { new StringContent(status), "SeedingComplaintStatusCode" }, { new StringContent("Gearbox leaks oil"), "Description" },
-                { new StringContent("SN-77"), "Details[0].UnitSerialNumber" }, { new ByteArrayContent(Encoding.ASCII.GetBytes("photo")), "Files", "leak.txt" }
-            };
-            foreach (var (name, value) in fields)
-            {
-                form.Add(new StringContent(value), name);
-            }
+            var form = Api.Form(new[] { ("MasterComplaintTypeId", matrix.Type.ToString()), ("MasterPlantId", matrix.Plant.ToString()), ("SeedingComplaintStatusCode", status),
+                ("Description", "Gearbox leaks oil"), ("Details[0].UnitSerialNumber", "SN-77") }.Concat(fields).ToArray());
+            AddFile(form, "Files", "leak.txt", "photo");
             return form;
         }
 
@@ -99,7 +88,7 @@ namespace WebApi.Tests
                 return;
             }
             string to = status == "Redirect" ? "levela" + status + "@localhost" : "Crack" + status + "@localhost";
-            Assert.Contains(Mails, x => x.Contains($"Subject: {template} {number}\n") && x.Contains("To: " + to));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: {template} {number}\n") && x.Contains("To: " + to));
             Assert.Equal(status == "Redirect" ? levelA : matrix.Administrator, (int)complaint["waitingEmployeeId"]);
         }
 
@@ -155,7 +144,7 @@ namespace WebApi.Tests
 
             var sent = await _admin.PostAsync($"/api/Complaint/Approval/CREATE/please check/{id}", null);
             Assert.Equal("Complaint is verified successfully", (string)(await Json(sent))["message"]);
-            string mail = Mails.Single(x => x.Contains($"Subject: ComplaintCreate {number}\n"));
+            string mail = _mail.Mails.Single(x => x.Contains($"Subject: ComplaintCreate {number}\n"));
             Assert.Contains("To: Overheat@localhost", mail);
             Assert.Contains("Content-Type: application/pdf", mail);
             string pdf = Directory.GetFiles($"wwwroot/Files/ComplaintPDF/{number}").OrderBy(File.GetLastWriteTime).Last();

@@ -1,8 +1,5 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
-using System.Text;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
@@ -19,42 +16,34 @@ namespace WebApi.Tests
     [Collection("api")]
     public class CopsTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2616);
-        private static WebApplicationFactory<Program> _mailing;
         private static HttpClient _creator;
         private static int _desk;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public CopsTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2616);
+            _mail = api.MailingTo(2616);
             if (_creator == null)
             {
-                _desk = Employee("cops-desk").Result.Id;
-                int main = Employee("cops-main").Result.Id;
+                _desk = _mail.Employee("cops-desk").Result.Id;
+                int main = _mail.Employee("cops-main").Result.Id;
                 _api.Db(context =>
                 {
                     context.MasterEmployees.Where(x => x.IsCOPSMainUser).ExecuteUpdate(x => x.SetProperty(e => e.IsCOPSMainUser, false));
                     var employee = context.Update(context.MasterEmployees.Find(main)).Entity;
                     (employee.IsCOPSMainUser, employee.IsCOPSOutOfOffice, employee.OutOfOfficeUserId) = (true, true, _desk);
                 });
-                _creator = Employee("cops-creator").Result.Client;
+                _creator = _mail.Employee("cops-creator").Result.Client;
             }
-        }
-
-        /// <summary>An employee with a user; its client sends mail to the sink.</summary>
-        private async Task<(int Id, HttpClient Client)> Employee(string userName)
-        {
-            var (id, client) = await _api.AddEmployee("Emp " + userName, userName + "@localhost", userName);
-            return (id, SignedInAs(_mailing, client));
         }
 
         /// <summary>Adds a Pending order with a note as its attachment, mailed; its id and number come back.</summary>
         private async Task<(int Id, string No)> Add(string subject, params (string, string)[] more)
         {
             var form = Form(more.Concat(new[] { ("Subject", subject), ("SeedingCopsStatusValue", "Pending"), ("IsEmailtoFlow", "true"), ("COPSAttachmentList[0].SystemName", "Order") }).ToArray());
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("purchase order")), "COPSAttachmentList[0].Attachment", "order.txt");
+            AddFile(form, "COPSAttachmentList[0].Attachment", "order.txt", "purchase order");
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsync("/api/Cops", form)).StatusCode);
             var order = (await Data(_api.Admin.PostAsJsonAsync("/api/Cops/GetByFilter", new { subject }))).AsArray().Single();
             return ((int)order["id"], (string)order["documentNo"]);
@@ -64,7 +53,7 @@ namespace WebApi.Tests
         public async Task AnOrderIsMailedListedLockedEditedToggledAndDeleted()
         {
             var (id, no) = await Add("Order 4711 gearboxes");
-            Assert.Contains(Mails, x => x.Contains($"Subject: CopsCreate {no}\n") && x.Contains("To: cops-desk@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: CopsCreate {no}\n") && x.Contains("To: cops-desk@localhost"));
             Assert.Equal(HttpStatusCode.Conflict, (await _creator.PostAsync("/api/Cops", Form(("Subject", "order 4711 GEARBOXES")))).StatusCode);
             Assert.Contains((await Data(_api.Admin.GetAsync("/api/Cops/getalls"))).AsArray(), x => (int)x["id"] == id);
             Assert.Contains((await Data(_api.Admin.GetAsync("/api/Cops/GetAllByPagination?PageNumber=1&PageSize=100")))["items"].AsArray(), x => (int)x["id"] == id);
@@ -109,31 +98,31 @@ namespace WebApi.Tests
             Assert.Equal(no, (string)await Data(_api.Admin.GetAsync("/api/Cops/GetCopsHeaderByMessageId/Order 4712 motors/m-4712@mail")));
 
             await _creator.PostAsync("/api/Cops", Form(("Subject", "Order from a stranger"), ("FromServiceEmailId", "stranger@localhost")));
-            Assert.Contains(Mails, x => x.Contains("Subject: NotRegisterUser") && x.Contains("To: stranger@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: NotRegisterUser") && x.Contains("To: stranger@localhost"));
             Assert.Empty((await Data(_api.Admin.PostAsJsonAsync("/api/Cops/GetByFilter", new { subject = "stranger" }))).AsArray());
         }
 
         [Fact]
         public async Task AnOrderTransferredToAnEmployeeWithinItsLoadIsAcceptedAndClosed()
         {
-            var (branch, branchClient) = await Employee("cops-branch");
+            var (branch, branchClient) = await _mail.Employee("cops-branch");
             _api.Db(context => context.Update(context.MasterEmployees.Find(branch)).Entity.MaxLoadOtherBranch = 0);
             var (id, no) = await Add("Order 4713 spares");
             var (otherId, _) = await Add("Order 4714 spares");
 
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsJsonAsync("/api/Cops/TransferCops", new { copsHeaderIds = new[] { id }, transferToUserId = branch, remarks = "Your branch" })).StatusCode);
-            Assert.Contains(Mails, x => x.Contains("Subject: Order 4713 spares") && x.Contains("To: cops-branch@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: Order 4713 spares") && x.Contains("To: cops-branch@localhost"));
             var transferred = await Data(_api.Admin.GetAsync($"/api/Cops/{id}"));
             Assert.Equal(("Transferred", branch), ((string)transferred["seedingCopsStatusValue"], (int)transferred["waitingUserId"]));
             Assert.Equal(HttpStatusCode.BadRequest, (await _creator.PostAsJsonAsync("/api/Cops/TransferCops", new { copsHeaderIds = new[] { otherId }, transferToUserId = branch })).StatusCode);
 
             Assert.Equal(HttpStatusCode.OK, (await branchClient.PostAsJsonAsync("/api/Cops/AcceptCops", new { copsHeaderId = id })).StatusCode);
-            Assert.Contains("To: cops-creator@localhost", Mails.Single(x => x.Contains($"Subject: CopsAccept {no}\n")));
+            Assert.Contains("To: cops-creator@localhost", _mail.Mails.Single(x => x.Contains($"Subject: CopsAccept {no}\n")));
             Assert.Equal("Accepted", (string)(await Data(_api.Admin.GetAsync($"/api/Cops/{id}")))["seedingCopsStatusValue"]);
 
             Assert.Equal("Nothing to change", (string)(await Json(await branchClient.PutAsync($"/api/Cops/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Rejection", null)))["message"]);
             Assert.Equal("Status changed successfully", (string)(await Json(await branchClient.PutAsync($"/api/Cops/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Closed&remarks=Done", null)))["message"]);
-            var closedMails = Mails.Where(x => x.Contains("Subject: COPS Closed")).ToList();
+            var closedMails = _mail.Mails.Where(x => x.Contains("Subject: COPS Closed")).ToList();
             Assert.Equal(new[] { "To: cops-branch@localhost", "To: cops-creator@localhost" }, closedMails.Select(x => x.Split('\n').First(l => l.StartsWith("To:")).Trim()).Order());
             var closed = await Data(_api.Admin.GetAsync($"/api/Cops/{id}"));
             Assert.Equal("Closed", (string)closed["seedingCopsStatusValue"]);

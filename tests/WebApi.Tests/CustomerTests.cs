@@ -1,13 +1,9 @@
 using Microsoft.EntityFrameworkCore;
 using System.Net;
 using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using ClosedXML.Excel;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -20,19 +16,14 @@ namespace WebApi.Tests
     [Collection("api")]
     public class CustomerTests
     {
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public CustomerTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(SmtpSink.Port);
+            _mail = api.MailingTo(2606);
         }
-
-        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
-
-        private static void File(MultipartFormDataContent form, string name, string fileName, string text) =>
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes(text)), name, fileName);
 
         private static async Task<JsonNode> Customer(HttpClient client, string name) =>
             (await Json(await client.GetAsync("/api/MasterCustomer/getalls")))["data"].AsArray().Single(x => (string)x["name"] == name);
@@ -45,13 +36,13 @@ namespace WebApi.Tests
                 ("CustomerTemp.CustomerContactInformation[0].Name", "Owner of " + name), ("CustomerTemp.CustomerContactInformation[0].Email", "owner@" + name),
                 ("CustomerTemp.CustomerContactInformation[0].Mobile", "98450"), ("RegisteredOfficeAddress", "Plot 4"), ("CreditBureauJson", "{\"score\":700}"),
                 ("createdByEmail", "creator@localhost"), ("AttachmentId", "3"), ("CustomerAttachment[0].FileName", "kyc.txt"));
-            File(form, "AttachmentFile", "kyc.txt", "know your customer");
-            Assert.Equal(HttpStatusCode.OK, (await Mailing(creator).PostAsync("/api/MasterCustomer", form)).StatusCode);
+            AddFile(form, "AttachmentFile", "kyc.txt", "know your customer");
+            Assert.Equal(HttpStatusCode.OK, (await _mail.Client(creator).PostAsync("/api/MasterCustomer", form)).StatusCode);
             return (int)(await Customer(_api.Admin, name))["customerId"];
         }
 
-        private static Task<HttpResponseMessage> Approve(HttpClient client, int id, string type, string done, string remarks, int? next = null) =>
-            Mailing(client).PostAsJsonAsync("/api/MasterCustomer/UpdateApprovalStatus", new
+        private Task<HttpResponseMessage> Approve(HttpClient client, int id, string type, string done, string remarks, int? next = null) =>
+            _mail.Client(client).PostAsJsonAsync("/api/MasterCustomer/UpdateApprovalStatus", new
             {
                 masterCustomerId = id, customerName = "x", customerAprovalTypeValue = type, seedingApprovalEventValue = done, remarks, nextEmployeeId = next
             });
@@ -63,7 +54,7 @@ namespace WebApi.Tests
             var form = Form(("Name", "Acme Gears"), ("MasterSalesOfficeId", "907"), ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"),
                 ("CustomerContactInformation[0].Name", "Asha"), ("CustomerContactInformation[0].Email", "asha@acme"), ("CustomerContactInformation[0].Mobile", "9000"),
                 ("CustomerAttachmentList[0].SystemName", "KYC"));
-            File(form, "CustomerAttachmentList[0].Attachment", "acme-kyc.pdf", "%PDF kyc");
+            AddFile(form, "CustomerAttachmentList[0].Attachment", "acme-kyc.pdf", "%PDF kyc");
             Assert.Equal("Record successfully created", (string)(await Json(await client.PostAsync("/api/MasterCustomer/Create", form)))["message"]);
             Assert.Equal(HttpStatusCode.Conflict, (await client.PostAsync("/api/MasterCustomer/Create", Form(("Name", "Acme Gears"), ("MasterSalesOfficeId", "907"),
                 ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"), ("IsActive", "true")))).StatusCode);
@@ -95,7 +86,7 @@ namespace WebApi.Tests
                     customerAttachments = new[] { new { systemName = "GST" } }
                 })), "MasterCustomer" }
             };
-            File(update, "customerAttachments[0].Attachment", "acme-gst.pdf", "%PDF gst");
+            AddFile(update, "customerAttachments[0].Attachment", "acme-gst.pdf", "%PDF gst");
             Assert.Equal(HttpStatusCode.OK, (await client.PutAsync("/api/MasterCustomer/UpdateCustomer", update)).StatusCode);
             var updated = (await Json(await client.GetAsync($"/api/MasterCustomer/{id}")))["data"];
             Assert.Equal(("Acme Gear Works Ltd", "5000"), ((string)updated["name"], (string)updated["billingAmount"]));
@@ -106,37 +97,17 @@ namespace WebApi.Tests
         [Fact]
         public async Task CustomersLoadFromASheetAndABadRowComesBackWithItsReason()
         {
-            using (var scope = _api.Services.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.MasterPaymentTerms.Add(new PeldaTec.Entities.Models.MasterPaymentTerm { Code = "PS30", Term = "Sheet 30 days", IsActive = true });
-                context.SaveChanges();
-            }
+            _api.Stored(new PeldaTec.Entities.Models.MasterPaymentTerm { Code = "PS30", Term = "Sheet 30 days", IsActive = true });
             string[] header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.CustomerExcelColumns>();
-            Dictionary<string, string> Row(string name, string paymentTerm) => new()
+            object Row(string name, string paymentTerm) => new
             {
-                ["OverWrite"] = "2", ["SAPNo"] = "null", ["Name"] = name, ["BillingAddress"] = "Ring Road", ["ShippingAddress"] = "Ring Road", ["Country"] = "Sheetland",
-                ["State"] = "Sheet State", ["District"] = "Sheet District", ["City"] = "Sheet City", ["Region"] = "Sheet Region", ["Branch"] = "Sheet Branch", ["SalesOffice"] = "Sheet Office",
-                ["OAEmail"] = "oa@peenya", ["CustomerType"] = "Regular", ["ContactPersonName"] = "Contact " + name, ["ContactPersonEmail"] = name + "@mail",
-                ["ContactPersonMobile"] = "9100", ["IndustryType"] = "Sheet Industry", ["Application"] = "Sheet Application", ["PaymentTerm"] = paymentTerm, ["DeliveryTerms"] = "Sheet delivery",
-                ["TransporterTerms"] = "Sheet transport", ["GSTTerms"] = "Sheet GST", ["FreightTerms"] = "Sheet freight"
+                OverWrite = "2", SAPNo = "null", Name = name, BillingAddress = "Ring Road", ShippingAddress = "Ring Road", Country = "Sheetland",
+                State = "Sheet State", District = "Sheet District", City = "Sheet City", Region = "Sheet Region", Branch = "Sheet Branch", SalesOffice = "Sheet Office",
+                OAEmail = "oa@peenya", CustomerType = "Regular", ContactPersonName = "Contact " + name, ContactPersonEmail = name + "@mail",
+                ContactPersonMobile = "9100", IndustryType = "Sheet Industry", Application = "Sheet Application", PaymentTerm = paymentTerm, DeliveryTerms = "Sheet delivery",
+                TransporterTerms = "Sheet transport", GSTTerms = "Sheet GST", FreightTerms = "Sheet freight"
             };
-            var stream = new MemoryStream();
-            using (var book = new XLWorkbook())
-            {
-                var sheet = book.AddWorksheet("Customers");
-                var rows = new[] { Row("Sheet One", "PS30"), Row("Sheet Two", "Sheet 30 days"), Row("Sheet Bad", "PS99") };
-                for (int c = 0; c < header.Length; c++)
-                {
-                    sheet.Cell(1, c + 1).Value = header[c];
-                    for (int r = 0; r < rows.Length; r++)
-                    {
-                        if (rows[r].TryGetValue(header[c], out string value)) sheet.Cell(r + 2, c + 1).Value = value;
-                    }
-                }
-                book.SaveAs(stream);
-            }
-            var upload = new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "customers.xlsx" } };
+            var upload = XlsxOf(header, Row("Sheet One", "PS30"), Row("Sheet Two", "Sheet 30 days"), Row("Sheet Bad", "PS99"));
 
             var answer = (await Json(await _api.Admin.PostAsync("/api/MasterCustomer/BulkAddCustomer", upload)))["data"];
             Assert.Equal(new[] { "Sheet One", "Sheet Two" }, answer["successList"].AsArray().Select(x => (string)x["name"]));
@@ -155,7 +126,7 @@ namespace WebApi.Tests
             var (payment, paymentClient) = await _api.AddEmployee("Prem Das", "prem@localhost", "cust-payment");
             int id = await AddForApproval(creator, "Globe Pumps", first, payment);
 
-            string created = SmtpSink.Mails.Single(x => x.Contains("Subject: CustomerCreate C-Globe Pumps"));
+            string created = _mail.Mails.Single(x => x.Contains("Subject: CustomerCreate C-Globe Pumps"));
             Assert.Contains("arun@localhost", created);
             Assert.Contains("Customer_master_format.xlsx", created);
             using (var form = new XLWorkbook($"wwwroot/Files/CustomerMasterExcel/{id}/Customer_master_format.xlsx"))
@@ -166,15 +137,15 @@ namespace WebApi.Tests
             Assert.Contains((await Json(await firstClient.GetAsync("/api/MasterCustomer/GetPendingApproval/Customer")))["data"].AsArray(), x => (int)x["customerId"] == id);
 
             Assert.Equal("Approved and sent on", (string)(await Json(await Approve(firstClient, id, "Customer", "Approval", "Fine", second)))["message"]);
-            Assert.Contains(SmtpSink.Mails, x => x.Contains("Subject: CustomerApprove C-Globe Pumps") && x.Contains("To: bina@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: CustomerApprove C-Globe Pumps") && x.Contains("To: bina@localhost"));
             Assert.Equal(second, (int)(await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"]["waitingEmployeeId"]);
 
-            Assert.Equal(HttpStatusCode.OK, (await Mailing(secondClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approved", null)).StatusCode);
-            Assert.Contains(SmtpSink.Mails, x => x.Contains("Subject: PaymentCustomerCreate") && x.Contains("To: prem@localhost"));
+            Assert.Equal(HttpStatusCode.OK, (await _mail.Client(secondClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approved", null)).StatusCode);
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: PaymentCustomerCreate") && x.Contains("To: prem@localhost"));
             Assert.Contains((await Json(await paymentClient.GetAsync("/api/MasterCustomer/GetPendingApproval/Payment")))["data"].AsArray(), x => (int)x["customerId"] == id);
 
             Assert.Equal(HttpStatusCode.OK, (await Approve(paymentClient, id, "Payment", "Approval", "Terms agreed")).StatusCode);
-            string approved = SmtpSink.Mails.First(x => x.Contains("Subject: PaymentCustomerApprove C-Globe Pumps"));
+            string approved = _mail.Mails.First(x => x.Contains("Subject: PaymentCustomerApprove C-Globe Pumps"));
             Assert.Contains("To: chitra@localhost", approved);
             Assert.Contains("Customer_Credit_Approval_Form.xlsx", approved);
             var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"];
@@ -206,8 +177,8 @@ namespace WebApi.Tests
             int id = await AddForApproval(creator, "Star Cranes", approver, payment);
 
             Assert.Equal("Rejected successfully", (string)(await Json(await Approve(approverClient, id, "Customer", "Rejection", "GST number missing")))["message"]);
-            Assert.Contains("To: dev@localhost", SmtpSink.Mails.First(x => x.Contains("Subject: CustomerReject C-Star Cranes")));
-            Assert.Equal(HttpStatusCode.OK, (await Mailing(paymentClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Rejection", null)).StatusCode);
+            Assert.Contains("To: dev@localhost", _mail.Mails.First(x => x.Contains("Subject: CustomerReject C-Star Cranes")));
+            Assert.Equal(HttpStatusCode.OK, (await _mail.Client(paymentClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Rejection", null)).StatusCode);
 
             var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"];
             Assert.Equal(("Rejected", "Rejected"), ((string)customer["seedingApprovalStatusValue"], (string)customer["paymentApprovalStatusValue"]));

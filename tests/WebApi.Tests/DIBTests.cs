@@ -24,28 +24,8 @@ namespace WebApi.Tests
         /// Uploads a sheet with the list's columns in order; each row fills the columns that its
         /// properties name, the others stay empty.
         /// </summary>
-        private async Task<JsonNode> Upload(string list, Type columns, params object[] rows)
-        {
-            using var book = new XLWorkbook();
-            var sheet = book.AddWorksheet("Sheet1");
-            string[] names = Enum.GetNames(columns);
-            for (int c = 0; c < names.Length; c++)
-            {
-                sheet.Cell(1, c + 1).Value = names[c];
-                for (int r = 0; r < rows.Length; r++)
-                {
-                    object value = rows[r].GetType().GetProperty(names[c])?.GetValue(rows[r]);
-                    if (value != null)
-                    {
-                        sheet.Cell(r + 2, c + 1).Value = XLCellValue.FromObject(value);
-                    }
-                }
-            }
-            var stream = new MemoryStream();
-            book.SaveAs(stream);
-            var form = new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "list.xlsx" } };
-            return (await Json(await _admin.PostAsync($"/api/{list}/BulkAdd{list}", form)))["data"];
-        }
+        private async Task<JsonNode> Upload(string list, Type columns, params object[] rows) =>
+            (await Json(await _admin.PostAsync($"/api/{list}/BulkAdd{list}", XlsxOf(Enum.GetNames(columns), rows))))["data"];
 
         private async Task<JsonNode> Get(string url) => (await Json(await _admin.GetAsync(url)))["data"];
 

@@ -1,12 +1,8 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json.Nodes;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -20,18 +16,15 @@ namespace WebApi.Tests
     [Collection("api")]
     public class DisassemblyTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2613);
-        private static WebApplicationFactory<Program> _mailing;
         private static (HttpClient Creator, HttpClient Approver, int ApproverId, int Customer, int Damage, int Backup, int Cost) _data;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public DisassemblyTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2613);
+            _mail = api.MailingTo(2613);
         }
-
-        private HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         /// <summary>A creator whose disassembly approver is the approver, a customer and the masters of a line.</summary>
         private async Task<(HttpClient Creator, HttpClient Approver, int ApproverId, int Customer, int Damage, int Backup, int Cost)> Data()
@@ -40,16 +33,16 @@ namespace WebApi.Tests
             {
                 var approver = await _api.AddEmployee("Dis Approver", "dis-approver@localhost", "disapprover");
                 var creator = await _api.AddEmployee("Dis Creator", "dis-creator@localhost", "discreator");
-                using var scope = _api.Services.CreateScope();
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.MasterEmployees.Where(x => x.Id == creator.Id).ExecuteUpdate(x => x.SetProperty(e => e.DisassemblyApprovalUserId, approver.Id));
                 var customer = new MasterCustomer { Name = "Dis Gears", IsActive = true };
                 var damage = new MasterUnitDamage { Name = "Cracked housing", IsActive = true };
                 var backup = new MasterBackupType { Type = "Spare unit", IsActive = true };
                 var cost = new MasterCostOfDisassembly { Name = "Chargeable", IsActive = true };
-                context.AddRange(customer, damage, backup, cost);
-                context.SaveChanges();
-                _data = (Mailing(creator.Client), Mailing(approver.Client), approver.Id, customer.Id, damage.Id, backup.Id, cost.Id);
+                _api.Db(context =>
+                {
+                    context.MasterEmployees.Where(x => x.Id == creator.Id).ExecuteUpdate(x => x.SetProperty(e => e.DisassemblyApprovalUserId, approver.Id));
+                    context.AddRange(customer, damage, backup, cost);
+                });
+                _data = (_mail.Client(creator.Client), _mail.Client(approver.Client), approver.Id, customer.Id, damage.Id, backup.Id, cost.Id);
             }
             return _data;
         }
@@ -63,13 +56,13 @@ namespace WebApi.Tests
             if (fileName != null)
             {
                 form.Add(new StringContent("Photo"), "DisassemblyAttachmentList[0].SystemName");
-                form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("unit photo")), "DisassemblyAttachmentList[0].Attachment", fileName);
+                AddFile(form, "DisassemblyAttachmentList[0].Attachment", fileName, "unit photo");
             }
             Assert.Equal("Record successfully created", (string)(await Json(await client.PostAsync("/api/Disassembly", form)))["message"]);
             return (await Json(await client.GetAsync("/api/Disassembly/getalls")))["data"].AsArray().Single(x => (string)x["oaNo"] == oaNo);
         }
 
-        private static bool Mailed(string subject, string to) => Mails.Any(x => x.Contains($"Subject: {subject}\n") && x.Contains("To: " + to));
+        private bool Mailed(string subject, string to) => _mail.Mails.Any(x => x.Contains($"Subject: {subject}\n") && x.Contains("To: " + to));
 
         [Fact]
         public async Task ReportsAreAddedListedLockedEditedToggledAndDeleted()
@@ -122,11 +115,11 @@ namespace WebApi.Tests
 
             Assert.Equal("Rejected successfully", (string)(await Json(await d.Approver.PutAsync($"/api/Disassembly/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Rejection&remarks=worn", null)))["message"]);
             Assert.Equal("Submitted successfully", (string)(await Json(await d.Creator.PutAsync($"/api/Disassembly/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Submit&remarks=mended", null)))["message"]);
-            Assert.Equal(2, Mails.Count(x => x.Contains($"Subject: DisassemblyCreate {doc}\n") && x.Contains("To: dis-approver@localhost")));
+            Assert.Equal(2, _mail.Mails.Count(x => x.Contains($"Subject: DisassemblyCreate {doc}\n") && x.Contains("To: dis-approver@localhost")));
 
             var approved = await Json(await d.Approver.PostAsJsonAsync("/api/Disassembly/UpdateApprovalStatus", new { disassemblyHeaderId = id, seedingApprovalEventValue = "Approval", remarks = "fine" }));
             Assert.Equal("Completed", (string)approved["data"]["seedingApprovalStatusValue"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: DisassemblyApprove {doc}\n") && x.Contains($"{doc}_DisassemblyApproval.pdf"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: DisassemblyApprove {doc}\n") && x.Contains($"{doc}_DisassemblyApproval.pdf"));
             Assert.Equal("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes($"wwwroot/Files/Disassembly/{doc}/{doc}_DisassemblyApproval.pdf"), 0, 4));
             var history = (await Json(await d.Creator.GetAsync($"/api/Disassembly/{id}")))["data"]["approvalHistory"].AsArray();
             Assert.Equal(new[] { "Rejected", "Waiting", "Completed" }, history.Select(x => (string)x["seedingApprovalStatusValue"]));
@@ -141,11 +134,7 @@ namespace WebApi.Tests
         {
             var d = await Data();
             var report = await Add(d.Creator, "OA-300");
-            using (var scope = _api.Services.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.DisassemblyHeaders.Where(x => x.Id == (int)report["id"]).ExecuteUpdate(x => x.SetProperty(h => h.CreatedDate, DateTime.Now.AddDays(-5)));
-            }
+            _api.Db(context => context.DisassemblyHeaders.Where(x => x.Id == (int)report["id"]).ExecuteUpdate(x => x.SetProperty(h => h.CreatedDate, DateTime.Now.AddDays(-5))));
             var pending = (await Json(await d.Creator.PostAsync($"/api/Disassembly/SendPendingApprovalNotification?employeeId={d.ApproverId}", null)))["data"].AsArray();
             Assert.Equal(5, (int)pending.Single(x => (string)x["documentNo"] == (string)report["documentNo"])["waitingFromDays"]);
             Assert.True(Mailed($"DisassemblyPendingApproval {report["documentNo"]}", "dis-approver@localhost"));
@@ -155,9 +144,9 @@ namespace WebApi.Tests
         public async Task AReportWhoseCreatorHasNoApproverCannotBeSubmitted()
         {
             var (_, client) = await _api.AddEmployee("Dis Loner", "dis-loner@localhost", "disloner");
-            var report = await Add(Mailing(client), "OA-400");
+            var report = await Add(_mail.Client(client), "OA-400");
             Assert.Null(report["seedingApprovalStatusValue"]);
-            var answer = await Mailing(client).PutAsync($"/api/Disassembly/ChangeApprovalStatus?id={report["id"]}&SeedingApprovalEventValue=Submit&remarks=go", null);
+            var answer = await _mail.Client(client).PutAsync($"/api/Disassembly/ChangeApprovalStatus?id={report["id"]}&SeedingApprovalEventValue=Submit&remarks=go", null);
             Assert.Equal(HttpStatusCode.BadRequest, answer.StatusCode);
             Assert.Equal("The next user is not assigned", (string)(await Json(answer))["message"]);
         }

@@ -1,8 +1,5 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
-using System.Text;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
@@ -19,20 +16,19 @@ namespace WebApi.Tests
     [Collection("api")]
     public class DriveFlowTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2617);
-        private static WebApplicationFactory<Program> _mailing;
         private static HttpClient _creator;
         private static int _creatorId, _desk, _branch, _subDepartment;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public DriveFlowTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2617);
+            _mail = api.MailingTo(2617);
             if (_creator == null)
             {
-                (_creatorId, _creator) = Employee("flow-creator").Result;
-                _desk = Employee("flow-desk").Result.Id;
+                (_creatorId, _creator) = _mail.Employee("flow-creator").Result;
+                _desk = _mail.Employee("flow-desk").Result.Id;
                 var branch = _api.Stored(new MasterBranch { Name = "Flow town", MasterRegion = new MasterRegion { Name = "Flow region" }, IsActive = true });
                 var sub = _api.Stored(new MasterSubDepartment { Name = "Drives", MasterDepartment = new MasterDepartment { Name = "Service" }, IsActive = true });
                 (_branch, _subDepartment) = (branch.Id, sub.Id);
@@ -42,19 +38,13 @@ namespace WebApi.Tests
             }
         }
 
-        private async Task<(int Id, HttpClient Client)> Employee(string userName)
-        {
-            var (id, client) = await _api.AddEmployee("Emp " + userName, userName + "@localhost", userName);
-            return (id, SignedInAs(_mailing, client));
-        }
-
         /// <summary>A flow's form with a file; the fields given replace the usual ones.</summary>
         private MultipartFormDataContent NewFlow(string subject, params (string Name, string)[] more)
         {
             var usual = new[] { ("Subject", subject), ("OrderNoList[0]", "SO-" + subject.Length), ("IsEmailToFlow", "true"), ("MasterBranchId", _branch.ToString()),
                 ("MasterSubDepartmentId", _subDepartment.ToString()), ("DriveFlowAttachmentList[0].SystemName", "Drawing") };
             var form = Form(more.Concat(usual.Where(x => more.All(m => m.Name != x.Item1))).ToArray());
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("motor drawing")), "DriveFlowAttachmentList[0].Attachment", "drawing.txt");
+            AddFile(form, "DriveFlowAttachmentList[0].Attachment", "drawing.txt", "motor drawing");
             return form;
         }
 
@@ -70,7 +60,7 @@ namespace WebApi.Tests
         public async Task AFlowIsAddedWithItsFileAndNumberAndMailedBothWays()
         {
             var (id, no) = await Create("Gearbox noise at plant");
-            Assert.Contains(Mails, x => x.Contains($"Subject: FlowCreate {no}\n") && x.Contains("To: flow-desk@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowCreate {no}\n") && x.Contains("To: flow-desk@localhost"));
             Assert.Equal("motor drawing", File.ReadAllText($"wwwroot/Files/DriveFlow/{no}/drawing.txt"));
 
             var answer = await Json(await _creator.PostAsync("/api/DriveFlow", NewFlow("Motor overheats")));
@@ -79,7 +69,7 @@ namespace WebApi.Tests
             int addedId = (int)(await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { documentNo = next }))).AsArray().Single()["id"];
             var added = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{addedId}"));
             Assert.Equal(("Finance Fulfilment (Admin)", $"/Files/DriveFlow/{next}/drawing.txt"), ((string)added["currentAssignedToText"], (string)added["attachments"][0]["filePath"]));
-            Assert.Contains(Mails, x => x.Contains("Subject: Drive Flow Finance Fulfilment") && x.Contains("To: flow-creator@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: Drive Flow Finance Fulfilment") && x.Contains("To: flow-creator@localhost"));
             using var scope = _api.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
             var notification = context.Notifications.Single(x => x.ReferenceNumber == "DVR" + next);
@@ -89,7 +79,7 @@ namespace WebApi.Tests
         [Fact]
         public async Task AnUnmappedCreatorIsRefused()
         {
-            var (_, client) = await Employee("flow-unmapped");
+            var (_, client) = await _mail.Employee("flow-unmapped");
             var answer = await Json(await client.PostAsync("/api/DriveFlow/create-drive-flow-header", NewFlow("Unmapped flow")));
             Assert.Equal((400, "You are not mapped with drive flow.Please add mapping before create flow"), ((int)answer["status"], (string)answer["message"]));
             Assert.Empty((await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Unmapped flow" }))).AsArray());
@@ -114,7 +104,7 @@ namespace WebApi.Tests
                 ("ToUserId", _creatorId.ToString()), ("IsEmailToFlow", "true") };
             var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit)));
             Assert.Equal("Record successfully edited", (string)answer["message"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-creator@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-creator@localhost"));
             var edited = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{id}"));
             Assert.Equal(("Coupling worn out, replaced", "SO-77", "Open"), ((string)edited["subject"], (string)edited["orderNumber"], (string)edited["masterStatusName"]));
             int draft = 0;
@@ -193,17 +183,17 @@ namespace WebApi.Tests
         [Fact]
         public async Task WorkIsAssignedAndMailedAndAFlowApproved()
         {
-            var (other, _) = await Employee("flow-other");
+            var (other, _) = await _mail.Employee("flow-other");
             int cops = _api.Stored(new COPSHeader { DocumentNo = "C-77", Subject = "Order for the desk", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-77" } }, IsActive = true }).Id;
             var answer = await Json(await _creator.PostAsJsonAsync("/api/DriveFlow/WorkAssign", new { conversionId = cops, masterEmployeeId = other, remarks = "Yours" }));
             Assert.Equal(201, (int)answer["status"]);
             var flow = (await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Order for the desk" }))).AsArray().Single();
             Assert.Equal(("Emp flow-other", "SO-77", "Demi Fulfilment (HQ) - Emp flow-creator"), ((string)flow["waitingUserName"], (string)flow["orderNumber"], (string)flow["currentAssignedToText"]));
-            Assert.Contains(Mails, x => x.Contains("Subject: Drive Flow Converted for Demi Fulfilment") && x.Contains("To: flow-creator@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: Drive Flow Converted for Demi Fulfilment") && x.Contains("To: flow-creator@localhost"));
 
             var (id, no) = await Create("Bearing to check");
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsJsonAsync("/api/DriveFlow/WorkAssigned", new { masterEmployeeId = other, driveFlowHeaderIds = new[] { id }, remarks = "Please check" })).StatusCode);
-            Assert.Contains(Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-other@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-other@localhost"));
             var assigned = await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetWorkAssign", new { searchString = "flow-other", offsetValue = 10, pageNumber = 1, dateTime = DateTime.Today }));
             Assert.Equal(new int?[] { id, null }, assigned.AsArray().Select(x => (int?)x["driveFlowHeaderId"]));
 
@@ -220,15 +210,15 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsJsonAsync("/api/DriveFlowReminder", reminder)).StatusCode);
             Assert.Equal(HttpStatusCode.Conflict, (await _creator.PostAsJsonAsync("/api/DriveFlowReminder", reminder)).StatusCode);
             Assert.Equal(HttpStatusCode.OK, (await _creator.PutAsync("/api/DriveFlow/reminder/notification-email", null)).StatusCode);
-            Assert.Contains(Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-desk@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-desk@localhost"));
 
             _api.Db(context => context.DriveFlowHeaders.Where(x => x.Id == id).ExecuteUpdate(x => x.SetProperty(f => f.WaitingFromDate, DateTime.Now.AddDays(-5))));
             var pending = await Data(_creator.GetAsync($"/api/DriveFlow/SendPendingApprovalNotification?employeeId={_desk}"));
             Assert.Equal(no, (string)pending.AsArray().Single()["documentNo"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: PendingFlow {no}\n") && x.Contains("To: flow-desk@localhost"));
-            int before = Mails.Count(x => x.Contains($"PendingFlow {no}"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: PendingFlow {no}\n") && x.Contains("To: flow-desk@localhost"));
+            int before = _mail.Mails.Count(x => x.Contains($"PendingFlow {no}"));
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsJsonAsync("/api/DriveFlow/DriveFlowServicePendingFlowSubmit", new { masterEmployeeId = _desk })).StatusCode);
-            Assert.Equal(before + 1, Mails.Count(x => x.Contains($"PendingFlow {no}")));
+            Assert.Equal(before + 1, _mail.Mails.Count(x => x.Contains($"PendingFlow {no}")));
         }
 
         [Fact]
@@ -240,7 +230,7 @@ namespace WebApi.Tests
             var second = await Data(_creator.GetAsync("/api/DriveFlow/SendFlowReminderNotification"));
             Assert.False((bool)first.AsArray().Single(x => (string)x["flowNumber"] == no)["isReminderSent"]);
             Assert.True((bool)second.AsArray().Single(x => (string)x["flowNumber"] == no)["isReminderSent"]);
-            Assert.Single(Mails, x => x.Contains($"Subject: FlowReminder {no}\n") && x.Contains("To: flow-creator@localhost"));
+            Assert.Single(_mail.Mails, x => x.Contains($"Subject: FlowReminder {no}\n") && x.Contains("To: flow-creator@localhost"));
         }
     }
 }

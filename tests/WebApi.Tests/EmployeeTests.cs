@@ -1,9 +1,6 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
-using ClosedXML.Excel;
-using Microsoft.AspNetCore.Mvc.Testing;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
@@ -19,19 +16,17 @@ namespace WebApi.Tests
     public class EmployeeTests
     {
         private const string Password = "Welcome@123";
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2609);
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
         private readonly HttpClient _admin;
 
         public EmployeeTests(Api api)
         {
             _api = api;
             _admin = api.Admin;
-            _mailing ??= api.MailingTo(2609);
+            _mail = api.MailingTo(2609);
         }
 
-        /// <summary>Stores the records straight in the database.</summary>
         private async Task<JsonNode> Get(string url, HttpClient client = null) => (await Json(await (client ?? _admin).GetAsync(url)))["data"];
 
         /// <summary>Adds an employee whose user has a role that is not the admin's; its record comes back.</summary>
@@ -151,22 +146,7 @@ namespace WebApi.Tests
             Assert.Equal("Kindly clear your WIP of Flow", (string)(await Json(held))["message"]);
         }
 
-        private async Task<HttpResponseMessage> Upload(string[] columns, params object[] rows)
-        {
-            using var book = new XLWorkbook();
-            var sheet = book.AddWorksheet("Sheet1");
-            for (int c = 0; c < columns.Length; c++)
-            {
-                sheet.Cell(1, c + 1).Value = columns[c];
-                for (int r = 0; r < rows.Length; r++)
-                {
-                    sheet.Cell(r + 2, c + 1).Value = (string)rows[r].GetType().GetProperty(columns[c])?.GetValue(rows[r]);
-                }
-            }
-            var stream = new MemoryStream();
-            book.SaveAs(stream);
-            return await _admin.PostAsync("/api/MasterEmployee/BulkAddEmployee", new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "employees.xlsx" } });
-        }
+        private Task<HttpResponseMessage> Upload(string[] columns, params object[] rows) => _admin.PostAsync("/api/MasterEmployee/BulkAddEmployee", XlsxOf(columns, rows));
 
         [Fact]
         public async Task BulkAddStoresTheGoodRowsAndReturnsTheBadOne()
@@ -198,7 +178,7 @@ namespace WebApi.Tests
             var field = _api.Stored(new MasterSubDepartment { Name = "Field", MasterDepartmentId = department.Id, IsActive = true });
             var shop = _api.Stored(new MasterSubDepartment { Name = "Shop", MasterDepartmentId = department.Id, IsActive = true });
             var (employee, _) = await _api.AddEmployee("Ravi Flow", "raviflow@localhost");
-            var client = SignedInAs(_mailing, _admin);
+            var client = _mail.Client(_admin);
             var mapping = new
             {
                 masterBranchId = branch.Id, masterEmployeeId = employee, isActive = true,
@@ -206,7 +186,7 @@ namespace WebApi.Tests
             };
 
             Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync("/api/MappingDriveFlowEmployee", mapping)).StatusCode);
-            Assert.Equal(2, Mails.Count(x => x.Contains("To: raviflow@localhost") && x.Contains("Dear Ravi Flow")));
+            Assert.Equal(2, _mail.Mails.Count(x => x.Contains("To: raviflow@localhost") && x.Contains("Dear Ravi Flow")));
             Assert.Equal(HttpStatusCode.Conflict, (await client.PostAsJsonAsync("/api/MappingDriveFlowEmployee", mapping)).StatusCode);
             var mine = (await Get("/api/MappingDriveFlowEmployee/getalls")).AsArray().Where(x => (int)x["masterEmployeeId"] == employee).ToList();
             Assert.Equal(new[] { "Field", "Shop" }, mine.Select(x => (string)x["masterSubDepartmentName"]));

@@ -1,8 +1,5 @@
 using System.Net;
 using System.Net.Http.Json;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Spreadsheet;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -19,35 +16,6 @@ namespace WebApi.Tests
         public ExcelMasterTests(Api api)
         {
             _admin = api.Admin;
-        }
-
-        /// <summary>
-        /// A workbook of one sheet: the header row, then the rows; a null cell is left out.
-        /// </summary>
-        private static MultipartFormDataContent Xlsx(params string[][] rows)
-        {
-            var stream = new MemoryStream();
-            using (var document = SpreadsheetDocument.Create(stream, SpreadsheetDocumentType.Workbook))
-            {
-                var workbook = document.AddWorkbookPart();
-                workbook.Workbook = new Workbook();
-                var sheet = workbook.AddNewPart<WorksheetPart>();
-                var data = new SheetData();
-                for (int r = 0; r < rows.Length; r++)
-                {
-                    var row = new Row { RowIndex = (uint)r + 1 };
-                    for (int c = 0; c < rows[r].Length; c++)
-                    {
-                        if (rows[r][c] == null) continue;
-                        string column = c < 26 ? ((char)('A' + c)).ToString() : "A" + (char)('A' + c - 26);
-                        row.Append(new Cell { CellReference = column + (r + 1), DataType = CellValues.String, CellValue = new CellValue(rows[r][c]) });
-                    }
-                    data.Append(row);
-                }
-                sheet.Worksheet = new Worksheet(data);
-                workbook.Workbook.AppendChild(new Sheets(new Sheet { Id = workbook.GetIdOfPart(sheet), SheetId = 1, Name = "Sheet1" }));
-            }
-            return new MultipartFormDataContent { { new ByteArrayContent(stream.ToArray()), "file", "list.xlsx" } };
         }
 
         private static string[] Row(int length, params (int column, string value)[] cells)

@@ -1,9 +1,5 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
-using System.Text;
-using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -17,56 +13,42 @@ namespace WebApi.Tests
     [Collection("api")]
     public class FOCTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2612);
-        private static WebApplicationFactory<Program> _mailing;
         private static HttpClient _admin;
         private static (int Customer, int Reason, int Warranty, int Supply, int Department) _masters;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public FOCTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2612);
+            _mail = api.MailingTo(2612);
             if (_admin == null)
             {
-                _admin = SignedInAs(_mailing, api.Admin);
-                var department = Stored(new MasterDepartment { Name = "Service Department", IsActive = true });
-                _masters = (Stored(new MasterCustomer { Name = "Ferro Mills", IsActive = true }).Id, Stored(new MasterFOCReason { Name = "Gear failure", MasterDepartmentId = department.Id, IsActive = true }).Id,
-                    Stored(new MasterWarrantyType { Type = "In warranty", IsActive = true }).Id, Stored(new MasterSEWFOCSupply { Name = "From stock", IsActive = true }).Id, department.Id);
+                _admin = _mail.Client(api.Admin);
+                var department = _api.Stored(new MasterDepartment { Name = "Service Department", IsActive = true });
+                _masters = (_api.Stored(new MasterCustomer { Name = "Ferro Mills", IsActive = true }).Id, _api.Stored(new MasterFOCReason { Name = "Gear failure", MasterDepartmentId = department.Id, IsActive = true }).Id,
+                    _api.Stored(new MasterWarrantyType { Type = "In warranty", IsActive = true }).Id, _api.Stored(new MasterSEWFOCSupply { Name = "From stock", IsActive = true }).Id, department.Id);
             }
-        }
-
-        private T Stored<T>(T entity) where T : class
-        {
-            using var scope = _api.Services.CreateScope();
-            var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-            context.Update(entity);
-            context.SaveChanges();
-            return entity;
         }
 
         /// <summary>An employee with a user of a staff role, whose FOCs go to the approver given; its signed-in client (mailing) comes back.</summary>
         private async Task<(int Id, HttpClient Client)> Employee(string userName, int? approver = null)
         {
-            var role = Stored(new Entities.Models.Role { Name = "FOC " + userName, IsActive = true });
+            var role = _api.Stored(new Entities.Models.Role { Name = "FOC " + userName, IsActive = true });
             int userId = (int)(await Json(await _api.Admin.PostAsJsonAsync("/api/Users", new { userName, password = "pass", roleId = role.Id, isActive = true })))["data"]["id"];
-            var employee = Stored(new MasterEmployee { Name = "Emp " + userName, Email = userName + "@localhost", UserId = userId, FOCApprovalUserId = approver, MasterDepartmentId = _masters.Department });
-            var client = SignedInAs(_mailing, await _api.SignIn(userName, "pass"));
+            var employee = _api.Stored(new MasterEmployee { Name = "Emp " + userName, Email = userName + "@localhost", UserId = userId, FOCApprovalUserId = approver, MasterDepartmentId = _masters.Department });
+            var client = _mail.Client(await _api.SignIn(userName, "pass"));
             return (employee.Id, client);
         }
 
         /// <summary>Adds an FOC with two lines and a note as its attachment; its id and number come back.</summary>
         private async Task<(int Id, string No)> Add(HttpClient client, string remarks)
         {
-            var form = new MultipartFormDataContent();
-            foreach (var (name, value) in new[] { ("MasterCustomerId", _masters.Customer.ToString()), ("SeedingOEFTypeValue", "Spares"), ("MasterFOCReasonId", _masters.Reason.ToString()),
+            var form = Form(("MasterCustomerId", _masters.Customer.ToString()), ("SeedingOEFTypeValue", "Spares"), ("MasterFOCReasonId", _masters.Reason.ToString()),
                 ("MasterWarrantyTypeId", _masters.Warranty.ToString()), ("MasterSEWFOCSupplyId", _masters.Supply.ToString()), ("Remarks", remarks),
                 ("Details[0].MaterialNo", "M-100"), ("Details[0].Description", "Pinion"), ("Details[0].Quantity", "2"), ("Details[0].Value", "150.5"),
-                ("Details[1].MaterialNo", "M-200"), ("Details[1].Description", "Oil seal"), ("Details[1].Quantity", "4"), ("FOCAttachmentList[0].SystemName", "Report") })
-            {
-                form.Add(new StringContent(value), name);
-            }
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("site report")), "FOCAttachmentList[0].Attachment", "report.txt");
+                ("Details[1].MaterialNo", "M-200"), ("Details[1].Description", "Oil seal"), ("Details[1].Quantity", "4"), ("FOCAttachmentList[0].SystemName", "Report"));
+            AddFile(form, "FOCAttachmentList[0].Attachment", "report.txt", "site report");
             Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/FOC", form)).StatusCode);
             var foc = (await Data(_api.Admin.GetAsync("/api/FOC/getalls"))).AsArray().Single(x => (string)x["remarks"] == remarks);
             return ((int)foc["id"], (string)foc["documentNo"]);
@@ -84,7 +66,7 @@ namespace WebApi.Tests
             var (id, no) = await Add(creator, "Add two");
 
             Assert.Equal(int.Parse(firstNo) + 1, int.Parse(no));
-            Assert.Contains("To: foc-add-approver@localhost", Mails.Single(x => x.Contains($"Subject: FOCCreate {no}\n")));
+            Assert.Contains("To: foc-add-approver@localhost", _mail.Mails.Single(x => x.Contains($"Subject: FOCCreate {no}\n")));
             var foc = await Data(_api.Admin.GetAsync($"/api/FOC/{id}"));
             Assert.Equal(("Ferro Mills", "Gear failure", "In warranty", "From stock", "Waiting"), ((string)foc["masterCustomerName"], (string)foc["masterFOCReasonName"],
                 (string)foc["masterWarrantyType"], (string)foc["masterSEWFOCSupplyName"], (string)foc["seedingApprovalStatusValue"]));
@@ -114,16 +96,12 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.NoContent, (await creator.DeleteAsync($"/api/FOC/DeleteAttachment/{attachment["id"]}")).StatusCode);
 
             var locked = await Data(creator.GetAsync($"/api/FOC/{id}?editable=true"));
-            var edit = new MultipartFormDataContent();
-            foreach (var (name, value) in new[] { ("Id", id.ToString()), ("DocumentNo", no), ("MasterCustomerId", _masters.Customer.ToString()), ("MasterFOCReasonId", _masters.Reason.ToString()),
+            var edit = Form(("Id", id.ToString()), ("DocumentNo", no), ("MasterCustomerId", _masters.Customer.ToString()), ("MasterFOCReasonId", _masters.Reason.ToString()),
                 ("Remarks", "Edited"), ("Details[0].Id", locked["details"].AsArray().Single(x => (string)x["description"] == "Oil seal")["id"].ToString()), ("Details[0].Description", "Oil seal kit"), ("Details[0].Quantity", "5"),
-                ("Details[1].Description", "Bearing"), ("Details[1].Quantity", "1"), ("FOCAttachmentList[0].SystemName", "Photo") })
-            {
-                edit.Add(new StringContent(value), name);
-            }
-            edit.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("photo")), "FOCAttachmentList[0].Attachment", "photo.txt");
+                ("Details[1].Description", "Bearing"), ("Details[1].Quantity", "1"), ("FOCAttachmentList[0].SystemName", "Photo"));
+            AddFile(edit, "FOCAttachmentList[0].Attachment", "photo.txt", "photo");
             Assert.Equal("Record successfully edited", (string)(await Json(await creator.PutAsync("/api/FOC", edit)))["message"]);
-            Assert.Contains("To: foc-list-approver@localhost", Mails.First(x => x.Contains($"Subject: {no}FOC updated")));
+            Assert.Contains("To: foc-list-approver@localhost", _mail.Mails.First(x => x.Contains($"Subject: {no}FOC updated")));
             var edited = await Data(_api.Admin.GetAsync($"/api/FOC/{id}"));
             Assert.Equal(("Edited", null), ((string)edited["remarks"], (int?)edited["editingBy"]));
             Assert.Equal(new[] { "Oil seal kit", "Bearing" }, edited["details"].AsArray().Select(x => (string)x["description"]).OrderByDescending(x => x));
@@ -150,11 +128,11 @@ namespace WebApi.Tests
             Assert.DoesNotContain((await Data(topClient.GetAsync("/api/FOC/GetPendingApproval"))).AsArray(), x => (int)x["id"] == id);
 
             Assert.Equal("Approved and sent on", (string)(await Json(await firstClient.PutAsync($"/api/FOC/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=ToApprove&remarks=ok", null)))["message"]);
-            Assert.Contains(Mails, x => x.Contains($"Subject: FOCCreate {no}\n") && x.Contains("To: foc-top@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FOCCreate {no}\n") && x.Contains("To: foc-top@localhost"));
             Assert.Contains((await Data(topClient.GetAsync("/api/FOC/GetPendingApproval"))).AsArray(), x => (int)x["id"] == id);
 
             Assert.Equal("Approved", (string)(await Data(Update(topClient, id, "ToApprove", "Approved in full")))["seedingApprovalStatusValue"]);
-            string approved = Mails.First(x => x.Contains($"Subject: FOCApprove {no}\n") && x.Contains("To: foc-creator@localhost"));
+            string approved = _mail.Mails.First(x => x.Contains($"Subject: FOCApprove {no}\n") && x.Contains("To: foc-creator@localhost"));
             Assert.Contains($"{no}_FOCApproval.pdf", approved);
             Assert.StartsWith("%PDF", File.ReadAllText($"wwwroot/Files/FOC/{no}/{no}_FOCApproval.pdf")[..4]);
             var foc = await Data(_api.Admin.GetAsync($"/api/FOC/{id}"));
@@ -171,7 +149,7 @@ namespace WebApi.Tests
             var (otherId, _) = await Add(creator, "To reject too");
 
             Assert.Equal("Rejected successfully", (string)(await Data(Update(approverClient, id, "ToReject", "No warranty")))["message"]);
-            Assert.Contains("To: foc-rej-creator@localhost", Mails.First(x => x.Contains($"Subject: FOCReject {no}\n")));
+            Assert.Contains("To: foc-rej-creator@localhost", _mail.Mails.First(x => x.Contains($"Subject: FOCReject {no}\n")));
             Assert.Equal(HttpStatusCode.OK, (await approverClient.PutAsync($"/api/FOC/ChangeApprovalStatus?id={otherId}&SeedingApprovalEventValue=ToReject&remarks=Duplicate", null)).StatusCode);
 
             var history = (await Data(_api.Admin.GetAsync($"/api/FOC/{id}")))["approvalHistory"].AsArray().Single();
@@ -188,19 +166,12 @@ namespace WebApi.Tests
             var (_, creator) = await Employee("foc-late-creator", approver);
             var (oldId, oldNo) = await Add(creator, "Waiting long");
             var (_, newNo) = await Add(creator, "Waiting briefly");
-            using (var scope = _api.Services.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                var old = context.FOCHeaders.Single(x => x.Id == oldId);
-                old.WaitingFromDate = DateTime.Now.AddDays(-3);
-                context.Update(old);
-                context.SaveChanges();
-            }
+            _api.Db(context => context.Update(context.FOCHeaders.Single(x => x.Id == oldId)).Entity.WaitingFromDate = DateTime.Now.AddDays(-3));
 
             var answer = await Data(_admin.PostAsync($"/api/FOC/SendPendingApprovalNotification?employeeId={approver}", null));
             Assert.Equal((oldNo, 3), ((string)answer.AsArray().Single()["documentNo"], (int)answer[0]["waitingFromDays"]));
-            Assert.Contains("To: foc-late-approver@localhost", Mails.Single(x => x.Contains($"Subject: FOCPendingApproval {oldNo}\n")));
-            Assert.DoesNotContain(Mails, x => x.Contains($"Subject: FOCPendingApproval {newNo}\n"));
+            Assert.Contains("To: foc-late-approver@localhost", _mail.Mails.Single(x => x.Contains($"Subject: FOCPendingApproval {oldNo}\n")));
+            Assert.DoesNotContain(_mail.Mails, x => x.Contains($"Subject: FOCPendingApproval {newNo}\n"));
         }
     }
 }

@@ -1,10 +1,5 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
-using System.Net.Sockets;
-using System.Text;
-using Microsoft.AspNetCore.Hosting;
-using Microsoft.AspNetCore.Mvc.Testing;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -17,25 +12,23 @@ namespace WebApi.Tests
     [Collection("api")]
     public class MailTests
     {
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
 
         public MailTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(SmtpSink.Port);
+            _mail = api.MailingTo(2606);
         }
-
-        private static HttpClient Mailing(HttpClient signedIn) => SignedInAs(_mailing, signedIn);
 
         [Fact]
         public async Task SendDeliversTheMailWithItsAttachment()
         {
             var form = Form(("ToEmail", "reader@localhost"), ("Subject", "Quarterly figures"), ("Body", "See the file."));
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("1,2,3")), "Attachments", "figures.csv");
+            AddFile(form, "Attachments", "figures.csv", "1,2,3");
 
-            Assert.Equal(200, (int)(await Json(await Mailing(_api.Admin).PostAsync("/api/Mail/send", form)))["status"]);
-            string mail = SmtpSink.Mails.Single(x => x.Contains("Subject: Quarterly figures"));
+            Assert.Equal(200, (int)(await Json(await _mail.Client(_api.Admin).PostAsync("/api/Mail/send", form)))["status"]);
+            string mail = _mail.Mails.Single(x => x.Contains("Subject: Quarterly figures"));
             Assert.Contains("To: reader@localhost", mail);
             Assert.Contains("figures.csv", mail);
         }
@@ -48,8 +41,8 @@ namespace WebApi.Tests
             var (_, sender) = await _api.AddEmployee("Sunil Sen", "sunil@localhost", "sender");
             var form = Form(("MasterEmployeeIds", asha.ToString()), ("MasterEmployeeIds", ravi.ToString()), ("Subject", "Plant visit"), ("Body", "Meet at nine."));
 
-            Assert.Equal(200, (int)(await Json(await Mailing(sender).PostAsync("/api/Mail/GroupEmailsend", form)))["status"]);
-            var mails = SmtpSink.Mails.Where(x => x.Contains("Subject: Plant visit")).ToList();
+            Assert.Equal(200, (int)(await Json(await _mail.Client(sender).PostAsync("/api/Mail/GroupEmailsend", form)))["status"]);
+            var mails = _mail.Mails.Where(x => x.Contains("Subject: Plant visit")).ToList();
             Assert.Equal(2, mails.Count);
             Assert.Contains(mails, x => x.Contains("To: asha@localhost") && x.Contains("Dear Asha Rao") && x.Contains("Sunil Sen"));
             Assert.Contains(mails, x => x.Contains("To: ravi@localhost") && x.Contains("Dear Ravi Iyer") && x.Contains("Meet at nine."));
@@ -59,13 +52,13 @@ namespace WebApi.Tests
         public async Task LinksAreAddedWithTheirFileAndMailedListedEditedToggledAndDeleted()
         {
             var (_, owner) = await _api.AddEmployee("Lata Nair", "lata@localhost", "linker");
-            var client = Mailing(owner);
+            var client = _mail.Client(owner);
             var form = Form(("Name", "Safety guide"), ("SeedingLinkTypeValue", "Indian"), ("SeedingLinkCategoryValue", "File"), ("IsActive", "true"));
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("wear gloves")), "UploadFile", "guide.txt");
+            AddFile(form, "UploadFile", "guide.txt", "wear gloves");
 
             Assert.Equal(HttpStatusCode.OK, (await client.PostAsync("/api/MasterLink", form)).StatusCode);
             Assert.Equal("wear gloves", File.ReadAllText("wwwroot/Files/Links/Safety guide/guide.txt"));
-            string mail = SmtpSink.Mails.Single(x => x.Contains("Subject: Link Safety guide"));
+            string mail = _mail.Mails.Single(x => x.Contains("Subject: Link Safety guide"));
             Assert.Contains("To: lata@localhost", mail);
             Assert.Contains("guide.txt", mail);
 
@@ -89,12 +82,12 @@ namespace WebApi.Tests
         public async Task AnnouncementsAreAddedAndMailedAndThoseInForceAreListed()
         {
             var (_, author) = await _api.AddEmployee("Anil Das", "anil@localhost", "announcer");
-            var client = Mailing(author);
+            var client = _mail.Client(author);
             var closed = new { name = "Plant closed on Friday", effectiveFrom = DateTime.Today, isActive = true };
             Assert.Equal(HttpStatusCode.OK, (await client.PostAsJsonAsync("/api/MasterAnnouncement", closed)).StatusCode);
             await client.PostAsJsonAsync("/api/MasterAnnouncement", new { name = "Audit next month", effectiveFrom = DateTime.Today.AddDays(30), isActive = true });
             Assert.Equal(HttpStatusCode.Conflict, (await client.PostAsJsonAsync("/api/MasterAnnouncement", closed)).StatusCode);
-            Assert.Contains("To: anil@localhost", SmtpSink.Mails.Single(x => x.Contains("Subject: Announcement Plant closed on Friday")));
+            Assert.Contains("To: anil@localhost", _mail.Mails.Single(x => x.Contains("Subject: Announcement Plant closed on Friday")));
 
             var inForce = (await Json(await client.GetAsync("/api/MasterAnnouncement/GetByEffectiveDate")))["data"].AsArray();
             Assert.Contains(inForce, x => (string)x["name"] == closed.name);
@@ -106,57 +99,6 @@ namespace WebApi.Tests
             Assert.Equal("Record successfully edited", (string)(await Json(await client.PutAsync("/api/MasterAnnouncement", Body(item))))["message"]);
             await client.PutAsync($"/api/MasterAnnouncement/{id},false", null);
             Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync($"/api/MasterAnnouncement/{id}")).StatusCode);
-        }
-    }
-
-    /// <summary>
-    /// An SMTP server on 127.0.0.1:2606 that keeps each mail it is sent, as its text.
-    /// </summary>
-    internal static class SmtpSink
-    {
-        public static readonly int Port = 2606;
-        public static readonly ConcurrentQueue<string> Mails = Listen(Port);
-
-        /// <summary>A sink on the port: the mails that it takes come into the queue.</summary>
-        public static ConcurrentQueue<string> Listen(int port)
-        {
-            var mails = new ConcurrentQueue<string>();
-            var listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            Task.Run(async () =>
-            {
-                while (true)
-                {
-                    _ = Serve(await listener.AcceptTcpClientAsync(), mails);
-                }
-            });
-            return mails;
-        }
-
-        private static async Task Serve(TcpClient client, ConcurrentQueue<string> mails)
-        {
-            using (client)
-            {
-                var reader = new StreamReader(client.GetStream());
-                var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
-                await writer.WriteLineAsync("220 sink");
-                string line;
-                while ((line = await reader.ReadLineAsync()) != null && !line.StartsWith("QUIT"))
-                {
-                    if (line.StartsWith("DATA"))
-                    {
-                        await writer.WriteLineAsync("354 go on");
-                        var mail = new StringBuilder();
-                        while ((line = await reader.ReadLineAsync()) != ".")
-                        {
-                            mail.AppendLine(line);
-                        }
-                        mails.Enqueue(mail.ToString());
-                    }
-                    await writer.WriteLineAsync("250 ok");
-                }
-                await writer.WriteLineAsync("221 bye");
-            }
         }
     }
 }

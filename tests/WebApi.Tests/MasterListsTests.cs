@@ -104,8 +104,8 @@ namespace WebApi.Tests
             var tag = (await Json(await _admin.GetAsync("/api/ConfigureTagContent/getalls")))["data"].AsArray().Single();
             Assert.Equal("TermsAndCondition", (string)tag["name"]);
             Assert.Equal(1, (int)(await Json(await _admin.GetAsync("/api/ConfigureTagContent/1?editable=true")))["data"]["editingBy"]);
-            var form = new MultipartFormDataContent { { new StringContent("1"), "Id" }, { new StringContent("Prices are ex works."), "Content" } };
-            form.Add(new ByteArrayContent(Encoding.ASCII.GetBytes("terms")), "UploadFile", "terms.txt");
+            var form = Form(("Id", "1"), ("Content", "Prices are ex works."));
+            AddFile(form, "UploadFile", "terms.txt", "terms");
             Assert.Equal("Record successfully edited", (string)(await Json(await _admin.PutAsync("/api/ConfigureTagContent", form)))["message"]);
 
             tag = (await Json(await _admin.GetAsync("/api/ConfigureTagContent/1")))["data"];

@@ -1,8 +1,5 @@
-using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Http.Json;
-using System.Text.Json.Nodes;
-using Microsoft.AspNetCore.Mvc.Testing;
 using PeldaTec.Entities.Models;
 using Xunit;
 using static WebApi.Tests.Api;
@@ -16,16 +13,15 @@ namespace WebApi.Tests
     [Collection("api")]
     public class QuotationTests
     {
-        private static readonly ConcurrentQueue<string> Mails = SmtpSink.Listen(2611);
-        private static WebApplicationFactory<Program> _mailing;
         private readonly Api _api;
+        private readonly MailSink _mail;
         private readonly HttpClient _client;
 
         public QuotationTests(Api api)
         {
             _api = api;
-            _mailing ??= api.MailingTo(2611);
-            _client = SignedInAs(_mailing, api.Admin);
+            _mail = api.MailingTo(2611);
+            _client = _mail.Client(api.Admin);
         }
 
         /// <summary>
@@ -54,7 +50,7 @@ namespace WebApi.Tests
                 context.SaveChanges();
                 customer = row.Id;
             });
-            client = SignedInAs(_mailing, await _api.SignIn(name + "-creator", "pass"));
+            client = _mail.Client(await _api.SignIn(name + "-creator", "pass"));
             return (client, first, final, customer);
         }
 
@@ -94,8 +90,8 @@ namespace WebApi.Tests
             _api.Db(context => context.Remove(parameter));
 
             Assert.StartsWith("PP", number);
-            Assert.Contains(Mails, x => x.Contains("Subject: " + number + "Quotation created") && x.Contains("To: create-creator@localhost"));
-            Assert.Contains(Mails, x => x.Contains("Subject: " + number + "Quotation created") && x.Contains("To: create-first@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: " + number + "Quotation created") && x.Contains("To: create-creator@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: " + number + "Quotation created") && x.Contains("To: create-first@localhost"));
             var pending = (await Json(await _api.Admin.GetAsync("/api/QuotationApproval/GetPendingApprovalByQuotationType/PP")))["data"].AsArray();
             Assert.Contains(pending, x => (int)x["quotationHeaderId"] == id && (int)x["waitingEmployeeId"] == first);
             var approval = (await Json(await _api.Admin.GetAsync($"/api/QuotationApproval/{id}/PP")))["data"];
@@ -119,9 +115,9 @@ namespace WebApi.Tests
 
             var answer = await Json(await creator.PostAsJsonAsync("/api/QuotationHeader/Edit", Quotation(customer, "PP", "PP", id: id, number: number)));
             Assert.Equal(("Record successfully edited", number), ((string)answer["message"], (string)answer["data"]));
-            Assert.Contains(Mails, x => x.Contains("Subject: " + number + "Quotation updated"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: " + number + "Quotation updated"));
             Assert.Equal(HttpStatusCode.OK, (await creator.PostAsJsonAsync("/api/QuotationHeader/EditApprovalInitiatedQuotation", Quotation(customer, "PP", "PP", id: id))).StatusCode);
-            Assert.Contains(Mails, x => x.Contains("Subject: QuotationModified " + number) && x.Contains("To: edit-first@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationModified " + number) && x.Contains("To: edit-first@localhost"));
         }
 
         [Fact]
@@ -131,12 +127,12 @@ namespace WebApi.Tests
             var (number, id) = await Create(creator, customer, selfApproved: false);
 
             var sent = await Json(await _client.PostAsync($"/api/QuotationHeader/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approve&remarks=go", null));
-            Assert.Contains(Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-first@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-first@localhost"));
             var waiting = await Json(await Update(id, "Approved"));
             Assert.Equal(("Waiting", final), ((string)waiting["data"]["seedingApprovalStatusValue"], (int)waiting["data"]["waitingEmployeeId"]));
             var done = await Json(await Update(id, "Approved"));
             Assert.Equal("Finalized", (string)done["data"]["seedingApprovalStatusValue"]);
-            Assert.Contains(Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-creator@localhost") && x.Contains(number + ".pdf"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-creator@localhost") && x.Contains(number + ".pdf"));
             var approval = (await Json(await _api.Admin.GetAsync($"/api/QuotationApproval/{id}/PP")))["data"];
             Assert.Equal(new[] { "Approve", "Approved", "Approved" }, approval["history"].AsArray().Select(x => (string)x["seedingApprovalEventValue"]));
         }

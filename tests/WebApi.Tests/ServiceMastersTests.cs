@@ -148,14 +148,9 @@ namespace WebApi.Tests
         [Fact]
         public async Task ApprovalLimitsInForceAreTheLatestOfEachDesignationAndGoWithTheirConfiguration()
         {
-            using (var scope = _api.Services.CreateScope())
-            {
-                var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
-                context.ConfigureFinalApprovals.AddRange(
-                    new ConfigureFinalApproval { Id = 1, ModulesId = 1, ApprovalType = "Discount" },
-                    new ConfigureFinalApproval { Id = 2, ModulesId = 2, ApprovalType = "Discount" });
-                context.SaveChanges();
-            }
+            _api.Db(context => context.ConfigureFinalApprovals.AddRange(
+                new ConfigureFinalApproval { Id = 1, ModulesId = 1, ApprovalType = "Discount" },
+                new ConfigureFinalApproval { Id = 2, ModulesId = 2, ApprovalType = "Discount" }));
             var future = DateTime.Today.AddDays(10);
             foreach (var (configuration, designation, date) in new[] { (1, 1, new DateTime(2024, 1, 1)), (1, 1, new DateTime(2025, 1, 1)), (1, 1, future), (1, 2, new DateTime(2024, 6, 1)), (2, 3, new DateTime(2024, 1, 1)) })
             {
