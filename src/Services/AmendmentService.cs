@@ -68,15 +68,7 @@ namespace PeldaTec.Services
             {
                 vm.MasterBackupType = vm.MasterBackupTypeId == null ? null : _unitOfWork.GetRepository<MasterBackupType>().GetById(vm.MasterBackupTypeId.Value)?.Type;
                 vm.WaitingEmployee = Employee(vm.WaitingEmployeeId)?.Name;
-                vm.ApprovalHistory = _history.FindAll(x => x.AmendmentHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
-                {
-                    SeedingApprovalEventValue = x.SeedingApprovalEventValue,
-                    SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
-                    FromEmployee = Employee(x.FromEmployeeId)?.Name,
-                    ToEmployee = Employee(x.ToEmployeeId)?.Name,
-                    Remarks = x.Remarks,
-                    CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
-                }).ToList();
+                vm.ApprovalHistory = History(_history.FindAll(x => x.AmendmentHeaderId == id));
             }
             return vm;
         }
@@ -121,16 +113,7 @@ namespace PeldaTec.Services
             {
                 (header.SeedingApprovalStatusValue, header.WaitingEmployeeId) = (step.Status, step.WaitingEmployeeId);
                 _repository.Update(header);
-                _history.Create(new AmendmentApprovalHistory
-                {
-                    AmendmentHeaderId = id,
-                    SeedingApprovalEventValue = seedingApprovalEventValue,
-                    SeedingApprovalStatusValue = step.Status,
-                    FromEmployeeId = approver,
-                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
-                    Remarks = remarks,
-                    CreatedDate = DateTime.Now
-                });
+                _history.Create(HistoryRow(new AmendmentApprovalHistory { AmendmentHeaderId = id }, seedingApprovalEventValue, step.Status, approver, result, remarks));
                 await _unitOfWork.SaveAsync();
                 if (step.Status == Waiting)
                 {

@@ -39,12 +39,12 @@ namespace PeldaTec.Services
         /// </summary>
         private IQueryable<Complaint> Owned(int? userId, bool? isInbox = false)
         {
-            int? employeeId = EmployeeOfUser(userId);
-            var query = Read().Where(x => !x.IsDelete);
             if (isInbox == true)
             {
-                return query.Where(x => x.SeedingApprovalStatusValue == Waiting && (userId == null || (employeeId != null && x.WaitingEmployeeId == employeeId)));
+                return Inbox(userId);
             }
+            int? employeeId = EmployeeOfUser(userId);
+            var query = Read().Where(x => !x.IsDelete);
             return userId == null ? query : query.Where(x => x.CreatedBy == userId || (employeeId != null && (x.WaitingEmployeeId == employeeId || x.AdministratorId == employeeId)));
         }
 
@@ -91,15 +91,7 @@ namespace PeldaTec.Services
             }
             Describe(new List<ComplaintByIdVM> { vm });
             vm.Details = _mapper.Map<List<ComplaintDetailVM>>(_details.FindAll(x => x.ComplaintId == id).OrderBy(x => x.Id));
-            vm.ApprovalHistory = _history.FindAll(x => x.ComplaintId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
-            {
-                SeedingApprovalEventValue = x.SeedingApprovalEventValue,
-                SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
-                FromEmployee = _employees.Find(e => e.Id == x.FromEmployeeId)?.Name ?? NameOf(x.CreatedBy),
-                ToEmployee = _employees.Find(e => e.Id == x.ToEmployeeId)?.Name,
-                Remarks = x.Remarks,
-                CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
-            }).ToList();
+            vm.ApprovalHistory = History(_history.FindAll(x => x.ComplaintId == id), x => NameOf(x.CreatedBy));
             return vm;
         }
 
@@ -246,17 +238,8 @@ namespace PeldaTec.Services
                 complaint.ModifiedBy = userId;
                 complaint.ModifiedDate = DateTime.Now;
                 _repository.Update(complaint);
-                _history.Create(new ComplaintApprovalHistory
-                {
-                    ComplaintId = id,
-                    SeedingApprovalEventValue = seedingApprovalEventValue,
-                    SeedingApprovalStatusValue = complaint.SeedingApprovalStatusValue,
-                    FromEmployeeId = EmployeeOfUser(userId),
-                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
-                    Remarks = remarks,
-                    CreatedBy = userId,
-                    CreatedDate = DateTime.Now
-                });
+                _history.Create(HistoryRow(new ComplaintApprovalHistory { ComplaintId = id, CreatedBy = userId }, seedingApprovalEventValue, complaint.SeedingApprovalStatusValue,
+                    EmployeeOfUser(userId), result, remarks));
                 await _unitOfWork.SaveAsync();
             }
             result.DocumentNumber = complaint.DocumentNo;

@@ -35,11 +35,7 @@ namespace PeldaTec.Services
 
         public Task<List<ViewDisassemblyHeaderVM>> GetAllData(int? userId = null) => Task.FromResult(List<ViewDisassemblyHeaderVM>(Owned(userId)));
 
-        public Task<List<ViewDisassemblyHeaderVM>> GetPendingApproval(int? userId = null)
-        {
-            int? employeeId = EmployeeOfUser(userId);
-            return Task.FromResult(List<ViewDisassemblyHeaderVM>(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || (employeeId != null && x.WaitingEmployeeId == employeeId)))));
-        }
+        public Task<List<ViewDisassemblyHeaderVM>> GetPendingApproval(int? userId = null) => Task.FromResult(List<ViewDisassemblyHeaderVM>(Inbox(userId)));
 
         public Task<List<ViewDisassemblyHeaderVM>> GetByFilter(ViewDisassemblyByFilterVM filter, int? userId = null) => Task.FromResult(List<ViewDisassemblyHeaderVM>(Filter(filter, userId)));
 
@@ -69,15 +65,7 @@ namespace PeldaTec.Services
                 header.EditingBy = editedBy;
             }
             var vm = _mapper.Map<ViewDisassemblyHeaderByIdVM>(header);
-            vm.ApprovalHistory = _history.FindAll(x => x.DisassemblyHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
-            {
-                SeedingApprovalEventValue = x.SeedingApprovalEventValue,
-                SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
-                FromEmployee = Employee(x.FromEmployeeId)?.Name,
-                ToEmployee = Employee(x.ToEmployeeId)?.Name,
-                Remarks = x.Remarks,
-                CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
-            }).ToList();
+            vm.ApprovalHistory = History(_history.FindAll(x => x.DisassemblyHeaderId == id));
             return vm;
         }
 
@@ -156,17 +144,8 @@ namespace PeldaTec.Services
                 header.SeedingApprovalStatusValue = step.Status == ApprovalStatus.Approved.ToString() ? Completed : step.Status;
                 header.WaitingEmployeeId = step.WaitingEmployeeId;
                 _repository.Update(header);
-                _history.Create(new DisassemblyApprovalHistory
-                {
-                    DisassemblyHeaderId = id,
-                    SeedingApprovalEventValue = seedingApprovalEventValue,
-                    SeedingApprovalStatusValue = header.SeedingApprovalStatusValue,
-                    FromEmployeeId = EmployeeOfUser(userId),
-                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
-                    Remarks = remarks,
-                    CreatedBy = userId,
-                    CreatedDate = DateTime.Now
-                });
+                _history.Create(HistoryRow(new DisassemblyApprovalHistory { DisassemblyHeaderId = id, CreatedBy = userId }, seedingApprovalEventValue, header.SeedingApprovalStatusValue,
+                    EmployeeOfUser(userId), result, remarks));
                 await _unitOfWork.SaveAsync();
                 result.Message = handOn ? "Submitted successfully" : result.Message;
                 result.SeedingApprovalStatusValue = header.SeedingApprovalStatusValue;
@@ -178,16 +157,8 @@ namespace PeldaTec.Services
 
         public Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null)
         {
-            var waiting = Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (employeeId == null || x.WaitingEmployeeId == employeeId)).OrderBy(x => x.Id).ToList();
-            return Task.FromResult(waiting.Select(x => new PendingApprovalNotificationVM
-            {
-                DocumentNo = x.DocumentNo,
-                WaitingEmployeeId = x.WaitingEmployeeId,
-                WaitingEmployee = x.WaitingEmployee?.Name,
-                WaitingEmployeeEmail = x.WaitingEmployee?.Email,
-                // Since its last approval step, else since it was made.
-                WaitingFromDays = (DateTime.Now - (_history.Query().Where(h => h.DisassemblyHeaderId == x.Id).Max(h => (DateTime?)h.CreatedDate) ?? x.CreatedDate)).Days
-            }).ToList());
+            // Since its last approval step, else since it was made.
+            return Task.FromResult(Notifications(Read(), employeeId, x => _history.Query().Where(h => h.DisassemblyHeaderId == x.Id).Max(h => (DateTime?)h.CreatedDate) ?? x.CreatedDate));
         }
 
         public Task ConvertToFlow(int id, string orderNumber, bool isFlowEdit = false) => Change(id, x => (x.IsConvertedToFlow, x.FlowOrderNumber) = (true, orderNumber));

@@ -49,20 +49,11 @@ namespace PeldaTec.Services
 
         public Task<PaginationResult<FOCHeaderVM>> GetByFilterPagination(int pageNumber, int pageSize, ViewFOCByFilterVM filter, int? userId = null) => Task.FromResult(Page<FOCHeaderVM>(Filter(filter, userId), pageNumber, pageSize));
 
-        public Task<List<FOCHeaderVM>> GetPendingApprovalData(int? userId = null)
-        {
-            int? employeeId = EmployeeOfUser(userId);
-            return Task.FromResult(List<FOCHeaderVM>(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (userId == null || x.WaitingEmployeeId == employeeId))));
-        }
+        public Task<List<FOCHeaderVM>> GetPendingApprovalData(int? userId = null) => Task.FromResult(List<FOCHeaderVM>(Inbox(userId)));
 
         public Task<List<PendingApprovalNotificationVM>> GetPendingApprovalForNotification(int? employeeId = null)
         {
-            return Task.FromResult(Read().Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (employeeId == null || x.WaitingEmployeeId == employeeId))
-                .OrderBy(x => x.Id).ToList().Select(x => new PendingApprovalNotificationVM
-                {
-                    DocumentNo = x.DocumentNo, WaitingEmployeeId = x.WaitingEmployeeId, WaitingEmployee = x.WaitingEmployee?.Name,
-                    WaitingEmployeeEmail = x.WaitingEmployee?.Email, WaitingFromDays = (DateTime.Now - x.WaitingFromDate.Value).Days
-                }).ToList());
+            return Task.FromResult(Notifications(Read(), employeeId, x => x.WaitingFromDate.Value));
         }
 
         public new async Task<FOCHeaderByIdVM> GetDataById(int id, int? editedBy = null)
@@ -77,15 +68,7 @@ namespace PeldaTec.Services
                 await Change(id, record => record.EditingBy = editedBy);
                 vm.EditingBy = editedBy;
             }
-            vm.ApprovalHistory = _history.FindAll(x => x.FOCHeaderId == id).OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
-            {
-                SeedingApprovalEventValue = x.SeedingApprovalEventValue,
-                SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
-                FromEmployee = Of<MasterEmployee>(x.FromEmployeeId)?.Name ?? Of<User>(x.CreatedBy)?.UserName,
-                ToEmployee = Of<MasterEmployee>(x.ToEmployeeId)?.Name,
-                Remarks = x.Remarks,
-                CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
-            }).ToList();
+            vm.ApprovalHistory = History(_history.FindAll(x => x.FOCHeaderId == id), x => Of<User>(x.CreatedBy)?.UserName);
             return vm;
         }
 
@@ -187,17 +170,7 @@ namespace PeldaTec.Services
             {
                 (header.SeedingApprovalStatusValue, header.WaitingEmployeeId, header.WaitingFromDate) = (step.Status, step.WaitingEmployeeId, DateTime.Now);
                 _repository.Update(header);
-                _history.Create(new FOCApprovalHistory
-                {
-                    FOCHeaderId = id,
-                    SeedingApprovalEventValue = seedingApprovalEventValue,
-                    SeedingApprovalStatusValue = step.Status,
-                    FromEmployeeId = EmployeeOfUser(userId),
-                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
-                    Remarks = remarks,
-                    CreatedBy = userId,
-                    CreatedDate = DateTime.Now
-                });
+                _history.Create(HistoryRow(new FOCApprovalHistory { FOCHeaderId = id, CreatedBy = userId }, seedingApprovalEventValue, step.Status, EmployeeOfUser(userId), result, remarks));
                 await _unitOfWork.SaveAsync();
             }
             result.DocumentNumber = header.DocumentNo;

@@ -19,8 +19,7 @@ namespace PeldaTec.Services
         /// </summary>
         public async Task<(IEnumerable<MasterApplicationVM> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
         {
-            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
-            var (list, count) = await Page(_repository.Query().Where(x => !x.IsDelete && x.Name.ToLower().Contains(search)), paginationBy);
+            var (list, count) = await Page(paginationBy, x => x.Name);
             return (_mapper.Map<List<ViewMasterApplicationVM>>(list), count);
         }
     }

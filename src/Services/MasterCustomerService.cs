@@ -82,15 +82,9 @@ namespace PeldaTec.Services
             return Task.FromResult(List<ViewMasterCustomerVM>(query));
         }
 
-        public List<SelectionDataVM> GetDataForDDSelection() => Selection(_repository.Query());
+        public List<SelectionDataVM> GetDataForDDSelection() => _repository.Query().Selection();
 
-        public List<SelectionDataVM> GetDataBySalesOfficeId(int salesOfficeId) => Selection(_repository.Query().Where(x => x.MasterSalesOfficeId == salesOfficeId));
-
-        /// <summary>The active customers of the query, by name.</summary>
-        private static List<SelectionDataVM> Selection(IQueryable<MasterCustomer> query)
-        {
-            return query.Where(x => !x.IsDelete && x.IsActive).OrderBy(x => x.Name).Select(x => new SelectionDataVM { Id = x.Id, Name = x.Name }).ToList();
-        }
+        public List<SelectionDataVM> GetDataBySalesOfficeId(int salesOfficeId) => _repository.Query().Where(x => x.MasterSalesOfficeId == salesOfficeId).Selection();
 
         public Task<List<ViewAttachmentVM>> GetAttachment(int masterCustomerId)
         {
@@ -251,18 +245,11 @@ namespace PeldaTec.Services
                     customer.ApprovedById = employeeId;
                 }
                 _repository.Update(customer);
-                _history.Create(new MasterCustomerApprovalHistory
+                var row = new MasterCustomerApprovalHistory
                 {
-                    MasterCustomerId = id,
-                    CustomerAprovalTypeValue = (payment ? CustomerAprovalType.Payment : CustomerAprovalType.Customer).ToString(),
-                    SeedingApprovalEventValue = seedingApprovalEventValue,
-                    SeedingApprovalStatusValue = step.Status,
-                    FromEmployeeId = employeeId,
-                    ToEmployeeId = result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId,
-                    Remarks = remarks,
-                    CreatedBy = userId,
-                    CreatedDate = DateTime.Now
-                });
+                    MasterCustomerId = id, CustomerAprovalTypeValue = (payment ? CustomerAprovalType.Payment : CustomerAprovalType.Customer).ToString(), CreatedBy = userId
+                };
+                _history.Create(HistoryRow(row, seedingApprovalEventValue, step.Status, employeeId, result, remarks));
                 await _unitOfWork.SaveAsync();
             }
             result.DocumentNumber = customer.CustomerCode;

@@ -9,7 +9,6 @@ using PeldaTec.Entities.ViewModel;
 using PeldaTec.Services.Common;
 using PeldaTec.WebApi.Exceptions;
 using PeldaTec.WebApi.Helpers;
-using System.ComponentModel.DataAnnotations;
 using static PeldaTec.PeldaTec.WebApi.Helpers.EnumList;
 
 namespace PeldaTec.Services
@@ -60,11 +59,8 @@ namespace PeldaTec.Services
 
         public async Task Create(CreateMasterEmployeeVM createVM, int? userId, string defaultPassword)
         {
-            Validator.ValidateObject(createVM, new ValidationContext(createVM), true);
-            MasterEmployee employee = _mapper.Map<MasterEmployee>(createVM);
+            MasterEmployee employee = New(createVM, userId);
             employee.User = await NewUser(createVM, defaultPassword);
-            employee.CreatedBy = userId;
-            employee.CreatedDate = DateTime.Now;
             _repository.Create(employee);
         }
 

@@ -19,8 +19,7 @@ namespace PeldaTec.Services
         /// </summary>
         public async Task<ReturnBy<MasterIndustryTypeVM>> GetPaginated(PaginationBy paginationBy)
         {
-            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
-            var (list, count) = await Page(_repository.Query().Where(x => !x.IsDelete && x.Type.ToLower().Contains(search)), paginationBy);
+            var (list, count) = await Page(paginationBy, x => x.Type);
             return new ReturnBy<MasterIndustryTypeVM> { list = _mapper.Map<List<ViewMasterIndustryTypeVM>>(list), RecordCount = count };
         }
     }

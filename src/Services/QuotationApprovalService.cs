@@ -25,7 +25,7 @@ namespace PeldaTec.Services
         /// <summary>The approvals of that type that wait: for the user's employee where a user is given, else all.</summary>
         public Task<List<QuotationApprovalVM>> GetPendingApprovalByQuotationTypeData(string quotationTypeValue, int? userId = null)
         {
-            int? employeeId = userId == null ? null : _unitOfWork.GetRepository<MasterEmployee>().Find(x => x.UserId == userId)?.Id ?? 0;
+            int? employeeId = userId == null ? null : EmployeeOfUser(userId) ?? 0;
             var pending = Read(quotationTypeValue).Where(x => x.SeedingApprovalStatusValue == ApprovalStatus.Waiting.ToString() && (employeeId == null || x.WaitingEmployeeId == employeeId));
             return Task.FromResult(_mapper.Map<List<QuotationApprovalVM>>(pending.OrderByDescending(x => x.Id).ToList()));
         }

@@ -170,8 +170,6 @@ namespace PeldaTec.Services
             return Task.FromResult(result);
         }
 
-        private int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
         private QuotationApprovalResponseVM Response(QuotationHeader header, string seedingApprovalEventValue)
         {
             int? creator = EmployeeOfUser(header.CreatedBy);

@@ -17,8 +17,7 @@ namespace Services
         /// </summary>
         public async Task<(IEnumerable<Role> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
         {
-            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
-            return await Page(_repository.Query().Where(x => !x.IsDelete && x.Name.ToLower().Contains(search)), paginationBy);
+            return await Page(paginationBy, x => x.Name);
         }
 
         /// <summary>

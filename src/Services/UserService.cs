@@ -40,8 +40,7 @@ namespace Services
         /// </summary>
         public async Task<(IEnumerable<User> list, int RecordCount)> GetPaginated(PaginationBy paginationBy)
         {
-            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
-            return await Page(_repository.Query().Where(x => !x.IsDelete && x.UserName.ToLower().Contains(search)), paginationBy);
+            return await Page(paginationBy, x => x.UserName);
         }
 
         /// <summary>

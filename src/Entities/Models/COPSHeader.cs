@@ -35,18 +35,9 @@ namespace PeldaTec.Entities.Models
         public bool? IsFlowAssigned { get; set; }
     }
 
-    public class COPSAttachment
+    public class COPSAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int COPSHeaderId { get; set; }
-        public string FileName { get; set; }
-        /// <summary>Under AppSettings:FilePath.</summary>
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
         public int? ModifiedBy { get; set; }
         public DateTime? ModifiedDate { get; set; }

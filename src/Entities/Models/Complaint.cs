@@ -52,17 +52,10 @@ namespace PeldaTec.Entities.Models
     }
 
     /// <summary>One step of a complaint's approval (employees are MasterEmployee ids).</summary>
-    public class ComplaintApprovalHistory
+    public class ComplaintApprovalHistory : ApprovalHistory
     {
-        public int Id { get; set; }
         public int ComplaintId { get; set; }
-        public string SeedingApprovalEventValue { get; set; }
-        public string SeedingApprovalStatusValue { get; set; }
-        public int? FromEmployeeId { get; set; }
-        public int? ToEmployeeId { get; set; }
-        public string Remarks { get; set; }
         public int? CreatedBy { get; set; }
-        public DateTime CreatedDate { get; set; }
     }
 
     public class SeedingComplaintStatus : SeedingEntity { }

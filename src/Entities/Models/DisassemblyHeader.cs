@@ -6,7 +6,7 @@ namespace PeldaTec.Entities.Models
     /// A disassembly report of a customer's units: its lines, attachments and approval. DocumentCreatorId and
     /// WaitingEmployeeId are MasterEmployee ids (its creator, and whom its approval waits for).
     /// </summary>
-    public class DisassemblyHeader : BaseMasterEntity
+    public class DisassemblyHeader : BaseMasterEntity, IWaitingDocument
     {
         public string DocumentNo { get; set; }
         public int MasterCustomerId { get; set; }

@@ -31,4 +31,13 @@ namespace PeldaTec.Entities.Models
         public string Remarks { get; set; }
         public DateTime CreatedDate { get; set; }
     }
+
+    /// <summary>A document whose approval waits for an employee (WaitingEmployeeId, a MasterEmployee id).</summary>
+    public interface IWaitingDocument
+    {
+        string DocumentNo { get; }
+        string SeedingApprovalStatusValue { get; }
+        int? WaitingEmployeeId { get; }
+        MasterEmployee WaitingEmployee { get; }
+    }
 }

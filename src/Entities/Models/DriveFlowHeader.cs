@@ -38,18 +38,9 @@ namespace PeldaTec.Entities.Models
         public List<DriveFlowAttachment> Attachments { get; set; }
     }
 
-    public class DriveFlowAttachment
+    public class DriveFlowAttachment : DocumentAttachment
     {
-        public int Id { get; set; }
         public int DriveFlowHeaderId { get; set; }
-        public string FileName { get; set; }
-        /// <summary>Under AppSettings:FilePath.</summary>
-        public string FilePath { get; set; }
-        public string SeedingValidityTypeValue { get; set; }
-        public string SystemName { get; set; }
-        public DateTime? Date { get; set; }
-        public int? MasterSubAttachmentTypeId { get; set; }
-        public int? CreatedBy { get; set; }
         public DateTime? CreatedDate { get; set; }
     }
 

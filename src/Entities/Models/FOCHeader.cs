@@ -6,7 +6,7 @@ namespace PeldaTec.Entities.Models
     /// An FOC (free of cost) document: what a customer gets free, and why. Its approval waits for a MasterEmployee
     /// (WaitingEmployeeId) since WaitingFromDate.
     /// </summary>
-    public class FOCHeader : BaseMasterEntity
+    public class FOCHeader : BaseMasterEntity, IWaitingDocument
     {
         public string DocumentNo { get; set; }
         public int MasterCustomerId { get; set; }

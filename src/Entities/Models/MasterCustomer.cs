@@ -6,7 +6,7 @@ namespace PeldaTec.Entities.Models
     /// A customer. The places, organisation, terms, plant and container it names are kept by id; the employees
     /// its two approvals wait for (the customer master and its payment terms) are MasterEmployee ids.
     /// </summary>
-    public class MasterCustomer : BaseMasterEntity
+    public class MasterCustomer : BaseMasterEntity, INamed
     {
         public string Name { get; set; }
         public string CustomerCode { get; set; }

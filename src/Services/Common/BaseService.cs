@@ -107,13 +107,19 @@ namespace PeldaTec.Services.Common
             return Task.FromResult(_repository.Find(expression));
         }
 
-        public virtual Task Create(TCreateVM createVM, int? userId)
+        /// <summary>The record of the view model, whose [Required] fields are checked first, as made by the user now.</summary>
+        protected TEntity New(TCreateVM createVM, int? userId)
         {
             Validator.ValidateObject(createVM, new ValidationContext(createVM), true);
             TEntity entity = _mapper.Map<TEntity>(createVM);
             entity.CreatedBy = userId;
             entity.CreatedDate = DateTime.Now;
-            _repository.Create(entity);
+            return entity;
+        }
+
+        public virtual Task Create(TCreateVM createVM, int? userId)
+        {
+            _repository.Create(New(createVM, userId));
             return Task.CompletedTask;
         }
 

@@ -39,9 +39,6 @@ namespace PeldaTec.Services.Common
             _appSettings = appSettings?.Value;
         }
 
-        /// <summary>The MasterEmployee that the user is.</summary>
-        protected int? EmployeeOfUser(int? userId) => userId == null ? null : _employees.Find(x => x.UserId == userId)?.Id;
-
         protected MasterEmployee Employee(int? id) => id == null ? null : _employees.GetById(id.Value);
 
         protected T Of<T>(int? id) where T : class => id == null ? null : _unitOfWork.GetRepository<T>().GetById(id.Value);
@@ -55,6 +52,58 @@ namespace PeldaTec.Services.Common
             int? employeeId = EmployeeOfUser(userId);
             return Read().Where(x => !x.IsDelete && (userId == null || x.CreatedBy == userId
                 || (employeeId != null && EF.Property<int?>(x, "WaitingEmployeeId") == employeeId)));
+        }
+
+        /// <summary>The documents that wait for approval: for the user's employee, or without a user (the admin), every one.</summary>
+        protected IQueryable<TEntity> Inbox(int? userId)
+        {
+            int? employeeId = EmployeeOfUser(userId);
+            return Read().Where(x => !x.IsDelete && EF.Property<string>(x, "SeedingApprovalStatusValue") == Waiting
+                && (userId == null || (employeeId != null && EF.Property<int?>(x, "WaitingEmployeeId") == employeeId)));
+        }
+
+        /// <summary>
+        /// The documents of the query that wait for approval (for the employee, where one is given) as notifications
+        /// to the employees they wait for, with the days each has waited since the date that since gives.
+        /// </summary>
+        protected static List<PendingApprovalNotificationVM> Notifications<TDocument>(IQueryable<TDocument> query, int? employeeId, Func<TDocument, DateTime> since)
+            where TDocument : BaseMasterEntity, IWaitingDocument
+        {
+            return query.Where(x => !x.IsDelete && x.SeedingApprovalStatusValue == Waiting && (employeeId == null || x.WaitingEmployeeId == employeeId))
+                .OrderBy(x => x.Id).ToList().Select(x => new PendingApprovalNotificationVM
+                {
+                    DocumentNo = x.DocumentNo, WaitingEmployeeId = x.WaitingEmployeeId, WaitingEmployee = x.WaitingEmployee?.Name,
+                    WaitingEmployeeEmail = x.WaitingEmployee?.Email, WaitingFromDays = (DateTime.Now - since(x)).Days
+                }).ToList();
+        }
+
+        /// <summary>
+        /// The history row of one approval step, of what was done and where it left the document, from the employee
+        /// to the one that the answer names.
+        /// </summary>
+        protected static THistory HistoryRow<THistory>(THistory row, string seedingApprovalEventValue, string seedingApprovalStatusValue, int? fromEmployeeId,
+            ApprovalResponseVM result, string remarks) where THistory : ApprovalHistory
+        {
+            (row.SeedingApprovalEventValue, row.SeedingApprovalStatusValue, row.FromEmployeeId) = (seedingApprovalEventValue, seedingApprovalStatusValue, fromEmployeeId);
+            (row.ToEmployeeId, row.Remarks, row.CreatedDate) = (result.ToEmployeeIdList.FirstOrDefault()?.ToEmployeeId, remarks, DateTime.Now);
+            return row;
+        }
+
+        /// <summary>
+        /// The history rows as the document's view shows them, in the order they were written; a row that names no
+        /// employee who acted shows the name that writer gives, where one is given.
+        /// </summary>
+        protected List<ViewApprovalHistoryVM> History<THistory>(IEnumerable<THistory> rows, Func<THistory, string> writer = null) where THistory : ApprovalHistory
+        {
+            return rows.OrderBy(x => x.Id).Select(x => new ViewApprovalHistoryVM
+            {
+                SeedingApprovalEventValue = x.SeedingApprovalEventValue,
+                SeedingApprovalStatusValue = x.SeedingApprovalStatusValue,
+                FromEmployee = Employee(x.FromEmployeeId)?.Name ?? writer?.Invoke(x),
+                ToEmployee = Employee(x.ToEmployeeId)?.Name,
+                Remarks = x.Remarks,
+                CreatedDate = x.CreatedDate.ToString("yyyy-MM-dd HH:mm:ss")
+            }).ToList();
         }
 
         /// <summary>Deletes the attachment's record (its file stays); false where there is none.</summary>

@@ -1,7 +1,10 @@
 using Contract.Common;
 using Entities.ViewModel;
+using Microsoft.EntityFrameworkCore;
+using PeldaTec.Entities.Models;
 using PeldaTec.WebApi.Exceptions;
 using PeldaTec.WebApi.Helpers;
+using System.Linq.Expressions;
 
 namespace Services.Common
 {
@@ -59,5 +62,21 @@ namespace Services.Common
         {
             return Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
         }
+
+        /// <summary>
+        /// One page of the records that are not deleted whose name (the column given) holds the common search,
+        /// whatever its case.
+        /// </summary>
+        protected Task<(IEnumerable<T> list, int RecordCount)> Page(PaginationBy paginationBy, Expression<Func<T, string>> name)
+        {
+            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
+            // The search is read through a closure, so that the query takes it as a parameter.
+            Expression<Func<string>> given = () => search;
+            var holds = Expression.Lambda<Func<T, bool>>(Expression.Call(Expression.Call(name.Body, "ToLower", null), "Contains", null, given.Body), name.Parameters);
+            return Page(_repository.Query().Where(x => !EF.Property<bool>(x, "IsDelete")).Where(holds), paginationBy);
+        }
+
+        /// <summary>The MasterEmployee that the user is.</summary>
+        protected int? EmployeeOfUser(int? userId) => userId == null ? null : _unitOfWork.GetRepository<MasterEmployee>().Find(x => x.UserId == userId)?.Id;
     }
 }
