@@ -14,12 +14,12 @@ namespace PeldaTec.Services
         }
 
         /// <summary>
-        /// The prices of the motor that a main group 3 (a motor data row) names: its frame size from its
+        /// The prices of the motor that a main group 3 (a motor data row's MotorId) names: its frame size from its
         /// motor option row, and its power.
         /// </summary>
         public Task<List<BrakeMotorWithoutBrakePriceVM>> GetBrakeMotorWithoutBrakeByMainGroup3Id(int mainGroup3Id)
         {
-            var motor = _unitOfWork.GetRepository<DIBMotorData>().GetById(mainGroup3Id);
+            var motor = _unitOfWork.GetRepository<DIBMotorData>().Find(x => x.MotorId == mainGroup3Id);
             var frameSize = motor == null ? null : _unitOfWork.GetRepository<DIBMO>().Find(x => x.MotorId == motor.MotorId)?.FrameSize;
             var prices = _repository.FindAll(x => x.IsActive && !x.IsDelete && x.FrameSize == frameSize).ToList()
                 .Where(x => decimal.TryParse(x.PowerKW, out var power) && power == motor.MotorPower);

@@ -96,7 +96,7 @@ namespace PeldaTec.Services
             header.WaitingFromDate = DateTime.Now;
         }
 
-        /// <summary>Adds the FOC, waiting for its creator's FOC approver, and mails the approver while FOCCreate is active.</summary>
+        /// <summary>Adds and saves the FOC, waiting for its creator's FOC approver, then mails the approver while FOCCreate is active.</summary>
         public async Task<FOCHeaderVM> Create(CreateFOCHeaderVM createVM, int? userId, List<FOCAttachmentVM> attachments, string documentNo)
         {
             FOCHeader header = _mapper.Map<FOCHeader>(createVM);
@@ -104,6 +104,7 @@ namespace PeldaTec.Services
             (header.DocumentNo, header.IsActive, header.CreatedBy, header.CreatedDate) = (documentNo, true, userId, DateTime.Now);
             Submit(header);
             _repository.Create(header);
+            await Save();
             if (await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleFOCText, "FOCCreate"))
             {
                 MasterEmployee receiver = Of<MasterEmployee>(header.WaitingEmployeeId);

@@ -62,6 +62,16 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public async Task AMotorOfMainGroup3GivesThePricesOfItsFrameSizeAndPower()
+        {
+            await Upload("DIBMO", typeof(DIBMOExcelColumns), new { MotorId = 900, FrameSize = "DR90", BrakeSize = "BE2" });
+            await Upload("DIBMotorData", typeof(DIBMotorDataExcelColumns), new { MotorId = 900, MotorType = "DRN90", MotorPower = 1.5 });
+            await Upload("DIBMotorPrice", typeof(DIBMotorPriceExcelColumns), new { FrameSize = "DR90", PowerKW = "1.5", NonBrake = 800 }, new { FrameSize = "DR90", PowerKW = "2.2", NonBrake = 900 });
+            var prices = (await Get("/api/DIBMotorPrice/GetBrakeMotorWithoutBrakeByMainGroup3Id/900")).AsArray();
+            Assert.Equal(800m, (decimal)prices.Single()["nonBrake"]);
+        }
+
+        [Fact]
         public async Task GearBoxesAreListedByGearUnit()
         {
             await LoadGearBoxes();

@@ -76,6 +76,16 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public async Task AnFOCWhoseSaveFailsMailsNoOne()
+        {
+            var (approver, _) = await Employee("foc-fail-approver");
+            var (_, creator) = await Employee("foc-fail-creator", approver);
+            var form = Form(("MasterCustomerId", "999999"), ("SeedingOEFTypeValue", "Spares"), ("MasterFOCReasonId", _masters.Reason.ToString()), ("Remarks", "No customer"));
+            Assert.Equal(HttpStatusCode.InternalServerError, (await creator.PostAsync("/api/FOC", form)).StatusCode);
+            Assert.DoesNotContain(_mail.Mails, x => x.Contains("To: foc-fail-approver@localhost"));
+        }
+
+        [Fact]
         public async Task FOCsAreListedLockedEditedToggledAndDeleted()
         {
             var (approver, approverClient) = await Employee("foc-list-approver");
