@@ -66,7 +66,7 @@ namespace PeldaTec.WebApi.Controllers
                         Status = null,
                         UserId = userid,
                         ServerPath = _appSettings.ServerPath,
-                        LoggedInUser = employeeList.Where(x => x.Id == userid)?.FirstOrDefault()?.Name,
+                        LoggedInUser = employeeList.Where(x => x.UserId == userid)?.FirstOrDefault()?.Name,
                     };
                     mailRequestDto.Body = await _configureEmailTemplateService.GetBodyByModuleId(MailRequestBodyVM);
                     await _mailService.SendEmailAsync(mailRequestDto, GetEmailSetting(_appSettings), MailRequestBodyVM);
@@ -105,7 +105,7 @@ namespace PeldaTec.WebApi.Controllers
                         Subject = remarks,
                         ServerPath = _appSettings.ServerPath,
                         CustomerName = result.CustomerName,
-                        LoggedInUser = employeeList.Where(x => x.Id == userid)?.FirstOrDefault()?.Name,
+                        LoggedInUser = employeeList.Where(x => x.UserId == userid)?.FirstOrDefault()?.Name,
                     };
                     // The subject is built before the body from the same MailRequestBody, whose
                     // Subject field carries the user's remarks for the template.
@@ -161,7 +161,7 @@ namespace PeldaTec.WebApi.Controllers
                             Subject = editQuotationHeaderVM.Remarks,
                             ServerPath = _appSettings.ServerPath,
                             CustomerName = result.CustomerName,
-                            LoggedInUser = employeeList.Where(x => x.Id == editQuotationHeaderVM.UserId)?.FirstOrDefault()?.Name,
+                            LoggedInUser = employeeList.Where(x => x.UserId == editQuotationHeaderVM.UserId)?.FirstOrDefault()?.Name,
                         };
                         mailRequestDto.Subject = await _configureEmailTemplateService.GetSubjectByModuleId(MailRequestBodyVM);
                         mailRequestDto.Body = await _configureEmailTemplateService.GetBodyByModuleId(MailRequestBodyVM);

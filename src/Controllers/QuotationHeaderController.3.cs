@@ -131,14 +131,14 @@ namespace PeldaTec.WebApi.Controllers
                 if (await _configureEmailTemplateService.IsTemplateActive(_appSettings.ModuleQuotationText, "QuotationUpdate"))
                 {
                     var employeeDetails = _employeeRepository.Query();
-                    emailRequest.ToEmail = employeeDetails.FirstOrDefault(x => x.Id == userId)?.Email;
+                    emailRequest.ToEmail = employeeDetails.FirstOrDefault(x => x.UserId == userId)?.Email;
                     emailRequest.Subject = editQuotationHeaderVM.QuoteNumber + _appSettings.ModuleQuotationText + _appSettings.UpdatedEmailSubject;
 
                     var mailRequestBody = new MailRequestBody
                     {
                         DocNo = editQuotationHeaderVM.QuoteNumber,
-                        UserName = employeeDetails.FirstOrDefault(x => x.Id == userId)?.Name,
-                        ReceiverName = employeeDetails.FirstOrDefault(x => x.Id == userId)?.Name,
+                        UserName = employeeDetails.FirstOrDefault(x => x.UserId == userId)?.Name,
+                        ReceiverName = employeeDetails.FirstOrDefault(x => x.UserId == userId)?.Name,
                         ModuleId = 1,
                         EmailTEmplateName = "QuotationUpdate",
                         Status = ApprovalStatus.Updated.ToString(),
@@ -151,7 +151,7 @@ namespace PeldaTec.WebApi.Controllers
                     await this._mailService.SendEmailAsync(emailRequest, GetEmailSetting(this._appSettings), mailRequestBody);
 
                     //send email creator
-                    if (this._appSettings.IsSendEmailToCreator && mailRequestBody.UserId != userId)
+                    if (this._appSettings.IsSendEmailToCreator && quotationResult.CreatedBy != userId)
                     {
                         emailRequest.ToEmail = employeeDetails.FirstOrDefault(x => x.UserId == quotationResult.CreatedBy)?.Email;
                         mailRequestBody.ReceiverName = employeeDetails.FirstOrDefault(x => x.UserId == quotationResult.CreatedBy)?.Name;

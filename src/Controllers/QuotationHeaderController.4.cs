@@ -63,7 +63,7 @@ namespace PeldaTec.WebApi.Controllers
                         mailrequestbody.UserId = userid;
                         mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;
                         mailrequestbody.ServerPath = _appSettings.ServerPath;
-                        mailrequestbody.LoggedInUser = employees.Where(x => x.Id == userid).FirstOrDefault()?.Name;
+                        mailrequestbody.LoggedInUser = employees.Where(x => x.UserId == userid).FirstOrDefault()?.Name;
                         mailrequest.Body = await _configureEmailTemplateService.GetBodyByModuleId(mailrequestbody);
                         await _mailService.SendEmailAsync(mailrequest, GetEmailSetting(_appSettings), mailrequestbody);
                         // The creator gets a second copy only when enabled in settings and when
@@ -103,7 +103,7 @@ namespace PeldaTec.WebApi.Controllers
                                 mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;
                                 mailrequestbody.ServerPath = _appSettings.ServerPath;
                                 mailrequestbody.CustomerName = quotationApprovalHistoryVM.CustomerName;
-                                mailrequestbody.LoggedInUser = employees.Where(x => x.Id == userid)?.FirstOrDefault()?.Name;
+                                mailrequestbody.LoggedInUser = employees.Where(x => x.UserId == userid)?.FirstOrDefault()?.Name;
                                 // Reject and approve mails take their subject from the template;
                                 // the close mail uses a fixed subject instead. Remarks go into the
                                 // body's Subject field.
@@ -148,7 +148,7 @@ namespace PeldaTec.WebApi.Controllers
                             mailrequestbody.Subject = quotationApprovalHistoryVM.Remarks;
                             mailrequestbody.ServerPath = _appSettings.ServerPath;
                             mailrequestbody.CustomerName = quotationApprovalHistoryVM.CustomerName;
-                            mailrequestbody.LoggedInUser = employees.Where(x => x.Id == userid).FirstOrDefault()?.Name;
+                            mailrequestbody.LoggedInUser = employees.Where(x => x.UserId == userid).FirstOrDefault()?.Name;
                             mailrequest.Subject = await _configureEmailTemplateService.GetSubjectByModuleId(mailrequestbody);
                             mailrequest.Body = await _configureEmailTemplateService.GetBodyByModuleId(mailrequestbody);
                         // If building the PDF throws, the exception is dropped and the approval

@@ -201,6 +201,9 @@ namespace Entities
             modelBuilder.Entity<SeedingComplaintAcceptedStatus>().HasData(SeedData.List<SeedingComplaintAcceptedStatus>("Accepted=Accepted", "NotAccepted=Not Accepted"));
             // The COPS statuses (their codes are CopsStatus).
             modelBuilder.Entity<SeedingCOPSStatus>().HasData(SeedData.List<SeedingCOPSStatus>("Pending=Pending", "Accepted=Accepted", "Transferred=Transferred", "De_Duplicated=De-Duplicated", "Approved=Approved", "Closed=Closed"));
+            // The final approvals of quotations, one a quotation type, that approval limits belong to (1: PP, 2: SD).
+            modelBuilder.Entity<ConfigureFinalApproval>().HasData(new ConfigureFinalApproval { Id = 1, ModulesId = (int)ModuleEnum.Quotation, ApprovalType = "PP" },
+                new ConfigureFinalApproval { Id = 2, ModulesId = (int)ModuleEnum.Quotation, ApprovalType = "SD" });
         }
     }
 }

@@ -166,7 +166,7 @@ namespace PeldaTec.Services
             header.SeedingApprovalStatusValue = header.Approvals.Any(x => x.SeedingApprovalStatusValue == Waiting) ? Waiting : step.Status;
             header.MasterCustomer = null;
             _repository.Update(header);
-            (result.IsEventCompleted, result.SeedingApprovalStatusValue, result.WaitingEmployeeId) = (true, step.Status, step.WaitingEmployeeId);
+            (result.IsEventCompleted, result.SeedingApprovalStatusValue, result.WaitingEmployeeId, result.DocumentOwnerId) = (true, step.Status, step.WaitingEmployeeId, step.WaitingEmployeeId ?? result.DocumentCreatorId);
             return Task.FromResult(result);
         }
 

@@ -31,7 +31,7 @@ namespace WebApi.Tests
         private async Task<(HttpClient Creator, int First, int Final, int Customer)> Chain(string name)
         {
             var (creator, client) = await _api.AddEmployee("Creator " + name, name + "-creator@localhost", name + "-creator");
-            var (first, _) = await _api.AddEmployee("First " + name, name + "-first@localhost");
+            var (first, _) = await _api.AddEmployee("First " + name, name + "-first@localhost", name + "-first");
             var (final, _) = await _api.AddEmployee("Final " + name, name + "-final@localhost");
             int customer = 0;
             _api.Db(context =>
@@ -77,8 +77,8 @@ namespace WebApi.Tests
             return (number, id);
         }
 
-        private Task<HttpResponseMessage> Update(int id, string done) =>
-            _client.PostAsJsonAsync("/api/QuotationHeader/UpdateApprovalStatus", new { quotationHeaderId = id, seedingQuotationTypeValue = "PP", seedingApprovalEventValue = done, remarks = "ok", customerName = "x" });
+        private Task<HttpResponseMessage> Update(int id, string done, HttpClient client = null) =>
+            (client ?? _client).PostAsJsonAsync("/api/QuotationHeader/UpdateApprovalStatus", new { quotationHeaderId = id, seedingQuotationTypeValue = "PP", seedingApprovalEventValue = done, remarks = "ok", customerName = "x" });
 
         [Fact]
         public async Task AQuotationGetsItsNumberTechDataAndMailsAndWaitsForItsApprover()
@@ -115,9 +115,10 @@ namespace WebApi.Tests
 
             var answer = await Json(await creator.PostAsJsonAsync("/api/QuotationHeader/Edit", Quotation(customer, "PP", "PP", id: id, number: number)));
             Assert.Equal(("Record successfully edited", number), ((string)answer["message"], (string)answer["data"]));
-            Assert.Contains(_mail.Mails, x => x.Contains("Subject: " + number + "Quotation updated"));
+            await _client.PostAsJsonAsync("/api/QuotationHeader/Edit", Quotation(customer, "PP", "PP", id: id, number: number));
+            Assert.Equal(2, _mail.Mails.Count(x => x.Contains("Subject: " + number + "Quotation updated") && x.Contains("To: edit-creator@localhost")));
             Assert.Equal(HttpStatusCode.OK, (await creator.PostAsJsonAsync("/api/QuotationHeader/EditApprovalInitiatedQuotation", Quotation(customer, "PP", "PP", id: id))).StatusCode);
-            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationModified " + number) && x.Contains("To: edit-first@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationModified " + number) && x.Contains("To: edit-first@localhost") && x.Contains("by Creator edit"));
         }
 
         [Fact]
@@ -126,15 +127,30 @@ namespace WebApi.Tests
             var (creator, _, final, customer) = await Chain("chain");
             var (number, id) = await Create(creator, customer, selfApproved: false);
 
-            var sent = await Json(await _client.PostAsync($"/api/QuotationHeader/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approve&remarks=go", null));
-            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-first@localhost"));
-            var waiting = await Json(await Update(id, "Approved"));
+            var sent = await Json(await creator.PostAsync($"/api/QuotationHeader/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approve&remarks=go", null));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-first@localhost") && x.Contains("by Creator chain"));
+            var waiting = await Json(await Update(id, "Approved", _mail.Client(await _api.SignIn("chain-first", "pass"))));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-final@localhost") && x.Contains("by First chain"));
             Assert.Equal(("Waiting", final), ((string)waiting["data"]["seedingApprovalStatusValue"], (int)waiting["data"]["waitingEmployeeId"]));
             var done = await Json(await Update(id, "Approved"));
             Assert.Equal("Finalized", (string)done["data"]["seedingApprovalStatusValue"]);
             Assert.Contains(_mail.Mails, x => x.Contains("Subject: QuotationApprove " + number) && x.Contains("To: chain-creator@localhost") && x.Contains(number + ".pdf"));
             var approval = (await Json(await _api.Admin.GetAsync($"/api/QuotationApproval/{id}/PP")))["data"];
             Assert.Equal(new[] { "Approve", "Approved", "Approved" }, approval["history"].AsArray().Select(x => (string)x["seedingApprovalEventValue"]));
+        }
+
+        [Fact]
+        public async Task AnApproverWithAnApprovalLimitOfTheTypeFinalizesWhereTheDiscountLiesInTheRange()
+        {
+            var (creator, first, _, customer) = await Chain("limit");
+            var designation = _api.Stored(new MasterDesignation { Code = "AM-limit", IsActive = true });
+            _api.Db(context => context.Update(context.MasterEmployees.Find(first)).Entity.MasterDesignationId = designation.Id);
+            var limit = _api.Stored(new MasterApprovalLimit { ConfigureFinalApprovalId = 1, MasterDesignationId = designation.Id, EffectiveDate = DateTime.Today, IsActive = true });
+            var range = _api.Stored(new MasterDiscount { SeedingQuotationTypeValue = "PP", EffectiveFrom = DateTime.Today, MinDiscount = 10, MaxDiscount = 20, IsActive = true });
+            var (_, id) = await Create(creator, customer);
+            var done = await Json(await Update(id, "Approved"));
+            _api.Db(context => context.RemoveRange(limit, range));
+            Assert.Equal("Finalized", (string)done["data"]["seedingApprovalStatusValue"]);
         }
 
         [Fact]

@@ -148,9 +148,6 @@ namespace WebApi.Tests
         [Fact]
         public async Task ApprovalLimitsInForceAreTheLatestOfEachDesignationAndGoWithTheirConfiguration()
         {
-            _api.Db(context => context.ConfigureFinalApprovals.AddRange(
-                new ConfigureFinalApproval { Id = 1, ModulesId = 1, ApprovalType = "Discount" },
-                new ConfigureFinalApproval { Id = 2, ModulesId = 2, ApprovalType = "Discount" }));
             var future = DateTime.Today.AddDays(10);
             foreach (var (configuration, designation, date) in new[] { (1, 1, new DateTime(2024, 1, 1)), (1, 1, new DateTime(2025, 1, 1)), (1, 1, future), (1, 2, new DateTime(2024, 6, 1)), (2, 3, new DateTime(2024, 1, 1)) })
             {
@@ -159,7 +156,7 @@ namespace WebApi.Tests
             var again = await _admin.PostAsJsonAsync("/api/MasterApprovalLimit", new { configureFinalApprovalId = 1, masterDesignationId = 2, effectiveDate = new DateTime(2024, 6, 1), isActive = true });
             Assert.Equal(HttpStatusCode.Conflict, again.StatusCode);
 
-            var inForce = (await Json(await _admin.GetAsync("/api/MasterApprovalLimit/GetByEffectiveDate/Quotation/Discount")))["data"].AsArray();
+            var inForce = (await Json(await _admin.GetAsync("/api/MasterApprovalLimit/GetByEffectiveDate/Quotation/PP")))["data"].AsArray();
             Assert.Equal(new[] { "1 2025-01-01", "2 2024-06-01" }, inForce.Select(x => $"{x["masterDesignationId"]} {((string)x["effectiveDate"])[..10]}").Order());
             Assert.Equal(2, (int)(await Json(await _admin.GetAsync("/api/MasterApprovalLimit/GetAllByPagination?PageNumber=1&PageSize=2")))["data"]["items"].AsArray().Count);
             Assert.Equal(HttpStatusCode.BadRequest, (await _admin.DeleteAsync($"/api/MasterApprovalLimit/{(int)inForce[0]["id"]}")).StatusCode);
@@ -167,7 +164,7 @@ namespace WebApi.Tests
             await _admin.PutAsync("/api/MasterApprovalLimit/DeleteByConfigureFinalApprovalId/1", null);
             var left = (await Json(await _admin.GetAsync("/api/MasterApprovalLimit/getalls")))["data"].AsArray();
             Assert.Equal(new[] { 2 }, left.Select(x => (int)x["configureFinalApprovalId"]));
-            Assert.Empty((await Json(await _admin.GetAsync("/api/MasterApprovalLimit/GetByEffectiveDate/Quotation/Discount")))["data"].AsArray());
+            Assert.Empty((await Json(await _admin.GetAsync("/api/MasterApprovalLimit/GetByEffectiveDate/Quotation/PP")))["data"].AsArray());
         }
     }
 }

@@ -108,7 +108,7 @@ namespace PeldaTec.Entities.ViewModel
         public string CustomerName { get; set; }
     }
 
-    /// <summary>An approval step of a quotation, with the employee who owns (created) it.</summary>
+    /// <summary>An approval step of a quotation, with the employee it now waits for, else its creator (DocumentOwnerId).</summary>
     public class QuotationApprovalResponseVM : ApprovalResponseVM
     {
         public int? DocumentOwnerId { get; set; }
