@@ -377,7 +377,7 @@ namespace PeldaTec.WebApi.Controllers
                     if (item.Attachment == null && item.FilePath != null && item.FileName != null)
                     {
                         item.FilePath = item.FilePath.Replace(_appSettings.VirtualPath, "");
-                        item.FilePath = Path.Combine(_appSettings.FilePath, item.FilePath);
+                        item.FilePath = Path.Combine(_appSettings.FilePath, item.FilePath.TrimStart('/'));
                         var attachBytes = await _quotationHeaderService.GetFileByPath(item.FilePath);
                         if (attachBytes != null)
                         {

@@ -81,7 +81,7 @@ namespace PeldaTec.WebApi.Controllers
                         if (ite.Attachment == null && ite.FilePath!=null && ite.FileName != null)
                         {
                             ite.FilePath = ite.FilePath.Replace(_appSettings.VirtualPath, "");
-                            ite.FilePath = Path.Combine(_appSettings.FilePath, ite.FilePath);
+                            ite.FilePath = Path.Combine(_appSettings.FilePath, ite.FilePath.TrimStart('/'));
                             var data = await _quotationHeaderService.GetFileByPath(ite.FilePath);
                             if (data != null)
                             {

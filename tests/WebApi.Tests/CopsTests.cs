@@ -156,7 +156,10 @@ namespace WebApi.Tests
             Assert.StartsWith($"/Files/FlowConversion/{module}/{no}/", pdf);
             Assert.Equal("%PDF", File.ReadAllText("wwwroot" + pdf)[..4]);
 
-            await Add($"Order from {module} {no}", ("ModuleName", module), ("ConvertedId", id.ToString()));
+            string name = Path.GetFileName(pdf);
+            var (_, order) = await Add($"Order from {module} {no}", ("ModuleName", module), ("ConvertedId", id.ToString()), ("COPSAttachmentList[1].FilePath", pdf), ("COPSAttachmentList[1].FileName", name));
+            Assert.Equal("%PDF", File.ReadAllText($"wwwroot/Files/COPS/{order}/{name}")[..4]);
+            Assert.Contains(_mail.Mails, x => x.Contains(name));
             using var scope = _api.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
             Assert.True(module == "Quotation" ? context.Set<QuotationHeader>().Find(id).IsConvertedToCops : context.Set<FOCHeader>().Find(id).IsConvertedToFlow);

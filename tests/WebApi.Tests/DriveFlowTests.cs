@@ -69,6 +69,9 @@ namespace WebApi.Tests
             int addedId = (int)(await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { documentNo = next }))).AsArray().Single()["id"];
             var added = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{addedId}"));
             Assert.Equal(("Finance Fulfilment (Admin)", $"/Files/DriveFlow/{next}/drawing.txt"), ((string)added["currentAssignedToText"], (string)added["attachments"][0]["filePath"]));
+            var (_, back) = await Create("Drawing sent back", ("DriveFlowAttachmentList[1].FilePath", (string)added["attachments"][0]["filePath"]), ("DriveFlowAttachmentList[1].FileName", "back.txt"));
+            Assert.Equal("motor drawing", File.ReadAllText($"wwwroot/Files/DriveFlow/{back}/back.txt"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowCreate {back}\n") && x.Contains("back.txt"));
             Assert.Contains(_mail.Mails, x => x.Contains("Subject: Drive Flow Finance Fulfilment") && x.Contains("To: flow-creator@localhost"));
             using var scope = _api.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
