@@ -361,7 +361,7 @@ namespace PeldaTec.WebApi.Controllers
                     .Where(x => x.OrderNumber == getCopsOderNoVM.OrderNumber)
                     .FirstOrDefault().OrderNumber.ToString());
 
-                resultConversion.Attachments = resultConversion.Attachments.Where(x => x.SeedingValidityTypeValue.ToLower() == "valid" 
+                resultConversion.Attachments = resultConversion.Attachments.Where(x => x.SeedingValidityTypeValue?.ToLower() == "valid" 
                 && getCopsOderNoVM.AttachmentIds.Contains(x.Id)).ToList();
                 foreach (var item in resultConversion.Attachments)
                 {
@@ -589,7 +589,7 @@ namespace PeldaTec.WebApi.Controllers
                     resultConversion.OrderNoList.Add(val.OrderNumber.ToString());
                 }
 
-                resultConversion.Attachments = resultConversion.Attachments.Where(x => x.SeedingValidityTypeValue.ToLower() == "valid").ToList();
+                resultConversion.Attachments = resultConversion.Attachments.Where(x => x.SeedingValidityTypeValue?.ToLower() == "valid").ToList();
                 foreach (var item in resultConversion.Attachments)
                 {
                     item.FilePath = Path.Combine(_appSettings.VirtualPath, item.FilePath);

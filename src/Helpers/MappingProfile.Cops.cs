@@ -21,7 +21,7 @@ namespace PeldaTec.WebApi.Helpers
             CreateMap<ViewQuotationHeaderByIdVM, ConversionToCops>().ForMember(x => x.ConvertedId, o => o.MapFrom(x => x.Id)).ForMember(x => x.DocumentNo, o => o.MapFrom(x => x.QuoteNumber));
             CreateMap<FOCHeaderByIdVM, ConversionToCops>().ForMember(x => x.ConvertedId, o => o.MapFrom(x => x.Id));
             CreateMap<QuotationAttachmentVM, AttachmentToFlowVM>();
-            CreateMap<FOCAttachmentVM, AttachmentToFlowVM>();
+            CreateMap<FOCAttachmentVM, AttachmentToFlowVM>().ForMember(x => x.SeedingValidityTypeValue, o => o.MapFrom(x => "Valid"));
             CreateMap<CreateMailLogCOPSVM, MailLogCOPS>();
             CreateMap<MailLogCOPS, ViewMailLogCOPSVM>();
         }

@@ -7,7 +7,7 @@ namespace PeldaTec.WebApi.Helpers
     {
         /// <summary>
         /// Drive flows, their attachments, work assignments and reminders; a complaint, an FOC, a disassembly report, an
-        /// amendment or a COPS order maps to the data of a new flow (files without a validity are valid).
+        /// amendment or a COPS order maps to the data of a new flow (files without a validity are valid, but a COPS order's are left out).
         /// </summary>
         private void MapDriveFlow()
         {
@@ -30,7 +30,7 @@ namespace PeldaTec.WebApi.Helpers
                 .ForMember(x => x.Subject, o => o.MapFrom(x => x.Remarks)).ForMember(x => x.OrderNoList, o => o.MapFrom(x => new List<string> { x.OANo }));
             CreateMap<ViewCopsHeaderByIdVM, ConversionToFlow>().ForMember(x => x.ConvertedId, o => o.MapFrom(x => x.Id)).ForMember(x => x.OrderNoList, o => o.Ignore());
             CreateMap<ViewAttachmentVM, AttachmentToFlowVM>().ForMember(x => x.SeedingValidityTypeValue, o => o.MapFrom(x => "Valid"));
-            CreateMap<AmendmentAttachmentVM, AttachmentToFlowVM>();
+            CreateMap<AmendmentAttachmentVM, AttachmentToFlowVM>().ForMember(x => x.SeedingValidityTypeValue, o => o.MapFrom(x => x.SeedingValidityTypeValue ?? "Valid"));
             CreateMap<ViewCOPSAttachmentVM, AttachmentToFlowVM>();
         }
     }

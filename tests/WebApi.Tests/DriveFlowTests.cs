@@ -144,11 +144,14 @@ namespace WebApi.Tests
                 object document = module switch
                 {
                     "Complaint" => new Complaint { DocumentNo = no, MasterComplaintType = new MasterComplaintType { Type = "Noise" }, Description = "Gear noise", IsActive = true },
-                    "FOC" => new FOCHeader { DocumentNo = no, MasterCustomer = customer, MasterFOCReason = new MasterFOCReason { Name = "Warranty" }, Remarks = "Gear units", IsActive = true },
+                    "FOC" => new FOCHeader { DocumentNo = no, MasterCustomer = customer, MasterFOCReason = new MasterFOCReason { Name = "Warranty" }, Remarks = "Gear units", IsActive = true,
+                        Attachments = new List<FOCAttachment> { new FOCAttachment { FileName = "po.txt", FilePath = "po.txt" } } },
                     "Disassembly" => new DisassemblyHeader { DocumentNo = no, MasterCustomer = customer, OANo = "OA-1", IsActive = true },
                     "Amendment" => new AmendmentHeader { DocumentNo = no, OANo = "OA-2", Remarks = "Change of ratio", MasterBackupTypeId = backup.Id,
-                        Details = new List<AmendmentDetail> { new AmendmentDetail { MasterAmendmentType = new MasterAmendmentType { Type = "Ratio", ShortName = "RT" } } }, IsActive = true },
-                    _ => new COPSHeader { DocumentNo = no, Subject = "Order by mail", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-9" } }, IsActive = true }
+                        Details = new List<AmendmentDetail> { new AmendmentDetail { MasterAmendmentType = new MasterAmendmentType { Type = "Ratio", ShortName = "RT" } } }, IsActive = true,
+                        Attachments = new List<AmendmentAttachment> { new AmendmentAttachment { FileName = "po.txt", FilePath = "po.txt" } } },
+                    _ => new COPSHeader { DocumentNo = no, Subject = "Order by mail", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-9" } }, IsActive = true,
+                        Attachments = new List<COPSAttachment> { new COPSAttachment { FileName = "po.txt", FilePath = "po.txt" } } }
                 };
                 context.Add(document);
                 context.SaveChanges();
@@ -162,10 +165,13 @@ namespace WebApi.Tests
             if (module == "COPS")
             {
                 Assert.Equal("SO-9", (string)data["orderNoList"].AsArray().Single());
+                Assert.Empty(data["attachments"].AsArray());
             }
             else
             {
-                string file = (string)data["attachments"].AsArray().Single()["filePath"];
+                var files = data["attachments"].AsArray().Select(x => (string)x["filePath"]).ToList();
+                Assert.Equal(module is "FOC" or "Amendment" ? "/Files/po.txt" : null, files.SkipLast(1).SingleOrDefault());
+                string file = files.Last();
                 Assert.StartsWith($"/Files/FlowConversion/{module}/{no}/", file);
                 Assert.StartsWith(module == "Complaint" ? "<header" : "%PDF", File.ReadAllText("wwwroot" + file));
             }
