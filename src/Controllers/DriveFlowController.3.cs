@@ -73,8 +73,7 @@ namespace PeldaTec.WebApi.Controllers
 
                 if (createDriveFlowHeaderVM.DriveFlowAttachmentList != null && createDriveFlowHeaderVM.DriveFlowAttachmentList.Count > 0)
                 {
-                    if (mailRequest.Attachments == null)
-                        mailRequest.Attachments = new List<IFormFile>();
+                    mailRequest.Attachments = new List<IFormFile>();
 
                     foreach (var ite in createDriveFlowHeaderVM.DriveFlowAttachmentList)
                     {

@@ -80,6 +80,15 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public async Task EachOrderNumberMakesAFlowMailedWithTheFile()
+        {
+            Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsync("/api/DriveFlow/create-drive-flow-header", NewFlow("Two orders", ("OrderNoList[0]", "SO-1"), ("OrderNoList[1]", "SO-2")))).StatusCode);
+            var flows = (await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Two orders" }))).AsArray();
+            Assert.Equal(2, flows.Count);
+            Assert.All(flows, f => Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowCreate {f["documentNo"]}\n") && x.Contains("drawing.txt")));
+        }
+
+        [Fact]
         public async Task AnUnmappedCreatorIsRefused()
         {
             var (_, client) = await _mail.Employee("flow-unmapped");
