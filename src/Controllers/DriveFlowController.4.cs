@@ -94,10 +94,10 @@ public partial class DriveFlowController : BaseController<IDriveFlowService>
         {
             editFlowHeaderVM.OrderNumber = docNo;
 
-            var existingData = _driveFlowService.GetDataById(editFlowHeaderVM.Id, userId, false);
+            var existingData = _driveFlowService.GetDataById(editFlowHeaderVM.Id, null, false);
             editFlowHeaderVM.DocumentNo = existingData.Result.DocumentNo;
 
-            if (existingData.Result is null || existingData.Result.EditingBy == userId || (editFlowHeaderVM.IsForceEdit is true))
+            if (existingData.Result is null || existingData.Result.EditingBy == null || existingData.Result.EditingBy == userId || (editFlowHeaderVM.IsForceEdit is true))
             {
 
                 DriveFlowHeaderVM resultData = await _driveFlowService.Modify(editFlowHeaderVM, driveFlowAttachmentList, userId, existingData.Result);

@@ -114,7 +114,9 @@ namespace WebApi.Tests
             int status = _api.Stored(new MasterStatus { Name = "Open", IsActive = true }).Id;
             var edit = new[] { ("Id", id.ToString()), ("DocumentNo", no), ("Subject", "Coupling worn out, replaced"), ("OrderNoList[0]", "SO-77"), ("MasterStatusId", status.ToString()),
                 ("ToUserId", _creatorId.ToString()), ("IsEmailToFlow", "true") };
-            var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit)));
+            await _api.Admin.GetAsync($"/api/DriveFlow/{id}?editable=true");
+            Assert.Equal("Sorry, You cannot perform action as already other user is editing the same record", (string)(await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit))))["message"]);
+            var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit.Append(("IsForceEdit", "true")).ToArray())));
             Assert.Equal("Record successfully edited", (string)answer["message"]);
             Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-creator@localhost"));
             var edited = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{id}"));
