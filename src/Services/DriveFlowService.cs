@@ -82,6 +82,12 @@ namespace PeldaTec.Services
 
         public Task<bool> DeleteAttachmentById(int id) => DeleteAttachment(id);
 
+        /// <summary>Marks the flow deleted, an active one too (its controller refuses none); null where there is none.</summary>
+        public new async Task<bool?> Delete(int id)
+        {
+            return await _repository.Query().Where(x => x.Id == id && !x.IsDelete).ExecuteUpdateAsync(s => s.SetProperty(x => x.IsDelete, true)) > 0 ? true : null;
+        }
+
         public Task<List<MappingDriveFlowEmployeeVM>> GetEmployee(int branchId, int subDepartmentId) => _mappings.GetDriveFlowEmployees(branchId, subDepartmentId);
 
         public async Task<DriveFlowHeaderVM> Create(CreateDriveFlowHeaderVM createVM, List<DriveFlowAttachmentVM> attachments, string documentNo, int? userId)

@@ -89,6 +89,14 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public async Task AnActiveFlowIsDeleted()
+        {
+            var (id, _) = await Create("Active flow deleted");
+            Assert.Equal(HttpStatusCode.OK, (await _api.Admin.DeleteAsync($"/api/DriveFlow/{id}")).StatusCode);
+            Assert.Empty((await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Active flow deleted" }))).AsArray());
+        }
+
+        [Fact]
         public async Task AnUnmappedCreatorIsRefused()
         {
             var (_, client) = await _mail.Employee("flow-unmapped");
