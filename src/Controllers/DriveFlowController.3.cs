@@ -73,15 +73,14 @@ namespace PeldaTec.WebApi.Controllers
 
                 if (createDriveFlowHeaderVM.DriveFlowAttachmentList != null && createDriveFlowHeaderVM.DriveFlowAttachmentList.Count > 0)
                 {
-                    if (mailRequest.Attachments == null)
-                        mailRequest.Attachments = new List<IFormFile>();
+                    mailRequest.Attachments = new List<IFormFile>();
 
                     foreach (var ite in createDriveFlowHeaderVM.DriveFlowAttachmentList)
                     {
                         if (ite.Attachment == null && ite.FilePath!=null && ite.FileName != null)
                         {
                             ite.FilePath = ite.FilePath.Replace(_appSettings.VirtualPath, "");
-                            ite.FilePath = Path.Combine(_appSettings.FilePath, ite.FilePath);
+                            ite.FilePath = Path.Combine(_appSettings.FilePath, ite.FilePath.TrimStart('/'));
                             var data = await _quotationHeaderService.GetFileByPath(ite.FilePath);
                             if (data != null)
                             {

@@ -69,11 +69,31 @@ namespace WebApi.Tests
             int addedId = (int)(await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { documentNo = next }))).AsArray().Single()["id"];
             var added = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{addedId}"));
             Assert.Equal(("Finance Fulfilment (Admin)", $"/Files/DriveFlow/{next}/drawing.txt"), ((string)added["currentAssignedToText"], (string)added["attachments"][0]["filePath"]));
+            var (_, back) = await Create("Drawing sent back", ("DriveFlowAttachmentList[1].FilePath", (string)added["attachments"][0]["filePath"]), ("DriveFlowAttachmentList[1].FileName", "back.txt"));
+            Assert.Equal("motor drawing", File.ReadAllText($"wwwroot/Files/DriveFlow/{back}/back.txt"));
+            Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowCreate {back}\n") && x.Contains("back.txt"));
             Assert.Contains(_mail.Mails, x => x.Contains("Subject: Drive Flow Finance Fulfilment") && x.Contains("To: flow-creator@localhost"));
             using var scope = _api.Services.CreateScope();
             var context = scope.ServiceProvider.GetRequiredService<Entities.RepositoryContext>();
             var notification = context.Notifications.Single(x => x.ReferenceNumber == "DVR" + next);
             Assert.Equal(("Drive Flow", _creatorId), (notification.SubModule, context.UserNotifications.Single(x => x.NotificationId == notification.Id).MasterEmployeeId));
+        }
+
+        [Fact]
+        public async Task EachOrderNumberMakesAFlowMailedWithTheFile()
+        {
+            Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsync("/api/DriveFlow/create-drive-flow-header", NewFlow("Two orders", ("OrderNoList[0]", "SO-1"), ("OrderNoList[1]", "SO-2")))).StatusCode);
+            var flows = (await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Two orders" }))).AsArray();
+            Assert.Equal(2, flows.Count);
+            Assert.All(flows, f => Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowCreate {f["documentNo"]}\n") && x.Contains("drawing.txt")));
+        }
+
+        [Fact]
+        public async Task AnActiveFlowIsDeleted()
+        {
+            var (id, _) = await Create("Active flow deleted");
+            Assert.Equal(HttpStatusCode.OK, (await _api.Admin.DeleteAsync($"/api/DriveFlow/{id}")).StatusCode);
+            Assert.Empty((await Data(_api.Admin.PostAsJsonAsync("/api/DriveFlow/GetByFilter", new { subject = "Active flow deleted" }))).AsArray());
         }
 
         [Fact]
@@ -102,7 +122,9 @@ namespace WebApi.Tests
             int status = _api.Stored(new MasterStatus { Name = "Open", IsActive = true }).Id;
             var edit = new[] { ("Id", id.ToString()), ("DocumentNo", no), ("Subject", "Coupling worn out, replaced"), ("OrderNoList[0]", "SO-77"), ("MasterStatusId", status.ToString()),
                 ("ToUserId", _creatorId.ToString()), ("IsEmailToFlow", "true") };
-            var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit)));
+            await _api.Admin.GetAsync($"/api/DriveFlow/{id}?editable=true");
+            Assert.Equal("Sorry, You cannot perform action as already other user is editing the same record", (string)(await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit))))["message"]);
+            var answer = await Json(await _creator.PutAsync("/api/DriveFlow/edit", Form(edit.Append(("IsForceEdit", "true")).ToArray())));
             Assert.Equal("Record successfully edited", (string)answer["message"]);
             Assert.Contains(_mail.Mails, x => x.Contains($"Subject: FlowTransfer {no}\n") && x.Contains("To: flow-creator@localhost"));
             var edited = await Data(_api.Admin.GetAsync($"/api/DriveFlow/{id}"));
@@ -141,11 +163,14 @@ namespace WebApi.Tests
                 object document = module switch
                 {
                     "Complaint" => new Complaint { DocumentNo = no, MasterComplaintType = new MasterComplaintType { Type = "Noise" }, Description = "Gear noise", IsActive = true },
-                    "FOC" => new FOCHeader { DocumentNo = no, MasterCustomer = customer, MasterFOCReason = new MasterFOCReason { Name = "Warranty" }, Remarks = "Gear units", IsActive = true },
+                    "FOC" => new FOCHeader { DocumentNo = no, MasterCustomer = customer, MasterFOCReason = new MasterFOCReason { Name = "Warranty" }, Remarks = "Gear units", IsActive = true,
+                        Attachments = new List<FOCAttachment> { new FOCAttachment { FileName = "po.txt", FilePath = "po.txt" } } },
                     "Disassembly" => new DisassemblyHeader { DocumentNo = no, MasterCustomer = customer, OANo = "OA-1", IsActive = true },
                     "Amendment" => new AmendmentHeader { DocumentNo = no, OANo = "OA-2", Remarks = "Change of ratio", MasterBackupTypeId = backup.Id,
-                        Details = new List<AmendmentDetail> { new AmendmentDetail { MasterAmendmentType = new MasterAmendmentType { Type = "Ratio", ShortName = "RT" } } }, IsActive = true },
-                    _ => new COPSHeader { DocumentNo = no, Subject = "Order by mail", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-9" } }, IsActive = true }
+                        Details = new List<AmendmentDetail> { new AmendmentDetail { MasterAmendmentType = new MasterAmendmentType { Type = "Ratio", ShortName = "RT" } } }, IsActive = true,
+                        Attachments = new List<AmendmentAttachment> { new AmendmentAttachment { FileName = "po.txt", FilePath = "po.txt" } } },
+                    _ => new COPSHeader { DocumentNo = no, Subject = "Order by mail", OrderNumbers = new List<COPSOrderNumber> { new COPSOrderNumber { OrderNumber = "SO-9" } }, IsActive = true,
+                        Attachments = new List<COPSAttachment> { new COPSAttachment { FileName = "po.txt", FilePath = "po.txt" } } }
                 };
                 context.Add(document);
                 context.SaveChanges();
@@ -159,10 +184,13 @@ namespace WebApi.Tests
             if (module == "COPS")
             {
                 Assert.Equal("SO-9", (string)data["orderNoList"].AsArray().Single());
+                Assert.Empty(data["attachments"].AsArray());
             }
             else
             {
-                string file = (string)data["attachments"].AsArray().Single()["filePath"];
+                var files = data["attachments"].AsArray().Select(x => (string)x["filePath"]).ToList();
+                Assert.Equal(module is "FOC" or "Amendment" ? "/Files/po.txt" : null, files.SkipLast(1).SingleOrDefault());
+                string file = files.Last();
                 Assert.StartsWith($"/Files/FlowConversion/{module}/{no}/", file);
                 Assert.StartsWith(module == "Complaint" ? "<header" : "%PDF", File.ReadAllText("wwwroot" + file));
             }
