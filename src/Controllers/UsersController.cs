@@ -140,12 +140,17 @@ namespace PeldaTec.WebApi.Controllers
                 return BadRequest(new ResponseHelper { Status = 400, Message = "Account is inactive. Please contact to Administrator." });
             }
 
+            var masterEmployee = _masterEmployeeRepository.Find(x => x.UserId == user.Id);
             var claims = new List<Claim>
           {
             new Claim(ClaimTypes.NameIdentifier, user.Id.ToString()),
              new Claim(ClaimTypes.Name, user.UserName.ToString()),
-            new Claim(ClaimTypes.Role, user.RoleName),
+            new Claim(ClaimTypes.Role, user.RoleName ?? ""),
           };
+            if (masterEmployee != null)
+            {
+                claims.AddRange(new[] { new Claim("EmployeeId", masterEmployee.Id.ToString()), new Claim("DesignationId", masterEmployee.MasterDesignationId.ToString()), new Claim("DepartmentId", masterEmployee.MasterDepartmentId.ToString()) });
+            }
 
             var dependencyVM = new TokenDependencyVM()
             {
@@ -180,7 +185,6 @@ namespace PeldaTec.WebApi.Controllers
 
             userDTO.LDAPVerification = _appSettings.LDAPVerification;
             userDTO.PageSize = userDTO.PageSize == 0 ? _appSettings.DefaultPageSize : userDTO.PageSize;
-            var masterEmployee = _masterEmployeeRepository.Find(x => x.UserId == user.Id);
             if (masterEmployee != null)
             {
                 userDTO.EmployeeId = masterEmployee?.Id;

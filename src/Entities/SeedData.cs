@@ -41,8 +41,10 @@ namespace Entities
                 (ModuleEnum.Amendment, "AmendmentCreate AmendmentConvertToFlow"),
                 (ModuleEnum.FOC, "FOCCreate FOCUpdate FOCApprove FOCReject FOCConvertToFlow FOCPendingApproval"),
             };
-            var templates = names.SelectMany(x => x.Names.Split(' ').Select(name => (x.Module, Name: name, Subject: name + " {DocNo}",
-                Body: "Dear {ReceiverName},<br/>" + name + " {DocNo} by {LoggedInUser}.<br/>{Message}<br/>{ServerPath}"))).ToList();
+            // A customer's mails name it too: a customer made through Create or the Excel load has no code.
+            static string Doc(ModuleEnum module) => module == ModuleEnum.Customer ? " {DocNo} {CustomerName}" : " {DocNo}";
+            var templates = names.SelectMany(x => x.Names.Split(' ').Select(name => (x.Module, Name: name, Subject: name + Doc(x.Module),
+                Body: "Dear {ReceiverName},<br/>" + name + Doc(x.Module) + " by {LoggedInUser}.<br/>{Message}<br/>{ServerPath}"))).ToList();
             templates.Add((ModuleEnum.Complaint, "GroupNotification", "{Subject}", "Dear {ReceiverName},<br/>{Message}<br/>{LoggedInUser}"));
             templates.Add((ModuleEnum.Master, "MarQ", "Announcement {MarQName}", "Dear {ReceiverName},<br/>the announcement {MarQName} is added.<br/>{ServerPath}"));
             foreach (string name in new[] { "IndianLinkFile", "IndianLinkURL", "GlobalLinkFile", "GlobalLinkURL" })

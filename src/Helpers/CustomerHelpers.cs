@@ -3,8 +3,8 @@ using System.Security.Claims;
 namespace PeldaTec.WebApi.Helpers
 {
     /// <summary>
-    /// The signed-in user's ids as the token gives them. The tokens of this program carry the user only, so
-    /// the employee, designation and department are null unless a token names them.
+    /// The signed-in user's ids as the token gives them: sign-in names the user's employee with its designation
+    /// and department, which are null for a user without an employee (or an employee without them).
     /// </summary>
     public class ClaimsInfo
     {

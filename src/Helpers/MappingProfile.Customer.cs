@@ -7,7 +7,8 @@ namespace PeldaTec.WebApi.Helpers
     {
         /// <summary>
         /// Customers: their contacts and attachments are mapped on their own, so a customer's map leaves its
-        /// lists to the service; an edit keeps the date the customer was made. A sheet's row is a new customer.
+        /// lists to the service; an edit keeps the date the customer was made, and the employees its approvals wait for
+        /// unless it names them. A sheet's row is a new customer.
         /// </summary>
         private void MapCustomers()
         {
@@ -22,7 +23,9 @@ namespace PeldaTec.WebApi.Helpers
                 .ForMember(x => x.Attachments, o => o.MapFrom(x => x.CustomerCreditAttachment));
             CreateMap<CreateMasterCustomerVM, MasterCustomer>()
                 .ForMember(x => x.CustomerContactInformation, o => o.Ignore())
-                .ForMember(x => x.CreationDate, o => o.Condition(x => x.CreationDate != null));
+                .ForMember(x => x.CreationDate, o => o.Condition(x => x.CreationDate != null))
+                .ForMember(x => x.WaitingEmployeeId, o => o.Condition(x => x.WaitingEmployeeId != null))
+                .ForMember(x => x.PaymentTypeWaitingEmployeeId, o => o.Condition(x => x.PaymentTypeWaitingEmployeeId != null));
             CreateMap<EditMasterCustomerVM, MasterCustomer>()
                 .IncludeBase<CreateMasterCustomerVM, MasterCustomer>()
                 .ForMember(x => x.CreationDate, o => o.Ignore());

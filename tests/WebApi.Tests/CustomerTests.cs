@@ -47,6 +47,10 @@ namespace WebApi.Tests
                 masterCustomerId = id, customerName = "x", customerAprovalTypeValue = type, seedingApprovalEventValue = done, remarks, nextEmployeeId = next
             });
 
+        /// <summary>UpdateCustomer's form of a customer's change that names the customer alone.</summary>
+        private static MultipartFormDataContent Update(int id, string name) =>
+            new() { { new StringContent(JsonSerializer.Serialize(new { id, companyName = name, masterSalesOfficeId = 3 })), "MasterCustomer" } };
+
         [Fact]
         public async Task CustomersAreAddedListedLockedAndEdited()
         {
@@ -141,7 +145,7 @@ namespace WebApi.Tests
             Assert.Equal(second, (int)(await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"]["waitingEmployeeId"]);
 
             Assert.Equal(HttpStatusCode.OK, (await _mail.Client(secondClient).PutAsync($"/api/MasterCustomer/ChangeApprovalStatus?id={id}&SeedingApprovalEventValue=Approved", null)).StatusCode);
-            Assert.Contains(_mail.Mails, x => x.Contains("Subject: PaymentCustomerCreate") && x.Contains("To: prem@localhost"));
+            Assert.Contains(_mail.Mails, x => x.Contains("Subject: PaymentCustomerCreate  Globe Pumps") && x.Contains("To: prem@localhost"));
             Assert.Contains((await Json(await paymentClient.GetAsync("/api/MasterCustomer/GetPendingApproval/Payment")))["data"].AsArray(), x => (int)x["customerId"] == id);
 
             Assert.Equal(HttpStatusCode.OK, (await Approve(paymentClient, id, "Payment", "Approval", "Terms agreed")).StatusCode);
@@ -166,6 +170,37 @@ namespace WebApi.Tests
             var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{await AddForApproval(creator, "Tara Pumps", null, null)}")))["data"];
 
             Assert.Equal((approver, payment, "Waiting"), ((int)customer["waitingEmployeeId"], (int)customer["paymentTypeWaitingEmployeeId"], (string)customer["seedingApprovalStatusValue"]));
+        }
+
+        [Fact]
+        public async Task EditsKeepTheEmployeesThatTheApprovalsWaitFor()
+        {
+            var (_, creator) = await _api.AddEmployee("Kavi Rao", "kavi@localhost", "edit-creator");
+            var (approver, _) = await _api.AddEmployee("Lata Iyer", "lata@localhost");
+            int id = await AddForApproval(creator, "Wait Pumps", approver, approver);
+
+            var edit = Form(("Id", id.ToString()), ("Name", "Wait Pumps"), ("MasterSalesOfficeId", "3"), ("IsForceEdit", "true"), ("CustomerContactInformation[0].Name", "Kavi"));
+            Assert.Equal(HttpStatusCode.OK, (await _api.Admin.PutAsync("/api/MasterCustomer/EditMasterCustomer", edit)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await _mail.Client(_api.Admin).PutAsync("/api/MasterCustomer/UpdateCustomer", Update(id, "Wait Pumps"))).StatusCode);
+            var customer = (await Json(await _api.Admin.GetAsync($"/api/MasterCustomer/{id}")))["data"];
+            Assert.Equal((approver, approver), ((int?)customer["waitingEmployeeId"], (int?)customer["paymentTypeWaitingEmployeeId"]));
+            Assert.Equal(2, _mail.Mails.Count(x => x.Contains("To: lata@localhost") && x.Contains("Subject: CustomerCreate")));
+        }
+
+        [Fact]
+        public async Task TheEmployeeThatApprovedACustomerUpdatesItWithARefreshedToken()
+        {
+            var (_, creator) = await _api.AddEmployee("Mohan Pai", "mohan@localhost", "upd-creator");
+            var (approver, _) = await _api.AddEmployee("Nina Das", "nina@localhost", "upd-approver");
+            int id = await AddForApproval(creator, "Bolt Works", approver, null);
+            var signIn = (await Json(await _api.CreateClient().PostAsJsonAsync("/api/Users/authenticate", new { userName = "upd-approver", password = "pass" })))["data"];
+            var client = _mail.Client(_api.Admin);
+            client.DefaultRequestHeaders.Authorization = new("Bearer", (string)signIn["accessToken"]);
+            Assert.Equal(HttpStatusCode.OK, (await Approve(client, id, "Customer", "Approval", "Fine")).StatusCode);
+
+            var tokens = await Json(await client.PostAsJsonAsync("/api/Users/refresh", new { accessToken = (string)signIn["accessToken"], refreshToken = (string)signIn["refreshToken"] }));
+            client.DefaultRequestHeaders.Authorization = new("Bearer", (string)tokens["accessToken"]);
+            Assert.Equal(HttpStatusCode.OK, (await client.PutAsync("/api/MasterCustomer/UpdateCustomer", Update(id, "Bolt Works"))).StatusCode);
         }
 
         [Fact]

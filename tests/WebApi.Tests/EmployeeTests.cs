@@ -163,6 +163,8 @@ namespace WebApi.Tests
             Assert.Equal("Data not found , Designation :NONE", (string)answer["failedList"].AsArray().Single()["statusMessage"]);
             var stored = (await Get("/api/MasterEmployee/getalls")).AsArray().Single(x => (string)x["name"] == "Bulk One");
             Assert.Equal(("Bulk Works", "bulkone", "Bulk worker"), ((string)stored["department"], (string)stored["username"], (string)stored["actualDesignation"]));
+            var signIn = await _api.CreateClient().PostAsJsonAsync("/api/Users/authenticate", new { userName = "bulkone", password = Password });
+            Assert.Equal((HttpStatusCode.OK, null), (signIn.StatusCode, (string)(await Json(signIn))["data"]?["roleName"]));
 
             var missing = await Upload(columns.Where(x => x != "Department").ToArray(), new { OverWrite = "0", EmpName = "Bulk Four" });
             Assert.Equal(HttpStatusCode.BadRequest, missing.StatusCode);
