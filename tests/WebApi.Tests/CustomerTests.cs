@@ -175,7 +175,7 @@ namespace WebApi.Tests
         [Fact]
         public async Task EditsKeepTheEmployeesThatTheApprovalsWaitFor()
         {
-            var (_, creator) = await _api.AddEmployee("Kavi Rao", "kavi@localhost", "edit-creator");
+            var (_, creator) = await _api.AddEmployee("Kavi Rao", "kavi@localhost", "keep-creator");
             var (approver, _) = await _api.AddEmployee("Lata Iyer", "lata@localhost");
             int id = await AddForApproval(creator, "Wait Pumps", approver, approver);
 
