@@ -85,7 +85,12 @@ namespace PeldaTec.Services
         /// <summary>Marks the flow deleted, an active one too (its controller refuses none); null where there is none.</summary>
         public new async Task<bool?> Delete(int id)
         {
-            return await _repository.Query().Where(x => x.Id == id && !x.IsDelete).ExecuteUpdateAsync(s => s.SetProperty(x => x.IsDelete, true)) > 0 ? true : null;
+            if (_repository.Find(x => x.Id == id && !x.IsDelete) == null)
+            {
+                return null;
+            }
+            await Change(id, record => record.IsDelete = true);
+            return true;
         }
 
         public Task<List<MappingDriveFlowEmployeeVM>> GetEmployee(int branchId, int subDepartmentId) => _mappings.GetDriveFlowEmployees(branchId, subDepartmentId);
