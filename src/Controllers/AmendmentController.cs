@@ -249,6 +249,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [HttpPost("getpaginated")]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> GetPaginated(DatatableRequest searchBy)
         {
             ResponseHelper responseHelper = new ResponseHelper();
