@@ -104,21 +104,29 @@ namespace PeldaTec.WebApi.Controllers
                         SheetData sheetData = workSheet.GetFirstChild<DocumentFormat.OpenXml.Spreadsheet.SheetData>();
                         IEnumerable<DocumentFormat.OpenXml.Spreadsheet.Row> rows = sheetData.Descendants<DocumentFormat.OpenXml.Spreadsheet.Row>();
                         //Read the first Row for header
+                        int headerIndex = 0;
                         foreach (Cell cell in rows.ElementAt(0))
                         {
                             // Header cells must appear in exactly the order of columnList, because
-                            // the next expected name is picked by how many columns have been added
-                            // so far. A header row with more cells than columnList holds throws
+                            // the next expected name is picked by the cell's position in the header
+                            // row. A header row with more cells than columnList holds throws
                             // IndexOutOfRangeException.
-                            var name = columnList[dtTable.Columns.Count];
+                            var name = columnList[headerIndex++];
                             if (name.ToString().ToLower() == GetCellValue(spreadSheetDocument, cell)?.Trim().ToLower())
                             {
-                                dtTable.Columns.Add(GetCellValue(spreadSheetDocument, cell));
+                                if (dtTable.Columns.Count < headerIndex)
+                                {
+                                    dtTable.Columns.Add(GetCellValue(spreadSheetDocument, cell));
+                                }
                             }
                             else
                             {
                                 throw new InvalidExpressionException(name + " column is missing");
                             }
+                        }
+                        if (headerIndex < columnList.Length)
+                        {
+                            throw new InvalidExpressionException(columnList[headerIndex] + " column is missing");
                         }
                         if (dtTable.Columns.Count < columnList.Length)
                         {
