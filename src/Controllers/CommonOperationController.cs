@@ -138,6 +138,13 @@ namespace PeldaTec.WebApi.Controllers
                 // thread before the await.
                 result = await Task.FromResult(_quotationHeaderService.GetDataById_PP(id, GetUserIdFromAccessToken()));
 
+                if (result == null)
+                {
+                    responseHelper.Status = 400;
+                    responseHelper.Message = "Data not found";
+                    return BadRequest(responseHelper);
+                }
+
                 if (result != null)
                 {
                     // The requested print type must match the order type of at least one approved
