@@ -17,10 +17,11 @@ namespace PeldaTec.WebApi.Controllers
     {
         /// <summary>
         /// Route segment names match parameters case-insensitively, so {seedingApprovalEventValue}
-        /// binds to SeedingApprovalEventValue. Because remarks is optional but sits before id, a
-        /// URL with no remarks segment still binds id from the last segment.
+        /// binds to SeedingApprovalEventValue. A URL with no remarks segment is served by the
+        /// second route, which binds id from the last segment.
         /// </summary>
-        [HttpPost(ApiUrlRoute.Complaint.Approval + "/{seedingApprovalEventValue}/{remarks?}/{id}")]
+        [HttpPost(ApiUrlRoute.Complaint.Approval + "/{seedingApprovalEventValue}/{remarks}/{id}")]
+        [HttpPost(ApiUrlRoute.Complaint.Approval + "/{seedingApprovalEventValue}/{id}")]
         public async Task<IActionResult> Approval([FromRoute][Required] int id, [FromRoute][Required] string SeedingApprovalEventValue, [FromRoute] string? remarks)
         {
             ResponseHelper responseHelper = new ResponseHelper();
