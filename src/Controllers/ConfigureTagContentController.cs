@@ -107,7 +107,7 @@ namespace PeldaTec.WebApi.Controllers
                 if (editConfigureTagContentVM.UploadFile != null)
                 {
                     var SavefolderPath = Path.Combine(_appSettings.FilePath, _appSettings.ConfigureContentPathFolderName);
-                    var uploadFileName = Path.GetFileName(editConfigureTagContentVM.UploadFile.FileName);
+                    var uploadFileName = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(editConfigureTagContentVM.UploadFile.FileName);
                     var fileVirtualPath = Path.Combine(_appSettings.ConfigureContentPathFolderName, uploadFileName);
 
                     if (!Directory.Exists(SavefolderPath))

@@ -110,8 +110,8 @@ namespace WebApi.Tests
 
             tag = (await Json(await _admin.GetAsync("/api/ConfigureTagContent/1")))["data"];
             Assert.Equal("Prices are ex works.", (string)tag["content"]);
-            Assert.Equal("/Files/TagContent/terms.txt", (string)tag["filePath"]);
-            Assert.True(File.Exists("wwwroot/Files/TagContent/terms.txt"));
+            Assert.Matches("^/Files/TagContent/[0-9a-f]{32}_terms.txt$", (string)tag["filePath"]);
+            Assert.Equal("terms", File.ReadAllText("wwwroot" + (string)tag["filePath"]));
 
             await _admin.GetAsync("/api/ConfigureTagContent/1?editable=true");
             await _admin.GetAsync("/api/ConfigureTagContent/cancelEditing/1");
