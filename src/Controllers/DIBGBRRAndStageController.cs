@@ -284,7 +284,13 @@ namespace PeldaTec.WebApi.Controllers
             {
                 dIBGBRRAndStageVMs = _mapper.Map<List<BulkDIBGBRRAndStageVM>, List<CreateDIBGBRRAndStageVM>>(_bulkDIBGBRRAndStageVMs);
             }
-            catch(Exception ex){ }
+            catch(Exception ex)
+            {
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
+            }
            
             int rowNumber = 1;
             DIBGBRRAndStage dIBGBRRAndStageModel = new DIBGBRRAndStage();
