@@ -354,7 +354,10 @@ namespace PeldaTec.WebApi.Controllers
             }
             catch (Exception)
             {
-
+                responseHelper.Status = (int)HttpStatusCode.BadRequest;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
             int rowNumber = 1;
 
