@@ -306,7 +306,13 @@ namespace PeldaTec.WebApi.Controllers
             {
                 createDIBMotorPriceVMList = _mapper.Map<List<BulkDIBMotorPriceVM>, List<CreateDIBMotorPriceVM>>(BulkDIBMotorPriceVMList);
             }
-            catch (Exception ex) { }
+            catch (Exception ex)
+            {
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
+            }
 
             int rowNumber = 1;
 
