@@ -268,6 +268,10 @@ namespace PeldaTec.WebApi.Controllers
             {
                 dIBORVMs = _mapper.Map<List<BulkDIBORVM>, List<CreateDIBORVM>>(bulkCsvList);
             } catch (Exception) {                
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
 
             int rowNumber = 1;
