@@ -247,6 +247,10 @@ namespace PeldaTec.WebApi.Controllers
             }
             catch (Exception)
             {
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
               //data binding end.
             int rowNumber = 1;
