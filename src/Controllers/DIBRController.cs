@@ -278,6 +278,10 @@ namespace PeldaTec.WebApi.Controllers
             }
             catch (Exception)
             {
+                responseHelper.Status = StatusCodes.Status400BadRequest;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
 
             int rowNumber = 1;
