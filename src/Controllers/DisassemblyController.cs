@@ -789,6 +789,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [Route("SendPendingApprovalNotification")]
+        [ServiceFilter(typeof(TokenVerify))]
    
         [HttpPost]
         public async Task<IActionResult> SendPendingApprovalNotification( int? employeeId)
