@@ -81,7 +81,7 @@ namespace PeldaTec.WebApi.Controllers
                         {
                             ite.FilePath = ite.FilePath.Replace(_appSettings.VirtualPath, "");
                             ite.FilePath = Path.Combine(_appSettings.FilePath, ite.FilePath.TrimStart('/'));
-                            var data = await _quotationHeaderService.GetFileByPath(ite.FilePath);
+                            var data = IsInsideFolder(_appSettings.FilePath, ite.FilePath) ? await _quotationHeaderService.GetFileByPath(ite.FilePath) : null;
                             if (data != null)
                             {
                                 FormFile file = new FormFile(new MemoryStream(data), 0, data.Length, "Data", ite.FileName)
@@ -100,13 +100,14 @@ namespace PeldaTec.WebApi.Controllers
                         if (ite.Attachment != null)
                         {// for Data 
                             var documnetPath = Path.Combine(_appSettings.FilePath, _appSettings.DriveFlowFolderName, docNumberResult);
-                            var libraryPath = Path.Combine(_appSettings.DriveFlowFolderName, docNumberResult, ite.Attachment.FileName);
+                            var safeFileName = Path.GetFileName(ite.Attachment.FileName);
+                            var libraryPath = Path.Combine(_appSettings.DriveFlowFolderName, docNumberResult, safeFileName);
                             if (!Directory.Exists(documnetPath))
                             {
                                 Directory.CreateDirectory(documnetPath);
                             }
 
-                            string uploadPath = Path.Combine(documnetPath, ite.Attachment.FileName);
+                            string uploadPath = Path.Combine(documnetPath, safeFileName);
                             var file = ite.Attachment;
                             using (var fileStream = new FileStream(uploadPath, FileMode.Create))
                             {
@@ -331,6 +332,16 @@ namespace PeldaTec.WebApi.Controllers
             responseHelper.Message = "Record successfully created";
             responseHelper.Data = createDriveFlowHeaderVM;
             return Ok(responseHelper);
+        }
+
+        private static bool IsInsideFolder(string baseFolder, string path)
+        {
+            string root = Path.GetFullPath(baseFolder);
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                root += Path.DirectorySeparatorChar;
+            }
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
         }
     }
 }
