@@ -61,6 +61,14 @@ public partial class DriveFlowController : BaseController<IDriveFlowService>
                 {
                     string _directoryPath = Path.Combine(_appSettings.FilePath, _appSettings.DriveFlowFolderName, editFlowHeaderVM.DocumentNo);
                     string _databasePath = Path.Combine(_appSettings.DriveFlowFolderName, editFlowHeaderVM.DocumentNo, driveFlowAttachment.Attachment.FileName);
+                    string _rootPath = Path.Combine(_appSettings.FilePath, _appSettings.DriveFlowFolderName);
+                    if (!IsInsideFolder(_rootPath, _directoryPath) || !IsInsideFolder(_rootPath, Path.Combine(_directoryPath, driveFlowAttachment.Attachment.FileName)))
+                    {
+                        response.Status = (int)HttpStatusCode.BadRequest;
+                        response.Message = "Invalid document number or file name";
+                        response.Data = editFlowHeaderVM;
+                        return BadRequest(response);
+                    }
 
                     if (!Directory.Exists(_directoryPath))
                     {
@@ -95,7 +103,7 @@ public partial class DriveFlowController : BaseController<IDriveFlowService>
             editFlowHeaderVM.OrderNumber = docNo;
 
             var existingData = _driveFlowService.GetDataById(editFlowHeaderVM.Id, null, false);
-            editFlowHeaderVM.DocumentNo = existingData.Result.DocumentNo;
+            editFlowHeaderVM.DocumentNo = existingData.Result?.DocumentNo ?? editFlowHeaderVM.DocumentNo;
 
             if (existingData.Result is null || existingData.Result.EditingBy == null || existingData.Result.EditingBy == userId || (editFlowHeaderVM.IsForceEdit is true))
             {
