@@ -570,6 +570,14 @@ namespace PeldaTec.WebApi.Controllers
                             var attachmentName = Path.GetFileName(item.Attachment.FileName);
                             var filePath = Path.Combine(_appSettings.FilePath, _appSettings.FOCFolderName, editFOCVM.DocumentNo);
                             var filename = Path.Combine(_appSettings.FOCFolderName, editFOCVM.DocumentNo, attachmentName);
+                            var baseFolder = Path.GetFullPath(Path.Combine(_appSettings.FilePath, _appSettings.FOCFolderName)) + Path.DirectorySeparatorChar;
+                            var targetFolder = Path.GetFullPath(filePath + Path.DirectorySeparatorChar);
+                            if (!targetFolder.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase) || targetFolder.Length <= baseFolder.Length)
+                            {
+                                responseHelper.Status = 400;
+                                responseHelper.Message = "Failed request";
+                                return BadRequest(responseHelper);
+                            }
                             if (!Directory.Exists(filePath))
                             {
                                 Directory.CreateDirectory(filePath);
