@@ -32,6 +32,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost]
         [Route("send")]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> SendMail([FromForm] MailRequest request)
         {
             try
