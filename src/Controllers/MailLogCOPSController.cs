@@ -49,6 +49,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [HttpPost]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> Add(CreateMailLogCOPSVM createMailLogCOPSVM)
         {
             ResponseHelper responseHelper = new ResponseHelper();
