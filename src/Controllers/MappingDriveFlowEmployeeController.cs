@@ -119,6 +119,9 @@ namespace PeldaTec.WebApi.Controllers
                     responseHelper.Data = createMapping;
                     return Conflict(responseHelper);
                 }
+            }
+            foreach (var SubDepartmentId in createMapping.MasterSubDepartmentIds)
+            {
                 createMapping.MasterSubDepartmentId = SubDepartmentId.MasterSubDepartmentId;
                 await _mappingDriveFlowEmployeeService.Create(createMapping, GetUserIdFromAccessToken());
                 await _mappingDriveFlowEmployeeService.Save();
