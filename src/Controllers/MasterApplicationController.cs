@@ -157,7 +157,7 @@ namespace PeldaTec.WebApi.Controllers
                     }
                 }
             }
-            paginatedBy.OrderBy = orderBy;
+            paginatedBy.OrderBy = orderBy.TrimEnd(',');
 
             List<SearchBy> searchs = new List<SearchBy>();
 
