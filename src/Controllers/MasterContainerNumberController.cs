@@ -297,6 +297,7 @@ namespace PeldaTec.WebApi.Controllers
                     }
                     if (!string.IsNullOrEmpty(createContainerNumberVM.FrieghtTerm) && createContainerNumberVM.FrieghtTerm.ToLower() != "null")
                     {
+                        createContainerNumberVM.FrieghtTerm = createContainerNumberVM.FrieghtTerm.Trim();
                         var term = _masterFreightTerm.Find(x => x.Term.Trim().ToLower() == createContainerNumberVM.FrieghtTerm.ToLower());
                         if (term == null)
                         {
@@ -374,7 +375,9 @@ namespace PeldaTec.WebApi.Controllers
                         EditMasterContainerNumberVM editcontainerVM = _mapper.Map<CreateMasterContainerNumberVM, EditMasterContainerNumberVM>(createContainerNumberVM);
 
                         var container = await _masterContainerNumberService.FindByCondition(x => x.Name == editcontainerVM.Name
-                                                                                        && x.Number == editcontainerVM.Number);
+                                                                                        && x.Number == editcontainerVM.Number
+                                                                                        && !x.IsDelete
+                                                                                        && x.IsActive);
                         editcontainerVM.Id = container.Id;
                         editcontainerVM.IsActive = true;
                         editcontainerVM.IsForceEdit = true;
