@@ -137,6 +137,8 @@ namespace PeldaTec.WebApi.Controllers
                 var resultC = _services.CreateCustomer(createCustomerVM);
                 if (resultC == null || resultC.Success == false)
                     return new BadRequestObjectResult(new ErrorResponse(resultC != null ? resultC.Error : "Unable to save."));
+                if (resultC.data is ApprovalResponseVM savedCustomer)
+                    createCustomerVM.Id = (int?)savedCustomer.CustomerId ?? createCustomerVM.Id;
 
 
                 #endregion Create Customer
@@ -194,10 +196,11 @@ namespace PeldaTec.WebApi.Controllers
                 var saveObj = _services.CreateCustomer(createCustomerVM);
                 if (saveObj == null || saveObj.Success == false)
                     return new BadRequestObjectResult(new ErrorResponse(saveObj != null ? saveObj.Error : "Unable to save."));
+                if (saveObj.data is ApprovalResponseVM savedCustomer)
+                    createCustomerVM.Id = (int?)savedCustomer.CustomerId ?? createCustomerVM.Id;
 
-                // Approver lookup, auto-approval and mail all sit inside the attachment check, so
-                // a customer created with no attachments gets none of them.
-                if (attachmentList != null && attachmentList.Count() > 0)
+                // Approver lookup, auto-approval and mail run for every new customer; only the
+                // attachment store below depends on attachments being present.
                 {
                     var ownerId = 0;
                     CreateMasterCustomerApprovalHistoryVM AutoApprovalHistoryVm = null;
@@ -340,11 +343,14 @@ namespace PeldaTec.WebApi.Controllers
 
                     _logger.LogInfo($"{createCustomerVM.CompanyName} Email Sending Successfully.");
 
-                    // Attachments are stored after the mails are sent and against the request Id.
-                    var AttachmentResult = _globalAttachmentService.CreateCustomerAttachment(attachmentList, createCustomerVM.Id, ClaimInfo.userId, "Customer");
+                    // Attachments are stored after the mails are sent and against the saved customer's Id.
+                    if (attachmentList != null && attachmentList.Count() > 0)
+                    {
+                        var AttachmentResult = _globalAttachmentService.CreateCustomerAttachment(attachmentList, createCustomerVM.Id, ClaimInfo.userId, "Customer");
 
-                    if (AttachmentResult == null || AttachmentResult.Success == false)
-                        _logger.LogError("master customer attachment Error.");
+                        if (AttachmentResult == null || AttachmentResult.Success == false)
+                            _logger.LogError("master customer attachment Error.");
+                    }
 
                     #endregion Attachment
                 }
