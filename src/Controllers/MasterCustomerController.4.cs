@@ -62,13 +62,14 @@ namespace PeldaTec.WebApi.Controllers
                 {
 
                     var fileName = Path.GetFileName(item.Attachment.FileName);
+                    var storedFileName = System.Guid.NewGuid().ToString("N") + "_" + fileName;
                     var folderPath = Path.Combine(_appSettings.FilePath, _appSettings.CustomerFolderName);
-                    var fileRoute = Path.Combine(_appSettings.CustomerFolderName, fileName);
+                    var fileRoute = Path.Combine(_appSettings.CustomerFolderName, storedFileName);
                     if (!Directory.Exists(folderPath))
                     {
                         Directory.CreateDirectory(folderPath);
                     }
-                    var path = Path.Combine(folderPath, fileName);
+                    var path = Path.Combine(folderPath, storedFileName);
                     using (var fileStream = new FileStream(path, FileMode.Create))
                     {
                         item.Attachment.CopyTo(fileStream);

@@ -65,7 +65,8 @@ namespace WebApi.Tests
 
             var acme = await Customer(client, "Acme Gears");
             int id = (int)acme["customerId"];
-            Assert.Equal("/Files/Customer/acme-kyc.pdf", (string)acme["attachments"][0]["filePath"]);
+            string kyc = (string)acme["attachments"][0]["filePath"];
+            Assert.Matches("^/Files/Customer/[0-9a-f]{32}_acme-kyc.pdf$", kyc);
             Assert.Equal("acme-kyc.pdf", (string)(await Json(await client.GetAsync($"/api/MasterCustomer/GetAttachment/{id}")))["data"][0]["fileName"]);
             Assert.Contains((await Json(await client.GetAsync("/api/MasterCustomer/GetAllByPagination?PageNumber=1&PageSize=50")))["data"]["items"].AsArray(), x => (int)x["customerId"] == id);
             var page = (await Json(await client.PostAsJsonAsync("/api/MasterCustomer/GetByFilterPagination?PageNumber=1&PageSize=10", new { name = "acme gear" })))["data"];
@@ -95,7 +96,12 @@ namespace WebApi.Tests
             var updated = (await Json(await client.GetAsync($"/api/MasterCustomer/{id}")))["data"];
             Assert.Equal(("Acme Gear Works Ltd", "5000"), ((string)updated["name"], (string)updated["billingAmount"]));
             Assert.Equal(new[] { "Asha", "Meera", "Ravi" }, updated["customerContactInformation"].AsArray().Select(x => (string)x["name"]).Order());
-            Assert.Contains(updated["attachments"].AsArray(), x => (string)x["filePath"] == "/Files/Customer/acme-gst.pdf");
+            Assert.Contains(updated["attachments"].AsArray(), x => ((string)x["filePath"]).StartsWith("/Files/Customer/") && ((string)x["filePath"]).EndsWith("_acme-gst.pdf"));
+
+            var other = Form(("Name", "Other Gears"), ("MasterSalesOfficeId", "907"), ("BillingAddress", "3 Mill Road"), ("ShippingAddress", "4 Dock Road"), ("CustomerAttachmentList[0].SystemName", "KYC"));
+            AddFile(other, "CustomerAttachmentList[0].Attachment", "acme-kyc.pdf", "%PDF other");
+            Assert.Equal("Record successfully created", (string)(await Json(await client.PostAsync("/api/MasterCustomer/Create", other)))["message"]);
+            Assert.Equal("%PDF kyc", File.ReadAllText("wwwroot" + kyc));
         }
 
         [Fact]
