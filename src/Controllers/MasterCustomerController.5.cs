@@ -950,6 +950,7 @@ namespace PeldaTec.WebApi.Controllers
                         editCustomerVm.IsForceEdit = true;
                         editCustomerVm.Id = customerId.Value;
                         List<CustomerContactInformationVM> customerContactVmAdd = new List<CustomerContactInformationVM>();
+                        bool customerContactFailed = false;
                         // Loads all stored contacts. Each row contact is then compared against
                         // every customer's contacts, not only this customer's.
                         var customerContactInfo = _CustomerContractInfoRepository.GetAll();
@@ -965,7 +966,8 @@ namespace PeldaTec.WebApi.Controllers
                             if (customerContactExist != null)
                             {
                                 id = FailedRecord(mlist, id, createCustomerVM, "Customer contact already exist ");
-                                continue;
+                                customerContactFailed = true;
+                                break;
                             }
                             // Only contacts with no exact three-field match are queued for adding.
                             if (customerContactId == null || customerContactId == 0)
@@ -979,6 +981,10 @@ namespace PeldaTec.WebApi.Controllers
                                 customerContactVmAdd.Add(customerContactInformationVM);
                             }
                         }
+                        if (customerContactFailed)
+                        {
+                            continue;
+                        }
 
 
                         // Before editing, the linked container number must carry the same freight
@@ -990,7 +996,7 @@ namespace PeldaTec.WebApi.Controllers
                             && x.MasterDeliveryTermId == editCustomerVm.MasterDeliveryTermId && x.PF == editCustomerVm.PF);
                             if (data)
                             {
-                                await this._masterCustomerService.Modify(editCustomerVm, customerContactInformationList, customerAttachmentList, userID);
+                                await this._masterCustomerService.Modify(editCustomerVm, customerContactVmAdd, customerAttachmentList, userID);
                             }
                             else
                             {
