@@ -54,7 +54,7 @@ namespace PeldaTec.WebApi.Controllers
                             if (item.Id ==0 || item.Id == null)
                             {
                                 string file = Path.Combine(_appSettings.FilePath, _appSettings.AmendmentFolderName);
-                                string attachmentFileName = Path.GetFileName(item.Attachment.FileName);
+                                string attachmentFileName = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(item.Attachment.FileName);
                                 string partialPath = Path.Combine(_appSettings.AmendmentFolderName, attachmentFileName);
                                 //Check if the amendment folder exists
                                 if (!Directory.Exists(file))
@@ -94,7 +94,7 @@ namespace PeldaTec.WebApi.Controllers
                 var customerNumber = _CustomerContractInfoRepository.GetAll();
                 foreach (var item in editCustomerVM.CustomerContactInformation)
                 {
-                    var customerExist = customerNumber.Where(cus => cus.Name == item.Name && cus.Mobile == item.Mobile && cus.Email == item.Email).FirstOrDefault();
+                    var customerExist = customerNumber.Where(cus => cus.Id != item.Id && cus.Name == item.Name && cus.Mobile == item.Mobile && cus.Email == item.Email).FirstOrDefault();
                     if (customerExist != null)
                     {
                         response.Status = 409;
