@@ -264,6 +264,10 @@ namespace PeldaTec.WebApi.Controllers
             }
             catch (Exception)
             {
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
             int rowNumber = 1;
             var HSNCodesXMLVMForEntity = new MasterHSNCodesXML();
