@@ -118,7 +118,7 @@ namespace PeldaTec.WebApi.Controllers
                 return BadRequest(responseHelper);
             }
 
-            //add new record for each master payment term sent from front end
+            //check each master payment term sent from front end, then add a new record for each
             foreach (var PaymentTermId in createMasterPaymentTermBindingVM.MasterPaymentTermIds)
             {
                 //check if data already exist for selected master payment term id
@@ -135,7 +135,10 @@ namespace PeldaTec.WebApi.Controllers
 
                     return Conflict(responseHelper);
                 }
+            }
 
+            foreach (var PaymentTermId in createMasterPaymentTermBindingVM.MasterPaymentTermIds)
+            {
                 createMasterPaymentTermBindingVM.MasterPaymentTermId = PaymentTermId.MasterPaymentTermId; 
                 await _masterPaymentTermBindingService.Create(createMasterPaymentTermBindingVM, GetUserIdFromAccessToken());
 
