@@ -133,6 +133,12 @@ namespace PeldaTec.WebApi.Controllers
                 return Conflict(responseHelper);
             }
             MasterStatusVM x = await _masterStatusService.GetDataById(editMasterStatusVM.Id, null);
+            if (x == null)
+            {
+                responseHelper.Status = 204;
+                responseHelper.Message = "Data not found";
+                return NoContent();
+            }
             if (x.IsClosingStatus == true && !editMasterStatusVM.IsClosingStatus)
             {
                 responseHelper.Status = 400;
