@@ -59,6 +59,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [HttpPost]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> Add(CreatePerformaInvoiceHeaderVM createPerformaInvoiceHeaderVM)
         {
             ResponseHelper ResponseHelper = new ResponseHelper();
