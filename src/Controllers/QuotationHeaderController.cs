@@ -81,7 +81,13 @@ namespace PeldaTec.WebApi.Controllers
                     if (item.Attachment == null && item.FilePath != null && item.FileName != null)
                     {
                         item.FilePath = item.FilePath.Replace(_appSettings.VirtualPath, "");
-                        item.FilePath = Path.Combine(_appSettings.FilePath, item.FilePath.Trim());
+                        item.FilePath = Path.Combine(_appSettings.FilePath, item.FilePath.Trim().TrimStart('/'));
+                        if (!IsWithinFolder(_appSettings.FilePath, item.FilePath))
+                        {
+                            _response.Status = StatusCodes.Status400BadRequest;
+                            _response.Message = "Invalid file path";
+                            return BadRequest(_response);
+                        }
 
                         byte[] bytes = await _quotationHeaderService.GetFileByPath(item.FilePath);
 
@@ -102,14 +108,14 @@ namespace PeldaTec.WebApi.Controllers
 
                     if (!Directory.Exists(filenameSql))
                         Directory.CreateDirectory(filenameSql);
-                    var path = Path.Combine(filenameSql, item.Attachment.FileName);
+                    var path = Path.Combine(filenameSql, Path.GetFileName(item.Attachment.FileName));
                     using (var stream = new FileStream(path, FileMode.Create))
                     {
                         item.Attachment.CopyTo(stream);
                     }
 
                     var vm = new QuotationAttachmentVM();
-                    vm.FileName = item.Attachment.FileName;
+                    vm.FileName = Path.GetFileName(item.Attachment.FileName);
                     vm.FilePath = filenameSave;
                     vm.CreatedDate = DateTime.Now;
                     vm.CreatedBy = userid;
@@ -141,7 +147,7 @@ namespace PeldaTec.WebApi.Controllers
 
                         item.FileName = item.FileName;
                         item.FilePath = filePath;
-                        item.FileType = item.FileType != null ? item.FileType : Path.GetExtension(item.Attachment.FileName);
+                        item.FileType = item.FileType != null ? item.FileType : Path.GetExtension(item.Attachment?.FileName ?? item.FileName);
                     }
                     detailsList.Add(item);
                 }
