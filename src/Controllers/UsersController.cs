@@ -135,7 +135,7 @@ namespace PeldaTec.WebApi.Controllers
             {
                 return BadRequest(new ResponseHelper { Status = 400, Message = "Username or password is incorrect. Try again." });
             }
-            if (!user.IsActive && user.IsDelete)
+            if (!user.IsActive || user.IsDelete)
             {
                 return BadRequest(new ResponseHelper { Status = 400, Message = "Account is inactive. Please contact to Administrator." });
             }
@@ -451,7 +451,10 @@ namespace PeldaTec.WebApi.Controllers
 
             await _userService.UpdateProfilePhoto(userId, userProfilePhotoVM);
 
-            userProfilePhotoVM.ProfilePhotoPath = Path.Combine(_appSettings.VirtualPath, userProfilePhotoVM.ProfilePhotoPath);
+            if (!string.IsNullOrEmpty(userProfilePhotoVM.ProfilePhotoPath))
+            {
+                userProfilePhotoVM.ProfilePhotoPath = Path.Combine(_appSettings.VirtualPath, userProfilePhotoVM.ProfilePhotoPath);
+            }
 
             responseHelper.Status = 200;
             responseHelper.Message = "Profile Photo updated successfully";
