@@ -881,8 +881,8 @@ namespace PeldaTec.WebApi.Controllers
 
                     var customerContactInformationList = new List<CustomerContactInformationVM>();
 
-                    // Attachments are written under FilePath/CustomerFolderName. Only the relative
-                    // CustomerFolderName/fileName is kept as FilePath on the record.
+                    // Attachments are written under FilePath/CustomerFolderName, each under a name of its
+                    // own. Only the relative CustomerFolderName/storedFileName is kept as FilePath on the record.
                     if (createCustomerVM.CustomerAttachmentList != null && createCustomerVM.CustomerAttachmentList.Count > 0)
                     {
 
@@ -891,15 +891,14 @@ namespace PeldaTec.WebApi.Controllers
                             // GetFileName keeps only the name part of the uploaded name, so files
                             // are always written inside the customer folder.
                             var fileName = Path.GetFileName(item.Attachment.FileName);
+                            var storedFileName = Guid.NewGuid().ToString("N") + "_" + fileName;
                             var folderpath = Path.Combine(_appSettings.FilePath, _appSettings.CustomerFolderName);
-                            var filepath = Path.Combine(_appSettings.CustomerFolderName, fileName);
+                            var filepath = Path.Combine(_appSettings.CustomerFolderName, storedFileName);
                             if (!Directory.Exists(folderpath))
                             {
                                 Directory.CreateDirectory(folderpath);
                             }
-                            var fullPath = Path.Combine(folderpath, fileName);
-                            // FileMode.Create replaces an existing file of the same name. Two
-                            // attachments with equal names share one file on disk.
+                            var fullPath = Path.Combine(folderpath, storedFileName);
                             using (var stream = new FileStream(fullPath, FileMode.Create))
                             {
                                 item.Attachment.CopyTo(stream);

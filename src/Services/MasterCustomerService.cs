@@ -371,12 +371,13 @@ namespace PeldaTec.Services
             foreach (var item in attachments.Where(x => x.Attachment != null))
             {
                 string fileName = Path.GetFileName(item.Attachment.FileName);
-                using (var stream = new FileStream(Path.Combine(_appSettings.FilePath, moduleName, fileName), FileMode.Create))
+                string storedFileName = Guid.NewGuid().ToString("N") + "_" + fileName;
+                using (var stream = new FileStream(Path.Combine(_appSettings.FilePath, moduleName, storedFileName), FileMode.Create))
                 {
                     item.Attachment.CopyTo(stream);
                 }
                 var attachment = _mapper.Map<MasterCustomerAttachment>(item);
-                (attachment.Id, attachment.MasterCustomerId, attachment.FileName, attachment.FilePath) = (0, masterCustomerId, fileName, Path.Combine(moduleName, fileName));
+                (attachment.Id, attachment.MasterCustomerId, attachment.FileName, attachment.FilePath) = (0, masterCustomerId, fileName, Path.Combine(moduleName, storedFileName));
                 (attachment.CreatedBy, attachment.CreatedDate) = (userId, DateTime.Now);
                 _attachments.Create(attachment);
             }
