@@ -118,7 +118,7 @@ namespace PeldaTec.WebApi.Controllers
                             }
                             item.FileName = item.FileName;
                             item.FilePath = relativePath;
-                            item.FileType = item.FileType != null ? item.FileType : Path.GetExtension(item.Attachment.FileName);
+                            item.FileType = item.FileType != null ? item.FileType : Path.GetExtension(item.Attachment?.FileName ?? item.FileName);
                         }
                         quotationDetails.Add(item);
                     }
