@@ -280,6 +280,10 @@ namespace PeldaTec.WebApi.Controllers
             }
             catch (Exception)
             {
+                responseHelper.Status = 400;
+                responseHelper.Message = "Invalid File";
+                responseHelper.Data = responseVm;
+                return BadRequest(responseHelper);
             }
 
 
