@@ -294,7 +294,7 @@ namespace PeldaTec.WebApi.Controllers
                 }
             }
 
-            paginationBy.OrderBy = orderBy;
+            paginationBy.OrderBy = orderBy.TrimEnd(',');
 
             var searchByData = new List<global::Entities.ViewModel.SearchBy>();
             var columnWiseSearching = new List<ColumnWiseSearching>();
