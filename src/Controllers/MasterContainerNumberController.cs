@@ -322,6 +322,7 @@ namespace PeldaTec.WebApi.Controllers
                     }
                     if (!string.IsNullOrEmpty(createContainerNumberVM.DeliveryTerm) && createContainerNumberVM.DeliveryTerm.ToLower() != "null")
                     {
+                        createContainerNumberVM.DeliveryTerm = createContainerNumberVM.DeliveryTerm.Trim();
                         var term = _masterDeliveryTerm.Find(x => x.Term.Trim().ToLower() == createContainerNumberVM.DeliveryTerm.ToLower());
                         if (term == null)
                         {
