@@ -98,6 +98,16 @@ namespace WebApi.Tests
         }
 
         [Fact]
+        public async Task ABindingOfATermAlreadyBoundAddsNoneOfItsTerms()
+        {
+            var bind = (int[] ids) => _admin.PostAsJsonAsync("/api/MasterPaymentTermBinding/Add", new { seedingPaymentTermTypeValue = "Bound", isActive = true, masterPaymentTermIds = ids.Select(id => new { masterPaymentTermId = id }) });
+            Assert.Equal(HttpStatusCode.OK, (await bind(new[] { 1 })).StatusCode);
+            Assert.Equal(HttpStatusCode.Conflict, (await bind(new[] { 2, 1 })).StatusCode);
+            var all = (await Json(await _admin.GetAsync("/api/MasterPaymentTermBinding/getalls")))["data"].AsArray();
+            Assert.Equal(new[] { 1 }, all.Where(x => (string)x["seedingPaymentTermTypeValue"] == "Bound").Select(x => (int)x["masterPaymentTermId"]));
+        }
+
+        [Fact]
         public async Task ADiscountIsCheckedAgainstTheRangeInEffectForItsType()
         {
             foreach (var (from, min, max) in new[] { ("2020-01-01", 0, 10), (Yesterday, 5, 20), ("2099-01-01", 0, 50) })

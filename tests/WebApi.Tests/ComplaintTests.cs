@@ -157,8 +157,11 @@ namespace WebApi.Tests
             await _admin.PostAsync($"/api/Complaint/Approval/Redirect/to level A/{id}", null);
             complaint = await Get(id);
             Assert.Equal((levelA, "Redirected"), ((int)complaint["waitingEmployeeId"], (string)complaint["complaintStatusValue"]));
+            Assert.Equal(HttpStatusCode.OK, (await _admin.PostAsync($"/api/Complaint/Approval/CLOSE/{id}", null)).StatusCode);
+            complaint = await Get(id);
+            Assert.Equal("Closed", (string)complaint["complaintStatusValue"]);
             var history = complaint["approvalHistory"].AsArray();
-            Assert.Equal(new[] { "CREATE", "Approval", "Redirect" }, history.Select(x => (string)x["seedingApprovalEventValue"]));
+            Assert.Equal(new[] { "CREATE", "Approval", "Redirect", "CLOSE" }, history.Select(x => (string)x["seedingApprovalEventValue"]));
             Assert.Equal(("Overheat admin", "please check", "fine"), ((string)history[0]["toEmployee"], (string)history[0]["remarks"], (string)history[1]["remarks"]));
         }
 

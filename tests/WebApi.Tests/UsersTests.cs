@@ -51,6 +51,11 @@ namespace WebApi.Tests
         {
             var client = _api.CreateClient();
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/Users/getalls")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync("/api/Mail/send", Form(("ToEmail", "anyone@localhost"), ("Subject", "s"), ("Body", "b")))).StatusCode);
+            foreach (var url in new[] { "/api/MailLogCOPS", "/api/PerformaInvoiceHeader", "/api/Amendment/getpaginated", "/api/Disassembly/SendPendingApprovalNotification" })
+            {
+                Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync(url, Body(new { mailUid = "1" }))).StatusCode);
+            }
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", ExpiredToken());
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/Users/getalls")).StatusCode);
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", "not-a-token");
@@ -80,6 +85,8 @@ namespace WebApi.Tests
             user = (await Json(await client.GetAsync($"/api/Users/{id}")))["data"];
             Assert.Equal("clerk2", (string)user["userName"]);
             Assert.False((bool)user["isActive"]);
+            var inactive = await _api.CreateClient().PostAsJsonAsync("/api/Users/authenticate", new { userName = "clerk2", password = "Welcome@123" });
+            Assert.Equal("Account is inactive. Please contact to Administrator.", (string)(await Json(inactive))["message"]);
 
             await client.DeleteAsync($"/api/Users/{id}");
             var all = await Json(await client.GetAsync("/api/Users/getalls"));
