@@ -470,7 +470,7 @@ namespace PeldaTec.WebApi.Controllers
             return Ok(new ResponseHelper() { Status = StatusCodes.Status201Created, Message = $"New  {driveFlowHeaderModel.FlowNumberId} Added Successfully" });
         }
 
-        // Left out: Edit stands again, fuller, in DriveFlowController.4.cs, which is the one built (see the README).
+        // Left out: Edit stands again, fuller, in DriveFlowController.EditAndReminderEmail.cs, which is the one built (see the README).
 #if DRIVEFLOW_EDIT_BY_FLOW_STATUS
         [HttpPut]
         [ServiceFilter(typeof(TokenVerify))]

@@ -509,7 +509,7 @@ namespace PeldaTec.WebApi.Controllers
             file.ContentType = contentType;
             return file;
         }
-        // Left out: UpdateApprovalStatus stands again, fuller, in MasterCustomerController.8.cs, which takes this
+        // Left out: UpdateApprovalStatus stands again, fuller, in MasterCustomerController.UpdateApprovalStatus.cs, which takes this
         // route (see the README).
 #if CUSTOMER_APPROVAL_BY_STATE
         [HttpPost("UpdateApprovalStatus")]

@@ -17,7 +17,7 @@ namespace PeldaTec.WebApi.Controllers
 {
     public partial class MasterCustomerController : BaseController<IMasterCustomerService>
     {
-        // Left out: Create stands again in MasterCustomerController.4.cs, which is the one built (see the README).
+        // Left out: Create stands again in MasterCustomerController.Create.cs, which is the one built (see the README).
 #if CUSTOMER_CREATE_BY_DESIGNATION
         [HttpPost]
         public async Task<IActionResult> Create([FromForm(Name = "MasterCustomer")][ModelBinder(typeof(JsonWithFilesFormDataModelBinder))] CreateMasterCustomerVM createCustomerVM)
