@@ -117,14 +117,15 @@ namespace PeldaTec.Services
             foreach (var item in createVM.DriveFlowAttachmentList?.Where(x => x.Attachment != null) ?? Enumerable.Empty<DriveFlowAttachmentModelVM>())
             {
                 string folder = Path.Combine(_appSettings.DriveFlowFolderName, number);
+                string fileName = Path.GetFileName(item.Attachment.FileName);
                 Directory.CreateDirectory(Path.Combine(_appSettings.FilePath, folder));
-                using (var stream = new FileStream(Path.Combine(_appSettings.FilePath, folder, item.Attachment.FileName), FileMode.Create))
+                using (var stream = new FileStream(Path.Combine(_appSettings.FilePath, folder, fileName), FileMode.Create))
                 {
                     await item.Attachment.CopyToAsync(stream);
                 }
                 attachments.Add(new DriveFlowAttachmentVM
                 {
-                    FileName = item.Attachment.FileName, FilePath = Path.Combine(folder, item.Attachment.FileName), SeedingValidityTypeValue = item.SeedingValidityTypeValue,
+                    FileName = fileName, FilePath = Path.Combine(folder, fileName), SeedingValidityTypeValue = item.SeedingValidityTypeValue,
                     SystemName = item.SystemName, Date = item.Date, MasterSubAttachmentTypeId = item.MasterSubAttachmentTypeId, CreatedBy = userId, CreatedDate = DateTime.Now
                 });
             }
