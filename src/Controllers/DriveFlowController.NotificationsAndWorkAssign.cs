@@ -6,6 +6,7 @@ using PeldaTec.Contracts;
 using PeldaTec.Entities.Models;
 using PeldaTec.Entities.Payload;
 using PeldaTec.Entities.ViewModel;
+using PeldaTec.WebApi.Filters;
 using PeldaTec.WebApi.Helpers;
 using AllModules = PeldaTec.PeldaTec.WebApi.Helpers.EnumList.ModuleEnum;
 using LoggerService;
@@ -87,6 +88,7 @@ namespace PeldaTec.WebApi.Controllers
         }
 
         [HttpGet("SendPendingApprovalNotification")]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> SendPendingApprovalNotification(int? employeeId)
         {
             var responsePayload = new ResponseHelper();

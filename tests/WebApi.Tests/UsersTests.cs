@@ -51,6 +51,7 @@ namespace WebApi.Tests
         {
             var client = _api.CreateClient();
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/Users/getalls")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/DriveFlow/SendPendingApprovalNotification")).StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync("/api/Mail/send", Form(("ToEmail", "anyone@localhost"), ("Subject", "s"), ("Body", "b")))).StatusCode);
             foreach (var url in new[] { "/api/MailLogCOPS", "/api/PerformaInvoiceHeader", "/api/Amendment/getpaginated", "/api/Disassembly/SendPendingApprovalNotification" })
             {
