@@ -76,7 +76,9 @@ namespace WebApi.Tests
 
             Assert.Equal(1, (int)(await Json(await client.GetAsync($"/api/MasterCustomer/{id}?editable=true")))["data"]["editingBy"]);
             var edit = Form(("Id", id.ToString()), ("Name", "Acme Gear Works"), ("MasterSalesOfficeId", "907"), ("BillingAddress", "1 Mill Road"), ("ShippingAddress", "2 Dock Road"),
-                ("CustomerContactInformation[0].Name", "Ravi"), ("CustomerContactInformation[0].Email", "ravi@acme"), ("CustomerContactInformation[0].Mobile", "9001"));
+                ("CustomerContactInformation[0].Name", "Ravi"), ("CustomerContactInformation[0].Email", "ravi@acme"), ("CustomerContactInformation[0].Mobile", "9001"),
+                ("CustomerContactInformation[1].Id", acme["customerContactInformation"][0]["id"].ToString()), ("CustomerContactInformation[1].Name", "Asha"),
+                ("CustomerContactInformation[1].Email", "asha@acme"), ("CustomerContactInformation[1].Mobile", "9000"));
             Assert.Equal("Record successfully edited", (string)(await Json(await client.PutAsync("/api/MasterCustomer/EditMasterCustomer", edit)))["message"]);
             await client.GetAsync($"/api/MasterCustomer/{id}?editable=true");
             await client.GetAsync($"/api/MasterCustomer/cancelEditing/{id}");
