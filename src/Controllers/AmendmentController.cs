@@ -494,16 +494,6 @@ namespace PeldaTec.WebApi.Controllers
             return Ok(responseHelper);
         }
 
-        private static bool IsInsideFolder(string baseFolder, string path)
-        {
-            string root = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder);
-            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
-            {
-                root += Path.DirectorySeparatorChar;
-            }
-            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
-        }
-
         [HttpPut("{id},{isActive}")]
         [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> ToogleStatus(int id, bool isActive)

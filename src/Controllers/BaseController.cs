@@ -128,10 +128,6 @@ namespace PeldaTec.WebApi.Controllers
                         {
                             throw new InvalidExpressionException(columnList[headerIndex] + " column is missing");
                         }
-                        if (dtTable.Columns.Count < columnList.Length)
-                        {
-                            throw new InvalidExpressionException(columnList[dtTable.Columns.Count] + " column is missing");
-                        }
 
                         int rowCount = 0;
                         // This loop walks the header row again, so rowCount skips the first row
@@ -170,6 +166,20 @@ namespace PeldaTec.WebApi.Controllers
                 throw;
             }
 
+        }
+
+        /// <summary>
+        /// Whether the path lies inside the folder (not the folder itself), once both are made full.
+        /// </summary>
+        [ApiExplorerSettings(IgnoreApi = true)]
+        protected static bool IsInsideFolder(string baseFolder, string path)
+        {
+            string root = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder);
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                root += Path.DirectorySeparatorChar;
+            }
+            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
         }
 
         private static int CellReferenceToIndex(Cell cell)

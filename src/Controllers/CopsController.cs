@@ -999,13 +999,6 @@ namespace PeldaTec.WebApi.Controllers
         #endregion
         #region Internal method
 
-        private static bool IsInsideFolder(string baseFolder, string path)
-        {
-            var basePath = Path.GetFullPath(string.IsNullOrEmpty(baseFolder) ? "." : baseFolder)
-                .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
-            return Path.GetFullPath(path).StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
-        }
-
         private ViewAsPdf PDFDownload(string viewName, ViewQuotationHeaderByIdVM viewQuotationHeaderByIdVM)
         {
             string host = HttpContext.Request.Scheme + "://" + HttpContext.Request.Host.Value;

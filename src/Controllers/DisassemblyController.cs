@@ -551,16 +551,6 @@ namespace PeldaTec.WebApi.Controllers
             return pdf;
         }
 
-        private static bool IsInsideFolder(string baseFolder, string path)
-        {
-            string fullBase = Path.GetFullPath(baseFolder);
-            if (!fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
-            {
-                fullBase += Path.DirectorySeparatorChar;
-            }
-            return Path.GetFullPath(path).StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
-        }
-
         [Route("")]
         [ServiceFilter(typeof(TokenVerify))]
         [HttpPut]

@@ -333,15 +333,5 @@ namespace PeldaTec.WebApi.Controllers
             responseHelper.Data = createDriveFlowHeaderVM;
             return Ok(responseHelper);
         }
-
-        private static bool IsInsideFolder(string baseFolder, string path)
-        {
-            string root = Path.GetFullPath(baseFolder);
-            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
-            {
-                root += Path.DirectorySeparatorChar;
-            }
-            return Path.GetFullPath(path).StartsWith(root, StringComparison.Ordinal);
-        }
     }
 }

@@ -570,9 +570,7 @@ namespace PeldaTec.WebApi.Controllers
                             var attachmentName = Path.GetFileName(item.Attachment.FileName);
                             var filePath = Path.Combine(_appSettings.FilePath, _appSettings.FOCFolderName, editFOCVM.DocumentNo);
                             var filename = Path.Combine(_appSettings.FOCFolderName, editFOCVM.DocumentNo, attachmentName);
-                            var baseFolder = Path.GetFullPath(Path.Combine(_appSettings.FilePath, _appSettings.FOCFolderName)) + Path.DirectorySeparatorChar;
-                            var targetFolder = Path.GetFullPath(filePath + Path.DirectorySeparatorChar);
-                            if (!targetFolder.StartsWith(baseFolder, StringComparison.OrdinalIgnoreCase) || targetFolder.Length <= baseFolder.Length)
+                            if (!IsInsideFolder(Path.Combine(_appSettings.FilePath, _appSettings.FOCFolderName), filePath))
                             {
                                 responseHelper.Status = 400;
                                 responseHelper.Message = "Failed request";

@@ -62,7 +62,7 @@ namespace PeldaTec.WebApi.Controllers
                 {
 
                     var fileName = Path.GetFileName(item.Attachment.FileName);
-                    var storedFileName = System.Guid.NewGuid().ToString("N") + "_" + fileName;
+                    var storedFileName = Guid.NewGuid().ToString("N") + "_" + fileName;
                     var folderPath = Path.Combine(_appSettings.FilePath, _appSettings.CustomerFolderName);
                     var fileRoute = Path.Combine(_appSettings.CustomerFolderName, storedFileName);
                     if (!Directory.Exists(folderPath))

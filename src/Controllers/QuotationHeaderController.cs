@@ -108,14 +108,15 @@ namespace PeldaTec.WebApi.Controllers
 
                     if (!Directory.Exists(filenameSql))
                         Directory.CreateDirectory(filenameSql);
-                    var path = Path.Combine(filenameSql, Path.GetFileName(item.Attachment.FileName));
+                    var fileName = Path.GetFileName(item.Attachment.FileName);
+                    var path = Path.Combine(filenameSql, fileName);
                     using (var stream = new FileStream(path, FileMode.Create))
                     {
                         item.Attachment.CopyTo(stream);
                     }
 
                     var vm = new QuotationAttachmentVM();
-                    vm.FileName = Path.GetFileName(item.Attachment.FileName);
+                    vm.FileName = fileName;
                     vm.FilePath = filenameSave;
                     vm.CreatedDate = DateTime.Now;
                     vm.CreatedBy = userid;
