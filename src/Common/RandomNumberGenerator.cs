@@ -14,10 +14,9 @@ namespace PeldaTec.WebApi.Common
             // not share a time-based seed.
             var Ran = new Random(Guid.NewGuid().GetHashCode());
             string Generated = "";
-            // Next(1, 10) yields one digit from 1 to 9.
-            Generated += Ran.Next(1, 10);
-            // The digit is left-padded with '3' to eight characters, e.g. 7 becomes "33333337", so
-            // there are only nine possible results.
+            // Next(10000000, 100000000) yields a number of eight digits, so the padding below
+            // leaves it as it is.
+            Generated += Ran.Next(10000000, 100000000);
             return Generated.PadLeft(StartNumber, '3');
         }
     }

@@ -4,5 +4,7 @@ namespace Contract.Common
     {
         IRepository<T> GetRepository<T>() where T : class;
         Task SaveAsync();
+        /// <summary>Starts a transaction that the saves join until it is committed; where it is not, they are undone.</summary>
+        Task<Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction> BeginTransactionAsync();
     }
 }

@@ -293,6 +293,7 @@ namespace PeldaTec.WebApi.Controllers
                 }
 
             }
+            searchBy1.Add(new SearchBy { ColumnWiseSearching = columnWiseSearching });
             returnBy.SearchBy = searchBy1;
 
 

@@ -633,15 +633,16 @@ namespace PeldaTec.WebApi.Controllers
 
             
 
+            var employee = _employeeRepository.Find(x => x.UserId == userId);
             if (editComplaintVM.SeedingComplaintStatusCode == _appSettings.ComplaintRedirectStatusCode &&
-                editComplaintVM.LevelAAdministratorDepartmentId == userId)
+                editComplaintVM.LevelAAdministratorDepartmentId != null && editComplaintVM.LevelAAdministratorDepartmentId == employee?.MasterDepartmentId)
             {
                 response.Status = StatusCodes.Status500InternalServerError;
                 response.Message = "You cannot redirect the complaint.";
                 return StatusCode(StatusCodes.Status500InternalServerError, response);
             }
             else if (editComplaintVM.SeedingComplaintStatusCode == _appSettings.ComplaintRedirectStatusCode &&
-                editComplaintVM.LevelAAdministratorDepartmentId != userId)
+                editComplaintVM.AdministratorId != employee?.Id)
             {
                 response.Status = StatusCodes.Status500InternalServerError;
                 response.Message = "Only Administrator can redirect the complaint.";
@@ -703,15 +704,16 @@ namespace PeldaTec.WebApi.Controllers
 
 
 
+            var employee = _employeeRepository.Find(x => x.UserId == userId);
             if (editComplaintVM.SeedingComplaintStatusCode == _appSettings.ComplaintRedirectStatusCode &&
-                editComplaintVM.LevelAAdministratorDepartmentId == userId)
+                editComplaintVM.LevelAAdministratorDepartmentId != null && editComplaintVM.LevelAAdministratorDepartmentId == employee?.MasterDepartmentId)
             {
                 response.Status = StatusCodes.Status500InternalServerError;
                 response.Message = "You cannot redirect the complaint.";
                 return StatusCode(StatusCodes.Status500InternalServerError, response);
             }
             else if (editComplaintVM.SeedingComplaintStatusCode == _appSettings.ComplaintRedirectStatusCode &&
-                editComplaintVM.LevelAAdministratorDepartmentId != userId)
+                editComplaintVM.AdministratorId != employee?.Id)
             {
                 response.Status = StatusCodes.Status500InternalServerError;
                 response.Message = "Only Administrator can redirect the complaint.";

@@ -598,6 +598,7 @@ namespace PeldaTec.WebApi.Controllers
 
         [HttpPost]
         [Route("AcceptCops")]
+        [ServiceFilter(typeof(TokenVerify))]
         public async Task<IActionResult> AcceptCops(AcceptrCopsVM acceptrCopsVM)
         {
             ResponseHelper responseHelper = new ResponseHelper();

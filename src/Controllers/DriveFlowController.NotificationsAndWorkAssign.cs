@@ -153,9 +153,9 @@ namespace PeldaTec.WebApi.Controllers
 
                 return Ok(new { Response = HttpContext.Response.StatusCode });
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return Ok(new { Response = "Exception", Exception = ex });
+                return StatusCode(StatusCodes.Status500InternalServerError, new { Response = "Exception" });
             }
         }
 

@@ -172,6 +172,7 @@ namespace PeldaTec.WebApi.Controllers
                     cwss.Add(cws);
                 }
             }
+            searchs.Add(new SearchBy { ColumnWiseSearching = cwss });
             paginatedBy.SearchBy = searchs;
 
             var paginatedResult = await _applicationService.GetPaginated(paginatedBy);

@@ -776,7 +776,7 @@ namespace PeldaTec.WebApi.Controllers
                         }
 
                         EditMasterEmployeeVM editemployeeVM = _mapper.Map<CreateMasterEmployeeVM, EditMasterEmployeeVM>(createEmployeeVM);
-                        var empData = empoyeeList.FirstOrDefault(x => x.Name == editemployeeVM.Name && x.Email == editemployeeVM.Email);
+                        var empData = empoyeeList.FirstOrDefault(x => x.Name == editemployeeVM.Name && x.MasterDepartmentId == editemployeeVM.MasterDepartmentId && x.IsActive);
                         int empId = empData.Id;
                         int? empUserId = empData.UserId;
                         editemployeeVM.IsActive = true;

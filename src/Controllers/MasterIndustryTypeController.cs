@@ -133,6 +133,7 @@ namespace PeldaTec.WebApi.Controllers
                 }
             }
 
+            searchByList.Add(new SearchBy { ColumnWiseSearching = columnWiseSearchList });
             paginationBy.SearchBy = searchByList;
             ReturnBy<MasterIndustryTypeVM> returnBy = await _industryTypeService.GetPaginated(paginationBy);
             DatatableResponse<MasterIndustryTypeVM> datatableResponse = new DatatableResponse<MasterIndustryTypeVM>();

@@ -145,6 +145,7 @@ namespace PeldaTec.WebApi.Controllers
             }
 
 
+            searchByList.Add(new SearchBy { ColumnWiseSearching = allColumn });
             cmnpagination.SearchBy = searchByList;
 
 

@@ -87,8 +87,7 @@ namespace PeldaTec.WebApi.Controllers
                     columnWiseSearchings.Add(ColumnWiseSearch);
                 }
             }
-            // The SearchBy list set here stays empty; the column-wise searches gathered above are
-            // not attached to paginationBy.
+            searchBys.Add(new SearchBy { ColumnWiseSearching = columnWiseSearchings });
             paginationBy.SearchBy = searchBys;
             var result = await _roleService.GetPaginated(paginationBy);
             var response = new DatatableResponse<Role>();

@@ -309,6 +309,7 @@ namespace PeldaTec.WebApi.Controllers
                 }
             }
 
+            searchByData.Add(new global::Entities.ViewModel.SearchBy { ColumnWiseSearching = columnWiseSearching });
             paginationBy.SearchBy = searchByData;
 
             var result = await _userService.GetPaginated(paginationBy);
@@ -382,9 +383,9 @@ namespace PeldaTec.WebApi.Controllers
             return Ok(responseHelper);
         }
 
-        [HttpPut("ChangePassword/{oldPassword},{newPassword}")]
+        [HttpPut("ChangePassword")]
         [ServiceFilter(typeof(TokenVerify))]
-        public async Task<IActionResult> ChangePassword(string oldPassword, string newPassword)
+        public async Task<IActionResult> ChangePassword([FromForm] string oldPassword, [FromForm] string newPassword)
         {
             ResponseHelper? objHelper = new ResponseHelper();
             var userName = GetUserNameFromAccessToken();
@@ -428,6 +429,14 @@ namespace PeldaTec.WebApi.Controllers
             var userId = GetUserIdFromAccessToken().Value;
             if (userProfileModelVM.ProfilePic != null)
             {
+                // Only an image of up to 5 MB goes into the served photo folder.
+                if (!new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }.Contains(Path.GetExtension(userProfileModelVM.ProfilePic.FileName).ToLowerInvariant())
+                    || userProfileModelVM.ProfilePic.Length > 5 * 1024 * 1024)
+                {
+                    responseHelper.Status = 400;
+                    responseHelper.Message = "Only a jpg, jpeg, png, gif or bmp image of up to 5 MB can be the profile photo";
+                    return BadRequest(responseHelper);
+                }
                 string Filepath = Path.Combine(_appSettings.FilePath, _appSettings.UserProfilePhotoFolderName, Convert.ToString(userId));
 
                 string fileName = Path.GetFileName(userProfileModelVM.ProfilePic.FileName);

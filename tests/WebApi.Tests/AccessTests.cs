@@ -30,6 +30,7 @@ namespace WebApi.Tests
 
             var page = await Json(await _admin.PostAsJsonAsync("/api/Role/getpaginated", Table("sal")));
             Assert.Equal("Sales", (string)page["data"]["data"][0]["name"]);
+            Assert.Empty((await Json(await _admin.PostAsJsonAsync("/api/Role/getpaginated", Table("sal", "name", "office"))))["data"]["data"].AsArray());
 
             await _admin.PutAsJsonAsync("/api/Role", new { id, name = "Sales office", isActive = true });
             await _admin.PutAsync($"/api/Role/{id},false", null);

@@ -62,6 +62,7 @@ namespace WebApi.Tests
             int id = (int)amendment["id"];
             Assert.Contains((await Json(await _api.Admin.GetAsync("/api/Amendment/GetAllByPagination?PageNumber=1&PageSize=50")))["data"]["items"].AsArray(), x => (int)x["id"] == id);
             Assert.Single((await Json(await _api.Admin.PostAsync("/api/Amendment/getpaginated", Body(Table("oa-200")))))["data"]["data"].AsArray());
+            Assert.Empty((await Json(await _api.Admin.PostAsync("/api/Amendment/getpaginated", Body(Table("oa-200", "documentNo", "none")))))["data"]["data"].AsArray());
             Assert.Single((await Json(await _api.Admin.PostAsync("/api/Amendment/GetByFilterPagination?PageNumber=1&PageSize=10", Body(new { oaNo = "oa-200" }))))["data"]["items"].AsArray());
             Assert.Single((await Json(await _api.Admin.PostAsync("/api/Amendment/GetByFilter", Body(new { documentNo = (string)amendment["documentNo"] }))))["data"].AsArray());
 

@@ -174,13 +174,13 @@ namespace WebApi.Tests
         public static JsonContent Body(object value) => JsonContent.Create(value);
 
         /// <summary>
-        /// A data table's request for the first page of ten rows.
+        /// A data table's request for the first page of ten rows, ordered by its column, which may be searched.
         /// </summary>
-        public static object Table(string search = "") => new
+        public static object Table(string search = "", string column = "id", string columnSearch = "") => new
         {
             draw = 1, start = 0, length = 10, search = new { value = search },
             order = new[] { new { column = 0, dir = "asc" } },
-            columns = new[] { new { data = "id", search = new { value = "" } } }
+            columns = new[] { new { data = column, search = new { value = columnSearch } } }
         };
     }
 

@@ -128,6 +128,13 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.OK, (await _admin.DeleteAsync($"/api/Complaint/DeleteAttachment/{attachments[0]["id"]}")).StatusCode);
             Assert.Equal(HttpStatusCode.NoContent, (await _admin.DeleteAsync($"/api/Complaint/DeleteAttachment/{attachments[0]["id"]}")).StatusCode);
 
+            var (chief, chiefClient) = await _api.AddEmployee("Vibration chief", "vibrationchief@localhost", "vibrationchief");
+            var (levelA, _) = await _api.AddEmployee("Vibration level A", "vibrationlevela@localhost");
+            var redirect = new[] { ("Id", id.ToString()), ("AdministratorId", chief.ToString()), ("LevelAAdministratorEmployeeId", levelA.ToString()) };
+            Assert.Equal("Only Administrator can redirect the complaint.", (string)(await Json(await _admin.PutAsync("/api/Complaint/Edit_V1", Form(matrix, "Redirect", redirect))))["message"]);
+            Assert.Equal(HttpStatusCode.OK, (await chiefClient.PutAsync("/api/Complaint/", Form(matrix, "Redirect", redirect))).StatusCode);
+            Assert.Equal(levelA, (int)(await Get(id))["waitingEmployeeId"]);
+
             Assert.Equal(HttpStatusCode.BadRequest, (await _admin.DeleteAsync($"/api/Complaint/{id}")).StatusCode);
             await _admin.PutAsync($"/api/Complaint/{id},false", null);
             Assert.Equal(HttpStatusCode.OK, (await _admin.DeleteAsync($"/api/Complaint/{id}")).StatusCode);

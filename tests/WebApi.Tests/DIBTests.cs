@@ -49,6 +49,9 @@ namespace WebApi.Tests
             Assert.Equal(new[] { "BE05", "BE1" }, sizes.Select(x => (string)x["name"]));
             Assert.Equal(25m, (decimal)await Get($"/api/DIBMO/GetHRHFPriceByMainGroup3IdAndBreakSizeId/7/{sizes[1]["id"]}"));
             Assert.Equal(30m, (decimal)await Get("/api/DIBMO/GetTFPriceByMainGroup3Id/7"));
+
+            Assert.Empty((await Upload("DIBMO", typeof(DIBMOExcelColumns), new { FrameSize = "DR80", BrakeSize = "BE2" }))["successList"].AsArray());
+            Assert.Equal(2, (await Get("/api/DIBMO/GetBreakSize/7")).AsArray().Count);
         }
 
         [Fact]

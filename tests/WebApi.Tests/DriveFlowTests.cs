@@ -1,6 +1,8 @@
 using System.Net;
 using System.Net.Http.Json;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using PeldaTec.Entities.Models;
 using Xunit;
@@ -247,6 +249,11 @@ namespace WebApi.Tests
             int before = _mail.Mails.Count(x => x.Contains($"PendingFlow {no}"));
             Assert.Equal(HttpStatusCode.OK, (await _creator.PostAsJsonAsync("/api/DriveFlow/DriveFlowServicePendingFlowSubmit", new { masterEmployeeId = _desk })).StatusCode);
             Assert.Equal(before + 1, _mail.Mails.Count(x => x.Contains($"PendingFlow {no}")));
+
+            var unmailed = _api.WithWebHostBuilder(web => web.ConfigureAppConfiguration((_, config) =>
+                config.AddInMemoryCollection(new Dictionary<string, string> { ["AppSettings:Port"] = "1" }))).CreateClient();
+            var failed = await unmailed.PostAsJsonAsync("/api/DriveFlow/DriveFlowServicePendingFlowSubmit", new { masterEmployeeId = _desk });
+            Assert.Equal((HttpStatusCode.InternalServerError, "{\"response\":\"Exception\"}"), (failed.StatusCode, await failed.Content.ReadAsStringAsync()));
         }
 
         [Fact]

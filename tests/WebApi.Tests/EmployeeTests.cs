@@ -165,6 +165,9 @@ namespace WebApi.Tests
             Assert.Equal(("Bulk Works", "bulkone", "Bulk worker"), ((string)stored["department"], (string)stored["username"], (string)stored["actualDesignation"]));
             var signIn = await _api.CreateClient().PostAsJsonAsync("/api/Users/authenticate", new { userName = "bulkone", password = Password });
             Assert.Equal((HttpStatusCode.OK, null), (signIn.StatusCode, (string)(await Json(signIn))["data"]?["roleName"]));
+            var edited = (await Json(await Upload(columns, new { OverWrite = "1", EmpName = "Bulk One", Department = "Bulk Works", Designation = "BLK", Email = "b1new@localhost", UserName = "bulkone" })))["data"];
+            Assert.Equal("Record successfully edited", (string)edited["successList"][0]["statusMessage"]);
+            Assert.Equal("b1new@localhost", (string)(await Get("/api/MasterEmployee/getalls")).AsArray().Single(x => (string)x["name"] == "Bulk One")["email"]);
 
             var missing = await Upload(columns.Where(x => x != "Department").ToArray(), new { OverWrite = "0", EmpName = "Bulk Four" });
             Assert.Equal(HttpStatusCode.BadRequest, missing.StatusCode);

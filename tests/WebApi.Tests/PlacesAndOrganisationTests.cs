@@ -99,6 +99,8 @@ namespace WebApi.Tests
             {
                 var table = await Json(await _admin.PostAsJsonAsync($"/api/{list}/getpaginated", Table(Value(list, 'A'))));
                 Assert.Equal(id, (int)table["data"]["data"].AsArray().Single()["id"]);
+                table = await Json(await _admin.PostAsJsonAsync($"/api/{list}/getpaginated", Table(column: key, columnSearch: Value(list, 'B'))));
+                Assert.Equal(Value(list, 'B'), (string)table["data"]["data"].AsArray().Single()[key]);
             }
 
             Assert.Null((await Json(await _admin.GetAsync($"/api/{list}/{id}")))["data"]["editingBy"]);

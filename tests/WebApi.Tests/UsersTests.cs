@@ -53,7 +53,7 @@ namespace WebApi.Tests
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/Users/getalls")).StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.GetAsync("/api/DriveFlow/SendPendingApprovalNotification")).StatusCode);
             Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync("/api/Mail/send", Form(("ToEmail", "anyone@localhost"), ("Subject", "s"), ("Body", "b")))).StatusCode);
-            foreach (var url in new[] { "/api/MailLogCOPS", "/api/PerformaInvoiceHeader", "/api/Amendment/getpaginated", "/api/Disassembly/SendPendingApprovalNotification" })
+            foreach (var url in new[] { "/api/MailLogCOPS", "/api/PerformaInvoiceHeader", "/api/Amendment/getpaginated", "/api/Disassembly/SendPendingApprovalNotification", "/api/Cops/AcceptCops" })
             {
                 Assert.Equal(HttpStatusCode.Unauthorized, (await client.PostAsync(url, Body(new { mailUid = "1" }))).StatusCode);
             }
@@ -78,6 +78,7 @@ namespace WebApi.Tests
             var page = await Json(await client.PostAsJsonAsync("/api/Users/getpaginated", Table("cle")));
             Assert.Equal(1, (int)page["data"]["recordsTotal"]);
             Assert.Equal("clerk", (string)page["data"]["data"][0]["userName"]);
+            Assert.Equal(0, (int)(await Json(await client.PostAsJsonAsync("/api/Users/getpaginated", Table("cle", "userName", "none"))))["data"]["recordsTotal"]);
 
             var user = (await Json(await client.GetAsync($"/api/Users/{id}")))["data"];
             user["userName"] = "clerk2";
@@ -101,10 +102,13 @@ namespace WebApi.Tests
             int id = (int)added["data"]["id"];
             var client = await _api.SignIn("owner", "first");
 
-            Assert.Equal(HttpStatusCode.BadRequest, (await client.PutAsync("/api/Users/ChangePassword/wrong,second", null)).StatusCode);
-            Assert.Equal(HttpStatusCode.BadRequest, (await client.PutAsync("/api/Users/ChangePassword/first,FIRST", null)).StatusCode);
-            Assert.Equal(HttpStatusCode.OK, (await client.PutAsync("/api/Users/ChangePassword/first,second", null)).StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, (await client.PutAsync("/api/Users/ChangePassword", Form(("oldPassword", "wrong"), ("newPassword", "second")))).StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, (await client.PutAsync("/api/Users/ChangePassword", Form(("oldPassword", "first"), ("newPassword", "FIRST")))).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await client.PutAsync("/api/Users/ChangePassword", Form(("oldPassword", "first"), ("newPassword", "second")))).StatusCode);
 
+            var script = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1, 2, 3 }), "ProfilePic", "me.html" } };
+            Assert.Equal(HttpStatusCode.BadRequest, (await client.PostAsync("/api/Users/UpdateProfilePhoto", script)).StatusCode);
+            Assert.False(File.Exists($"wwwroot/Files/UserProfilePhoto/{id}/me.html"));
             var form = new MultipartFormDataContent { { new ByteArrayContent(new byte[] { 1, 2, 3 }), "ProfilePic", "me.png" } };
             var path = (string)(await Json(await client.PostAsync("/api/Users/UpdateProfilePhoto", form)))["data"];
             Assert.Equal($"/Files/UserProfilePhoto/{id}/me.png", path);

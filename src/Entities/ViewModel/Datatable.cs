@@ -48,8 +48,10 @@ namespace Entities.ViewModel
         public List<SearchBy> SearchBy { get; set; }
     }
 
+    /// <summary>The searches of a data table's columns, each of which a row must hold.</summary>
     public class SearchBy
     {
+        public List<ColumnWiseSearching> ColumnWiseSearching { get; set; }
     }
 
     public class ColumnWiseSearching

@@ -120,6 +120,7 @@ namespace PeldaTec.Services.Common
         public virtual Task Create(TCreateVM createVM, int? userId)
         {
             _repository.Create(New(createVM, userId));
+            _created = true;
             return Task.CompletedTask;
         }
 
@@ -155,9 +156,28 @@ namespace PeldaTec.Services.Common
             return true;
         }
 
+        private Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction _truncation;
+        private bool _created;
+
+        /// <summary>
+        /// Empties the table in a transaction that the first save of a record made after it commits; where none
+        /// is made, or that save fails, the table stays as it was.
+        /// </summary>
         public async Task TruncateEntity(TEntity entity)
         {
+            _truncation = await _unitOfWork.BeginTransactionAsync();
+            _created = false;
             await _repository.Query().ExecuteDeleteAsync();
+        }
+
+        public override async Task Save()
+        {
+            await base.Save();
+            if (_truncation != null && _created)
+            {
+                await _truncation.CommitAsync();
+                _truncation = null;
+            }
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Services.Common
             return Task.CompletedTask;
         }
 
-        public async Task Save()
+        public virtual async Task Save()
         {
             await _unitOfWork.SaveAsync();
         }
@@ -56,11 +56,11 @@ namespace Services.Common
         }
 
         /// <summary>
-        /// One page of a data table's query, in its order, with the count of all its rows.
+        /// One page of a data table's query, of the rows that hold its column searches, in its order, with the count of all of them.
         /// </summary>
         protected static Task<(IEnumerable<T> list, int RecordCount)> Page(IQueryable<T> query, PaginationBy paginationBy)
         {
-            return Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
+            return Task.FromResult(query.Search(paginationBy.SearchBy).OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
         }
 
         /// <summary>

@@ -22,5 +22,7 @@ namespace Services.Common
             await _context.SaveChangesAsync();
             _context.ChangeTracker.Clear();
         }
+
+        public Task<Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction> BeginTransactionAsync() => _context.Database.BeginTransactionAsync();
     }
 }
