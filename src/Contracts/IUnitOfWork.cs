@@ -1,3 +1,5 @@
+using Microsoft.EntityFrameworkCore.Storage;
+
 namespace Contract.Common
 {
     public interface IUnitOfWork
@@ -5,6 +7,6 @@ namespace Contract.Common
         IRepository<T> GetRepository<T>() where T : class;
         Task SaveAsync();
         /// <summary>Starts a transaction that the saves join until it is committed; where it is not, they are undone.</summary>
-        Task<Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction> BeginTransactionAsync();
+        Task<IDbContextTransaction> BeginTransactionAsync();
     }
 }

@@ -84,31 +84,6 @@ namespace PeldaTec.WebApi.Helpers
         }
 
         /// <summary>
-        /// The rows whose columns hold the data table's column searches, whatever their case; names
-        /// that are no property of T are passed over.
-        /// </summary>
-        public static IQueryable<T> Search<T>(this IQueryable<T> query, List<global::Entities.ViewModel.SearchBy> searchBy)
-        {
-            foreach (var column in searchBy?.SelectMany(x => x.ColumnWiseSearching ?? new()) ?? Enumerable.Empty<global::Entities.ViewModel.ColumnWiseSearching>())
-            {
-                PropertyInfo property = typeof(T).GetProperty(column.ColumnName ?? string.Empty, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
-                if (property == null)
-                {
-                    continue;
-                }
-                string value = column.SearchValue.ToLower();
-                // The value is read through a closure, so that the query takes it as a parameter.
-                Expression<Func<string>> given = () => value;
-                ParameterExpression parameter = Expression.Parameter(typeof(T), "x");
-                Expression text = Expression.Property(parameter, property);
-                text = property.PropertyType == typeof(string) ? text : Expression.Call(text, "ToString", null);
-                Expression holds = Expression.Call(Expression.Call(text, "ToLower", null), "Contains", null, given.Body);
-                query = query.Where(Expression.Lambda<Func<T, bool>>(holds, parameter));
-            }
-            return query;
-        }
-
-        /// <summary>
         /// One page of a query, with the count of all its rows.
         /// </summary>
         public static (IEnumerable<T> list, int RecordCount) ToPage<T>(this IQueryable<T> query, int pageIndex, int pageSize)

@@ -2,6 +2,7 @@ using AutoMapper;
 using Contract.Common;
 using Entities.ViewModel;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Storage;
 using PeldaTec.Entities.Common;
 using PeldaTec.WebApi.Helpers;
 using Services.Common;
@@ -17,6 +18,7 @@ namespace PeldaTec.Services.Common
         where TEntity : BaseMasterEntity
     {
         protected readonly IMapper _mapper;
+        private IDbContextTransaction _truncation;
 
         protected BaseService(IUnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork)
         {
@@ -120,7 +122,6 @@ namespace PeldaTec.Services.Common
         public virtual Task Create(TCreateVM createVM, int? userId)
         {
             _repository.Create(New(createVM, userId));
-            _created = true;
             return Task.CompletedTask;
         }
 
@@ -156,24 +157,20 @@ namespace PeldaTec.Services.Common
             return true;
         }
 
-        private Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction _truncation;
-        private bool _created;
-
         /// <summary>
-        /// Empties the table in a transaction that the first save of a record made after it commits; where none
-        /// is made, or that save fails, the table stays as it was.
+        /// Empties the table in a transaction that the first save after which the table holds records commits;
+        /// where no record is made, or that save fails, the table stays as it was.
         /// </summary>
         public async Task TruncateEntity(TEntity entity)
         {
             _truncation = await _unitOfWork.BeginTransactionAsync();
-            _created = false;
             await _repository.Query().ExecuteDeleteAsync();
         }
 
         public override async Task Save()
         {
             await base.Save();
-            if (_truncation != null && _created)
+            if (_truncation != null && _repository.Query().Any())
             {
                 await _truncation.CommitAsync();
                 _truncation = null;

@@ -5,6 +5,7 @@ using PeldaTec.Entities.Models;
 using PeldaTec.WebApi.Exceptions;
 using PeldaTec.WebApi.Helpers;
 using System.Linq.Expressions;
+using System.Reflection;
 
 namespace Services.Common
 {
@@ -60,7 +61,27 @@ namespace Services.Common
         /// </summary>
         protected static Task<(IEnumerable<T> list, int RecordCount)> Page(IQueryable<T> query, PaginationBy paginationBy)
         {
-            return Task.FromResult(query.Search(paginationBy.SearchBy).OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
+            // A column search names a property of the record, whatever its case; other names are passed over.
+            foreach (var column in paginationBy.SearchBy?.SelectMany(x => x.ColumnWiseSearching ?? new()) ?? Enumerable.Empty<ColumnWiseSearching>())
+            {
+                var property = typeof(T).GetProperty(column.ColumnName ?? string.Empty, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+                if (property != null)
+                {
+                    var x = Expression.Parameter(typeof(T), "x");
+                    Expression text = Expression.Property(x, property);
+                    query = Holding(query, Expression.Lambda<Func<T, string>>(property.PropertyType == typeof(string) ? text : Expression.Call(text, "ToString", null), x), column.SearchValue);
+                }
+            }
+            return Task.FromResult(query.OrderBy(paginationBy.OrderBy).ToPage(paginationBy.PageIndex, paginationBy.PageSize));
+        }
+
+        /// <summary>The rows whose text (the column given) holds the search, whatever its case.</summary>
+        private static IQueryable<T> Holding(IQueryable<T> query, Expression<Func<T, string>> text, string search)
+        {
+            search = (search ?? string.Empty).ToLower();
+            // The search is read through a closure, so that the query takes it as a parameter.
+            Expression<Func<string>> given = () => search;
+            return query.Where(Expression.Lambda<Func<T, bool>>(Expression.Call(Expression.Call(text.Body, "ToLower", null), "Contains", null, given.Body), text.Parameters));
         }
 
         /// <summary>
@@ -69,11 +90,7 @@ namespace Services.Common
         /// </summary>
         protected Task<(IEnumerable<T> list, int RecordCount)> Page(PaginationBy paginationBy, Expression<Func<T, string>> name)
         {
-            string search = (paginationBy.CommonSearch ?? string.Empty).ToLower();
-            // The search is read through a closure, so that the query takes it as a parameter.
-            Expression<Func<string>> given = () => search;
-            var holds = Expression.Lambda<Func<T, bool>>(Expression.Call(Expression.Call(name.Body, "ToLower", null), "Contains", null, given.Body), name.Parameters);
-            return Page(_repository.Query().Where(x => !EF.Property<bool>(x, "IsDelete")).Where(holds), paginationBy);
+            return Page(Holding(_repository.Query().Where(x => !EF.Property<bool>(x, "IsDelete")), name, paginationBy.CommonSearch), paginationBy);
         }
 
         /// <summary>The MasterEmployee that the user is.</summary>

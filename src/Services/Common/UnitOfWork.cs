@@ -1,4 +1,5 @@
 using Contract.Common;
+using Microsoft.EntityFrameworkCore.Storage;
 
 namespace Services.Common
 {
@@ -23,6 +24,6 @@ namespace Services.Common
             _context.ChangeTracker.Clear();
         }
 
-        public Task<Microsoft.EntityFrameworkCore.Storage.IDbContextTransaction> BeginTransactionAsync() => _context.Database.BeginTransactionAsync();
+        public Task<IDbContextTransaction> BeginTransactionAsync() => _context.Database.BeginTransactionAsync();
     }
 }
