@@ -331,7 +331,7 @@ namespace PeldaTec.WebApi.Controllers
                         existingPartNumbersInExcel.Add(partNumberKey);
 
                         if (await _masterSparePartListService.Exists(x =>
-                    x.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.Trim().ToLower() && !x.IsDelete && x.IsActive == true))
+                    x.PartNumber.Trim().ToLower() == createSparePartVM.PartNumber.Trim().ToLower() && !x.IsDelete))
                         {
 
                             var editMasterSparePartListVM = _mapper.Map<CreateMasterSparePartListVM, EditMasterSparePartListVM>(createSparePartVM);
@@ -357,7 +357,7 @@ namespace PeldaTec.WebApi.Controllers
                         }
 
 
-                        else if (await _masterSparePartListService.Exists(x => x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber1.Trim().ToLower() && !x.IsDelete && x.IsActive == true))
+                        else if (await _masterSparePartListService.Exists(x => x.PartNumber1.Trim().ToLower() == createSparePartVM.PartNumber1.Trim().ToLower() && !x.IsDelete))
                         {
                             rowNumber = FailedRecord(responseVm, rowNumber, createSparePartVM, "Data already exist");
                             continue;

@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 using static WebApi.Tests.Api;
 
@@ -76,6 +77,18 @@ namespace WebApi.Tests
             Assert.Equal("Excel format is invalid with keys Detail column is missing", (string)(await Json(answer))["message"]);
             answer = await _admin.PostAsync("/api/MasterMaterialGroup/BulkAddMaterialGroup", Xlsx(new[] { "MaterialGroup", "Detail", "Description", "Type", "Factor" }));
             Assert.Equal("Excel format is invalid with keys Percentage column is missing", (string)(await Json(answer))["message"]);
+        }
+
+        [Fact]
+        public async Task ASparePartUploadedAgainOverItsInactiveRecordEditsIt()
+        {
+            var header = Enum.GetNames<PeldaTec.PeldaTec.WebApi.Helpers.EnumList.SparePartExcelColumns>();
+            await _admin.PostAsync("/api/MasterSparePartList/BulkAddSparePart", Xlsx(header, Row(20, (0, "SP30"), (1, "10"), (9, "Seal"), (10, "SP30-A"))));
+            async Task<JsonNode> Part() => (await Data(_admin.GetAsync("/api/MasterSparePartList/getalls"))).AsArray().Single(x => (string)x["partNumber"] == "SP30");
+            await _admin.PutAsync($"/api/MasterSparePartList/{(int)(await Part())["id"]},false", null);
+            var again = (await Json(await _admin.PostAsync("/api/MasterSparePartList/BulkAddSparePart", Xlsx(header, Row(20, (0, "SP30"), (1, "10"), (9, "Seal ring"), (10, "SP30-A"))))))["data"];
+            Assert.Equal("Record successfully edited", (string)again["successList"][0]["statusMessage"]);
+            Assert.Equal("Seal ring", (string)(await Part())["description"]);
         }
 
         [Fact]

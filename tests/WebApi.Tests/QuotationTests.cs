@@ -97,6 +97,9 @@ namespace WebApi.Tests
             var approval = (await Json(await _api.Admin.GetAsync($"/api/QuotationApproval/{id}/PP")))["data"];
             Assert.Equal("23.45", (string)approval["techData"].AsArray().Single()["value"]);
             Assert.Equal(2, approval["quotationDetails"].AsArray().Count);
+
+            var atOnce = await Task.WhenAll(Enumerable.Range(0, 4).Select(async _ => (string)(await Json(await creator.PostAsJsonAsync("/api/QuotationHeader", Quotation(customer, "PP", "PP"))))["data"]));
+            Assert.Equal(4, atOnce.Distinct().Count());
         }
 
         [Fact]
