@@ -22,12 +22,13 @@ namespace PeldaTec.Services
 
         public async Task<string> GetDocumentNumber(string moduleName)
         {
-            var module = _modules.GetOrAdd(LastNumber(moduleName).Id, _ => new SemaphoreSlim(1, 1));
+            int id = LastNumber(moduleName).Id;
+            var module = _modules.GetOrAdd(id, _ => new SemaphoreSlim(1, 1));
             if (_held.Add(module))
             {
                 await module.WaitAsync();
             }
-            return (LastNumber(moduleName).LastNo + 1).ToString();
+            return (_repository.GetById(id).LastNo + 1).ToString();
         }
 
         public async Task UpdateDocumentNumber(string moduleName, string documentNumber)
